@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using GARTATRO;
+using GARTATRO.Models;
+using GARTATRO.Enums;
+using System.Data.SqlClient;
+using GARTATRO.Controllers;
+using System.Net.Mail;
+using System.IO;
+
+public partial class Knowledgebase
+{
+    public Dictionary<int, KBCategory> kbcategories { get { return CacheController.GetFromCache(CacheItem.KbCategories); } }
+
+    public Dictionary<int, KBArticle> kbData { get { if (kbArtClass != null) { return kbArtClass.KBArticles; } return null; } }
+    
+    public KnowledgebaseArticles kbArtClass { 
+        get {
+            KnowledgebaseArticles kba;
+            
+            if (Session["KnowledgebaseArticles"] != null)
+            {
+                kba = (KnowledgebaseArticles)Session["KnowledgebaseArticles"];
+                if (Request["kbid"] == null) return kba;
+                if (kba.Count > 0 && kba.First().Value.KBArticleID == Convert.ToInt32(Request["kbid"])) return kba;
+            }
+            return null;
+        }
+    }
+    
+    public FileInfo[] files {
+        get {           
+            if (Request["kbid"] != null)
+            {
+                DirectoryInfo KBDefDirs;
+                if (kbArtClass == null)
+                {
+                    return null;
+                }
+                else
+                {
+                    
+                    KBDefDirs = new DirectoryInfo(Server.MapPath("~/") + "KnowledgebaseArticles" + "\\" + kbArtClass.First().Value.Category.KBCatergoryID.ToString() + "\\");             
+                    FileInfo[] KBDefFiles = KBDefDirs.GetFiles("*" + Request["kbid"] + "*.*");                                
+                    return KBDefFiles;    
+                    
+                }
+            }
+            return null;
+        }
+    }
+    
+    protected void Page_Load(object sender, EventArgs e)
+    {   
+        
+        int searchpage = 0;
+        if (Request["kbid"] != null) { searchpage = 1; }
+        else if (Request.Form["searchpage"] != null) { searchpage = Convert.ToInt32(Request.Form["searchpage"]); }
+        int searchcat = 0;
+        if (Request["catid"] != null) { searchcat = Convert.ToInt32(Request["catid"]); }
+                
+        string searchtext = Request["srch"];
+        if (searchtext == "&nbsp;" || searchtext == "") { searchtext = null; }
+        
+        Session["KnowledgebaseArticles"] = GARTATRO.Controllers.KBArticleController.FullTextSearchKBArticles(searchtext, searchpage, searchcat);
+        
+    }
+
+}

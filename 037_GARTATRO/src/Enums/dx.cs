@@ -1,0 +1,767 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
+
+/// <summary>
+/// As a value type, a default instance holds Row 0 and Column 0.
+/// </summary>
+internal struct IndexPair
+{
+    public int Row;
+    public int Column;
+}
+internal sealed class LookupTables
+{
+    /// <summary>
+    /// No initializer is declared here, so each table is null until it is assigned.
+    /// </summary>
+    internal static Dictionary<string, int> CodeTable01;
+    internal static Dictionary<string, int> CodeTable02;
+    internal static Dictionary<string, int> CodeTable03;
+    internal static Dictionary<string, int> CodeTable04;
+    internal static Dictionary<string, int> CodeTable05;
+    internal static Dictionary<string, int> CodeTable06;
+    internal static Dictionary<string, int> CodeTable07;
+    internal static Dictionary<string, int> CodeTable08;
+    internal static Dictionary<string, int> CodeTable09;
+    internal static Dictionary<string, int> CodeTable10;
+    internal static Dictionary<string, int> CodeTable11;
+    internal static Dictionary<string, int> CodeTable12;
+    internal static Dictionary<string, int> CodeTable13;
+    internal static Dictionary<string, int> CodeTable14;
+    internal static Dictionary<string, int> CodeTable15;
+    internal static Dictionary<string, int> CodeTable16;
+    internal static Dictionary<string, int> CodeTable17;
+    internal static Dictionary<string, int> CodeTable18;
+    internal static Dictionary<string, int> CodeTable19;
+    internal static Dictionary<string, int> CodeTable20;
+    internal static Dictionary<string, int> CodeTable21;
+    internal static Dictionary<string, int> CodeTable22;
+    internal static Dictionary<string, int> CodeTable23;
+    internal static Dictionary<string, int> CodeTable24;
+    internal static Dictionary<string, int> CodeTable25;
+    internal static Dictionary<string, int> CodeTable26;
+    internal static Dictionary<string, int> CodeTable27;
+    internal static Dictionary<string, int> CodeTable28;
+    internal static Dictionary<string, int> CodeTable29;
+    internal static Dictionary<string, int> CodeTable30;
+    internal static Dictionary<string, int> CodeTable31;
+    internal static Dictionary<string, int> CodeTable32;
+    internal static Dictionary<string, int> CodeTable33;
+    internal static Dictionary<string, int> CodeTable34;
+    internal static Dictionary<string, int> CodeTable35;
+    internal static Dictionary<string, int> CodeTable36;
+    internal static Dictionary<string, int> CodeTable37;
+    internal static Dictionary<string, int> CodeTable38;
+    internal static Dictionary<string, int> CodeTable39;
+    internal static Dictionary<string, int> CodeTable40;
+    internal static Dictionary<string, int> CodeTable41;
+    internal static Dictionary<string, int> CodeTable42;
+    internal static Dictionary<string, int> CodeTable43;
+    internal static Dictionary<string, int> CodeTable44;
+    internal static Dictionary<string, int> CodeTable45;
+    internal static Dictionary<string, int> CodeTable46;
+    internal static Dictionary<string, int> CodeTable47;
+    internal static Dictionary<string, int> CodeTable48;
+    internal static Dictionary<string, int> CodeTable49;
+    internal static Dictionary<string, int> CodeTable50;
+    internal static Dictionary<string, int> CodeTable51;
+    internal static Dictionary<string, int> CodeTable52;
+    internal static Dictionary<string, int> CodeTable53;
+    internal static Dictionary<string, int> CodeTable54;
+    internal static Dictionary<string, int> CodeTable55;
+    internal static Dictionary<string, int> CodeTable56;
+    internal static Dictionary<string, int> CodeTable57;
+    internal static Dictionary<string, int> CodeTable58;
+    internal static Dictionary<string, int> CodeTable59;
+    internal static Dictionary<string, int> CodeTable60;
+    internal static Dictionary<string, int> CodeTable61;
+}
+internal sealed class FieldValueReader
+{
+    public IEnumerable<ResultItem> GetValues()
+    {
+        // DeclaredOnly leaves out inherited fields, and Public with Instance leaves out private
+        // and static ones. Only public instance fields written in this class are read.
+        foreach (FieldInfo field in typeof(FieldValueReader).GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public))
+        {
+            // Each field read must hold a ResultItem or null, or the cast throws
+            // InvalidCastException. Because the iterator runs lazily, that exception surfaces
+            // while the caller enumerates. Reflection does not promise field order, so the order
+            // of results should not be relied on.
+            yield return (ResultItem)field.GetValue(this);
+        }
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Values run by position from State 0 to ShownCustomField 8, so inserting a member shifts
+    /// those after it.
+    /// </summary>
+    public enum FilterType
+    {
+        State,
+        Type,
+        Priority,
+        Team,
+        Source,
+        Client,
+        Agent,
+        CustomField,
+        ShownCustomField
+    }
+}
+namespace GARTATRO
+{
+    /// <summary>
+    /// InvalidKey is 0, so an unset LicenseStatus reads as InvalidKey.
+    /// </summary>
+    public enum LicenseStatus
+    {
+        InvalidKey,
+        ValidKey,
+        ExpiredKey,
+        Banned
+    }
+}
+namespace GARTATRO
+{
+    /// <summary>
+    /// DefaultError is 0 and is what an unset ScanError holds.
+    /// </summary>
+    public enum ScanError
+    {
+        DefaultError,
+        AccessDenied,
+        RpcUnavailable,
+        IPUnresolvable,
+        PingFailed,
+        WMIServiceDisabled,
+        SSHError,
+        VmwareError,
+        LinuxSoftwareError,
+        LinuxTtyRequired,
+        LinuxNoSudoRights,
+        LinuxNotInstalled,
+        LinuxWrongSudoPassword,
+        LinuxMacError,
+        SSHUndefinedCredentials,
+        SSHGlobalCredentials
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Values are set by hand and do not follow declaration order. Data entries use 0 to 33 and
+    /// lock entries use 34 to 53, so a new member needs a number that is unused in both ranges.
+    /// Reordering members changes no value.
+    /// </summary>
+    public enum CacheItem
+    {
+        [Description("clients")]
+        Client = 0,
+        [Description("tickettypes_lock")]
+        TicketTypes_lock = 35,
+        [Description("agents")]
+        Agent = 1,
+        [Description("tickettypes")]
+        TicketType = 2,
+        [Description("ticketstates_lock")]
+        TicketStates_lock = 36,
+        [Description("ticketstates")]
+        TicketState = 3,
+        [Description("teams_lock")]
+        Teams_lock = 37,
+        [Description("priorities_lock")]
+        Priorities_lock = 38,
+        [Description("priorities")]
+        Priority = 4,
+        [Description("teams")]
+        Team = 5,
+        [Description("eventtypes_lock")]
+        Eventtypes_lock = 39,
+        [Description("eventtypes")]
+        EventType = 6,
+        [Description("kbcategories_lock")]
+        KBCategories_lock = 40,
+        [Description("kbcategories")]
+        KBCategory = 7,
+        [Description("news_lock")]
+        News_lock = 41,
+        [Description("news")]
+        News = 8,
+        [Description("hdcustomfields_lock")]
+        HDCustomfields_lock = 42,
+        [Description("hdcustomfields")]
+        HDCustomField = 9,
+        [Description("kbarticles_lock")]
+        KBArticles_lock = 43,
+        [Description("kbarticles")]
+        KBArticle = 10,
+        /// <summary>
+        /// The paired data entry's text is "hdreports" but this lock's text is "hdreport_lock", so
+        /// a lock text cannot be built by appending "_lock" to its data text.
+        /// </summary>
+        [Description("hdreport_lock")]
+        HDReport_lock = 34,
+        [Description("hdreports")]
+        HDReport = 11,
+        [Description("hdshortcuts_lock")]
+        HDShortcuts_lock = 44,
+        [Description("hdshortcuts")]
+        HDShortcut = 12,
+        /// <summary>
+        /// This Description keeps capitals, as do those of Events_lock, TerminateThreads_lock,
+        /// ErrorLog_lock, SessionCounts_lock and LoginReturn_lock, while the other lock texts are
+        /// lower case. Code that matches on the text sees these exactly as written.
+        /// </summary>
+        [Description("HDSource_lock")]
+        HDSource_lock = 53,
+        [Description("hdsource")]
+        HDSource = 13,
+        [Description("Events_lock")]
+        Events_lock = 52,
+        [Description("events")]
+        Event = 14,
+        [Description("TerminateThreads_lock")]
+        TerminateThreads_lock = 45,
+        [Description("ErrorLog_lock")]
+        ErrorLog_lock = 46,
+        [Description("SessionCounts_lock")]
+        SessionCounts_lock = 47,
+        [Description("SessionCounts")]
+        SessionCount = 26,
+        [Description("languages")]
+        Languages = 15,
+        [Description("templatecategories_lock")]
+        TemplateCategories_lock = 48,
+        [Description("templatecategories")]
+        TemplateCategory = 16,
+        [Description("templates_lock")]
+        Templates_lock = 49,
+        [Description("templates")]
+        Template = 17,
+        [Description("scanningmenureports_lock")]
+        ScanningMenuReports_lock = 50,
+        [Description("License")]
+        License = 18,
+        [Description("Tabs")]
+        Tabs = 19,
+        [Description("AgentTeams")]
+        AgentTeams = 20,
+        [Description("TeamMembers")]
+        TeamMembers = 21,
+        [Description("WebUsers")]
+        WebUsers = 22,
+        [Description("WebRoles")]
+        WebRoles = 23,
+        [Description("TerminateThreads")]
+        TerminateThreads = 24,
+        [Description("refreshThreads")]
+        RefreshThreads = 25,
+        [Description("ConnectionString")]
+        ConnectionString = 27,
+        [Description("IsSqlServer")]
+        IsSqlServer = 28,
+        [Description("SQLVersion")]
+        SQLVersion = 29,
+        [Description("SQLLogging")]
+        SQLLogging = 30,
+        [Description("WebVersion")]
+        WebVersion = 31,
+        [Description("LoginReturn_lock")]
+        LoginReturn_lock = 51,
+        [Description("LoginReturn")]
+        LoginReturn = 32,
+        [Description("IISVersion")]
+        IISVersion = 33
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Values run by position from Textbox 0 to MultiSelect 12, so reordering changes each member's
+    /// value. The texts "Color Combobox" and "Multi Select" contain spaces that the member names
+    /// lack.
+    /// </summary>
+    public enum CustomFieldType
+    {
+        [Description("Textbox")]
+        Textbox,
+        [Description("Textarea")]
+        Textarea,
+        [Description("Date")]
+        Date,
+        [Description("Checkbox")]
+        Checkbox,
+        [Description("Combobox")]
+        Combobox,
+        [Description("Radiobuttons")]
+        Radiobuttons,
+        [Description("Hyperlink")]
+        Hyperlink,
+        [Description("Currency")]
+        Currency,
+        [Description("Numeric")]
+        Numeric,
+        [Description("Time")]
+        Time,
+        [Description("Color Combobox")]
+        ColorCombobox,
+        [Description("DateTime")]
+        DateTime,
+        [Description("Multi Select")]
+        MultiSelect
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Numbering starts at 1 (Closed 1 to AwaitingReply 4), so default(DefaultState), which is 0,
+    /// matches no member.
+    /// </summary>
+    public enum DefaultState
+    {
+        [Description("Closed")]
+        Closed = 1,
+        [Description("Open")]
+        Open,
+        [Description("In Progress")]
+        InProgress,
+        [Description("Awaiting Reply")]
+        AwaitingReply
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Reminder is 0 and is the value of an unset EventInfoType. Members are numbered by position.
+    /// </summary>
+    public enum EventInfoType
+    {
+        [Description("Reminder")]
+        Reminder,
+        [Description("Event created")]
+        Created,
+        [Description("Added to event")]
+        AddedToEvent,
+        [Description("Date altered")]
+        DateAltered,
+        [Description("Removed from event")]
+        RemovedFromEvent,
+        [Description("Event deleted")]
+        Deleted,
+        [Description("Description altered")]
+        AlteredDescription,
+        [Description("Reminder altered")]
+        AlteredReminder,
+        [Description("Event type altered")]
+        AlteredType,
+        [Description("Altered agent access")]
+        AlteredAccess,
+        [Description("Altered agents linked to event")]
+        AlteredAgents,
+        [Description("Altered teams linked to event")]
+        AlteredTeams,
+        [Description("Title altered")]
+        AlteredTitle
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Eng is 1 and each following member adds one, so Yor is 123. Inserting a member anywhere but
+    /// the end shifts every later value, and 0 matches no member.
+    /// </summary>
+    public enum Language
+    {
+        Eng = 1,
+        Sqi,
+        Gsw,
+        Amh,
+        Ara,
+        Hye,
+        Asm,
+        Aze,
+        Bak,
+        Eus,
+        Bel,
+        Bng,
+        Bsc,
+        Bre,
+        Bul,
+        Cat,
+        Zho,
+        Cos,
+        Hrv,
+        Ces,
+        Dan,
+        Prs,
+        Div,
+        Nld,
+        Afr,
+        Est,
+        Fao,
+        Fil,
+        Fin,
+        Fra,
+        Fry,
+        Glg,
+        Kat,
+        Deu,
+        Ell,
+        Kal,
+        Guj,
+        Hau,
+        Heb,
+        Hin,
+        Hun,
+        Isl,
+        Ibo,
+        Ind,
+        Iku,
+        Gle,
+        Xho,
+        Zul,
+        Ita,
+        Jpn,
+        Kan,
+        Kaz,
+        Khm,
+        Qut,
+        Kin,
+        Swa,
+        Kok,
+        Kor,
+        Kir,
+        Lao,
+        Lav,
+        Lit,
+        Dsb,
+        Ltz,
+        Mkd,
+        Msa,
+        Mym,
+        Mlt,
+        Mri,
+        Arn,
+        Mar,
+        Moh,
+        Mon,
+        Nep,
+        Nob,
+        Nno,
+        Oci,
+        Ori,
+        Pus,
+        Fas,
+        Pol,
+        Por,
+        Pan,
+        Qub,
+        Ron,
+        Roh,
+        Rus,
+        Smn,
+        Smj,
+        Smf,
+        Sms,
+        Sma,
+        San,
+        Gla,
+        Srn,
+        Nso,
+        Tsn,
+        Sin,
+        Slk,
+        Slv,
+        Spa,
+        Swe,
+        Syr,
+        Tgk,
+        Tzm,
+        Tam,
+        Tat,
+        Tel,
+        Tha,
+        Bod,
+        Tur,
+        Tuk,
+        Ukr,
+        Hsb,
+        Urd,
+        Uig,
+        Uzb,
+        Vie,
+        Cym,
+        Wol,
+        Sah,
+        Iii,
+        Yor
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Freeware is 0 and is the value of an unset LicenseType. Members are numbered by position, so
+    /// inserting one shifts all that follow.
+    /// </summary>
+    public enum LicenseType
+    {
+        Freeware,
+        Trial,
+        Standard,
+        Professional,
+        Premium,
+        Consultant,
+        Enterprise,
+        NetworkSupport,
+        Ultimate,
+        Corporate
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Daily is 1 and Yearly is 4, so an unset Period, 0, matches no member.
+    /// </summary>
+    public enum Period
+    {
+        Daily = 1,
+        Weekly,
+        Monthly,
+        Yearly
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Each implicit member continues from the value before it, so the explicit values 18, 26, 43
+    /// and 47 pin the numbering. CreatePublicNotes ends at 24 and AlterKnowledgebaseArticles
+    /// restarts at 26, which leaves 25 unused.
+    /// </summary>
+    public enum Permission
+    {
+        [Description("Website Access")]
+        WebsiteAccess,
+        [Description("Access Asset Management")]
+        AccessAssetManagement,
+        [Description("Access Scanning Targets")]
+        AccessScanningTargets,
+        [Description("Access Scanning Credentials")]
+        AccessScanningCredentials,
+        [Description("Access Data Selection")]
+        AccessDataSelection,
+        /// <summary>
+        /// The shown text comes from the Description, which here differs from the member name.
+        /// Renaming the member leaves the text unchanged.
+        /// </summary>
+        [Description("Access Configuration")]
+        EditConfiguration,
+        [Description("Execute Database Scripts")]
+        ExecuteDBscripts,
+        [Description("Edit Asset Data")]
+        EditData,
+        [Description("View Basic Actions")]
+        BasicActions,
+        [Description("View Advanced Actions")]
+        AdvancedActions,
+        [Description("Wake On Lan")]
+        WakeOnLan,
+        [Description("Rescan Computers")]
+        Rescan,
+        [Description("Add Asset Comments")]
+        AddComments,
+        [Description("Add Asset Docs")]
+        AddDocs,
+        [Description("Edit Licences")]
+        EditLicenses,
+        [Description("Edit Reports")]
+        EditReports,
+        [Description("Alter Global Dashboard Tabs")]
+        GlobalTabs,
+        [Description("Access Deployment")]
+        Deployment,
+        /// <summary>
+        /// Deployment counts up to 17, so this explicit 18 matches the implicit count. Inserting a
+        /// member above here would push Deployment to 18, and two members would share a value.
+        /// </summary>
+        [Description("Allow full access to all tickets regardless of team or type")]
+        AccessAllTickets = 18,
+        [Description("Assign To Self When Creating Ticket")]
+        AssignToSelf,
+        [Description("Assign Tickets To Other Agents / Unassign Other Agents")]
+        AssignOtherAgents,
+        [Description("Edit User Notes")]
+        EditClientNotes,
+        [Description("Edit Other Agent's Notes")]
+        EditOtherAgentsNotes,
+        [Description("Create Internal Notes")]
+        CreateInternalNotes,
+        [Description("Make Public Notes")]
+        CreatePublicNotes,
+        [Description("Alter Knowledgebase Articles")]
+        AlterKnowledgebaseArticles = 26,
+        [Description("Access Calendar")]
+        AccessCalendar,
+        [Description("Alter Calendar Events")]
+        AlterEvents,
+        [Description("Perform Ticket Actions")]
+        PerformTicketActions,
+        [Description("Alter State")]
+        AlterStates,
+        [Description("Alter Other Agent's Ticket State")]
+        AlterOtherAgentsStates,
+        [Description("Alter Priority")]
+        AlterPriority,
+        [Description("Alter Type")]
+        AlterType,
+        [Description("Alter Teams")]
+        AlterTeams,
+        [Description("Alter SLA")]
+        AlterSla,
+        [Description("Merge Tickets")]
+        MergeTickets,
+        [Description("Alter User")]
+        AlterClient,
+        [Description("Alter Follow Up")]
+        AlterFollowUp,
+        [Description("Alter Subscribers")]
+        AlterSubscribers,
+        [Description("Duplicate Ticket")]
+        DupliclateTicket,
+        [Description("Ignore Tickets")]
+        SetSpam,
+        [Description("Set Personal")]
+        SetPersonal,
+        [Description("View Reports Containing Helpdesk Tables")]
+        ViewHelpdeskReports = 43,
+        [Description("View License Keys")]
+        ViewLicenseKeys,
+        [Description("Delete Tickets")]
+        DeleteTickets,
+        [Description("Edit ticket description/subject")]
+        EditTicketDescription,
+        [Description("Access Uptime Information")]
+        AccessUptimeInformation = 47,
+        [Description("Delete attachments")]
+        DeleteAttachments,
+        [Description("Edit templates")]
+        EditTemplates
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// This is the only member, and its value is explicit rather than positional.
+    /// </summary>
+    public enum SqlVersion
+    {
+        [Description("SQL2008")]
+        Sql2008 = 10
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// Only Ticket is positive. The fixed views take 0 and negative values, and the next free value
+    /// below them is -5.
+    /// </summary>
+    public enum TabType
+    {
+        Ticket = 1,
+        Tickets = 0,
+        Calendar = -1,
+        Summary = -2,
+        KnowledgeBase = -3,
+        Dashboard = -4
+    }
+}
+namespace GARTATRO.Enums
+{
+    public enum TranslationAttribute
+    {
+        ReplacementID,
+        Color,
+        Icon,
+        TicketTypes,
+        Title,
+        Name,
+        Email,
+        Image,
+        UserName,
+        UserDomain,
+        LabelText,
+        UserID,
+        Active
+    }
+}
+namespace GARTATRO.WS
+{
+    public enum ExtraProtocols
+    {
+        [Description("FTP")]
+        FTP,
+        [Description("Pop3")]
+        Pop3,
+        [Description("Nntp")]
+        Nntp,
+        [Description("Smtp")]
+        Smtp,
+        [Description("Imap")]
+        Imap
+    }
+}
+namespace GARTATRO.WS
+{
+    /// <summary>
+    /// Starting is 1 and Continuing is 7, so an unset ServerState, 0, matches no member.
+    /// </summary>
+    public enum ServerState
+    {
+        Starting = 1,
+        Started,
+        Stopping,
+        Stopped,
+        Pausing,
+        Paused,
+        Continuing
+    }
+}
+namespace Vereyon.Web
+{
+    public enum HtmlSanitizerCheckType
+    {
+        Url,
+        AllowAttribute
+    }
+}
+namespace Vereyon.Web
+{
+    /// <summary>
+    /// DoNothing is 0, so an unset SanitizerOperation equals DoNothing.
+    /// </summary>
+    public enum SanitizerOperation
+    {
+        DoNothing,
+        FlattenTag,
+        RemoveTag,
+        RemoveAttribute
+    }
+}
+/// <summary>
+/// Implementations are disposable, so whoever holds one must dispose it. ReadByte returns its byte
+/// through out, while WriteByte takes the byte by ref.
+/// </summary>
+internal interface IByteAccessor : IDisposable
+{
+    void ReadByte(int index, out byte value);
+    void WriteByte(int index, ref byte value);
+}
+internal interface CredentialCipher
+{
+    string Transform(string PostValue);
+    string Transform(string PostValue, int? ClientLen);
+}
