@@ -276,7 +276,58 @@ namespace GARTATRO.Enums
         [Description("LoginReturn")]
         LoginReturn = 32,
         [Description("IISVersion")]
-        IISVersion = 33
+        IISVersion = 33,
+        [Description("Sessions")]
+        Sessions = 54,
+        [Description("SessionSort")]
+        SessionSort = 55,
+        [Description("ApplicationError")]
+        ApplicationError = 56,
+        [Description("FixedAssets")]
+        FixedAssets = 57,
+        [Description("LearnMore")]
+        LearnMore = 58,
+        [Description("GettingStarted")]
+        GettingStarted = 59,
+        [Description("ServerType")]
+        ServerType = 60,
+        [Description("AssetExportSort")]
+        AssetExportSort = 61,
+        [Description("AuditSessions")]
+        AuditSessions = 62,
+        /// <summary>
+        /// The members below are other names for items above and share their value and text.
+        /// </summary>
+        [Description("WebUsers")]
+        CurrentWebUsers = WebUsers,
+        [Description("hdcustomfields")]
+        Custom_field = HDCustomField,
+        [Description("eventtypes_lock")]
+        EventTypes = Eventtypes_lock,
+        [Description("hdshortcuts_lock")]
+        HDShortcuts = HDShortcuts_lock,
+        [Description("hdshortcuts_lock")]
+        Shortcuts = HDShortcuts_lock,
+        [Description("kbcategories")]
+        KbCategories = KBCategory,
+        [Description("teams")]
+        SiteMap = Team,
+        [Description("ticketstates")]
+        Status = TicketState,
+        [Description("ticketstates")]
+        TICKETSTATE = TicketState,
+        [Description("ticketstates")]
+        ticketState = TicketState,
+        [Description("priorities")]
+        TICKETPRIORITY = Priority,
+        [Description("tickettypes")]
+        TICKETTYPE = TicketType,
+        [Description("tickettypes")]
+        Tickettype = TicketType,
+        [Description("tickettypes")]
+        ticketType = TicketType,
+        [Description("clients")]
+        User = Client
     }
 }
 namespace GARTATRO.Enums

@@ -1,0 +1,90 @@
+#!/bin/bash
+# Starts the console on this machine: MariaDB, the scanning-server stand-in, fastcgi-mono-server4 and
+# nginx, all bound to 127.0.0.1; creates the database from db/schema.sql when it is empty; waits until a
+# page answers and prints the address. Build first (dotnet build Console.csproj). Stop: scripts/stop.sh.
+set -e
+ROOT=$(cd "$(dirname "$0")/.." && pwd)
+RUN=$ROOT/run
+SITE=$ROOT/site
+PORT=${PORT:-8080}
+FCGI_PORT=${FCGI_PORT:-9091}
+DB_PORT=3307
+mkdir -p "$RUN/db" "$RUN/nginx-tmp" "$SITE/App_Data"
+
+# The database, as a plain process.
+cat > "$RUN/db/my.cnf" <<CNF
+[mysqld]
+user=root
+datadir=$RUN/db/data
+socket=$RUN/db/mysqld.sock
+port=$DB_PORT
+bind-address=127.0.0.1
+pid-file=$RUN/db/mysqld.pid
+log-error=$RUN/db/error.log
+lower_case_table_names=1
+skip-name-resolve
+character-set-server=utf8mb4
+collation-server=utf8mb4_general_ci
+sql_mode=NO_BACKSLASH_ESCAPES,NO_ENGINE_SUBSTITUTION
+log_bin_trust_function_creators=1
+[client]
+socket=$RUN/db/mysqld.sock
+port=$DB_PORT
+CNF
+if [ ! -d "$RUN/db/data/mysql" ]; then
+  mariadb-install-db --defaults-file="$RUN/db/my.cnf" --auth-root-authentication-method=socket --skip-test-db > "$RUN/db/install.log" 2>&1
+fi
+nohup mariadbd --defaults-file="$RUN/db/my.cnf" > "$RUN/db/mariadbd.out" 2>&1 &
+for i in $(seq 1 60); do mariadb-admin --defaults-file="$RUN/db/my.cnf" -u root ping > /dev/null 2>&1 && break; sleep 0.5; done
+DB="mariadb --defaults-file=$RUN/db/my.cnf -u root"
+$DB -e "CREATE DATABASE IF NOT EXISTS console CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
+  CREATE USER IF NOT EXISTS 'console'@'127.0.0.1' IDENTIFIED BY 'console';
+  CREATE USER IF NOT EXISTS 'console'@'localhost' IDENTIFIED BY 'console';
+  GRANT ALL PRIVILEGES ON console.* TO 'console'@'127.0.0.1'; GRANT ALL PRIVILEGES ON console.* TO 'console'@'localhost';"
+if [ "$($DB -N -e "SELECT COUNT(*) FROM information_schema.tables WHERE table_schema='console'")" = "0" ]; then
+  $DB console < "$ROOT/db/schema.sql"
+fi
+
+# The scanning server is a stand-in (stubs/ScanServer).
+nohup python3 "$ROOT/stubs/ScanServer/scanserver.py" "$RUN/db/my.cnf" console "$RUN/scanserver.log" > "$RUN/scanserver.out" 2>&1 &
+echo $! > "$RUN/scanserver.pid"
+
+# The repo's own .aspx markup, at its virtual paths.
+while read -r from to; do
+  mkdir -p "$(dirname "$SITE/$to")"; cp "$ROOT/$from" "$SITE/$to"
+done < "$SITE/aspx.map"
+
+# The site: fastcgi-mono-server4 behind nginx.
+cat > "$RUN/nginx.conf" <<CONF
+user root;
+worker_processes 1;
+pid $RUN/nginx.pid;
+error_log $RUN/nginx-error.log;
+events { worker_connections 64; }
+http {
+  access_log $RUN/nginx-access.log;
+  client_body_temp_path $RUN/nginx-tmp/body; proxy_temp_path $RUN/nginx-tmp/proxy;
+  fastcgi_temp_path $RUN/nginx-tmp/fcgi; uwsgi_temp_path $RUN/nginx-tmp/uwsgi; scgi_temp_path $RUN/nginx-tmp/scgi;
+  client_max_body_size 50m;
+  server {
+    listen 127.0.0.1:$PORT;
+    root $SITE;
+    location / {
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_param PATH_INFO "";
+    }
+  }
+}
+CONF
+nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI_PORT /printlog /loglevels=Standard > "$RUN/fcgi.log" 2>&1 &
+echo $! > "$RUN/fcgi.pid"
+nginx -c "$RUN/nginx.conf"
+
+for i in $(seq 1 120); do
+  code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/Compilecheck.aspx" || true)
+  if [ "$code" != "000" ] && [ "$code" != "502" ]; then break; fi
+  sleep 1
+done
+echo "The console answers at http://127.0.0.1:$PORT/"

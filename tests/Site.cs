@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+
+namespace Console.Tests
+{
+    /// <summary>A browser's side of the console: one cookie jar, no automatic redirects.</summary>
+    public sealed class Site
+    {
+        public static readonly string Root = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("PORT") ?? "8080") + "/";
+        private readonly HttpClient client;
+
+        public Site()
+        {
+            client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() })
+            {
+                BaseAddress = new Uri(Root),
+                Timeout = TimeSpan.FromSeconds(120)
+            };
+        }
+
+        public HttpResponseMessage Get(string path)
+        {
+            return client.GetAsync(path).GetAwaiter().GetResult();
+        }
+
+        public HttpResponseMessage Post(string path, Dictionary<string, string> form)
+        {
+            return client.PostAsync(path, new FormUrlEncodedContent(form)).GetAwaiter().GetResult();
+        }
+
+        public static string Text(HttpResponseMessage response)
+        {
+            return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+        }
+
+        /// <summary>The value of a named hidden field of a form page (view state and the like).</summary>
+        public static string Field(string html, string name)
+        {
+            Match m = Regex.Match(html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : "";
+        }
+    }
+}
