@@ -26,7 +26,7 @@ public partial class main : System.Web.UI.MasterPage
     public bool showrolechanges;
     public int assetCount;
 
-    protected void Page_init(object sender, EventArgs e) 
+    protected void Page_Init(object sender, EventArgs e) 
     {
         System.Web.HttpContext current = System.Web.HttpContext.Current;
 

@@ -10,7 +10,7 @@ using GARTATRO.Controllers;
 using GARTATRO.Enums;
 using GARTATRO.Models;
 
-public partial class usersettings : System.Web.UI.Page
+public partial class usersettings
 {
     /// <summary>
     /// Options post the 1-based position, so "yyyy-MM-dd" posts 3. Reordering or inserting entries
@@ -147,7 +147,7 @@ public partial class usersettings : System.Web.UI.Page
 
     private void RenderSettingsForm(HtmlTextWriter writer, Control container)
     {
-        GARTATRO.User current = GARTATRO.User.Current();
+        GARTATRO.WebUser current = GARTATRO.User.Current();
         bool isAgent = current.IsAgent();
 
         writer.Write("<table border=\"0\" cellspacing=\"0\" cellpadding=\"2\" style=\"padding-bottom:5px;\"><tr><td valign=\"middle\"><img src=\"");

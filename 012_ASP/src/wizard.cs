@@ -15,7 +15,7 @@ public partial class Wizard : GARTATRO.NoViewStatePage
     public bool IsDomain = false;
     public string Currentuser;
 
-    protected void Page_init(object sender, EventArgs e)
+    protected void Page_Init(object sender, EventArgs e)
     {
         // Runs in Page_init, ahead of Page_Load, so the user exists and access is checked before
         // the wizard reads anything.

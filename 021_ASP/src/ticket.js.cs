@@ -52,9 +52,9 @@ public class js_ticket_js_aspx : System.Web.UI.Page, IReadOnlySessionState, IReq
         }
     }
     
-    protected global::global_asax ApplicationInstance {
+    protected global::ASP.global_asax ApplicationInstance {
         get {
-            return ((global::global_asax)(this.Context.ApplicationInstance));
+            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
     

@@ -9,7 +9,6 @@ namespace ASP
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using Ralvorix;
 
     /// <summary>
     /// Serves the client layout sheet. The header block depends on the customheader request flag.

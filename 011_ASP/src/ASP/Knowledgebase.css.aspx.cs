@@ -9,7 +9,6 @@ namespace ASP
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using Ralvorix;
 
     /// <summary>
     /// Serves the knowledge base sheet. Two image URLs get the site path prefix.

@@ -9,7 +9,6 @@ namespace ASP
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using Ralvorix;
 
     /// <summary>
     /// Serves the new-ticket stylesheet as CSS, with the site path prefix inserted into one image

@@ -9,7 +9,6 @@ namespace ASP
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using Ralvorix;
 
     /// <summary>
     /// Serves the main style sheet. Two image URLs in the snooze rules get the site path prefix.

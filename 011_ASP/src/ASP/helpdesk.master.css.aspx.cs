@@ -9,7 +9,6 @@ namespace ASP
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using Ralvorix;
 
     /// <summary>
     /// Serves the help desk layout sheet. Offsets depend on the customheader, aa and agent request

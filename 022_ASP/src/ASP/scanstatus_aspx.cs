@@ -3,7 +3,6 @@ namespace ASP
     using System.Resources;
     using System.Web;
     using System.Web.DynamicData;
-    using System.Web.HtmlControls;
     using System.Web.Profile;
     using System.Web.Security;
     using System.Web.SessionState;
@@ -53,7 +52,7 @@ namespace ASP
 
             // The checks run in order: server down, then scan in progress, then queued, then idle.
             // A running scan is shown even if a queue position is also set.
-            if (!Serverdown)
+            if (!serverdown)
             {
 
                 if (Inprogress)

@@ -13,9 +13,6 @@ using System.Text.RegularExpressions;
 using System.IO.Compression;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using LS.Ralvorix.LsDb;
-using LS.Ralvorix.SettingEntities;
-using LS.Ralvorix;
 using GARTATRO.WS.Exclude;
 
 namespace GARTATRO.CF

@@ -121,7 +121,7 @@ namespace GARTATRO.CF
         /// <summary>
         /// Code behind for actions performed on ShowSchedule.aspx
         /// </summary>
-        private static void SaveSchedule()
+        public static void SaveSchedule()
         {
             HttpContext context = HttpContext.Current;
 

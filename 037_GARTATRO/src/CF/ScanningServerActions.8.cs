@@ -130,21 +130,21 @@ namespace GARTATRO.CF
                         {
                             // The second argument selects the kind shared by one helper: 1 group,
                             // 2 type, 3 report. The same numbering is used when editing.
-                            J = AddAssetGroupReportOrType(C, 1);
+                            J = AddScanTarget(C, 1);
                             break;
                         }
 
                     case "5":
                         // Asset Type
                         {
-                            J = AddAssetGroupReportOrType(C, 2);
+                            J = AddScanTarget(C, 2);
                             break;
                         }
 
                     case "6":
                         // Reports
                         {
-                            J = AddAssetGroupReportOrType(C, 3);
+                            J = AddScanTarget(C, 3);
                             break;
                         }
 
@@ -215,7 +215,7 @@ namespace GARTATRO.CF
             switch (targetName)
             {
                 case "Active Directory Domain":
-                    DeleteActiveDirectoryDomain(C);
+                    DeleteAdObjects(C);
                     // The audit entry comes after the delete call, so a delete that throws leaves
                     // no audit record.
                     AuditLog.Log(3, "Deleted scanning target of type '" + targetName + "'. (Scanning targets)", User.Current());
@@ -234,7 +234,7 @@ namespace GARTATRO.CF
                 case "Asset Type":
                 case "Asset Report":
                 case "Report":
-                    DeleteAssetGroupAll(C);
+                    DeleteScanEntry(C);
                     AuditLog.Log(3, "Deleted scanning target of type '" + targetName + "'. (Scanning targets)", User.Current());
                     break;
                 case "Windows Computer":
@@ -441,19 +441,19 @@ namespace GARTATRO.CF
                     break;
                 case "4":
                     // Asset Group
-                    J = EditAssetGroupReportOrType(C, 1);
+                    J = SaveScanConfig(C, 1);
                     AuditLog.Log(1, "Altered 'Scanning target' of type 'Asset group'. (Scanning target)",
                               User.Current());
                     break;
                 case "5":
                     // Asset Type
-                    J = EditAssetGroupReportOrType(C, 2);
+                    J = SaveScanConfig(C, 2);
                     AuditLog.Log(1, "Altered 'Scanning target' of type 'Asset type'. (Scanning target)",
                               User.Current());
                     break;
                 case "6":
                     // Reports
-                    J = EditAssetGroupReportOrType(C, 3);
+                    J = SaveScanConfig(C, 3);
                     AuditLog.Log(1, "Altered 'Scanning target' of type 'Report'. (Scanning target)",
                               User.Current());
                     break;

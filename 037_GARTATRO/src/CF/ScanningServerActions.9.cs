@@ -11,7 +11,7 @@ namespace GARTATRO.CF
 	/// "Servername" request value. It then stamps the matching column of the tsysupdate row with
 	/// Config=1, so that change shows up in that table too.
 	/// </summary>
-	public static class ScanningServerActions
+	public static partial class ScanningServerActions
 	{
 		#region Methods
 		/// <summary>

@@ -28,7 +28,7 @@ namespace GARTATRO.CF
 				switch (action)
 				{
 					case "editASsettings":
-						AddEditScanSettings();
+						UpdateActiveScanningSetting();
 						break;
 
 					case "toggleScan":
@@ -43,7 +43,7 @@ namespace GARTATRO.CF
 						break;
 
 					case "scanmethodsstatus":
-						ScanningMethodStatus();
+						LoadScanTargets();
 						break;
 
 					case "delserver":
@@ -59,40 +59,40 @@ namespace GARTATRO.CF
 						break;
 
 					case "exectext":
-						ExecuteSqlFile();
+						AddScanningTargets();
 						break;
 
 					case "addassetgroup":
-						AddScanningTarget(ref assettypes, ref assetGroups, ref reports);
+						LoadAvailableScanSources(ref assettypes, ref assetGroups, ref reports);
 						break;
 
 					case "enableallassetgroups":
-						EnableAllAssetGroups();
+						SetScanEnabled();
 						break;
 
 					// "addtypeexclusion" and "acteditexclusion" are also handled in the postback
 					// branch by different methods; here, without a postback, they only load data
-					// through AddTypeExclusion.
+					// through LoadAvailableAssetTypes.
 					case "addtypeexclusion":
-						AddTypeExclusion(ref assettypes);
+						LoadAvailableAssetTypes(ref assettypes);
 						break;
 						
 					case "delExcludedType":
-						DeleteExcludedAssetType();
+						RemoveExcludedType();
 						break;
 
 					case "getscantime":
-						GetScanTime();
+						WriteScanTimeEstimate();
 						break;
 
 					case "acteditexclusion":
-						AddTypeExclusion(ref assettypes);
+						LoadAvailableAssetTypes(ref assettypes);
 						break;
 						
 					// "actaddscanningtarget" loads form data here, while the postback branch
 					// handles the submitted target via HandleScanningTargetRequest.
 					case "actaddscanningtarget":
-						AddScanningTarget(ref assettypes, ref assetGroups, ref reports);
+						LoadAvailableScanSources(ref assettypes, ref assetGroups, ref reports);
 						break;
 
 					case "delExclude":
@@ -166,11 +166,11 @@ namespace GARTATRO.CF
 						break;
 
 					case "scantimerange":
-						ScanTimeRange();
+						WriteScanEstimateWithRange();
 						break;
 
 					case "getsubnettime":
-						GetSubnetScanTime();
+						GetScanEstimate();
 						break;
 						
 					case "delPrefDomainController":
@@ -178,9 +178,9 @@ namespace GARTATRO.CF
 						break;
 
 					// Without a postback this loads the current controller into the ref row; on
-					// postback the same action goes to AddDomainController.
+					// postback the same action goes to SaveDomainController.
 					case "EditPreferredDomainController":
-						UpdateDomainController(ref CurrentDomainController);
+						LoadDomainController(ref CurrentDomainController);
 						break;
 						
 				}
@@ -198,7 +198,7 @@ namespace GARTATRO.CF
 						break;
 
 					case "addscanningtext":
-						AddScanningText();
+						ImportScanningTargets();
 						break;
 
 					case "addDomainExclusion":
@@ -206,15 +206,15 @@ namespace GARTATRO.CF
 						break;
 
 					case "addtypeexclusion":
-						AddExclusionType();
+						AddExcludedTypes();
 						break;
 
 					case "loadimportranges":
-						LoadImportRanges();
+						ImportIpRangesFromCsv();
 						break;
 
 					case "acteditexclusion":
-						EditExcludedItems();
+						AddScanExclusion();
 						break;
 
 					case "actaddscanningtarget":
@@ -226,13 +226,13 @@ namespace GARTATRO.CF
 						break;
 						
 					case "AddPreferredDomainController":
-						AddDomainController();
+						SaveDomainController();
 						break;
 
-					// Editing and adding a preferred domain controller share AddDomainController
+					// Editing and adding a preferred domain controller share SaveDomainController
 					// on postback.
 					case "EditPreferredDomainController":
-						AddDomainController();
+						SaveDomainController();
 						break;
 				}
 			}

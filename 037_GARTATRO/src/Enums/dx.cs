@@ -123,7 +123,17 @@ namespace GARTATRO
         InvalidKey,
         ValidKey,
         ExpiredKey,
-        Banned
+        Banned,
+        Downgraded,
+        Grace,
+        InvalidLicense,
+        NoLicense,
+        /// <summary>
+        /// The members below are other names for statuses above and share their value.
+        /// </summary>
+        Expired = ExpiredKey,
+        Invalid = InvalidKey,
+        WrongKey = InvalidKey
     }
 }
 namespace GARTATRO
@@ -364,7 +374,36 @@ namespace GARTATRO.Enums
         [Description("DateTime")]
         DateTime,
         [Description("Multi Select")]
-        MultiSelect
+        MultiSelect,
+        /// <summary>
+        /// The members below are other names for the types above and share their value and text.
+        /// </summary>
+        [Description("Textbox")]
+        text = Textbox,
+        [Description("Textarea")]
+        textArea = Textarea,
+        [Description("Date")]
+        dateTime = Date,
+        [Description("Checkbox")]
+        checkbox = Checkbox,
+        [Description("Combobox")]
+        droplist = Combobox,
+        [Description("Radiobuttons")]
+        radioButton = Radiobuttons,
+        [Description("Hyperlink")]
+        megaText = Hyperlink,
+        [Description("Currency")]
+        integer = Currency,
+        [Description("Numeric")]
+        percentage = Numeric,
+        [Description("Time")]
+        time = Time,
+        [Description("Color Combobox")]
+        priorityDroplist = ColorCombobox,
+        [Description("DateTime")]
+        dateTimeWithTime = DateTime,
+        [Description("Multi Select")]
+        multiSelect = MultiSelect
     }
 }
 namespace GARTATRO.Enums
@@ -417,7 +456,15 @@ namespace GARTATRO.Enums
         [Description("Altered teams linked to event")]
         AlteredTeams,
         [Description("Title altered")]
-        AlteredTitle
+        AlteredTitle,
+        [Description("New")]
+        New,
+        [Description("Dismissed")]
+        Dismissed,
+        [Description("Notification only")]
+        NotificationOnly,
+        [Description("Event deleted")]
+        EventDeleted = Deleted
     }
 }
 namespace GARTATRO.Enums
@@ -700,7 +747,280 @@ namespace GARTATRO.Enums
         [Description("Delete attachments")]
         DeleteAttachments,
         [Description("Edit templates")]
-        EditTemplates
+        EditTemplates,
+        [Description("Hide Custom Header")]
+        HideCustomHeader,
+        /// <summary>
+        /// The members below are other names for permissions above and share their value and text.
+        /// </summary>
+        [Description("Access Configuration")]
+        AccessConfigurationPage = EditConfiguration,
+        [Description("Access Configuration")]
+        AddHelpdeskUsers = EditConfiguration,
+        [Description("Perform Ticket Actions")]
+        AddTicket = PerformTicketActions,
+        [Description("Access Configuration")]
+        AddUser = EditConfiguration,
+        [Description("Access Configuration")]
+        Admin = EditConfiguration,
+        [Description("Access Configuration")]
+        Administration = EditConfiguration,
+        [Description("Access Configuration")]
+        Administrator = EditConfiguration,
+        [Description("Website Access")]
+        All = WebsiteAccess,
+        [Description("Alter SLA")]
+        AllowToChangeSLAofTickets = AlterSla,
+        [Description("Alter Other Agent's Ticket State")]
+        AllowToChangeStateOfOtherticketsToSolved = AlterOtherAgentsStates,
+        [Description("Alter State")]
+        AllowToChangeStateOfTickets = AlterStates,
+        [Description("Create Internal Notes")]
+        AllowToCreateInternalNotes = CreateInternalNotes,
+        [Description("Make Public Notes")]
+        AllowToCreatePublicNotes = CreatePublicNotes,
+        [Description("Delete attachments")]
+        AllowToDeleteAttachments = DeleteAttachments,
+        [Description("Edit ticket description/subject")]
+        AllowToEditDescription = EditTicketDescription,
+        [Description("Edit Other Agent's Notes")]
+        AllowToEditNotesOfAgents = EditOtherAgentsNotes,
+        [Description("Edit User Notes")]
+        AllowToEditNotesOfUsers = EditClientNotes,
+        [Description("Alter Subscribers")]
+        AllowToEditWatchers = AlterSubscribers,
+        [Description("Assign Tickets To Other Agents / Unassign Other Agents")]
+        AllowToMoveTicket = AssignOtherAgents,
+        [Description("Alter Follow Up")]
+        AllowToSetFollowUp = AlterFollowUp,
+        [Description("Add Asset Comments")]
+        AssetCommentsAdd = AddComments,
+        [Description("Access Asset Management")]
+        AssetPage = AccessAssetManagement,
+        [Description("Access Asset Management")]
+        Assets = AccessAssetManagement,
+        [Description("Edit Asset Data")]
+        AssetsCreateEditDeleteGroups = EditData,
+        [Description("Rescan Computers")]
+        AssetsRescan = Rescan,
+        [Description("Wake On Lan")]
+        AssetsWoL = WakeOnLan,
+        [Description("Edit Asset Data")]
+        Assets_view_edit = EditData,
+        [Description("Assign To Self When Creating Ticket")]
+        AssignSelf = AssignToSelf,
+        [Description("Assign Tickets To Other Agents / Unassign Other Agents")]
+        AssignTicket = AssignOtherAgents,
+        [Description("Assign Tickets To Other Agents / Unassign Other Agents")]
+        AssignTicketsToOtherAgents = AssignOtherAgents,
+        [Description("Website Access")]
+        CLIENT = WebsiteAccess,
+        [Description("Alter Calendar Events")]
+        Calendar_CreateEvents = AlterEvents,
+        [Description("Alter Calendar Events")]
+        Calendar_Edit = AlterEvents,
+        [Description("Access Configuration")]
+        Can_Manage_Settings = EditConfiguration,
+        [Description("Alter State")]
+        ChangeTicketStatus = AlterStates,
+        [Description("Access Configuration")]
+        ConfigGeneral = EditConfiguration,
+        [Description("Access Configuration")]
+        ConfigureHelpdeskUsers = EditConfiguration,
+        [Description("Access Scanning Targets")]
+        ConfigureScanning = AccessScanningTargets,
+        [Description("Access Deployment")]
+        CreateDeployments = Deployment,
+        [Description("Alter Calendar Events")]
+        CreateEditArchiveCalendarevent = AlterEvents,
+        [Description("Access Scanning Credentials")]
+        Credentials = AccessScanningCredentials,
+        [Description("Access Configuration")]
+        Customization = EditConfiguration,
+        [Description("Edit Other Agent's Notes")]
+        DeleteForeverAllHelpdesknotes = EditOtherAgentsNotes,
+        [Description("Perform Ticket Actions")]
+        DeleteOwnHelpdesknotes = PerformTicketActions,
+        [Description("Access Deployment")]
+        DeploymentPackageSharesUpdate = Deployment,
+        [Description("Edit Licences")]
+        DetectLicenses = EditLicenses,
+        [Description("Add Asset Docs")]
+        DocumentationAddRemove = AddDocs,
+        [Description("Edit Asset Data")]
+        Edit = EditData,
+        [Description("Edit Asset Data")]
+        EditAssets = EditData,
+        [Description("Delete attachments")]
+        EditDeleteAttachmentsTickets = DeleteAttachments,
+        [Description("Access Deployment")]
+        EditDeployment = Deployment,
+        [Description("Access Configuration")]
+        EditHelpdeskUsers = EditConfiguration,
+        [Description("Access Scanning Targets")]
+        EditScanning = AccessScanningTargets,
+        [Description("Alter Subscribers")]
+        EditTicketSubscriptions = AlterSubscribers,
+        [Description("Perform Ticket Actions")]
+        EditTickets = PerformTicketActions,
+        [Description("Perform Ticket Actions")]
+        Editonfly = PerformTicketActions,
+        [Description("Alter Follow Up")]
+        FollowupTickets = AlterFollowUp,
+        [Description("Access Calendar")]
+        GlobalCalender = AccessCalendar,
+        [Description("Alter State")]
+        HD_CanChangeStatus = AlterStates,
+        [Description("Website Access")]
+        Helpdesk = WebsiteAccess,
+        [Description("Perform Ticket Actions")]
+        HelpdeskAgent = PerformTicketActions,
+        [Description("Assign Tickets To Other Agents / Unassign Other Agents")]
+        Helpdesk_Assigned = AssignOtherAgents,
+        [Description("Perform Ticket Actions")]
+        Helpdesk_Change = PerformTicketActions,
+        [Description("Alter User")]
+        Helpdesk_Change_User = AlterClient,
+        [Description("Alter User")]
+        Helpdesk_ClientUsers = AlterClient,
+        [Description("Delete Tickets")]
+        Helpdesk_Delete = DeleteTickets,
+        [Description("Duplicate Ticket")]
+        Helpdesk_Duplicate = DupliclateTicket,
+        [Description("Alter Follow Up")]
+        Helpdesk_Followup = AlterFollowUp,
+        [Description("Ignore Tickets")]
+        Helpdesk_Ignore = SetSpam,
+        [Description("Merge Tickets")]
+        Helpdesk_Merge = MergeTickets,
+        [Description("Perform Ticket Actions")]
+        Helpdesk_OldTicket = PerformTicketActions,
+        [Description("Alter Priority")]
+        Helpdesk_Priority = AlterPriority,
+        [Description("Assign To Self When Creating Ticket")]
+        Helpdesk_Self_Assign = AssignToSelf,
+        [Description("Set Personal")]
+        Helpdesk_Set_Personal = SetPersonal,
+        [Description("Alter SLA")]
+        Helpdesk_Set_SLA = AlterSla,
+        [Description("Alter Subscribers")]
+        Helpdesk_Subscribers = AlterSubscribers,
+        [Description("Alter Teams")]
+        Helpdesk_Team = AlterTeams,
+        [Description("Alter Type")]
+        Helpdesk_Type = AlterType,
+        [Description("Alter Other Agent's Ticket State")]
+        Helpdesk_assignAgentState = AlterOtherAgentsStates,
+        [Description("Assign To Self When Creating Ticket")]
+        Helpdesk_assignTicketsToSelf = AssignToSelf,
+        [Description("Alter Knowledgebase Articles")]
+        Knowledgebase_Edit = AlterKnowledgebaseArticles,
+        [Description("Access Configuration")]
+        LSAdministrator = EditConfiguration,
+        [Description("View License Keys")]
+        LicenseInformation = ViewLicenseKeys,
+        [Description("Edit Asset Data")]
+        ManageAssets = EditData,
+        [Description("Perform Ticket Actions")]
+        ModifyOwnTeamTickets = PerformTicketActions,
+        [Description("Alter SLA")]
+        ModifyTicketSLAs = AlterSla,
+        [Description("Access Deployment")]
+        PackagesActionAddDelete = Deployment,
+        [Description("Alter Priority")]
+        Priority = AlterPriority,
+        [Description("Alter Calendar Events")]
+        PrivilegedCreate = AlterEvents,
+        [Description("Access Calendar")]
+        PrivilegedRead = AccessCalendar,
+        [Description("Edit Licences")]
+        ProductAdd = EditLicenses,
+        [Description("Website Access")]
+        Read = WebsiteAccess,
+        [Description("Alter User")]
+        ReadContacts = AlterClient,
+        [Description("Edit Other Agent's Notes")]
+        ReadWriteAllHelpdeskagents = EditOtherAgentsNotes,
+        [Description("Edit User Notes")]
+        ReadWriteAllHelpdeskclients = EditClientNotes,
+        [Description("View Reports Containing Helpdesk Tables")]
+        Reports = ViewHelpdeskReports,
+        [Description("Edit Reports")]
+        ReportsCreateEditDelete = EditReports,
+        [Description("View Reports Containing Helpdesk Tables")]
+        ReportsView = ViewHelpdeskReports,
+        [Description("Rescan Computers")]
+        RescanSingleComputers = Rescan,
+        [Description("View Basic Actions")]
+        RunQuickreports = BasicActions,
+        [Description("Rescan Computers")]
+        RunRescans = Rescan,
+        [Description("Access Scanning Targets")]
+        ScanNetworks = AccessScanningTargets,
+        [Description("Access Scanning Targets")]
+        Scanning = AccessScanningTargets,
+        [Description("Access Scanning Targets")]
+        SensitiveWrite = AccessScanningTargets,
+        [Description("Alter SLA")]
+        ServiceLevelAgreement = AlterSla,
+        [Description("Website Access")]
+        ShowSummary = WebsiteAccess,
+        [Description("Access Configuration")]
+        SiteConfiguration = EditConfiguration,
+        [Description("Alter State")]
+        State = AlterStates,
+        [Description("Alter Teams")]
+        Team = AlterTeams,
+        [Description("Edit templates")]
+        Template = EditTemplates,
+        [Description("Perform Ticket Actions")]
+        TicketHandle = PerformTicketActions,
+        [Description("Alter Type")]
+        TicketType = AlterType,
+        [Description("Perform Ticket Actions")]
+        Ticket_Filters = PerformTicketActions,
+        [Description("Website Access")]
+        Tickets_ViewUserPage = WebsiteAccess,
+        [Description("Access Configuration")]
+        UploadUserPictures = EditConfiguration,
+        [Description("Access Uptime Information")]
+        UptimeStats = AccessUptimeInformation,
+        [Description("View Advanced Actions")]
+        User_run_action = AdvancedActions,
+        [Description("Edit Asset Data")]
+        User_view_edit = EditData,
+        [Description("View Reports Containing Helpdesk Tables")]
+        Users_Reports = ViewHelpdeskReports,
+        [Description("Allow full access to all tickets regardless of team or type")]
+        ViewAllTeams = AccessAllTickets,
+        [Description("Allow full access to all tickets regardless of team or type")]
+        ViewAllTickets = AccessAllTickets,
+        [Description("Access Asset Management")]
+        ViewAsset = AccessAssetManagement,
+        [Description("Access Asset Management")]
+        ViewAssetInfo = AccessAssetManagement,
+        [Description("Access Asset Management")]
+        ViewAssets = AccessAssetManagement,
+        [Description("Perform Ticket Actions")]
+        ViewOwnTeamTickets = PerformTicketActions,
+        [Description("Access Asset Management")]
+        ViewReports = AccessAssetManagement,
+        [Description("Alter Subscribers")]
+        ViewSubscribers = AlterSubscribers,
+        [Description("Website Access")]
+        ViewUsers = WebsiteAccess,
+        [Description("Wake On Lan")]
+        WakeOnLAN = WakeOnLan,
+        [Description("Wake On Lan")]
+        WakeOnLanAssets = WakeOnLan,
+        [Description("Website Access")]
+        WebAccess = WebsiteAccess,
+        [Description("Access Configuration")]
+        WebAdmin = EditConfiguration,
+        [Description("Access Configuration")]
+        WebAdministration = EditConfiguration,
+        [Description("Access Deployment")]
+        deploy_viewsettings = Deployment
     }
 }
 namespace GARTATRO.Enums
@@ -746,7 +1066,24 @@ namespace GARTATRO.Enums
         UserDomain,
         LabelText,
         UserID,
-        Active
+        Active,
+        AgentsMails,
+        Description,
+        /// <summary>
+        /// The members below are other names for attributes above and share their value.
+        /// </summary>
+        COLOR = Color,
+        color = Color,
+        NAME = Name,
+        name = Name,
+        icon = Icon,
+        Username = UserName,
+        Domain = UserDomain,
+        Departments = TicketTypes,
+        Icon16 = Icon,
+        ForClient = Icon,
+        TicketColor = Color,
+        ClientDescription = Name
     }
 }
 namespace GARTATRO.WS
@@ -815,4 +1152,74 @@ internal interface CredentialCipher
 {
     string Transform(string PostValue);
     string Transform(string PostValue, int? ClientLen);
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// A helpdesk agent's role within a team, as stored in htblagentteam.webroleid.
+    /// </summary>
+    public enum Webroles
+    {
+        Agent = 1,
+        TeamLeader = 2
+    }
+}
+namespace GARTATRO.Enums
+{
+    /// <summary>
+    /// The helpdesk's names for the custom field types, as CustomFieldType values, so they can be
+    /// compared with HDCustomField.Type and used as case labels.
+    /// </summary>
+    public static class HDCustomFieldType
+    {
+        public const CustomFieldType Text = CustomFieldType.Textbox;
+        public const CustomFieldType Memo = CustomFieldType.Textarea;
+        public const CustomFieldType Date = CustomFieldType.Date;
+        public const CustomFieldType Yes_or_No = CustomFieldType.Checkbox;
+        public const CustomFieldType List = CustomFieldType.Combobox;
+        public const CustomFieldType Radiobutton_List = CustomFieldType.Radiobuttons;
+        public const CustomFieldType Date_and_Time = CustomFieldType.Hyperlink;
+        public const CustomFieldType Time = CustomFieldType.Currency;
+        public const CustomFieldType Checked_List = CustomFieldType.Numeric;
+        public const CustomFieldType Time_Range = CustomFieldType.Time;
+        public const CustomFieldType Static_List = CustomFieldType.ColorCombobox;
+        public const CustomFieldType Date_and_Time_Range = CustomFieldType.DateTime;
+        public const CustomFieldType Add_on_List = CustomFieldType.MultiSelect;
+    }
+}
+namespace GARTATRO.Enums
+{
+    public static class CustomFieldTypeMethods
+    {
+        /// <summary>
+        /// The Description text of a custom field type
+        /// </summary>
+        public static string GetDescription(CustomFieldType value)
+        {
+            return DescriptionOf(value);
+        }
+
+        /// <summary>
+        /// The Description text of an enum value, or its name when it has none
+        /// </summary>
+        internal static string DescriptionOf(Enum value)
+        {
+            FieldInfo field = value.GetType().GetField(value.ToString());
+            DescriptionAttribute description = field == null ? null : (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
+            return description != null ? description.Description : value.ToString();
+        }
+    }
+}
+namespace GARTATRO.Enums
+{
+    public static class EventInfoTypeMethods
+    {
+        /// <summary>
+        /// The Description text of an event info type
+        /// </summary>
+        public static string GetDescription(EventInfoType value)
+        {
+            return CustomFieldTypeMethods.DescriptionOf(value);
+        }
+    }
 }
