@@ -228,7 +228,7 @@ CREATE TABLE IF NOT EXISTS htblcustomfieldvalues (
   value VARCHAR(255), visible TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS htblcustomticketfilters (filterid INT AUTO_INCREMENT PRIMARY KEY, title VARCHAR(255), userid INT);
-CREATE TABLE IF NOT EXISTS htbldeadlines (deadlineid INT AUTO_INCREMENT PRIMARY KEY, time DATETIME);
+CREATE TABLE IF NOT EXISTS htbldeadlines (time INT);
 CREATE TABLE IF NOT EXISTS htbleventinfochecks (AgentID INT, InfoID INT);
 CREATE TABLE IF NOT EXISTS htbleventreminders (agentid INT, Checked TINYINT(1), eventid INT, NextReminder DATETIME);
 CREATE TABLE IF NOT EXISTS htblfiles (
@@ -236,7 +236,7 @@ CREATE TABLE IF NOT EXISTS htblfiles (
   uploaded DATETIME DEFAULT CURRENT_TIMESTAMP
 );
 CREATE TABLE IF NOT EXISTS htblhistory (
-  histid INT AUTO_INCREMENT PRIMARY KEY, action INT, agentid INT, agentid2 INT,
+  histid INT AUTO_INCREMENT PRIMARY KEY, action TEXT, agentid INT, agentid2 INT,
   date DATETIME DEFAULT CURRENT_TIMESTAMP, fieldid INT, luceneadded TINYINT(1) DEFAULT 0, noteid INT, priority INT,
   scheduleid INT, status INT, teamid INT, ticketid INT, ticketstateid INT, tickettypeid INT, type INT, typeid INT,
   userid INT, userid2 INT
@@ -270,8 +270,8 @@ CREATE TABLE IF NOT EXISTS htblscheduleagents (
   agentid INT, editAllowed TINYINT(1), nextreminder DATETIME, scheduleid INT, status INT
 );
 CREATE TABLE IF NOT EXISTS htblscheduleinfo (
-  infoid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, datechanged DATETIME DEFAULT CURRENT_TIMESTAMP,
-  infotype VARCHAR(255), scheduleid INT, userid INT
+  infoid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, datechanged DATETIME DEFAULT CURRENT_TIMESTAMP, infotype INT,
+  scheduleid INT, userid INT
 );
 CREATE TABLE IF NOT EXISTS htblschedulerepeat (
   repeatid INT AUTO_INCREMENT PRIMARY KEY, amount INT, day INT, dayofmonth TINYINT(1), enddate DATETIME, ends INT,
@@ -402,11 +402,11 @@ CREATE TABLE IF NOT EXISTS webconfig (version VARCHAR(255));
 -- scanning
 
 CREATE TABLE IF NOT EXISTS tsysadsischedule (
-  ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time DATETIME, Day2 TINYINT(1), Day2time DATETIME,
-  Day3 TINYINT(1), Day3time DATETIME, Day4 TINYINT(1), Day4time DATETIME, Day5 TINYINT(1), Day5time DATETIME,
-  Day6 TINYINT(1), Day6time DATETIME, Day7 TINYINT(1), Day7time DATETIME, Description TEXT, Enabled TINYINT(1),
-  ErrorText TEXT, LastScanned DATETIME, Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255),
-  Scantype INT, Servername VARCHAR(255)
+  ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
+  Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
+  Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
+  Day7time VARCHAR(255), Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME,
+  Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255), Scantype INT, Servername VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysasdomains (
   Description TEXT, Domainname VARCHAR(255), Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME,
@@ -414,11 +414,12 @@ CREATE TABLE IF NOT EXISTS tsysasdomains (
 );
 CREATE TABLE IF NOT EXISTS tsysasou (OU VARCHAR(255), Servername VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysassetgroupscan (
-  AssetGroupScanID INT AUTO_INCREMENT PRIMARY KEY, AssetGroupID INT, AssetType INT, Day1 TINYINT(1), Day1time DATETIME,
-  Day2 TINYINT(1), Day2time DATETIME, Day3 TINYINT(1), Day3time DATETIME, Day4 TINYINT(1), Day4time DATETIME,
-  Day5 TINYINT(1), Day5time DATETIME, Day6 TINYINT(1), Day6time DATETIME, Day7 TINYINT(1), Day7time DATETIME,
-  Description TEXT, DNS TINYINT(1), Enabled TINYINT(1), LastAssetTypescan DATETIME, Minutes INT, Recurring TINYINT(1),
-  report VARCHAR(255), ScanNow TINYINT(1), Servername VARCHAR(255), Type INT, Waittime INT
+  AssetGroupScanID INT AUTO_INCREMENT PRIMARY KEY, AssetGroupID INT, AssetType INT, Day1 TINYINT(1),
+  Day1time VARCHAR(255), Day2 TINYINT(1), Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255),
+  Day4 TINYINT(1), Day4time VARCHAR(255), Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1),
+  Day6time VARCHAR(255), Day7 TINYINT(1), Day7time VARCHAR(255), Description TEXT, DNS TINYINT(1), Enabled TINYINT(1),
+  LastAssetTypescan DATETIME, Minutes INT, Recurring TINYINT(1), report VARCHAR(255), ScanNow TINYINT(1),
+  Servername VARCHAR(255), Type INT, Waittime INT
 );
 CREATE TABLE IF NOT EXISTS tsysassettypeexclude (AssetType INT, Comment TEXT, ServerName VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysassites (NetbiosName VARCHAR(255), Servername VARCHAR(255), Sitename VARCHAR(255));
@@ -440,12 +441,13 @@ CREATE TABLE IF NOT EXISTS tsysdonotscan (AssetName VARCHAR(255), Comment TEXT, 
 CREATE TABLE IF NOT EXISTS tsysipexclude (Comment TEXT, IPaddress VARCHAR(255), Servername VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysiprangecredentials (CredID INT, IPrangeID INT, Priority INT);
 CREATE TABLE IF NOT EXISTS tsysipscanranges (
-  IprangeID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time DATETIME, Day2 TINYINT(1), Day2time DATETIME,
-  Day3 TINYINT(1), Day3time DATETIME, Day4 TINYINT(1), Day4time DATETIME, Day5 TINYINT(1), Day5time DATETIME,
-  Day6 TINYINT(1), Day6time DATETIME, Day7 TINYINT(1), Day7time DATETIME, Description TEXT, DontPing TINYINT(1),
-  Enabled TINYINT(1), Ipend VARCHAR(255), IPIgnoreKnownWindows TINYINT(1), IPIgnoreWindows TINYINT(1),
-  Ipstart VARCHAR(255), LastIPscan DATETIME, Minutes INT, NoSSH TINYINT(1), PingTimeout INT, Recurring TINYINT(1),
-  SavePingedIP TINYINT(1), ScanNow TINYINT(1), Servername VARCHAR(255), SIPPort INT, SSHport INT, Waittime INT
+  IprangeID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
+  Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
+  Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
+  Day7time VARCHAR(255), Description TEXT, DontPing TINYINT(1), Enabled TINYINT(1), Ipend VARCHAR(255),
+  IPIgnoreKnownWindows TINYINT(1), IPIgnoreWindows TINYINT(1), Ipstart VARCHAR(255), LastIPscan DATETIME, Minutes INT,
+  NoSSH TINYINT(1), PingTimeout INT, Recurring TINYINT(1), SavePingedIP TINYINT(1), ScanNow TINYINT(1),
+  Servername VARCHAR(255), SIPPort INT, SSHport INT, Waittime INT
 );
 CREATE TABLE IF NOT EXISTS tsyslogschedule (
   ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Description TEXT, Enabled TINYINT(1), EveryX INT, EveryXvalue INT,
@@ -456,11 +458,11 @@ CREATE TABLE IF NOT EXISTS tsysscanqueue (Scantarget VARCHAR(255), Servername VA
 CREATE TABLE IF NOT EXISTS tsysuniqueipcredentials (CredID INT, IPAddress VARCHAR(255), Priority INT);
 CREATE TABLE IF NOT EXISTS tsysuniquewindowscredentials (AssetUnique VARCHAR(255), CredID INT);
 CREATE TABLE IF NOT EXISTS tsysuserschedule (
-  ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time DATETIME, Day2 TINYINT(1), Day2time DATETIME,
-  Day3 TINYINT(1), Day3time DATETIME, Day4 TINYINT(1), Day4time DATETIME, Day5 TINYINT(1), Day5time DATETIME,
-  Day6 TINYINT(1), Day6time DATETIME, Day7 TINYINT(1), Day7time DATETIME, Description TEXT, Enabled TINYINT(1),
-  ErrorText TEXT, LastScanned DATETIME, Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255),
-  Servername VARCHAR(255)
+  ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
+  Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
+  Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
+  Day7time VARCHAR(255), Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME,
+  Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255), Servername VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyswarrantyqueue (AssetID INT, Queued DATETIME);
 
@@ -474,8 +476,8 @@ CREATE TABLE IF NOT EXISTS tsysdbobjects (DBobjName VARCHAR(255), Query TEXT);
 CREATE TABLE IF NOT EXISTS tsyslabeldocs (type INT);
 CREATE TABLE IF NOT EXISTS tsysreports (
   AlertType TINYINT(1), ChangedBy VARCHAR(255), ExportType INT, LastChanged DATETIME, Mailgroup VARCHAR(255),
-  Overwrite TINYINT(1), Reportquery VARCHAR(255), Reporttitle VARCHAR(255), Sendmail TINYINT(1), SendNow TINYINT(1),
-  Total INT
+  Overwrite TINYINT(1), Reportquery VARCHAR(255), Reporttitle VARCHAR(255), ScheduleId INT, Sendmail TINYINT(1),
+  SendNow TINYINT(1), Total INT
 );
 CREATE TABLE IF NOT EXISTS tsyswebtabcontrols (ColumnID INT, ControlID INT, RowID INT, state TEXT, TabID INT);
 CREATE TABLE IF NOT EXISTS tsyswebtabs (
@@ -496,8 +498,6 @@ INSERT INTO htbllook (customheader, singlebg, colorbg, colorgradient1, colorgrad
   SELECT 0, 0, '', '', '', '', '', '', 0, 0, '', '', '', '' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htbllook);
 INSERT INTO tsyscustomlayout (showloginheader, loginheaderheight, loginheaderimg, loginheadercolor, loginlogo, showloginfooter, loginfooterheight, loginfooterimg, loginfootercolor, loginfootertext, loginfootertextcolor, showloginmessage, loginmessage, loginmessagecolor, loginmessageposition)
   SELECT 0, 0, '', '', '', 0, 0, '', '', '', '', 0, '', '', 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsyscustomlayout);
-INSERT INTO tsysmailconfig (Servername, SMTPServer, SMTPPort, SMTPFROM, SMTPFROMDisplay, SMTPAuthenticate, SMTPSSL, SMTPUsername, SMTPPassword, SendAlertreports, SendEventAlerts, Mailnow, Error, ErrorText)
-  SELECT '', '', 25, '', '', 0, 0, '', '', 0, 0, 0, 0, '' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysmailconfig);
 -- the built-in admin (userid 0: real users have userid > 0, system notes use -1)
 SET SESSION sql_mode = CONCAT(@@SESSION.sql_mode, ',NO_AUTO_VALUE_ON_ZERO');
 INSERT INTO htblusers (userid, userdomain, username, name, language, firstdayofweek)

@@ -99,6 +99,12 @@ namespace TSql
             return new TSqlDataReader(inner.ExecuteReader(behavior));
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) inner.Dispose();
+            base.Dispose(disposing);
+        }
+
         private void Ready()
         {
             inner.CommandType = CommandType.Text;

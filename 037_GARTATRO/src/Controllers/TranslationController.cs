@@ -54,7 +54,7 @@ namespace GARTATRO.Controllers
         /// </summary>
         internal static Dictionary<int, Dictionary<Language, string>> LoadTranslations(string table, string idColumn, string textColumn, int? id = null)
         {
-            string sql = "SELECT " + idColumn + ", [language], " + textColumn + " FROM " + table + (id == null ? "" : " WHERE " + idColumn + " = @id");
+            string sql = "SELECT " + idColumn + ", [language], [" + textColumn + "] FROM " + table + (id == null ? "" : " WHERE " + idColumn + " = @id");
             DataTable rows = Database.ExecuteDataset(sql, true, Database.NewDBParameter("@id", id ?? 0));
             Dictionary<int, Dictionary<Language, string>> translations = new Dictionary<int, Dictionary<Language, string>>();
             foreach (DataRow row in rows.Rows)

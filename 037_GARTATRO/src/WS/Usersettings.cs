@@ -48,7 +48,10 @@ namespace GARTATRO.WS
             hdSettings = (DataTable)context.Application["hdsetup"];
         }
 
-        /// <summary>Stores the posted settings for the user and in the session's user.</summary>
+        /// <summary>
+        /// Stores the posted settings for the user (their htblusers row, found by domain and name,
+        /// and tsysWebUsers) and in the session's user.
+        /// </summary>
         private static void Save(HttpContext context, WebUser user)
         {
             HttpRequest request = context.Request;
@@ -59,12 +62,12 @@ namespace GARTATRO.WS
             }
             if (int.TryParse(request.Form["firstdayoftheweek"], out value))
             {
-                Database.ExecuteNonQuery("UPDATE htblusers SET firstdayofweek = @p1 WHERE userid = @p2", Database.NewDBParameter("@p1", value), Database.NewDBParameter("@p2", user.UserID));
+                Database.ExecuteNonQuery("UPDATE htblusers SET firstdayofweek = @p1 WHERE userdomain = @p2 AND username = @p3", Database.NewDBParameter("@p1", value), Database.NewDBParameter("@p2", user.UserDomain), Database.NewDBParameter("@p3", user.UserName));
                 user.Firstdayofweek = value;
             }
             if (int.TryParse(request.Form["language"], out value))
             {
-                Database.ExecuteNonQuery("UPDATE htblusers SET language = @p1 WHERE userid = @p2", Database.NewDBParameter("@p1", value), Database.NewDBParameter("@p2", user.UserID));
+                Database.ExecuteNonQuery("UPDATE htblusers SET language = @p1 WHERE userdomain = @p2 AND username = @p3", Database.NewDBParameter("@p1", value), Database.NewDBParameter("@p2", user.UserDomain), Database.NewDBParameter("@p3", user.UserName));
                 user.Lang = (Enums.Language)value;
                 user.LanguageCulture = "";
             }
