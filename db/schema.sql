@@ -115,9 +115,10 @@ CREATE TABLE IF NOT EXISTS htblusers (
   userid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), addressLock TINYINT(1), company VARCHAR(255),
   companyLock TINYINT(1), department VARCHAR(255), departmentLock TINYINT(1), description VARCHAR(255),
   descriptionLock TINYINT(1), email VARCHAR(255), emailLock TINYINT(1), fax VARCHAR(255), faxLock TINYINT(1),
-  firstdayofweek INT, img VARCHAR(255), info TEXT, language INT, metrocolor VARCHAR(255), mobile VARCHAR(255),
-  mobileLock TINYINT(1), name VARCHAR(255), nameLock TINYINT(1), password VARCHAR(255), roleid INT,
-  telephone VARCHAR(255), telephoneLock TINYINT(1), upn VARCHAR(255), userdomain VARCHAR(255), username VARCHAR(255)
+  firstdayofweek INT, img VARCHAR(255), info TEXT, language INT DEFAULT 1, metrocolor VARCHAR(255),
+  mobile VARCHAR(255), mobileLock TINYINT(1), name VARCHAR(255), nameLock TINYINT(1), password VARCHAR(255),
+  roleid INT, telephone VARCHAR(255), telephoneLock TINYINT(1), upn VARCHAR(255), userdomain VARCHAR(255),
+  username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS htblzones (
   zoneid INT AUTO_INCREMENT PRIMARY KEY, country VARCHAR(255), dateformat VARCHAR(255), `default` TINYINT(1),
@@ -135,74 +136,9 @@ CREATE TABLE IF NOT EXISTS tsysroles (roleid INT AUTO_INCREMENT PRIMARY KEY, nam
 CREATE TABLE IF NOT EXISTS tsysuseractions (ActionID INT);
 CREATE TABLE IF NOT EXISTS tsyswebroles (AuthID INT);
 CREATE TABLE IF NOT EXISTS tsyswebusers (
-  PageID INT AUTO_INCREMENT PRIMARY KEY, dateformat VARCHAR(255), sortascending TINYINT(1), username VARCHAR(255)
+  PageID INT AUTO_INCREMENT PRIMARY KEY, dateformat VARCHAR(255), sortascending TINYINT(1) DEFAULT 0,
+  username VARCHAR(255)
 );
-
--- knowledgebase
-
-CREATE TABLE IF NOT EXISTS htblknowledgebase (
-  kbid INT AUTO_INCREMENT PRIMARY KEY, altered DATETIME DEFAULT CURRENT_TIMESTAMP, alteredby VARCHAR(255),
-  categoryid INT, createdby VARCHAR(255), message TEXT, name VARCHAR(255), sortorder INT
-);
-CREATE TABLE IF NOT EXISTS htblknowledgebasecategories (categoryid INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(255));
-CREATE TABLE IF NOT EXISTS htblknowledgebasecategorieslang (categoryid INT, language INT, name VARCHAR(255));
-CREATE TABLE IF NOT EXISTS htblknowledgebaselang (kbid INT, language INT, message TEXT, name VARCHAR(255));
-CREATE TABLE IF NOT EXISTS htblnews (newsid INT AUTO_INCREMENT PRIMARY KEY, description TEXT, text TEXT);
-CREATE TABLE IF NOT EXISTS htblnewslang (description TEXT, language INT, newsid INT, text TEXT);
-
--- mail
-
-CREATE TABLE IF NOT EXISTS htblemailaccounts (
-  accountid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), aliases TEXT, archivefolder VARCHAR(255),
-  authenticationincoming TINYINT(1), authenticationoutgoing TINYINT(1), `default` TINYINT(1), displayname VARCHAR(255),
-  emsgincoming VARCHAR(255), emsgoutgoing VARCHAR(255), errorincoming INT, erroroutgoing INT, inboxfolders TEXT,
-  incomingmailserver VARCHAR(255), lasttried DATETIME, noincoming TINYINT(1), nooutgoing TINYINT(1),
-  passwordincoming VARCHAR(255), PasswordKeyHash INT, passwordoutgoing VARCHAR(255), protocol INT,
-  protocoloutgoing INT, serverport INT, SMTPport INT, SMTPserver VARCHAR(255), sslincoming INT, ssloutgoing INT,
-  trashfolder VARCHAR(255), usernameincoming VARCHAR(255), usernameoutgoing VARCHAR(255)
-);
-CREATE TABLE IF NOT EXISTS htblemailaccountslang (accountid INT, displayname VARCHAR(255), language INT);
-CREATE TABLE IF NOT EXISTS htblemailaccountsteams (accountid INT);
-CREATE TABLE IF NOT EXISTS htblemailfilters (filterid INT AUTO_INCREMENT PRIMARY KEY, filter TEXT, type INT);
-CREATE TABLE IF NOT EXISTS htblemailsetup (
-  accepteddomains TEXT, actionlinks TINYINT(1), addnewclient INT, allowkblinks TINYINT(1), cannotaddclient TINYINT(1),
-  cannotaddclienttext TEXT, emailprefix VARCHAR(255), footer TEXT, footertype INT, interfacelinkhostname VARCHAR(255),
-  interfacelinks TINYINT(1), rejectunknownid TINYINT(1), threshold INT, timeout INT
-);
-CREATE TABLE IF NOT EXISTS htblemailtemplates (
-  templateid INT AUTO_INCREMENT PRIMARY KEY, addnotehistory TINYINT(1), enabled TINYINT(1), name VARCHAR(255),
-  outgoing TINYINT(1), replytype INT, subject VARCHAR(255), text TEXT
-);
-CREATE TABLE IF NOT EXISTS htblemailtemplatesattachements (
-  contentid INT, fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), templateid INT
-);
-CREATE TABLE IF NOT EXISTS htblemailtemplateslang (
-  language INT, name VARCHAR(255), subject VARCHAR(255), templateid INT, text TEXT
-);
-CREATE TABLE IF NOT EXISTS htblemailtemplatespriorities (priority INT, templateid INT);
-CREATE TABLE IF NOT EXISTS htblemailtemplatesticketstates (templateid INT, ticketstateid INT);
-CREATE TABLE IF NOT EXISTS htblemailtemplatestickettypes (templateid INT, tickettypeid INT);
-CREATE TABLE IF NOT EXISTS htblfooterattachements (
-  contentid INT, fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), userid INT
-);
-CREATE TABLE IF NOT EXISTS tsysalertschedule (AlertId INT, LastRun DATETIME, ScheduleID INT);
-CREATE TABLE IF NOT EXISTS tsyseventalerts (
-  AlertID INT AUTO_INCREMENT PRIMARY KEY, Alertname VARCHAR(255), enabled TINYINT(1), Mailgroup VARCHAR(255)
-);
-CREATE TABLE IF NOT EXISTS tsyseventfilter (
-  FilterID INT AUTO_INCREMENT PRIMARY KEY, AlertID INT, Compare INT, Comparevalue VARCHAR(255), Operator INT
-);
-CREATE TABLE IF NOT EXISTS tsyseventignore (
-  IgnoreID INT AUTO_INCREMENT PRIMARY KEY, Comment TEXT, Eventcode INT, Sourcename VARCHAR(255)
-);
-CREATE TABLE IF NOT EXISTS tsysmailconfig (
-  Error INT, ErrorText TEXT, LastTried DATETIME, Mailnow TINYINT(1), SendAlertreports TINYINT(1),
-  SendEventAlerts TINYINT(1), Servername VARCHAR(255), SMTPAuthenticate TINYINT(1), SMTPFROM VARCHAR(255),
-  SMTPFROMDisplay VARCHAR(255), SMTPPassword VARCHAR(255), SMTPPasswordKeyHash INT, SMTPPort INT,
-  SMTPServer VARCHAR(255), SMTPSSL INT, SMTPUsername VARCHAR(255)
-);
-CREATE TABLE IF NOT EXISTS tsysmailgroups (MailgroupID INT AUTO_INCREMENT PRIMARY KEY, Mailgroup VARCHAR(255), Members TEXT);
-CREATE TABLE IF NOT EXISTS tsysschedule (ScheduleID INT, ScheduleName VARCHAR(255));
 
 -- helpdesk
 
@@ -470,6 +406,18 @@ CREATE TABLE IF NOT EXISTS tsyswarrantyqueue (AssetID INT, Queued DATETIME);
 
 CREATE TABLE IF NOT EXISTS tsyspackages (PackageName VARCHAR(255));
 
+-- knowledgebase
+
+CREATE TABLE IF NOT EXISTS htblknowledgebase (
+  kbid INT AUTO_INCREMENT PRIMARY KEY, altered DATETIME DEFAULT CURRENT_TIMESTAMP, alteredby VARCHAR(255),
+  categoryid INT, createdby VARCHAR(255), message TEXT, name VARCHAR(255), sortorder INT
+);
+CREATE TABLE IF NOT EXISTS htblknowledgebasecategories (categoryid INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS htblknowledgebasecategorieslang (categoryid INT, language INT, name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS htblknowledgebaselang (kbid INT, language INT, message TEXT, name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS htblnews (newsid INT AUTO_INCREMENT PRIMARY KEY, description TEXT, text TEXT);
+CREATE TABLE IF NOT EXISTS htblnewslang (description TEXT, language INT, newsid INT, text TEXT);
+
 -- reports/dashboard
 
 CREATE TABLE IF NOT EXISTS tsysdbobjects (DBobjName VARCHAR(255), Query TEXT);
@@ -484,6 +432,60 @@ CREATE TABLE IF NOT EXISTS tsyswebtabs (
   TabID INT AUTO_INCREMENT PRIMARY KEY, GlobalTabs TINYINT(1), Helpdesk TINYINT(1), PageID INT, Sortorder INT,
   TabName VARCHAR(255), TemplateID INT
 );
+
+-- mail
+
+CREATE TABLE IF NOT EXISTS htblemailaccounts (
+  accountid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), aliases TEXT, archivefolder VARCHAR(255),
+  authenticationincoming TINYINT(1), authenticationoutgoing TINYINT(1), `default` TINYINT(1), displayname VARCHAR(255),
+  emsgincoming VARCHAR(255), emsgoutgoing VARCHAR(255), errorincoming INT, erroroutgoing INT, inboxfolders TEXT,
+  incomingmailserver VARCHAR(255), lasttried DATETIME, noincoming TINYINT(1), nooutgoing TINYINT(1),
+  passwordincoming VARCHAR(255), PasswordKeyHash INT, passwordoutgoing VARCHAR(255), protocol INT,
+  protocoloutgoing INT, serverport INT, SMTPport INT, SMTPserver VARCHAR(255), sslincoming INT, ssloutgoing INT,
+  trashfolder VARCHAR(255), usernameincoming VARCHAR(255), usernameoutgoing VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS htblemailaccountslang (accountid INT, displayname VARCHAR(255), language INT);
+CREATE TABLE IF NOT EXISTS htblemailaccountsteams (accountid INT);
+CREATE TABLE IF NOT EXISTS htblemailfilters (filterid INT AUTO_INCREMENT PRIMARY KEY, filter TEXT, type INT);
+CREATE TABLE IF NOT EXISTS htblemailsetup (
+  accepteddomains TEXT, actionlinks TINYINT(1), addnewclient INT, allowkblinks TINYINT(1), cannotaddclient TINYINT(1),
+  cannotaddclienttext TEXT, emailprefix VARCHAR(255), footer TEXT, footertype INT, interfacelinkhostname VARCHAR(255),
+  interfacelinks TINYINT(1), rejectunknownid TINYINT(1), threshold INT, timeout INT
+);
+CREATE TABLE IF NOT EXISTS htblemailtemplates (
+  templateid INT AUTO_INCREMENT PRIMARY KEY, addnotehistory TINYINT(1), enabled TINYINT(1), name VARCHAR(255),
+  outgoing TINYINT(1), replytype INT, subject VARCHAR(255), text TEXT
+);
+CREATE TABLE IF NOT EXISTS htblemailtemplatesattachements (
+  contentid INT, fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), templateid INT
+);
+CREATE TABLE IF NOT EXISTS htblemailtemplateslang (
+  language INT, name VARCHAR(255), subject VARCHAR(255), templateid INT, text TEXT
+);
+CREATE TABLE IF NOT EXISTS htblemailtemplatespriorities (priority INT, templateid INT);
+CREATE TABLE IF NOT EXISTS htblemailtemplatesticketstates (templateid INT, ticketstateid INT);
+CREATE TABLE IF NOT EXISTS htblemailtemplatestickettypes (templateid INT, tickettypeid INT);
+CREATE TABLE IF NOT EXISTS htblfooterattachements (
+  contentid INT, fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), userid INT
+);
+CREATE TABLE IF NOT EXISTS tsysalertschedule (AlertId INT, LastRun DATETIME, ScheduleID INT);
+CREATE TABLE IF NOT EXISTS tsyseventalerts (
+  AlertID INT AUTO_INCREMENT PRIMARY KEY, Alertname VARCHAR(255), enabled TINYINT(1), Mailgroup VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tsyseventfilter (
+  FilterID INT AUTO_INCREMENT PRIMARY KEY, AlertID INT, Compare INT, Comparevalue VARCHAR(255), Operator INT
+);
+CREATE TABLE IF NOT EXISTS tsyseventignore (
+  IgnoreID INT AUTO_INCREMENT PRIMARY KEY, Comment TEXT, Eventcode INT, Sourcename VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tsysmailconfig (
+  Error INT, ErrorText TEXT, LastTried DATETIME, Mailnow TINYINT(1), SendAlertreports TINYINT(1),
+  SendEventAlerts TINYINT(1), Servername VARCHAR(255), SMTPAuthenticate TINYINT(1), SMTPFROM VARCHAR(255),
+  SMTPFROMDisplay VARCHAR(255), SMTPPassword VARCHAR(255), SMTPPasswordKeyHash INT, SMTPPort INT,
+  SMTPServer VARCHAR(255), SMTPSSL INT, SMTPUsername VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tsysmailgroups (MailgroupID INT AUTO_INCREMENT PRIMARY KEY, Mailgroup VARCHAR(255), Members TEXT);
+CREATE TABLE IF NOT EXISTS tsysschedule (ScheduleID INT, ScheduleName VARCHAR(255));
 
 -- seed rows: what the program needs to start and sign in
 

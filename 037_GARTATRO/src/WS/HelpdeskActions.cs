@@ -8,9 +8,7 @@ using System.Web.UI;
 using Lucene.Net.Index;
 using Lucene.Net.Store;
 using GARTATRO.Controllers;
-using GARTATRO.Core;
 using GARTATRO.Enums;
-using GARTATRO.Helpers;
 
 namespace GARTATRO.WS
 {
