@@ -44,6 +44,7 @@ $DB -e "CREATE DATABASE IF NOT EXISTS console CHARACTER SET utf8mb4 COLLATE utf8
 if [ "$($DB -N -e "SELECT COUNT(*) FROM information_schema.tables WHERE table_schema='console'")" = "0" ]; then
   $DB console < "$ROOT/db/schema.sql"
 fi
+[ -f "$ROOT/db/procedures.sql" ] && $DB console < "$ROOT/db/procedures.sql"
 
 # The scanning server is a stand-in (stubs/ScanServer).
 nohup python3 "$ROOT/stubs/ScanServer/scanserver.py" "$RUN/db/my.cnf" console "$RUN/scanserver.log" > "$RUN/scanserver.out" 2>&1 &

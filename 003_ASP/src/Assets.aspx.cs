@@ -7,12 +7,14 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using GARTATRO;
+using WS = GARTATRO.WS;
+using Enums = GARTATRO.Enums;
 
 /// <summary>
 /// Asset list page. It loads the filter and lookup data that the markup reads from these public
 /// fields.
 /// </summary>
-public class Assets : NoViewStatePage
+public class Assets : NoViewStatePage, System.Web.SessionState.IRequiresSessionState
 {
     
     public DataTable CustomTypesTable = new DataTable();

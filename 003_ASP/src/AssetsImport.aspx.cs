@@ -9,13 +9,14 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using GARTATRO;
+using Enums = GARTATRO.Enums;
 
 
 /// <summary>
 /// Stores an uploaded asset CSV in session state as parsed rows for a later validation step, and
 /// reports when the file has too many lines.
 /// </summary>
-public class AssetsImport : NoViewStatePage
+public class AssetsImport : NoViewStatePage, System.Web.SessionState.IRequiresSessionState
 {
     protected System.Web.UI.WebControls.TextBox TextbrowseOverlap;
     protected System.Web.UI.HtmlControls.HtmlInputFile FileImportAssets;

@@ -15,9 +15,9 @@ public partial class Widgets_scanstatus : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!User.Current().IsInRole(Enums.Permission.ViewScanstatus) && !User.Current().IsAgent())
+        if (!User.Current().IsInRole(GARTATRO.Enums.Permission.ViewScanstatus) && !User.Current().IsAgent())
         {
-            Response.Redirect("noaccess.aspx?failed=1&permissions=" + WebUser.GetPermissionDescription(Enums.Permission.ViewScanstatus));
+            Response.Redirect("noaccess.aspx?failed=1&permissions=" + WebUser.GetPermissionDescription(GARTATRO.Enums.Permission.ViewScanstatus));
         }
 
         GARTATRO.UI.Css.Add("css/scanstatus.css?v2");
@@ -67,7 +67,7 @@ public partial class Widgets_scanstatus : System.Web.UI.Page
             Barsize = Convert.ToInt32(0.5 + (100 * (1 - (double)Free / Totalsize)));
         }
 
-        if (User.Current().License.Edition == 1)
+        if ((int)User.Current().License.Edition == 1)
         {
             // Licensed asset maximum minus current assets, e.g. 1500 - 400 = 1100, which shows the
             // warning.

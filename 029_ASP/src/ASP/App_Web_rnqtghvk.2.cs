@@ -448,7 +448,7 @@ namespace ASP {
             ((System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("href", "#");
             @__ctrl.ID = "defaultuser";
             ((System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("style", "margin-top: 10px; font-size: 14px; padding: 6px 12px; *padding: 6px 0px; marg" +
-                    "in-left: 15px; color: #333333; margin-top: 10px;");
+                    "in-left: 15px; color: #333333;");
             // The administrator button skips validation, so it works with an empty user name.
             @__ctrl.CausesValidation = false;
             @__ctrl.Click += new System.EventHandler(this.defaultuser_OnClick);

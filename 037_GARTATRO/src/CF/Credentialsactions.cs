@@ -942,7 +942,7 @@ namespace GARTATRO.CF
                 try
                 {
                     var jvaremSerializer = new JavaScriptSerializer();
-                    var array = (Array)jvaremSerializer.Deserialize(current.Request["selected"], Type.GetType("Array"));
+                    var array = (Array)jvaremSerializer.Deserialize(current.Request["selected"], typeof(object[]));
                     string text3 = current.Request.QueryString["id"];
                     int num = 500;
                     if (current.Request["new"] == "1")

@@ -10,9 +10,7 @@ using GARTATRO;
 using System.Web;
 using GARTATRO.CF;
 using System.Data.SqlClient;
-using LS.ALCF;
 using LS.Exceptions;
-using LS.CORE;
 using GARTATRO.Enums;
 
 

@@ -15,7 +15,7 @@ namespace GARTATRO.Controllers
         {
             IDbDataParameter prm = Database.NewDBParameter("@id", id ?? 0);
             DataTable rows = Database.ExecuteDataset("SELECT fieldid, name, labeltext, description, [type] FROM htblcustomfields" + (id == null ? "" : " WHERE fieldid = @id") + " ORDER BY name", true, prm);
-            DataTable values = Database.ExecuteDataset("SELECT fieldvalueid, fieldid, value, color1, color2 FROM htblcustomfieldvalues" + (id == null ? "" : " WHERE fieldid = @id") + " ORDER BY fieldvalueid", true, Database.NewDBParameter("@id", id ?? 0));
+            DataTable values = Database.ExecuteDataset("SELECT fieldvalueid, fieldid, value, color, color2 FROM htblcustomfieldvalues" + (id == null ? "" : " WHERE fieldid = @id") + " ORDER BY fieldvalueid", true, Database.NewDBParameter("@id", id ?? 0));
             var names = TranslationController.LoadTranslations("htblcustomfieldsLang", "fieldid", "name", id);
             var labels = TranslationController.LoadTranslations("htblcustomfieldsLang", "fieldid", "labeltext", id);
             Dictionary<int, HDCustomField> fields = new Dictionary<int, HDCustomField>();
@@ -35,7 +35,7 @@ namespace GARTATRO.Controllers
                 {
                     CustomFieldValueID = Utils.FixDbNull<int>(v["fieldvalueid"]),
                     Name = Utils.FixDbNull<string>(v["value"]) ?? "",
-                    Color1 = Utils.FixDbNull<string>(v["color1"]) ?? "",
+                    Color1 = Utils.FixDbNull<string>(v["color"]) ?? "",
                     Color2 = Utils.FixDbNull<string>(v["color2"]) ?? ""
                 });
                 fields[field.HDCustomFieldID] = field;

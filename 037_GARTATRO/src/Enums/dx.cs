@@ -1013,6 +1013,8 @@ namespace GARTATRO.Enums
         WakeOnLAN = WakeOnLan,
         [Description("Wake On Lan")]
         WakeOnLanAssets = WakeOnLan,
+        [Description("Access Scanning Targets")]
+        ViewScanstatus = AccessScanningTargets,
         [Description("Website Access")]
         WebAccess = WebsiteAccess,
         [Description("Access Configuration")]

@@ -13,10 +13,10 @@ namespace GARTATRO.WS
     public static class FirstRunScan
     {
         /// <summary>
-        /// The requests still open are the rows of tsysscanqueue plus every scan-now flag that the
-        /// scanning server has not taken yet. While a server is up it works on the first of them
-        /// (inprogress) and placeinqueue counts the ones waiting behind it. With action=getdata the
-        /// figures are written as JSON, with the number of assets scanned so far and the last ones.
+        /// inprogress: a scanning server reports scans in process (tblScanqueue). placeinqueue: the
+        /// requests it has not taken yet, the rows of tsysscanqueue plus every scan-now flag still
+        /// set. With action=getdata the figures are written as JSON, with the number of assets
+        /// scanned so far and the last ones.
         /// </summary>
         public static void Load(object sender, EventArgs e, ref bool inprogress, ref int placeinqueue, ref bool serverdown)
         {
@@ -33,8 +33,9 @@ namespace GARTATRO.WS
                     + (SELECT COUNT(*) FROM tsysAdsischedule WHERE ScanNow = 1)
                     + (SELECT COUNT(*) FROM tsysUserSchedule WHERE ScanNow = 1)
                     + (SELECT COUNT(*) FROM tsyslogschedule WHERE ScanNow = 1)"));
-            inprogress = !serverdown && open > 0;
-            placeinqueue = inprogress ? open - 1 : open;
+            int processing = Convert.ToInt32(Database.ExecuteScalar("SELECT ISNULL(SUM(cpuInprocess + IPInprocess), 0) FROM tblScanqueue"));
+            inprogress = processing > 0;
+            placeinqueue = open;
 
             if (context.Request["action"] == "getdata")
             {
@@ -46,7 +47,7 @@ namespace GARTATRO.WS
                 Dictionary<string, object> data = new Dictionary<string, object>();
                 data["serverdown"] = serverdown;
                 data["completed"] = Convert.ToInt32(Database.ExecuteScalar("SELECT COUNT(*) FROM tblAssets"));
-                data["processing"] = inprogress ? 1 : 0;
+                data["processing"] = processing;
                 data["queue"] = placeinqueue;
                 data["lastscans"] = lastscans;
                 context.Response.ContentType = "application/json";
