@@ -50,10 +50,17 @@ fi
 nohup python3 "$ROOT/stubs/ScanServer/scanserver.py" "$RUN/db/my.cnf" console "$RUN/scanserver.log" > "$RUN/scanserver.out" 2>&1 &
 echo $! > "$RUN/scanserver.pid"
 
-# The repo's own .aspx markup, at its virtual paths.
+# The repo's own .aspx markup, at its virtual paths (their code-behind classes are in bin, so the
+# CodeFile attribute, which would make Mono look for the source, is left off).
 while read -r from to; do
-  mkdir -p "$(dirname "$SITE/$to")"; cp "$ROOT/$from" "$SITE/$to"
+  mkdir -p "$(dirname "$SITE/$to")"; sed 's/ CodeFile="[^"]*"//' "$ROOT/$from" > "$SITE/$to"
 done < "$SITE/aspx.map"
+# Master pages exist only as generated classes in bin: Mono needs a file at the virtual path, which
+# inherits the class under a name of its own (Mono would otherwise give its class the same name).
+while read -r path class; do
+  mkdir -p "$(dirname "$SITE/$path")"
+  echo "<%@ Master Inherits=\"$class\" ClassName=\"$(basename "$path" .master)_master_view\" %>" > "$SITE/$path"
+done < "$SITE/masters.map"
 
 # The site: fastcgi-mono-server4 behind nginx.
 cat > "$RUN/nginx.conf" <<CONF

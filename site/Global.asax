@@ -1,1 +1,1 @@
-<%@ Application Inherits="ASP.global_asax" %>
+<%@ Application Inherits="ASP.global_asax" ClassName="console_global" %>
