@@ -13,5 +13,21 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal("OK", Site.Text(response).Trim());
         }
+
+        [Fact]
+        public void CheckReadyReportsCurrentSchemaAndReadyService()
+        {
+            var response = new Site().Get("UpgradeInProgress.aspx?action=checkready");
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Equal("True,True,1", Site.Text(response).Trim());
+        }
+
+        [Fact]
+        public void PageNeedsSignInOnceStarted()
+        {
+            var response = new Site().Get("Upgrade.aspx?action=lastupdatecheck");
+            Assert.Equal(HttpStatusCode.Found, response.StatusCode);
+            Assert.EndsWith("/login.aspx", response.Headers.Location.ToString());
+        }
     }
 }

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 
 
-public partial class Deployment_Default : NoViewStatePage
+public partial class Deployment_Default : NoViewStatePage, System.Web.SessionState.IRequiresSessionState
 {
     public DataRow firstPackage;
     protected void Page_Load(object sender, EventArgs e)

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 
-public partial class deployment_PackageShares : NoViewStatePage
+public partial class deployment_PackageShares : NoViewStatePage, System.Web.SessionState.IRequiresSessionState
 {
     public DataTable IprangeLocations;
     public DataRow PackageShare;

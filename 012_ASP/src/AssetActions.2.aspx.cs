@@ -24,6 +24,12 @@ public partial class AssetActions : System.Web.SessionState.IRequiresSessionStat
     /// <summary>The asset fields (tblAssetCustom) that a mass change may set, besides Custom1 to Custom20.</summary>
     private static readonly string[] ChangeableFields = { "State", "Manufacturer", "Model", "Serialnumber", "Contact", "Location", "Building", "Department", "Branchoffice", "BarCode", "OrderNumber", "PurchaseDate", "Warrantydate", "Comments" };
 
+    /// <summary>The page has no markup file; its path is the one ResolveUrl works from.</summary>
+    public AssetActions()
+    {
+        AppRelativeVirtualPath = "~/AssetActions.aspx";
+    }
+
     protected override void OnLoad(EventArgs e)
     {
         base.OnLoad(e);

@@ -103,11 +103,14 @@ public class hoverasset : NoViewStatePage, System.Web.SessionState.IRequiresSess
             WHERE tblAssetRelations.ChildAssetID = @assetid
             UNION ALL
             SELECT tsysAssetRelationTypes.Name, tsysAssetRelationTypes.RelationTypeIcon16, tblAssetUserRelations.Comments, 1, tblAssetUserRelations.Userdomain,
-                tblAssetUserRelations.Username, tblAssetUserRelations.Userdomain + '\' + tblAssetUserRelations.Username,
+                tblAssetUserRelations.Username, tblAssetUserRelations.Username,
                 CASE WHEN tblADusers.Displayname IS NULL OR tblADusers.Displayname = '' THEN tblAssetUserRelations.Username ELSE tblADusers.Displayname END, '', 0
             FROM tblAssetUserRelations INNER JOIN tsysAssetRelationTypes ON tsysAssetRelationTypes.RelationTypeID = tblAssetUserRelations.Type
                 LEFT OUTER JOIN tblADusers ON tblADusers.Userdomain = tblAssetUserRelations.Userdomain AND tblADusers.Username = tblAssetUserRelations.Username
             WHERE tblAssetUserRelations.AssetID = @assetid", DB.NewDBParameter("@assetid", assetId));
+        foreach (DataRow relation in dsAssetRelations.Rows)
+            if (relation["isuser"].ToString() == "1")
+                relation["fullassetname"] = relation["udom"] + "\\" + relation["uname"];
         assetrelationsdiv.Visible = dsAssetRelations.Rows.Count > 0;
 
         children = Count("SELECT COUNT(*) FROM tblAssetRelations WHERE ParentAssetID = @id AND Type = 14", assetId);
@@ -186,7 +189,7 @@ public class hoverasset : NoViewStatePage, System.Web.SessionState.IRequiresSess
                 INNER JOIN htblagents ON htblagents.agentid = htblticketsubscribers.agentid INNER JOIN htblusers ON htblusers.userid = htblagents.userid
             WHERE htblticketsubscribers.ticketid = @id ORDER BY htblusers.name", DB.NewDBParameter("@id", ticketId));
 
-        DataTable pictures = DB.ExecuteDataset(@"SELECT TOP 4 htblusers.userid, htblusers.name, htblusers.username, htblusers.userdomain, htblusers.img, 0 AS sortorder FROM htblusers
+        DataTable pictures = DB.ExecuteDataset(@"SELECT htblusers.userid, htblusers.name, htblusers.username, htblusers.userdomain, htblusers.img, 0 AS sortorder FROM htblusers
                 INNER JOIN htblticket ON htblticket.fromuserid = htblusers.userid WHERE htblticket.ticketid = @id
             UNION SELECT htblusers.userid, htblusers.name, htblusers.username, htblusers.userdomain, htblusers.img, 1 FROM htblusers
                 INNER JOIN htblticketuserrelation ON htblticketuserrelation.userid = htblusers.userid WHERE htblticketuserrelation.ticketid = @id

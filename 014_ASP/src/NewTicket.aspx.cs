@@ -7,6 +7,8 @@ using GARTATRO;
 using GARTATRO.Models;
 using GARTATRO.Controllers;
 using Newtonsoft.Json;
+using Enums = GARTATRO.Enums;
+using Utils = GARTATRO.Utils;
 
 public partial class helpdesk_NewTicket : System.Web.UI.Page
 {

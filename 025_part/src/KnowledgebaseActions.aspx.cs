@@ -8,12 +8,13 @@ using System.Web.UI.HtmlControls;
 using GARTATRO;
 using GARTATRO.Controllers;
 using GARTATRO.Models;
+using Utils = GARTATRO.Utils;
 
 /// <summary>
 /// This page returns popup fragments chosen by the "action" query value. Only first requests render
 /// anything, and a postback or an unknown action produces an empty body.
 /// </summary>
-public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Page
+public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     protected HtmlForm Form1;
     protected HtmlForm addkbfrm;
@@ -354,9 +355,9 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
         // Uploaded files are stored flat in one folder, named "<article id>_<original file name>".
         // With id "42", the pattern "42_*" matches "42_manual.pdf" but not "420_manual.pdf",
         // because the underscore must come right after the id.
-        if (Directory.Exists(Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\"))
+        if (Directory.Exists(Server.MapPath("~") + "/Knowledgebase/kbfiles/"))
         {
-            var dir_list = new DirectoryInfo(Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\");
+            var dir_list = new DirectoryInfo(Server.MapPath("~") + "/Knowledgebase/kbfiles/");
             var filelist = dir_list.GetFiles(Request["id"] + "_*");
             // This is the length of the id plus one for the underscore, so the Substring calls
             // below strip the prefix. For id "42" it is 3, and "42_manual.pdf" becomes

@@ -12,9 +12,13 @@ using GARTATRO.Controllers;
 using System.Net.Mail;
 using System.IO;
 
-public partial class Knowledgebase
+public partial class Knowledgebase : NoViewStatePage
 {
-    public Dictionary<int, KBCategory> kbcategories { get { return CacheController.GetFromCache(CacheItem.KbCategories); } }
+    // The helpdesk look (htbllook), and how many articles each category lists on the overview.
+    public System.Data.DataRow hdlook { get { return ((System.Data.DataTable)Application["hdlook"]).Rows[0]; } }
+    public int maxkbarticles = 5;
+
+    public Dictionary<int, KBCategory> kbcategories { get { return (Dictionary<int, KBCategory>)CacheController.GetFromCache(CacheItem.KbCategories); } }
 
     public Dictionary<int, KBArticle> kbData { get { if (kbArtClass != null) { return kbArtClass.KBArticles; } return null; } }
     
@@ -44,7 +48,7 @@ public partial class Knowledgebase
                 else
                 {
                     
-                    KBDefDirs = new DirectoryInfo(Server.MapPath("~/") + "KnowledgebaseArticles" + "\\" + kbArtClass.First().Value.Category.KBCatergoryID.ToString() + "\\");             
+                    KBDefDirs = new DirectoryInfo(Server.MapPath("~/") + "Knowledgebase/kbfiles/");             
                     FileInfo[] KBDefFiles = KBDefDirs.GetFiles("*" + Request["kbid"] + "*.*");                                
                     return KBDefFiles;    
                     

@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-public class invalidcertificate : System.Web.UI.Page, IReadOnlySessionState
+public class invalidcertificate : System.Web.UI.Page, IRequiresSessionState
 {
     protected override void FrameworkInitialize()
     {

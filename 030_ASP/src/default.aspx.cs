@@ -9,15 +9,13 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.OleDb;
 using GARTATRO;
-using LS.DBHelpers;
 using GARTATRO.Models;
-using LS.Extranet.Kb;
 using System.Globalization;
 using System.Linq;
 using GARTATRO.Controllers;
 using GARTATRO.Enums;
 
-public class calendar_calendar : LsPage
+public class calendar_calendar : LsPage, System.Web.SessionState.IRequiresSessionState
 {
     /// <summary>
     /// Filled once per page instance and used to build the event type filter rows.
@@ -27,6 +25,7 @@ public class calendar_calendar : LsPage
     bool hasdemotickets = false;
     CalendarEvent currentEvent;
     CalendarReminder currentReminder;
+    System.Data.DataRow hdlook;
 
     protected override void FrameworkInitialize()
     {
@@ -38,9 +37,21 @@ public class calendar_calendar : LsPage
         AddContentTemplate("helpdeskcontent", new CompiledTemplateBuilder(BuildContent));
     }
 
+    protected override void OnPreInit(EventArgs e)
+    {
+        base.OnPreInit(e);
+        helpdesk_helpdesk.PreparePage(this);
+    }
+
     protected override void OnInit(EventArgs e)
     {
         base.OnInit(e);
+        GARTATRO.User.Current().CheckRoleRedirect(Permission.PrivilegedRead);
+        if (!GARTATRO.User.Current().IsAgent())
+        {
+            Response.Redirect(GARTATRO.General.PathPrefix() + "helpdesk/Default.aspx");
+        }
+        hdlook = ((System.Data.DataTable)Context.Application["hdlook"]).Rows[0];
 
         int EventId;
         // TryParse leaves EventId at 0 when "eid" is missing or not a number, so GetEvent is then

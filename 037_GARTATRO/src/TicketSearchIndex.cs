@@ -519,6 +519,14 @@ static class TicketSearchIndex
         return dr;
     }
 
+    /// <summary>
+    /// True when the list holds anything, such as the files of an index folder.
+    /// </summary>
+    internal static bool ok(this string[] items)
+    {
+        return items != null && items.Length > 0;
+    }
+
     internal static Dictionary<String, DataRow> LoadAllTickets()
     {
         // An empty index folder yields an empty result instead of a failed open.

@@ -359,7 +359,7 @@ namespace ASP {
                     // The picture check looks for a file named after the URL-encoded comp value
                     // with .jpg inside assetpictures. When none exists, a type icon is shown
                     // instead.
-                    if (System.IO.File.Exists(Server.MapPath("~/assetpictures/\\" + System.Web.HttpUtility.UrlEncode(Request["comp"])) + ".jpg")) {
+                    if (System.IO.File.Exists(Server.MapPath("~/assetpictures/" + System.Web.HttpUtility.UrlEncode(Request["comp"])) + ".jpg")) {
                         @__w.Write("\r\n            <td width=\"52\"><img src=\"");
                         @__w.Write(GARTATRO.General.PathPrefix());
                         @__w.Write("Thumbnail.aspx?assetid=");

@@ -117,15 +117,25 @@ namespace GARTATRO.Controllers
         }
 
         /// <summary>
-        /// The event info (htblscheduleinfo) with the given id as a reminder; null when unknown
+        /// The event with the given id as the calendar page opens it; null when unknown or deleted
         /// </summary>
-        public static EventReminder GetReminder(int infoId)
+        public static CalendarEvent GetEvent(int eventId)
         {
-            DataTable rows = Database.ExecuteDataset("SELECT * FROM htblscheduleinfo WHERE infoid = @infoid", Database.NewDBParameter("@infoid", infoId));
-            if (rows.Rows.Count == 0)
-                return null;
-            Event ev = GetCachedEvent(Utils.FixDbNull<int>(rows.Rows[0]["scheduleid"]));
-            return ev == null ? null : EventReminderController.CreatEventInfo(rows.Rows[0], ev);
+            Event ev = GetCachedEvent(eventId);
+            return ev == null || ev.Deleted ? null : new CalendarEvent(ev);
+        }
+
+        /// <summary>
+        /// The current user's reminder of the event with the given id (the reid of the reminder
+        /// links); null when the user has none
+        /// </summary>
+        public static EventReminder GetReminder(int eventId)
+        {
+            WebUser user = User.Current();
+            lock (user.Cache_lock)
+            {
+                return user.Cache.EventReminders.FirstOrDefault(r => r.Event.EventID == eventId);
+            }
         }
 
         /// <summary>

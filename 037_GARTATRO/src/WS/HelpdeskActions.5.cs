@@ -488,7 +488,7 @@ namespace GARTATRO.WS
                 if (!int.TryParse(context.Request["tpriority"], out priority) || (!user.IsAgent() && !TicketTypeController.GetCachedTicketType(type).Initialpriority)) priority = (int)setup["defaultpriority"];
                 if (!int.TryParse(context.Request["sourceselect"], out source)) source = 1;
                 int.TryParse(context.Request["agentassign"], out agent);
-                if (!user.IsAgent() || !(user.IsInRole(Permission.CanChangeTicketAgent) || (agent == user.AgentID && user.IsInRole(Permission.CanHaveTicketsAssigned))))
+                if (!user.IsAgent() || !(user.IsInRole(Permission.AssignOtherAgents) || (agent == user.AgentID && user.IsInRole(Permission.AssignToSelf))))
                     agent = 0;
                 // Users pick another user only when the helpdesk allows it.
                 if (!int.TryParse(context.Request["clientconcerning"], out fromuser) || (!user.IsAgent() && !(bool)setup["allowselectotheruser"]))
@@ -502,7 +502,7 @@ namespace GARTATRO.WS
                                         VALUES (@p1, GETDATE(), GETDATE(), @p2, @p3, @p4, @p5, @p6, @p7, 0, 0, '1900-01-01 00:00:00.000', @p8, @p9, 0, 1, @p2)", out ticketid,
                     Database.NewDBParameter("@p1", subject), Database.NewDBParameter("@p2", fromuser), Database.NewDBParameter("@p3", agent > 0 ? (object)agent : DBNull.Value),
                     Database.NewDBParameter("@p4", type), Database.NewDBParameter("@p5", priority), Database.NewDBParameter("@p6", state.StateID), Database.NewDBParameter("@p7", source),
-                    Database.NewDBParameter("@p8", user.IsInRole(Permission.CanSetPersonal) && context.Request["setpersonal"] == "on"),
+                    Database.NewDBParameter("@p8", user.IsInRole(Permission.SetPersonal) && context.Request["setpersonal"] == "on"),
                     Database.NewDBParameter("@p9", user.IsAgent() && context.Request["agentinit"] == "on"));
                 Database.ExecuteNonQuery("INSERT INTO htblticketteam (teamid, ticketid) VALUES (@p1, @p2)", Database.NewDBParameter("@p1", team), Database.NewDBParameter("@p2", ticketid));
                 Database.ExecuteInsert("INSERT INTO htblnotes (ticketid, userid, [date], note, notetype, timeworked) VALUES (@p1, @p2, GETDATE(), @p3, 3, 0)", out noteid,
@@ -518,7 +518,7 @@ namespace GARTATRO.WS
                 if (agent > 0)
                     Database.ExecuteInsert(history, out histid, historyValues(5, agent, DBNull.Value, DBNull.Value));
 
-                if (user.IsAgent() && user.IsInRole(Permission.CanAddSubscribers))
+                if (user.IsAgent() && user.IsInRole(Permission.AlterSubscribers))
                     foreach (string subscriber in (context.Request["subscribers"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         string[] parts = subscriber.Split('|');
