@@ -55,11 +55,10 @@ echo $! > "$RUN/scanserver.pid"
 while read -r from to; do
   mkdir -p "$(dirname "$SITE/$to")"; sed 's/ CodeFile="[^"]*"//' "$ROOT/$from" > "$SITE/$to"
 done < "$SITE/aspx.map"
-# Master pages exist only as generated classes in bin: Mono needs a file at the virtual path, which
-# inherits the class under a name of its own (Mono would otherwise give its class the same name).
+# Master pages exist only as generated classes in bin: a .compiled entry (the site is marked
+# precompiled and updatable, site/PrecompiledApp.config) points Mono at the class for the virtual path.
 while read -r path class; do
-  mkdir -p "$(dirname "$SITE/$path")"
-  echo "<%@ Master Inherits=\"$class\" ClassName=\"$(basename "$path" .master)_master_view\" %>" > "$SITE/$path"
+  echo "<preserve resultType=\"3\" virtualPath=\"/$path\" hash=\"0\" filehash=\"0\" flags=\"110000\" assembly=\"GARTATRO.Web\" type=\"$class\" />" > "$SITE/bin/$(basename "$path").compiled"
 done < "$SITE/masters.map"
 
 # The site: fastcgi-mono-server4 behind nginx.

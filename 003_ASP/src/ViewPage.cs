@@ -31,6 +31,36 @@ public class ViewPage : global::GARTATRO.NoViewStatePage, global::System.Web.Ses
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl mainWidgets;
     
     /// <summary>
+    /// The widgets of the shown tab (TabControlID, ColumnID, RowID, Controlname, Icon, Url), in
+    /// column and row order.
+    /// </summary>
+    public global::System.Data.DataTable widgets;
+    
+    /// <summary>
+    /// Shows the tab asked for as ?tabID= when it is one of the user's tabs (the master's dsTabs),
+    /// else the first of them, with its template and widgets, and the widgets that can be added.
+    /// </summary>
+    protected void Page_Load(object sender, global::System.EventArgs e)
+    {
+        foreach (global::System.Data.DataRow tab in this.Master.dsTabs.Rows)
+        {
+            if (this.tabID == 0 || tab["TabID"].ToString() == this.Request["tabID"]) this.tabID = global::System.Convert.ToInt32(tab["TabID"]);
+        }
+        global::System.Data.DataTable settings = global::GARTATRO.DB.ExecuteDataset("SELECT TemplateID, GlobalTabs FROM tsysWebTabs WHERE TabID = @p1", global::GARTATRO.DB.NewDBParameter("@p1", this.tabID));
+        if (settings.Rows.Count > 0)
+        {
+            this.TemplateID = global::GARTATRO.Utils.FixDbNull<int>(settings.Rows[0]["TemplateID"]);
+            this.isGlobal = global::GARTATRO.Utils.FixDbNull<bool>(settings.Rows[0]["GlobalTabs"]);
+        }
+        this.template.SelectedValue = this.TemplateID.ToString();
+        this.widgets = global::GARTATRO.WS.WidgetHandler.TabWidgets(this.tabID, 0);
+        this.NumberOfWidgets = this.widgets.Rows.Count;
+        this.Loadertext = global::GARTATRO.Tr.Do("Loading", true) + "...";
+        this.listDiv.DataSource = global::GARTATRO.DB.ExecuteDataset("SELECT ControlID, Controlname, Icon FROM tsysWebControls ORDER BY Controlname");
+        this.listDiv.DataBind();
+    }
+    
+    /// <summary>
     /// The Profile, ApplicationInstance and Master properties return the context objects cast to
     /// their concrete types, so a different master or profile type would fail the cast.
     /// </summary>

@@ -12,7 +12,7 @@ using GARTATRO.WS.Exclude;
 
 /// <summary>
 /// The data behind the asset dialogs: what a dialog shows before Render writes it, the lists the
-/// pickers load (getassets, showusers) and the saves. A dialog's form posts back to its own
+/// pickers load (getassets, showusers) and the saves; also the menus' rescans, wol and removelocation. A dialog's form posts back to its own
 /// action; "assetid" names the asset, or the assets separated by commas. A save answers with a
 /// JsReturnObject; a refused upload comes back as the dialog with its error.
 /// </summary>
@@ -34,6 +34,19 @@ public partial class AssetActions : System.Web.SessionState.IRequiresSessionStat
     {
         base.OnLoad(e);
         string action = Request["action"];
+        // The asset menus' actions, sent for the chosen assets.
+        if (action == "rescans" || action == "wol")
+        {
+            GARTATRO.WS.Rescan.Load(this, e);
+            return;
+        }
+        if (action == "removelocation")
+        {
+            GARTATRO.User.Current().CheckRoleRedirect(Permission.EditAssets);
+            foreach (int asset in AssetIDs())
+                DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ChildAssetID = @asset AND Type = 14", DB.NewDBParameter("@asset", asset));
+            return;
+        }
         if (!IsPostBack)
         {
             if (action == "editcomment")
@@ -123,7 +136,7 @@ public partial class AssetActions : System.Web.SessionState.IRequiresSessionStat
     /// <summary>Sends the dialog back with the reason an upload was refused.</summary>
     private void Refuse(string error)
     {
-        Response.Redirect("AssetActions.aspx?action=" + HttpUtility.UrlEncode(Request["action"]) + "&assetid=" + HttpUtility.UrlEncode(Request["assetid"]) + "&error=" + HttpUtility.UrlEncode(error));
+        Response.Redirect(General.PathPrefix() + "AssetActions.aspx?action=" + HttpUtility.UrlEncode(Request["action"]) + "&assetid=" + HttpUtility.UrlEncode(Request["assetid"]) + "&error=" + HttpUtility.UrlEncode(error));
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using GARTATRO;
+using Enums = GARTATRO.Enums;
 using System.Web.SessionState;
 using GARTATRO.WS.Exclude;
 

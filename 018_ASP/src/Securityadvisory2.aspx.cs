@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.XPath;
 using GARTATRO;
-using LS.Data;
 
 public partial class Widgets_securityadvisory : GARTATRO.BaseControl 
 {

@@ -7,6 +7,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using GARTATRO;
+using Enums = GARTATRO.Enums;
+using Widgets = GARTATRO.Widgets;
 
 public partial class Controls_bookmarks : BaseControl
 {

@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.Profile;
 using System.Web.SessionState;
 using GARTATRO;
+using Enums = GARTATRO.Enums;
 
 /// <summary>
 /// Settings page for the monthly-tickets chart widget; the loading itself is delegated to

@@ -119,7 +119,7 @@
                if (Request["kbid"] != null && User.Current().IsAgent() && User.Current().IsInRole(Permission.AddAndModifyKBArticles) && ((Dictionary<int, bool>)Session["kbcategories"])[kbData.First().Value.Category.KBCatergoryID])
             { %>
                 var kbeditlinks = '<a data-id="<%= HttpUtility.HtmlEncode(Request["kbid"]) %>" class="btn" style="font-weight: normal; margin-left: 30px; margin-top: -4px;" href="#" id="editkbarticle"><img src="<%= General.PathPrefix() %>images/edit.png" align="absbottom" width="16" height="16"/>&nbsp;<%= Strings.UCaseFirst(Tr.Do("Edit", true)) %></a>';
-                <% if (CacheController.GetFromCache(CacheItem.Languages).Count() > 1)
+                <% if (((Dictionary<int, LanguageModel>)CacheController.GetFromCache(CacheItem.Languages)).Count() > 1)
                 { %>
                     kbeditlinks += '<a data-id="<%= HttpUtility.HtmlEncode(Request["kbid"]) %>" class="btn" style="font-weight: normal; margin-left: 15px; margin-top: -4px;" href="#" id="editkblang"><img src="<%= General.PathPrefix() %>images/translate.png" align="absbottom" width="16" height="16"/>&nbsp;<%= Strings.UCaseFirst(Tr.Do("Other languages", true)) %></a>';
                 <% } %>

@@ -30,6 +30,7 @@ public class calendar_calendar : LsPage, System.Web.SessionState.IRequiresSessio
     protected override void FrameworkInitialize()
     {
         base.FrameworkInitialize();
+        AppRelativeVirtualPath = "~/Calendar/Default.aspx";
         Title = "";
         MasterPageFile = "~/helpdesk/helpdesk.master";
         InitializeCulture();

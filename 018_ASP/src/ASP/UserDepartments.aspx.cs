@@ -4,6 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.SessionState;
 using GARTATRO;
+using Enums = GARTATRO.Enums;
 using System.Data;
 
 namespace ASP

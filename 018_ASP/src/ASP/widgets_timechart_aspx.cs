@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using GARTATRO;
-using LS.Widgets;
 
 namespace ASP
 {

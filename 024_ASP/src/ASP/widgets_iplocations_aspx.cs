@@ -27,7 +27,7 @@ namespace ASP
             if ((__initialized == false))
             {
                 __stringResource = this.ReadStringResource();
-                __fileDependencies = this.GetWrappedFileDependencies(new object[] {
+                __fileDependencies = this.GetWrappedFileDependencies(new string[] {
                             "~/Widgets/IPLocations.aspx"});
                 __initialized = true;
             }

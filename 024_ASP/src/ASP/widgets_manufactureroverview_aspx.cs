@@ -39,7 +39,6 @@ namespace ASP {
     using System.Web.UI.WebControls;
     
     #line 4 "D:\website\Widgets\ManufacturerOverview.aspx"
-    using Lansweeper;
     
     #line default
     #line hidden

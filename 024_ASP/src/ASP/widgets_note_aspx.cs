@@ -28,7 +28,6 @@ namespace ASP {
     #line hidden
     
     #line 3 "D:\website\Widgets\note.aspx"
-    using Lansweeper;
     
     #line default
     #line hidden

@@ -12,7 +12,6 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.HtmlControls;
-    using System.Data.Linq;
     
     
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]

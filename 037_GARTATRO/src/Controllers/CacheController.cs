@@ -286,9 +286,11 @@ namespace GARTATRO.Controllers
                 return cached.ToDictionary(x => x.Key, x => clone(x.Value));
         }
 
-        // Items stay until replaced or removed: they never expire and are never evicted.
+        // Items stay until replaced or removed: they never expire and are never evicted. (Mono's cache
+        // can't replace a NotRemovable entry in place, so the old one is removed first.)
         private static void Store(string key, object value)
         {
+            HttpRuntime.Cache.Remove(key);
             HttpRuntime.Cache.Insert(key, value, null, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration, CacheItemPriority.NotRemovable, null);
         }
     }

@@ -30,6 +30,8 @@ namespace GARTATRO.WS
                 application["ticketSLAfinals"] = new Dictionary<int, string[]>();
                 application["ticketdescriptions"] = new Dictionary<int, string>();
                 application["Translations"] = new Hashtable();
+                foreach (string name in new[] { "userpictures", "hduserpictures", "metropictures", "ticketSLAfinals", "ticketdescriptions", "ticketmozaiek" })
+                    application["lock_" + name] = new object();
                 application["BuildingIndex"] = false;
                 application["LanguageUpdate"] = string.Empty;
                 application["banner"] = string.Empty;

@@ -145,7 +145,7 @@ namespace GARTATRO.WS
                 parameters[4] = Database.NewDBParameter("@p5", User.Current().UserID);
                 Database.ExecuteInsert(sql, out kbid, parameters);
 
-                String kbFilesPath = context.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\";
+                String kbFilesPath = context.Server.MapPath("~") + "/Knowledgebase/kbfiles/";
                 kbFilesPath = kbFilesPath.Replace("\\\\", "\\");
                 if (!Directory.Exists(kbFilesPath)) { Directory.CreateDirectory(kbFilesPath); }
                 
@@ -268,9 +268,9 @@ namespace GARTATRO.WS
                 Database.ExecuteDataset(sql, parameters);
 
                 //Delete saved files
-                if (Directory.Exists(context.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\"))
+                if (Directory.Exists(context.Server.MapPath("~") + "/Knowledgebase/kbfiles/"))
                 {
-                    DirectoryInfo dir = new DirectoryInfo(context.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\");
+                    DirectoryInfo dir = new DirectoryInfo(context.Server.MapPath("~") + "/Knowledgebase/kbfiles/");
                     FileInfo[] fi = dir.GetFiles(kbid.ToString() + "_*"); 
                     foreach (FileInfo f in fi)
                     {
@@ -337,7 +337,7 @@ namespace GARTATRO.WS
                     }
                 }
 
-                String kbFilesPath = context.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\";
+                String kbFilesPath = context.Server.MapPath("~") + "/Knowledgebase/kbfiles/";
                 kbFilesPath = kbFilesPath.Replace("\\\\", "\\");
                 if (!Directory.Exists(kbFilesPath)) { Directory.CreateDirectory(kbFilesPath); }
 
@@ -539,7 +539,7 @@ namespace GARTATRO.WS
                 foreach (Language l in Enum.GetValues(typeof(Language)))
                 {
                     intext = context.Request["lang" + (int)l + "x"] ?? "";
-                    path = context.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\";
+                    path = context.Server.MapPath("~") + "/Knowledgebase/kbfiles/";
                     path = path.Replace("\\\\", "\\");
                     if (!Directory.Exists(path))
                     {
@@ -644,7 +644,7 @@ namespace GARTATRO.WS
                 {
                     context.Response.AddHeader("Content-Disposition", "attachment; filename=\"" + context.Request["file"] + "\"");
                     context.Response.ContentType = "application/octet-stream";
-                    context.Response.TransmitFile(General.PathPrefix() + "Knowledgebase/kbfiles/" + context.Request["file"]);
+                    context.Response.TransmitFile(context.Server.MapPath(General.PathPrefix() + "Knowledgebase/kbfiles/" + context.Request["file"]));
                     context.Response.Flush();
                 }
             }
@@ -740,10 +740,10 @@ namespace GARTATRO.WS
                 parameters[3] = Database.NewDBParameter("@p4", curSortOrder);
                 Database.ExecuteInsert(sql, out kbid, parameters);
 
-                String kbFilesPath = context.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\";
+                String kbFilesPath = context.Server.MapPath("~") + "/Knowledgebase/kbfiles/";
                 kbFilesPath = kbFilesPath.Replace("\\\\", "\\");
                 if (!Directory.Exists(kbFilesPath)) { Directory.CreateDirectory(kbFilesPath); }
-                String ticketFilesPath = (context.Server.MapPath("~") + "\\helpdesk\\files\\").Replace("\\\\", "\\");
+                String ticketFilesPath = (context.Server.MapPath("~") + "/helpdesk/files/").Replace("\\\\", "\\");
 
                 //Ticket attachments shown inline (encoded links)
                 finaltext = "";
@@ -893,10 +893,10 @@ namespace GARTATRO.WS
                 DataTable ticketAttachments = Database.ExecuteDataset(sql, parameters);
 
                 DataTable hdsetup = (DataTable)context.Application["hdsetup"];
-                attachmentsPath = (bool)hdsetup.Rows[0]["usecustomfolder"] && !String.IsNullOrEmpty(hdsetup.Rows[0]["attachmentsfolder"].ToString()) ? hdsetup.Rows[0]["attachmentsfolder"].ToString() : context.Server.MapPath("~") + "\\helpdesk\\files\\";
+                attachmentsPath = (bool)hdsetup.Rows[0]["usecustomfolder"] && !String.IsNullOrEmpty(hdsetup.Rows[0]["attachmentsfolder"].ToString()) ? hdsetup.Rows[0]["attachmentsfolder"].ToString() : context.Server.MapPath("~") + "/helpdesk/files/";
                 attachmentsPath = attachmentsPath.Replace("\\\\", "\\");
                 if (!Directory.Exists(attachmentsPath)) { Directory.CreateDirectory(attachmentsPath); }
-                if (attachmentsPath[attachmentsPath.Length - 1] != '\\') { attachmentsPath += "\\"; }
+                if (attachmentsPath[attachmentsPath.Length - 1] != '/') { attachmentsPath += "/"; }
 
                 foreach (DataRow attachment in ticketAttachments.Rows)
                 {
@@ -1108,7 +1108,7 @@ namespace GARTATRO.WS
         {
             string desc = System.IO.Path.GetFileName(url);
             string dbpath = System.IO.Path.GetDirectoryName(url);
-            string path = HttpContext.Current.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\";
+            string path = HttpContext.Current.Server.MapPath("~") + "/Knowledgebase/kbfiles/";
             path = path.Replace("\\\\", "\\");
             string sourceFile = System.IO.Path.Combine(dbpath, desc);
             string destFile = System.IO.Path.Combine(path, kbid + "_" + desc);
@@ -1121,7 +1121,7 @@ namespace GARTATRO.WS
         private static string GetKbFilePath(string folder, string name)
         {
             string baseFolder = System.IO.Path.GetFullPath(folder);
-            if (!baseFolder.EndsWith("\\")) { baseFolder += "\\"; }
+            if (!baseFolder.EndsWith("/")) { baseFolder += "/"; }
             string fullPath = System.IO.Path.GetFullPath(baseFolder + name);
             if (!fullPath.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
             {

@@ -6,9 +6,9 @@ using GARTATRO.Enums;
 namespace GARTATRO.WS
 {
     /// <summary>
-    /// Rescan.aspx: asks the scanning server to scan assets again, or to wake them (Wake on LAN),
-    /// by leaving one request per asset in its queue (tsysscanqueue), where the server takes it.
-    /// Nothing is sent from here to the assets themselves.
+    /// Rescan.aspx (and AssetActions.aspx?action=rescans or wol): asks the scanning server to scan
+    /// assets again, or to wake them (Wake on LAN), by leaving one request per asset in its queue
+    /// (tsysscanqueue), where the server takes it. Nothing is sent from here to the assets themselves.
     /// </summary>
     public static class Rescan
     {
@@ -19,15 +19,15 @@ namespace GARTATRO.WS
         public const int WakeAsset = 5;
 
         /// <summary>
-        /// "scantarget" (or "assetid") names the assets by AssetID, separated by commas; "type=5" or
-        /// "wol=1" asks for Wake on LAN. The request goes to "scanserver", else to the server that
-        /// scans the asset, else to the first one registered. Writes what was queued.
+        /// "scantarget" (or "assetid") names the assets by AssetID, separated by commas; "type=5",
+        /// "wol=1" or "action=wol" asks for Wake on LAN. The request goes to "scanserver", else to
+        /// the server that scans the asset, else to the first one registered. Writes what was queued.
         /// </summary>
         public static void Load(object sender, EventArgs e)
         {
             HttpContext context = HttpContext.Current;
             WebUser user = User.Current();
-            bool wake = context.Request["type"] == WakeAsset.ToString() || context.Request["wol"] == "1";
+            bool wake = context.Request["type"] == WakeAsset.ToString() || context.Request["wol"] == "1" || context.Request["action"] == "wol";
             if (!user.IsInRole(wake ? Permission.WakeOnLAN : Permission.RescanSingleComputers))
             {
                 context.Response.Write(HttpUtility.HtmlEncode(wake ? "You are not allowed to wake assets." : "You are not allowed to rescan assets."));

@@ -25,7 +25,7 @@ namespace GARTATRO.WS
             int added = 0;
             if (!string.IsNullOrEmpty(context.Request["ID"]))
             {
-                if (!CanChange(tabID, js, context)) return;
+                if (Refused(tabID, context)) return;
                 int column = int.Parse(context.Request["column"]);
                 object last = DB.ExecuteScalar("SELECT MAX(RowID) FROM tsysWebTabControls WHERE TabID = @p1 AND ColumnID = @p2", DB.NewDBParameter("@p1", tabID), DB.NewDBParameter("@p2", column));
                 DB.ExecuteInsert("INSERT INTO tsysWebTabControls (TabID, ControlID, RowID, ColumnID, state) VALUES (@p1, @p2, @p3, @p4, '')", out added,
@@ -66,7 +66,7 @@ namespace GARTATRO.WS
         {
             JsReturnObject js = new JsReturnObject();
             int tabID = int.Parse(context.Request["tabID"]);
-            if (!CanChange(tabID, js, context)) return;
+            if (Refused(tabID, context)) return;
             int column = int.Parse(context.Request["column"]);
             int row = 1;
             foreach (string id in (context.Request["order"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
@@ -83,14 +83,14 @@ namespace GARTATRO.WS
             JsReturnObject js = new JsReturnObject();
             int id = int.Parse(context.Request["ID"]);
             object tabID = DB.ExecuteScalar("SELECT TabID FROM tsysWebTabControls WHERE TabControlID = @p1", DB.NewDBParameter("@p1", id));
-            if (!CanChange(Utils.FixDbNull<int>(tabID), js, context)) return;
+            if (Refused(Utils.FixDbNull<int>(tabID), context)) return;
             DB.ExecuteNonQuery("DELETE FROM tsysWebTabControls WHERE TabControlID = @p1", DB.NewDBParameter("@p1", id));
             context.Response.Write(js.GetJson());
         }
 
         /// <summary>
-        /// Adds a tab named name after the user's last tab, with the default template. Only an
-        /// administrator may make it global (global=true). Emsg is the new TabID.
+        /// Adds a tab named name after the user's last tab, with the default template. Only a user
+        /// who may alter global tabs can make it global (global=true). Emsg is the new TabID.
         /// </summary>
         public static void AddTabs(HttpContext context)
         {
@@ -105,7 +105,7 @@ namespace GARTATRO.WS
             }
             else
             {
-                bool global = (context.Request["global"] == "true" || context.Request["global"] == "on" || context.Request["global"] == "1") && user.IsInRole(Enums.Permission.Administrator);
+                bool global = (context.Request["global"] == "true" || context.Request["global"] == "on" || context.Request["global"] == "1") && user.IsInRole(Enums.Permission.GlobalTabs);
                 object last = DB.ExecuteScalar("SELECT MAX(Sortorder) FROM tsysWebTabs WHERE PageID = @p1 AND (Helpdesk <> 1 OR Helpdesk IS NULL)", DB.NewDBParameter("@p1", user.PageID));
                 int tabID;
                 DB.ExecuteInsert("INSERT INTO tsysWebTabs (TabName, PageID, TemplateID, Sortorder, GlobalTabs) VALUES (@p1, @p2, 6, @p3, @p4)", out tabID,
@@ -121,7 +121,7 @@ namespace GARTATRO.WS
             JsReturnObject js = new JsReturnObject();
             int tabID = int.Parse(context.Request["tabID"]);
             int template = int.Parse(context.Request["template"]);
-            if (!CanChange(tabID, js, context)) return;
+            if (Refused(tabID, context)) return;
             if (template >= 1 && template <= 8)
             {
                 DB.ExecuteNonQuery("UPDATE tsysWebTabs SET TemplateID = @p1 WHERE TabID = @p2", DB.NewDBParameter("@p1", template), DB.NewDBParameter("@p2", tabID));
@@ -134,7 +134,7 @@ namespace GARTATRO.WS
         {
             JsReturnObject js = new JsReturnObject();
             int tabID = int.Parse(context.Request["tabID"]);
-            if (!CanChange(tabID, js, context)) return;
+            if (Refused(tabID, context)) return;
             if (DB.ExecuteNonQuery("DELETE FROM tsysWebTabs WHERE TabID = @p1 AND (Helpdesk <> 1 OR Helpdesk IS NULL)", DB.NewDBParameter("@p1", tabID)) > 0)
             {
                 DB.ExecuteNonQuery("DELETE FROM tsysWebTabControls WHERE TabID = @p1", DB.NewDBParameter("@p1", tabID));
@@ -150,10 +150,9 @@ namespace GARTATRO.WS
             foreach (string id in (context.Request["order"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 int tabID = int.Parse(id);
-                if (!CanChange(tabID, js, null)) continue;
+                if (!CanChange(tabID)) continue;
                 DB.ExecuteNonQuery("UPDATE tsysWebTabs SET Sortorder = @p1 WHERE TabID = @p2", DB.NewDBParameter("@p1", sortorder++), DB.NewDBParameter("@p2", tabID));
             }
-            js.Error = false;
             context.Response.Write(js.GetJson());
         }
 
@@ -164,19 +163,23 @@ namespace GARTATRO.WS
             return tab.Rows.Count == 0 ? null : tab.Rows[0];
         }
 
-        /// <summary>
-        /// Whether the user may change the tab: one of their own page, or a global tab for an
-        /// administrator. If not, the error goes out as the answer (when context is given).
-        /// </summary>
-        private static bool CanChange(int tabID, JsReturnObject js, HttpContext context)
+        /// <summary>Whether the user may change the tab: one of their own page, or a global tab for a user who may alter global tabs.</summary>
+        private static bool CanChange(int tabID)
         {
             DataRow tab = TabOf(tabID);
-            if (tab != null && (Utils.FixDbNull<bool>(tab["GlobalTabs"]) ? User.Current().IsInRole(Enums.Permission.Administrator) : Utils.FixDbNull<int>(tab["PageID"]) == User.Current().PageID)) return true;
+            return tab != null && (Utils.FixDbNull<bool>(tab["GlobalTabs"]) ? User.Current().IsInRole(Enums.Permission.GlobalTabs) : Utils.FixDbNull<int>(tab["PageID"]) == User.Current().PageID);
+        }
+
+        /// <summary>True, with the error sent as the answer, when the user may not change the tab.</summary>
+        private static bool Refused(int tabID, HttpContext context)
+        {
+            if (CanChange(tabID)) return false;
+            JsReturnObject js = new JsReturnObject();
             js.Error = true;
             js.ErrorType = "known";
             js.Emsg = Tr.Do("You cannot change this tab");
-            if (context != null) context.Response.Write(js.GetJson());
-            return false;
+            context.Response.Write(js.GetJson());
+            return true;
         }
     }
 }
