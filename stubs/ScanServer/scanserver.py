@@ -1,8 +1,8 @@
 #!/usr/bin/env python3
 """Stand-in for the scanning server (a server that scans and deploys to other machines, which is not
 rebuilt here). It registers itself in tsysASServers, answers on its listen port so that the console
-finds the service up, and takes the scan requests the console leaves in the database (ScanNow flags):
-it records each one in its log and clears the flag. Nothing is sent to any other address."""
+finds the service up, and takes the scan requests the console leaves in the database (ScanNow flags and
+tsysscanqueue rows): it records each one in its log and clears it. Nothing is sent to any other address."""
 import os, socket, subprocess, sys, threading, time
 
 NAME = os.environ.get('SCANSERVER_NAME', 'localhost')
@@ -40,6 +40,9 @@ def take_requests():
         for row in sql("SELECT * FROM `%s` WHERE `%s` = 1" % (table, column)):
             log('scan requested: %s %s' % (table, ' | '.join(row)))
         sql("UPDATE `%s` SET `%s` = 0 WHERE `%s` = 1" % (table, column, column))
+    for row in sql("SELECT Scantarget, Type FROM tsysscanqueue WHERE Servername = '%s'" % NAME):
+        log('queued scan taken: target %s type %s' % tuple(row))
+    sql("DELETE FROM tsysscanqueue WHERE Servername = '%s'" % NAME)
 
 
 sql("INSERT INTO tsysASServers (Servername, Version, Listenport) VALUES ('%s', '1.0', %d) "
