@@ -76,6 +76,7 @@ http {
   server {
     listen 127.0.0.1:$PORT;
     root $SITE;
+    location /App_Data { deny all; }
     location / {
       fastcgi_pass 127.0.0.1:$FCGI_PORT;
       include /etc/nginx/fastcgi_params;

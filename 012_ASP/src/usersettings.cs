@@ -4,7 +4,7 @@ using System.Web;
 using System.Collections.Generic;
 
 
-public partial class usersettings : GARTATRO.NoViewStatePage, System.Web.SessionState.IRequiresSessionState
+public partial class usersettings : GARTATRO.NoViewStatePage
 {
     public DataTable agconf = new DataTable();
     public string dateformat;

@@ -13,7 +13,7 @@ using GARTATRO.WS.Exclude;
 /// Code-behind of helpdesk/Default.aspx. Users get the portal (their open and closed tickets,
 /// their tickets by type, the latest articles); agents get the helpdesk tab of their dashboard.
 /// </summary>
-public class helpdesk_Default : System.Web.UI.Page
+public class helpdesk_Default : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     protected HtmlGenericControl body;
     protected HtmlGenericControl mainWidgets;

@@ -7,13 +7,19 @@ using GARTATRO.WS;
 /// The data of the new ticket form: the asset (aid) and the user (uid) it starts with. The form
 /// posts back here, and the ticket is made (WS.HelpdeskActions.AddTicket).
 /// </summary>
-public partial class helpdesk_NewTicket
+public partial class helpdesk_NewTicket : System.Web.SessionState.IRequiresSessionState
 {
     // The asset the ticket is about (AssetID, AssetName, Domain, AssetTypeIcon10), or no row
     public DataTable asset = new DataTable();
     // The user the ticket is for (userid, userdomain, username, name), or no row
     public DataTable foruser = new DataTable();
     public bool rendercustomheader;
+
+    public helpdesk_NewTicket()
+    {
+        // The page has no markup file, so its path (which ResolveUrl works from) is set here.
+        AppRelativeVirtualPath = "~/helpdesk/NewTicket.aspx";
+    }
 
     protected void Page_PreInit(object sender, EventArgs e)
     {

@@ -13,7 +13,7 @@ using GARTATRO.WS.Exclude;
 /// (cl, c) tabs, and lists the first page of the selected tab's tickets. Users have one tab, of
 /// their own tickets, which tst (1 closed, -1 open) and type narrow.
 /// </summary>
-public class helpdesk_Tickets : System.Web.UI.Page
+public class helpdesk_Tickets : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     // The selected filter tab and its key
     public DataRow startfilter;

@@ -164,4 +164,8 @@
 
         $(json.AddedRows).each(function() {
             //rep_
-            var row = $("#drbox<%= TabControlID %>
+            var row = $("#drbox<%= TabControlID %> #rep_" + this[0]);
+            row.find("span.lg").text("(" + this[1] + ")");
+        });
+    });
+</script>

@@ -7,7 +7,7 @@ using GARTATRO;
 /// The web note widget: a text kept in the widget's state (&lt;note&gt;). The page's script posts
 /// the form a moment after the user stops typing, and the posted text is stored.
 /// </summary>
-public class Controls_note : BaseControl
+public class Controls_note : BaseControl, System.Web.SessionState.IReadOnlySessionState
 {
     protected TextBox txtnote;
     protected HtmlForm WidgetForm;

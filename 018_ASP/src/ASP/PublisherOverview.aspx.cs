@@ -15,7 +15,7 @@ namespace ASP
     /// Widget listing software publishers with their install totals, each linking to that
     /// publisher's software report.
     /// </summary>
-    public class widgets_publisheroverview_aspx : System.Web.UI.Page
+    public class widgets_publisheroverview_aspx : System.Web.UI.Page, System.Web.SessionState.IReadOnlySessionState
     {
         protected void Page_Load(object sender, EventArgs e)
         {

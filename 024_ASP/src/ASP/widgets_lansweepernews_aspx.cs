@@ -459,7 +459,7 @@ namespace ASP {
 /// Code-behind of the news widget: the feed it reads (MyUrl, the NewsFeed setting, which points
 /// at a feed on this machine) and how many items it shows (MyCount, the widget's count setting).
 /// </summary>
-public class Controls_lansweepernews : GARTATRO.BaseControl
+public class Controls_lansweepernews : GARTATRO.BaseControl, System.Web.SessionState.IReadOnlySessionState
 {
     protected System.Web.UI.HtmlControls.HtmlForm WidgetForm;
     public string MyUrl = System.Configuration.ConfigurationManager.AppSettings["NewsFeed"] ?? "";

@@ -22,6 +22,9 @@ namespace GARTATRO.WS
             try
             {
                 CacheController.SetCacheItem(CacheItem.WebUsers, new Dictionary<string, WebUser>());
+                CacheController.SetCacheItem(CacheItem.LoginReturn, new Dictionary<string, string>());
+                CacheController.GetFromCache(CacheItem.ScanningMenuReports_lock);
+                application["showrolechange"] = false;
                 application["runningSessions"] = new Dictionary<string, WebUser>();
                 application["UserThumbnailVersions"] = new Dictionary<string, int>();
                 application["AssetThumbnailVersions"] = new Dictionary<int, int>();
