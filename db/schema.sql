@@ -1,34 +1,65 @@
 -- Database schema of the console (MariaDB 10.11, lower_case_table_names=1, utf8mb4_general_ci).
 -- Every table and column the program's SQL names, in plain form; seed rows at the end.
--- Stored procedures the reports call (web50*) are not in this file.
+-- The stored procedures (web40*, web50*) are in procedures.sql, which is loaded after this file.
 SET NAMES utf8mb4 COLLATE utf8mb4_general_ci;
 ALTER DATABASE CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
 
 -- assets
 
-CREATE TABLE IF NOT EXISTS tblassetcustom (AssetID INT, dmidecodeerror TINYINT(1), State INT);
+CREATE TABLE IF NOT EXISTS tblassetcomments (
+  CommentID INT AUTO_INCREMENT PRIMARY KEY, AddedBy VARCHAR(255), AddedDate DATETIME, AssetID INT, Comment TEXT
+);
+CREATE TABLE IF NOT EXISTS tblassetcustom (
+  AssetID INT, State INT, Manufacturer VARCHAR(255), Model VARCHAR(255), Serialnumber VARCHAR(255),
+  Contact VARCHAR(255), Location VARCHAR(255), Building VARCHAR(255), Department VARCHAR(255),
+  Branchoffice VARCHAR(255), BarCode VARCHAR(255), OrderNumber VARCHAR(255), PurchaseDate DATETIME,
+  Warrantydate DATETIME, Comments TEXT, dmidecodeerror TINYINT(1), Custom1 VARCHAR(255), Custom2 VARCHAR(255),
+  Custom3 VARCHAR(255), Custom4 VARCHAR(255), Custom5 VARCHAR(255), Custom6 VARCHAR(255), Custom7 VARCHAR(255),
+  Custom8 VARCHAR(255), Custom9 VARCHAR(255), Custom10 VARCHAR(255), Custom11 VARCHAR(255), Custom12 VARCHAR(255),
+  Custom13 VARCHAR(255), Custom14 VARCHAR(255), Custom15 VARCHAR(255), Custom16 VARCHAR(255), Custom17 VARCHAR(255),
+  Custom18 VARCHAR(255), Custom19 VARCHAR(255), Custom20 VARCHAR(255), ContactLock TINYINT(1), LastFullbackup DATETIME,
+  LastFullimage DATETIME, LastPatched DATETIME, LocationLock TINYINT(1), LockSystemSKU VARCHAR(255),
+  ManufacturerLock TINYINT(1), ModelLock TINYINT(1), PurchaseDateLock TINYINT(1), SerialnumberLock TINYINT(1),
+  SystemSKU VARCHAR(255), WarrantyDateLock TINYINT(1)
+);
+CREATE TABLE IF NOT EXISTS tblassetdocs (
+  DocID INT AUTO_INCREMENT PRIMARY KEY, AddedBy VARCHAR(255), AddedDate DATETIME, AssetID INT, Filename VARCHAR(255),
+  Name VARCHAR(255)
+);
 CREATE TABLE IF NOT EXISTS tblassetgrouplink (AssetGroupID INT, AssetID INT);
 CREATE TABLE IF NOT EXISTS tblassetgroups (
   AssetGroupID INT AUTO_INCREMENT PRIMARY KEY, AssetGroup VARCHAR(255), Builtin TINYINT(1), Dynamic TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS tblassetrelations (
-  RelationID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, ChildAssetID INT, KeyField VARCHAR(255), ParentAssetID INT,
-  posX INT, posY INT, rootasset TINYINT(1), Type INT
+  RelationID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, ChildAssetID INT, Comments TEXT, KeyField VARCHAR(255),
+  ParentAssetID INT, posX INT, posY INT, rootasset TINYINT(1), StartDate DATETIME, Type INT
 );
 CREATE TABLE IF NOT EXISTS tblassets (
-  AssetID INT AUTO_INCREMENT PRIMARY KEY, AssetName VARCHAR(255), Assettype INT, Description VARCHAR(255),
-  DisplayName VARCHAR(255), Domain VARCHAR(255), Icon VARCHAR(255), IPAddress VARCHAR(255),
-  IPaddressString VARCHAR(255), Lastseen DATETIME, LocationID INT, Name VARCHAR(255), OScode VARCHAR(255), SP INT,
-  State INT, Userdomain VARCHAR(255), Username VARCHAR(255)
+  AssetID INT AUTO_INCREMENT PRIMARY KEY, AssetName VARCHAR(255), AssetNameLock TINYINT(1), Assettype INT,
+  AssettypeLock TINYINT(1), AssetUnique VARCHAR(255), Description VARCHAR(255), DescriptionLock TINYINT(1),
+  DisplayName VARCHAR(255), DNSName VARCHAR(255), Domain VARCHAR(255), Firstseen DATETIME, FQDN VARCHAR(255),
+  Ftpheader VARCHAR(255), Httpserver VARCHAR(255), Httpsserver VARCHAR(255), Httptitle VARCHAR(255), Icon VARCHAR(255),
+  IPAddress VARCHAR(255), IPaddressString VARCHAR(255), Lastseen DATETIME, Lasttried DATETIME, LocationID INT,
+  Mac VARCHAR(255), ManualMAC VARCHAR(255), Memory INT, Name VARCHAR(255), NrProcessors INT, OScode VARCHAR(255),
+  PreventCleanup TINYINT(1), Printedpages INT, Printerstatus VARCHAR(255), Processor VARCHAR(255),
+  Scanserver VARCHAR(255), Smtpheader VARCHAR(255), Snmpoid VARCHAR(255), SP INT, Sshserver VARCHAR(255), State INT,
+  Uptime BIGINT, Userdomain VARCHAR(255), Username VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblassetuserrelations (AssetID INT, Type INT, Userdomain VARCHAR(255), Username VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblassetuserrelations (
+  RelationID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, Comments TEXT, StartDate DATETIME, Type INT,
+  Userdomain VARCHAR(255), Username VARCHAR(255)
+);
 CREATE TABLE IF NOT EXISTS tblautorunhist (
   Action INT, AssetID INT, AutorunUNI INT, Lastchanged DATETIME, Trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblautorununi (AutorunUNI INT, Caption VARCHAR(255), Command VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblclients (AssetType INT, clientname VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblcomputers (AssetID INT, Assetname VARCHAR(255), Compimage VARCHAR(255), FQDN VARCHAR(255));
-CREATE TABLE IF NOT EXISTS tblcplogoninfo (AssetID INT, Domain VARCHAR(255), Username VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblcomputersystem (
+  AssetID INT, Domain VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Model VARCHAR(255),
+  NumberOfProcessors INT, PrimaryOwnerName VARCHAR(255), SystemType VARCHAR(255), TotalPhysicalMemory BIGINT
+);
+CREATE TABLE IF NOT EXISTS tblcplogoninfo (AssetID INT, Domain VARCHAR(255), Logontime DATETIME, Username VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblgroupshist (Action INT, GroupID INT, Lastchanged DATETIME, Trackercode VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblgroupuni (GroupID INT, Name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblhistory (
@@ -51,11 +82,19 @@ CREATE TABLE IF NOT EXISTS tblieextensionshist (
   trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllicenses_online (Nr_assets INT);
+CREATE TABLE IF NOT EXISTS tbllinuxsystem (
+  AssetID INT, Hostname VARCHAR(255), KernelName VARCHAR(255), KernelRelease VARCHAR(255), KernelVersion VARCHAR(255),
+  Lastchanged DATETIME, OSRelease VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacosinfo (AssetID INT, SystemVersion VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblmonitorhist (
   Action INT, AssetID INT, Lastchanged DATETIME, MonitorManufacturer VARCHAR(255), MonitorModel VARCHAR(255),
   trackercode VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblntlog (Eventcode INT, EventlogID INT, Eventtype INT, MessageID INT, SourcenameID INT);
+CREATE TABLE IF NOT EXISTS tblntlog (
+  AssetID INT, Eventcode INT, EventlogID INT, Eventtype INT, Logfile VARCHAR(255), Loguser VARCHAR(255), MessageID INT,
+  SourcenameID INT, TimeGenerated DATETIME
+);
 CREATE TABLE IF NOT EXISTS tblntlogmessage (Message TEXT, MessageID INT);
 CREATE TABLE IF NOT EXISTS tblntlogsource (Sourcename VARCHAR(255), SourcenameID INT);
 CREATE TABLE IF NOT EXISTS tblphysicalmemoryarrayhist (
@@ -68,32 +107,404 @@ CREATE TABLE IF NOT EXISTS tblphysicalmemoryhist (
 CREATE TABLE IF NOT EXISTS tblproperties (scanname VARCHAR(255), Value TEXT);
 CREATE TABLE IF NOT EXISTS tblquickfixengineeringhist (Action INT, AssetID INT, QFEID INT, Trackercode VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblquickfixengineeringuni (Description VARCHAR(255), HotFixID VARCHAR(255), QFEID INT);
-CREATE TABLE IF NOT EXISTS tblscanqueue (servername VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblscanqueue (
+  cpuInprocess INT NOT NULL DEFAULT 0, inqueue INT NOT NULL DEFAULT 0, IPInprocess INT NOT NULL DEFAULT 0,
+  servername VARCHAR(255)
+);
 CREATE TABLE IF NOT EXISTS tblshareshist (
   Action INT, AssetID INT, Lastchanged DATETIME, ShareUniqueID INT, Trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblsharesuni (Caption VARCHAR(255), Name VARCHAR(255), Path VARCHAR(255), ShareUniqueID INT, Type INT);
 CREATE TABLE IF NOT EXISTS tblsoftwarehist (
-  Action INT, AssetID INT, Installdate DATETIME, softid INT, softwareVersion VARCHAR(255), Trackercode VARCHAR(255)
+  Action INT, AssetID INT, Installdate DATETIME, Lastchanged DATETIME, softid INT, softwareVersion VARCHAR(255),
+  Trackercode VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblsoftwareuni (SoftID INT, softwarename VARCHAR(255), SoftwarePublisher VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblsoftwareuni (
+  Approved INT DEFAULT 0, SoftID INT, softwarename VARCHAR(255), SoftwarePublisher VARCHAR(255)
+);
 CREATE TABLE IF NOT EXISTS tblstate (State INT, Statename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblusersingrouphist (
   Action INT, AssetID INT, Domainname VARCHAR(255), Groupname VARCHAR(255), Lastchanged DATETIME,
   trackercode VARCHAR(255), Username VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblwarranty (AssetId INT, LastWarrantySuccess DATETIME);
+CREATE TABLE IF NOT EXISTS tblwarranty (
+  AssetID INT, LastWarrantySuccess DATETIME, PurchaseCountry VARCHAR(255), Shipdate DATETIME
+);
 CREATE TABLE IF NOT EXISTS tblwindowsactivation (AssetID INT, Dateseen DATETIME);
+CREATE TABLE IF NOT EXISTS tsysassetactions (
+  ActionID INT AUTO_INCREMENT PRIMARY KEY, Action TEXT, Advanced TINYINT(1), Confirmation VARCHAR(255),
+  Description TEXT, Icon VARCHAR(255), IsHyperlink TINYINT(1), Sortorder INT
+);
 CREATE TABLE IF NOT EXISTS tsysassetrelationtypes (
   Name VARCHAR(255), RelationTypeIcon10 VARCHAR(255), RelationTypeIcon16 VARCHAR(255), RelationTypeID INT,
   ReverseName VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysassettypes (
-  AssetType INT, AssetTypeIcon10 VARCHAR(255), AssetTypeIcon16 VARCHAR(255), AssetTypename VARCHAR(255)
+  AssetType INT, AssetTypeIcon10 VARCHAR(255), AssetTypeIcon16 VARCHAR(255), AssetTypeIcon48 VARCHAR(255),
+  AssetTypename VARCHAR(255)
 );
+CREATE TABLE IF NOT EXISTS tsysiftypes (IfType INT, IfTypename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysiplocations (IPLocation VARCHAR(255), LocationID INT);
 CREATE TABLE IF NOT EXISTS tsysos (Image VARCHAR(255), OScode VARCHAR(255), OSname VARCHAR(255), Sortorder INT);
 CREATE TABLE IF NOT EXISTS tsyssqllicensetypes (LicenseType VARCHAR(255), LicenseTypeName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsysvendors (AssetLink VARCHAR(255), Logo VARCHAR(255), Vendor VARCHAR(255));
+
+-- inventory (what the scans find, read by the stored procedures)
+
+CREATE TABLE IF NOT EXISTS tbladcomputers (
+  AssetID INT, Comment TEXT, Company VARCHAR(255), Description TEXT, Location VARCHAR(255), OU VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbladmembership (ADGroupID INT, Userdomain VARCHAR(255), Username VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblantivirus (
+  AssetID INT, DisplayName VARCHAR(255), Lastchanged DATETIME, onAccessScanningEnabled TINYINT(1),
+  productUpToDate TINYINT(1)
+);
+CREATE TABLE IF NOT EXISTS tblautorun (AssetID INT, AutorunUNI INT, Lastchanged DATETIME, Location VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblbaseboard (
+  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), Product VARCHAR(255), SerialNumber VARCHAR(255),
+  Version VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblbattery (
+  AssetID INT, Chemistry VARCHAR(255), DesignVoltage INT, DeviceID VARCHAR(255), Lastchanged DATETIME,
+  Name VARCHAR(255), Status VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblbios (
+  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), ReleaseDate DATETIME, SerialNumber VARCHAR(255),
+  SMBIOSBIOSVersion VARCHAR(255), Version VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblbootconfiguration (
+  AssetID INT, BootDirectory VARCHAR(255), ConfigurationPath VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255),
+  ScratchDirectory VARCHAR(255), TempDirectory VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblbus (AssetID INT, BusNum INT, BusType VARCHAR(255), DeviceID VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblcdromdrive (
+  AssetID INT, Caption VARCHAR(255), Drive VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255),
+  MediaType VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblcodecs (
+  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblcomapplication (AppID VARCHAR(255), AssetID INT, Lastchanged DATETIME, Name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblcomponentcategory (
+  AssetID INT, Caption VARCHAR(255), CategoryID VARCHAR(255), Lastchanged DATETIME
+);
+CREATE TABLE IF NOT EXISTS tblcomputersystemproduct (
+  AssetID INT, IdentifyingNumber VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255), UUID VARCHAR(255),
+  Vendor VARCHAR(255), Version VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbldcomapplication (AppID VARCHAR(255), AssetID INT, Lastchanged DATETIME, Name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tbldesktop (
+  AssetID INT, Lastchanged DATETIME, Name VARCHAR(255), ScreenSaverActive TINYINT(1),
+  ScreenSaverExecutable VARCHAR(255), ScreenSaverTimeout INT, Wallpaper VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbldiskdrives (
+  AssetID INT, Caption VARCHAR(255), DriveType VARCHAR(255), FileSystem VARCHAR(255), FreeSpace BIGINT,
+  Lastchanged DATETIME, Size BIGINT, VolumeName VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbldiskpartition (
+  AssetID INT, Bootable TINYINT(1), Lastchanged DATETIME, Name VARCHAR(255), PrimaryPartition TINYINT(1), Size BIGINT,
+  Type VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbldisplayconfiguration (
+  AssetID INT, BitsPerPel INT, DeviceName VARCHAR(255), DisplayFrequency INT, Lastchanged DATETIME, PelsHeight INT,
+  PelsWidth INT
+);
+CREATE TABLE IF NOT EXISTS tbldisplaycontrollerconfiguration (
+  AssetID INT, BitsPerPixel INT, HorizontalResolution INT, Lastchanged DATETIME, Name VARCHAR(255), RefreshRate INT,
+  VerticalResolution INT
+);
+CREATE TABLE IF NOT EXISTS tblencryptablevolume (
+  AssetID INT, DriveLetter VARCHAR(255), EncryptionMethod INT, Lastchanged DATETIME, PersistentVolumeID VARCHAR(255),
+  ProtectionStatus INT
+);
+CREATE TABLE IF NOT EXISTS tblenvironment (
+  AssetID INT, Lastchanged DATETIME, Name VARCHAR(255), SystemVariable TINYINT(1), UserName VARCHAR(255),
+  VariableValue VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblerrors (
+  AssetID INT, Cfgname VARCHAR(255), Errormsg VARCHAR(255), ErrorText TEXT, ErrorType INT, Lastchanged DATETIME
+);
+CREATE TABLE IF NOT EXISTS tblfeatures (AssetID INT, FeatureCaption VARCHAR(255), FeatureName VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblfileversions (
+  AssetID INT, CompanyName VARCHAR(255), FilePathfull VARCHAR(255), Filesize BIGINT, FileVersion VARCHAR(255),
+  Found TINYINT(1), Lastchanged DATETIME
+);
+CREATE TABLE IF NOT EXISTS tblfloppy (
+  AssetID INT, InterfaceType VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Model VARCHAR(255),
+  Name VARCHAR(255), Size BIGINT
+);
+CREATE TABLE IF NOT EXISTS tblgroups (AssetID INT, GroupID INT, Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblhypervguest (
+  Enabledstate VARCHAR(255), GuestAssetID INT, Healthstate VARCHAR(255), HostAssetID INT, Memory INT,
+  Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblidecontroller (AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblieactivex (AssetID INT, Codebase VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tbliebars (AssetID INT, Control VARCHAR(255), Item VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tbliebho (AssetID INT, Control VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblieextensions (AssetID INT, Buttontext VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblinfrared (
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblkeyboard (
+  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME, Layout VARCHAR(255), NumberOfFunctionKeys INT
+);
+CREATE TABLE IF NOT EXISTS tbllicenseproducts (LicenseID INT, ProductName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tbllicenses (
+  LicenseID INT AUTO_INCREMENT PRIMARY KEY, Category VARCHAR(255), LicenseContact VARCHAR(255),
+  LicenseName VARCHAR(255), LicenseOwner VARCHAR(255), LicenseType INT, NrOfLicenses INT, NrOfServers INT,
+  PricePerServer DOUBLE, PricePerTerm DOUBLE
+);
+CREATE TABLE IF NOT EXISTS tbllinuxbaseboard (
+  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), ProductName VARCHAR(255), SerialNumber VARCHAR(255),
+  Version VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxbios (
+  AssetID INT, Lastchanged DATETIME, ReleaseDate VARCHAR(255), RomSize VARCHAR(255), Vendor VARCHAR(255),
+  Version VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxcdrom (
+  AssetID INT, Lastchanged DATETIME, Model VARCHAR(255), Name VARCHAR(255), Vendor VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxdiskpartition (
+  AssetID INT, Device VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255), Size BIGINT, Type VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxenclosure (
+  AssetID INT, AssetTag VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), SerialNumber VARCHAR(255),
+  Type VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxmemorycontroller (
+  AssetID INT, ErrorDetectingMethod VARCHAR(255), Lastchanged DATETIME, MaximumModuleSize VARCHAR(255),
+  MaximumTotalSize VARCHAR(255), SupportedSpeeds VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxmemorydevices (
+  AssetID INT, Lastchanged DATETIME, Locator VARCHAR(255), Manufacturer VARCHAR(255), Size VARCHAR(255),
+  Speed VARCHAR(255), Type VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxmemorymodules (
+  AssetID INT, CurrentSpeed VARCHAR(255), InstalledSize VARCHAR(255), Lastchanged DATETIME,
+  SocketDesignation VARCHAR(255), Type VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxnetwork (
+  AssetID INT, InterfaceName VARCHAR(255), IPAddress VARCHAR(255), Lastchanged DATETIME, MACAddress VARCHAR(255),
+  Netmask VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxpcicards (
+  AssetID INT, ClassName VARCHAR(255), Device VARCHAR(255), Lastchanged DATETIME, Slot VARCHAR(255),
+  Vendor VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxprocessor (
+  AssetID INT, Cores INT, CurrentSpeed VARCHAR(255), Family VARCHAR(255), Lastchanged DATETIME,
+  Manufacturer VARCHAR(255), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbllinuxsound (AssetID INT, Device VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tbllinuxvideo (AssetID INT, Device VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tbllinuxvolumes (
+  AssetID INT, Available BIGINT, Filesystem VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255),
+  Percentage VARCHAR(255), Size BIGINT, Used BIGINT
+);
+CREATE TABLE IF NOT EXISTS tblmaccdrom (
+  AssetID INT, Firmware VARCHAR(255), Lastchanged DATETIME, Model VARCHAR(255), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacdiskpartition (
+  AssetID INT, Available BIGINT, FileSystem VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255),
+  Name VARCHAR(255), Percentage VARCHAR(255), Size BIGINT, Used BIGINT
+);
+CREATE TABLE IF NOT EXISTS tblmacdisplay (
+  AssetID INT, DisplayType VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255), Resolution VARCHAR(255),
+  VRAM VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacfirewire (
+  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255), Speed VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacmemorydevices (
+  AssetID INT, Lastchanged DATETIME, Locator VARCHAR(255), Size VARCHAR(255), Speed VARCHAR(255), Type VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacmodem (
+  AssetID INT, Lastchanged DATETIME, Model VARCHAR(255), Modulation VARCHAR(255), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacnetwork (
+  AssetID INT, Gateway VARCHAR(255), IPAddress VARCHAR(255), Lastchanged DATETIME, MACAddress VARCHAR(255),
+  Name VARCHAR(255), SubnetMask VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacnetworkvolumes (
+  AssetID INT, Automounted TINYINT(1), FileSystem VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255),
+  Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacos (
+  AssetID INT, BootVolume VARCHAR(255), ComputerName VARCHAR(255), KernelVersion VARCHAR(255), Lastchanged DATETIME,
+  SystemVersion VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmacsystem (
+  AssetID INT, BootROMVersion VARCHAR(255), Lastchanged DATETIME, Memory VARCHAR(255), ModelIdentifier VARCHAR(255),
+  ModelName VARCHAR(255), ProcessorName VARCHAR(255), ProcessorSpeed VARCHAR(255), SerialNumber VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmappeddrives (
+  AssetID INT, Driveletter VARCHAR(255), Lastchanged DATETIME, UserDomain VARCHAR(255), UserName VARCHAR(255),
+  UserRemotePath VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblmonitor (
+  AssetID INT, Lastchanged DATETIME, MonitorManufacturer VARCHAR(255), MonitorModel VARCHAR(255),
+  SerialNumber VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblnetwork (
+  AssetID INT, DefaultIPGateway VARCHAR(255), Description VARCHAR(255), DHCPEnabled TINYINT(1),
+  DNSServerSearchOrder VARCHAR(255), IPAddress VARCHAR(255), IPSubnet VARCHAR(255), Lastchanged DATETIME,
+  MACAddress VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblnetworkclient (
+  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblonboarddevice (
+  AssetID INT, Description VARCHAR(255), DeviceType VARCHAR(255), Enabled TINYINT(1), Lastchanged DATETIME
+);
+CREATE TABLE IF NOT EXISTS tbloperatingsystem (
+  AssetID INT, BuildNumber VARCHAR(255), Caption VARCHAR(255), CSDVersion VARCHAR(255), Lastchanged DATETIME,
+  OSLanguage VARCHAR(255), SerialNumber VARCHAR(255), Version VARCHAR(255), WindowsDirectory VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblosrecoveryconfiguration (
+  AssetID INT, AutoReboot TINYINT(1), DebugFilePath VARCHAR(255), Lastchanged DATETIME, MiniDumpDirectory VARCHAR(255),
+  WriteToSystemLog TINYINT(1)
+);
+CREATE TABLE IF NOT EXISTS tblpagefile (AssetID INT, InitialSize INT, Lastchanged DATETIME, MaximumSize INT, Name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblparallelport (
+  AssetID INT, Availability VARCHAR(255), Caption VARCHAR(255), Lastchanged DATETIME, ProtocolSupported VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblpcmciacontroller (
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblphysicalmemory (
+  AssetID INT, Capacity DOUBLE, DeviceLocator VARCHAR(255), FormFactor VARCHAR(255), Lastchanged DATETIME,
+  MemoryType VARCHAR(255), Speed INT
+);
+CREATE TABLE IF NOT EXISTS tblphysicalmemoryarray (
+  AssetID INT, Lastchanged DATETIME, Location VARCHAR(255), MaxCapacity DECIMAL(20,0), MemoryDevices INT
+);
+CREATE TABLE IF NOT EXISTS tblpointingdevice (
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), NumberOfButtons INT,
+  PointingType VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblportablebattery (
+  AssetID INT, Chemistry VARCHAR(255), DesignCapacity INT, DesignVoltage INT, Lastchanged DATETIME,
+  Manufacturer VARCHAR(255), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblportconnector (
+  AssetID INT, ConnectorType VARCHAR(255), ExternalReferenceDesignator VARCHAR(255),
+  InternalReferenceDesignator VARCHAR(255), Lastchanged DATETIME, PortType VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblpotsmodem (
+  AssetID INT, AttachedTo VARCHAR(255), DeviceType VARCHAR(255), Lastchanged DATETIME, Model VARCHAR(255),
+  Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblprinters (
+  AssetID INT, Caption VARCHAR(255), Comment VARCHAR(255), DriverName VARCHAR(255), Lastchanged DATETIME,
+  Location VARCHAR(255), PortName VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblprocesses (
+  AssetID INT, Caption VARCHAR(255), ExecutablePath VARCHAR(255), Lastchanged DATETIME, Priority INT
+);
+CREATE TABLE IF NOT EXISTS tblprocessor (
+  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), MaxClockSpeed INT, Name VARCHAR(255),
+  NumberOfCores INT, NumberOfLogicalProcessors INT, SocketDesignation VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblquickfixengineering (
+  AssetID INT, InstalledBy VARCHAR(255), InstalledOn VARCHAR(255), Lastchanged DATETIME, QFEID INT
+);
+CREATE TABLE IF NOT EXISTS tblregistry (
+  AssetID INT, Lastchanged DATETIME, Regkey VARCHAR(255), Value VARCHAR(255), Valuename VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblscsicontroller (
+  AssetID INT, Caption VARCHAR(255), DriverName VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblserialnumber (
+  AssetID INT, Lastchanged DATETIME, Product VARCHAR(255), ProductID VARCHAR(255), ProductKey VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblserialport (
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, MaxBaudRate INT, Name VARCHAR(255),
+  ProviderType VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblservices (
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255), PathName VARCHAR(255),
+  StartMode VARCHAR(255), StartName VARCHAR(255), State VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblsharepermissions (
+  AssetID INT, CanRead TINYINT(1), CanWrite TINYINT(1), Denied TINYINT(1), FullAccess TINYINT(1), Lastchanged DATETIME,
+  ShareUniqueID INT, Trustee VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblshares (AssetID INT, Lastchanged DATETIME, ShareUniqueID INT);
+CREATE TABLE IF NOT EXISTS tblsnmpassetmac (AssetID INT, AssetMacAddress VARCHAR(255), IfIndex INT, LastSeen DATETIME);
+CREATE TABLE IF NOT EXISTS tblsnmpinfo (
+  AssetID INT, IfAdminstatus VARCHAR(255), IfAlias VARCHAR(255), IfDescription VARCHAR(255), IfIndex INT,
+  IfIPAddress VARCHAR(255), IfMacaddress VARCHAR(255), IfMask VARCHAR(255), IfMtu INT, IfName VARCHAR(255),
+  IfOperstatus VARCHAR(255), IfSpeed BIGINT, IfType INT, Portname VARCHAR(255), Uplink INT, Vlan VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblsoftware (
+  AssetID INT, CurrentUser TINYINT(1), Installdate DATETIME, Lastchanged DATETIME, MSI TINYINT(1), softID INT,
+  softwareVersion VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblsounddevice (AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblsqldatabases (
+  DataFilesSizeKb BIGINT, LogFilesSizeKb BIGINT, LogFilesUsedSizeKb BIGINT, Name VARCHAR(255), SqlServerID INT
+);
+CREATE TABLE IF NOT EXISTS tblsqlservers (
+  SqlServerID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, DataPath VARCHAR(255), DisplayVersion VARCHAR(255),
+  FileVersion VARCHAR(255), InstallPath VARCHAR(255), IsWow64 INT, Language INT, Lastchanged DATETIME,
+  ServiceName VARCHAR(255), SkuName VARCHAR(255), SpLevel INT, Version VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblsystemenclosure (
+  AssetID INT, ChassisTypes VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), SerialNumber VARCHAR(255),
+  SMBIOSAssetTag VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbltapedrive (
+  AssetID INT, Caption VARCHAR(255), Description VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tbltoner (AssetID INT, Tonercolornr INT, Tonermaximum INT, Tonername VARCHAR(255), Tonerremaining INT);
+CREATE TABLE IF NOT EXISTS tbltpm (
+  AssetID INT, IsActivated TINYINT(1), IsEnabled TINYINT(1), IsOwned TINYINT(1), Lastchanged DATETIME,
+  ManufacturerId VARCHAR(255), ManufacturerVersion VARCHAR(255), SpecVersion VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblups (
+  AssetID INT, BatteryCurrent VARCHAR(255), BatteryStatus VARCHAR(255), BatteryTemperature VARCHAR(255),
+  BatteryVoltage VARCHAR(255), EstimatedChargeRemaining VARCHAR(255), EstimatedMinutesRemaining VARCHAR(255),
+  LastChanged DATETIME, SecondsOnBattery VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblusbcontroller (
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblusbdevices (
+  AssetID INT, DeviceKey VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblusers (
+  AssetID INT, Description VARCHAR(255), Disabled TINYINT(1), Fullname VARCHAR(255), Lastchanged DATETIME,
+  Lockout TINYINT(1), Name VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblusersingroup (
+  AssetID INT, Domainname VARCHAR(255), Groupname VARCHAR(255), Lastchanged DATETIME, Username VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblvideocontroller (
+  AdapterRAM BIGINT, AssetID INT, Caption VARCHAR(255), CurrentHorizontalResolution INT, CurrentVerticalResolution INT,
+  DriverVersion VARCHAR(255), Lastchanged DATETIME, VideoProcessor VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblvmwaredatastore (
+  AssetID INT, Freespace BIGINT, Name VARCHAR(255), Totalspace BIGINT, Url VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblvmwareguest (
+  CpuCount INT, GuestAssetID INT, HostAssetID INT, Isrunning TINYINT(1), Memory INT, Name VARCHAR(255),
+  `Show` TINYINT(1), ToolsRunningStatus VARCHAR(255), ToolsVersionStatus VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblvmwareinfo (AssetID INT, Biosdate DATETIME, Biosversion VARCHAR(255), Version VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblvmwarenetwork (
+  AssetID INT, IPAddress VARCHAR(255), MACAddress VARCHAR(255), Name VARCHAR(255), Subnet VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tblvpro (AssetID INT, Version VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblwarrantydetails (
+  AssetID INT, Servicetype VARCHAR(255), Warrantyenddate DATETIME, Warrantystartdate DATETIME
+);
+CREATE TABLE IF NOT EXISTS tblwinsat (
+  AssetID INT, CPUScore DECIMAL(3,1), D3DScore DECIMAL(3,1), DiskScore DECIMAL(3,1), GraphicsScore DECIMAL(3,1),
+  Lastchanged DATETIME, MemoryScore DECIMAL(3,1), WinSPRLevel DECIMAL(3,1)
+);
+CREATE TABLE IF NOT EXISTS tsyslastscan (AssetID INT, CFGCode INT, Lasttime DATETIME, Scantime DOUBLE);
 
 -- users
 
@@ -127,10 +538,21 @@ CREATE TABLE IF NOT EXISTS htblzones (
 CREATE TABLE IF NOT EXISTS tbladusers (
   City VARCHAR(255), Company VARCHAR(255), Country VARCHAR(255), Department VARCHAR(255), Description VARCHAR(255),
   Displayname VARCHAR(255), Email VARCHAR(255), Fax VARCHAR(255), Mobile VARCHAR(255), OU VARCHAR(255),
-  Street VARCHAR(255), Telephone VARCHAR(255), Userdomain VARCHAR(255), Username VARCHAR(255), Zip VARCHAR(255)
+  Street VARCHAR(255), Telephone VARCHAR(255), Userdomain VARCHAR(255), Username VARCHAR(255), whenChanged DATETIME,
+  whenCreated DATETIME, Zip VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysadmins (AdminName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsysauditlog (
+  auditid INT AUTO_INCREMENT PRIMARY KEY, actiontype INT, controltype VARCHAR(50),
+  date DATETIME DEFAULT CURRENT_TIMESTAMP, description TEXT, ipaddress VARCHAR(64), newvalue TEXT, oldvalue TEXT,
+  userid INT, username VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tsyslogonlog (
+  logonid INT AUTO_INCREMENT PRIMARY KEY, date DATETIME DEFAULT CURRENT_TIMESTAMP, ipaddress VARCHAR(64),
+  success TINYINT(1), username VARCHAR(255)
+);
 CREATE TABLE IF NOT EXISTS tsyspermissions (name VARCHAR(255), permissionid INT);
+CREATE TABLE IF NOT EXISTS tsysrolemembers (member VARCHAR(255), roleid INT);
 CREATE TABLE IF NOT EXISTS tsysrolepermissions (permissionid INT, roleid INT);
 CREATE TABLE IF NOT EXISTS tsysroles (roleid INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysuseractions (ActionID INT);
@@ -154,15 +576,20 @@ CREATE TABLE IF NOT EXISTS htblautomaticclose (
 CREATE TABLE IF NOT EXISTS htblautomaticcloselang (autocloseid INT, language INT, message1 TEXT, message2 TEXT);
 CREATE TABLE IF NOT EXISTS htblautomaticcloseticketstates (autocloseid INT, ticketstateid INT);
 CREATE TABLE IF NOT EXISTS htblautomaticclosetickettypes (autocloseid INT, tickettypeid INT);
+CREATE TABLE IF NOT EXISTS htblcalendarsettings (
+  disabledeventtypes TEXT, filteredagents TEXT, filteredteams TEXT, myeventsonly TINYINT(1), userid INT
+);
 CREATE TABLE IF NOT EXISTS htblcustomfields (
-  fieldid INT AUTO_INCREMENT PRIMARY KEY, labeltext VARCHAR(255), name VARCHAR(255), type INT
+  fieldid INT AUTO_INCREMENT PRIMARY KEY, description TEXT, labeltext VARCHAR(255), name VARCHAR(255), type INT
 );
 CREATE TABLE IF NOT EXISTS htblcustomfieldslang (fieldid INT, labeltext VARCHAR(255), language INT, name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS htblcustomfieldtypes (typeid INT, typename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS htblcustomfieldvaluelinks (fieldid INT, fieldvalueid INT, parentfieldid INT);
 CREATE TABLE IF NOT EXISTS htblcustomfieldvalues (
   fieldvalueid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), color2 VARCHAR(255), fieldid INT,
   value VARCHAR(255), visible TINYINT(1)
 );
+CREATE TABLE IF NOT EXISTS htblcustomticketfilteritems (filterid INT, itemid INT, type INT);
 CREATE TABLE IF NOT EXISTS htblcustomticketfilters (filterid INT AUTO_INCREMENT PRIMARY KEY, title VARCHAR(255), userid INT);
 CREATE TABLE IF NOT EXISTS htbldeadlines (time INT);
 CREATE TABLE IF NOT EXISTS htbleventinfochecks (AgentID INT, InfoID INT);
@@ -176,6 +603,10 @@ CREATE TABLE IF NOT EXISTS htblhistory (
   date DATETIME DEFAULT CURRENT_TIMESTAMP, fieldid INT, luceneadded TINYINT(1) DEFAULT 0, noteid INT, priority INT,
   scheduleid INT, status INT, teamid INT, ticketid INT, ticketstateid INT, tickettypeid INT, type INT, typeid INT,
   userid INT, userid2 INT
+);
+CREATE TABLE IF NOT EXISTS htbllanguages (
+  code VARCHAR(255), enabled TINYINT(1), englishname VARCHAR(255), isdefault TINYINT(1), languageid INT,
+  name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS htbllook (
   colorbg VARCHAR(255), colorgradient1 VARCHAR(255), colorgradient2 VARCHAR(255), colortext VARCHAR(255),
@@ -198,9 +629,9 @@ CREATE TABLE IF NOT EXISTS htblreports (
 CREATE TABLE IF NOT EXISTS htblreportslang (language INT, reportid INT, title VARCHAR(255));
 CREATE TABLE IF NOT EXISTS htblsavedcustomfilters (userid INT);
 CREATE TABLE IF NOT EXISTS htblschedule (
-  scheduleid INT AUTO_INCREMENT PRIMARY KEY, allday TINYINT(1), alteredby VARCHAR(255), createdby VARCHAR(255),
-  date DATETIME, description TEXT, enddate DATETIME, public TINYINT(1), reminder INT, status INT, ticketid INT,
-  title VARCHAR(255), typeid INT
+  scheduleid INT AUTO_INCREMENT PRIMARY KEY, allday TINYINT(1), alteredby INT, createdby INT, date DATETIME,
+  deleted TINYINT(1) DEFAULT 0, description TEXT, enddate DATETIME, public TINYINT(1), reminder INT, status INT,
+  ticketid INT, title VARCHAR(255), typeid INT
 );
 CREATE TABLE IF NOT EXISTS htblscheduleagents (
   agentid INT, editAllowed TINYINT(1), nextreminder DATETIME, scheduleid INT, status INT
@@ -210,8 +641,8 @@ CREATE TABLE IF NOT EXISTS htblscheduleinfo (
   scheduleid INT, userid INT
 );
 CREATE TABLE IF NOT EXISTS htblschedulerepeat (
-  repeatid INT AUTO_INCREMENT PRIMARY KEY, amount INT, day INT, dayofmonth TINYINT(1), enddate DATETIME, ends INT,
-  occurrences INT, repeattype INT, scheduleid INT, weekdays INT
+  repeatid INT AUTO_INCREMENT PRIMARY KEY, amount INT, day VARCHAR(10), dayofmonth TINYINT(1), enddate DATETIME,
+  ends INT, occurrences INT, repeattype INT, scheduleid INT, weekdays VARCHAR(7)
 );
 CREATE TABLE IF NOT EXISTS htblscheduleteams (EditAllowed TINYINT(1), scheduleid INT, TeamID INT);
 CREATE TABLE IF NOT EXISTS htblscheduletypes (
@@ -229,7 +660,7 @@ CREATE TABLE IF NOT EXISTS htblsetup (
   shortcuts TINYINT(1), showagentnotes TINYINT(1), showpriority TINYINT(1), ticketshover INT,
   usecustomfolder TINYINT(1)
 );
-CREATE TABLE IF NOT EXISTS htblshortcuts (effect VARCHAR(255), keyid INT);
+CREATE TABLE IF NOT EXISTS htblshortcuts (code VARCHAR(255), effect VARCHAR(255), `key` VARCHAR(255), keyid INT);
 CREATE TABLE IF NOT EXISTS htblshortcutslang (effect VARCHAR(255), keyid INT, language INT);
 CREATE TABLE IF NOT EXISTS htblsla (
   slaid INT AUTO_INCREMENT PRIMARY KEY, enabled TINYINT(1), hours INT, initial DATETIME, name VARCHAR(255),
@@ -263,16 +694,18 @@ CREATE TABLE IF NOT EXISTS htbltemplates (
 );
 CREATE TABLE IF NOT EXISTS htbltemplateslang (language INT, name VARCHAR(255), templateid INT, text TEXT);
 CREATE TABLE IF NOT EXISTS htblticket (
-  ticketid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, autoclose TINYINT(1), date DATETIME, deadline DATETIME,
-  flagged TINYINT(1), flaggeddate DATETIME, fromuserid INT, histid INT, ispersonal TINYINT(1), priority INT,
-  resolvecalc INT, slabusiness INT, slainitial DATETIME, slaname VARCHAR(255), slaresolved DATETIME, sourceid INT,
-  spam TINYINT(1), subject VARCHAR(255), ticketstateid INT, tickettypeid INT, updated DATETIME, userid_lastnote INT,
-  websitechange TINYINT(1)
+  ticketid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, agentinitiated TINYINT(1), autoclose TINYINT(1), date DATETIME,
+  deadline DATETIME, flagged TINYINT(1), flaggeddate DATETIME, fromuserid INT, histid INT, ispersonal TINYINT(1),
+  priority INT, resolvecalc INT, slabusiness INT, slainitial DATETIME, slaname VARCHAR(255), slaresolved DATETIME,
+  sourceid INT, spam TINYINT(1), subject VARCHAR(255), ticketstateid INT, tickettypeid INT, updated DATETIME,
+  userid_lastnote INT, websitechange TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS htblticketasset (assetid INT, ticketid INT);
 CREATE TABLE IF NOT EXISTS htblticketcustomfield (data TEXT, fieldid INT, ticketid INT, tickettypefieldid INT);
 CREATE TABLE IF NOT EXISTS htblticketstates (
-  ticketstateid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), statename VARCHAR(255), taskstate TINYINT(1)
+  ticketstateid INT AUTO_INCREMENT PRIMARY KEY, agentview TINYINT(1), clientview TINYINT(1), color VARCHAR(255),
+  isdefault TINYINT(1), replacementid INT, showtoclient TINYINT(1), sortorder INT, statename VARCHAR(255),
+  taskstate TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS htblticketstateslang (language INT, statename VARCHAR(255), ticketstateid INT);
 CREATE TABLE IF NOT EXISTS htblticketsubscribers (
@@ -281,16 +714,19 @@ CREATE TABLE IF NOT EXISTS htblticketsubscribers (
 CREATE TABLE IF NOT EXISTS htblticketteam (teamid INT, ticketid INT);
 CREATE TABLE IF NOT EXISTS htbltickettypecustomfield (
   tickettypecustomfieldid INT AUTO_INCREMENT PRIMARY KEY, agentOnly TINYINT(1), collapsed TINYINT(1), fieldid INT,
-  linked TINYINT(1), orderindex TINYINT UNSIGNED, requiredOnClosing TINYINT(1), requiredOnCreation TINYINT(1),
-  tickettypeid INT
+  linked TINYINT(1), orderindex TINYINT UNSIGNED, parentfieldid INT, requiredOnClosing TINYINT(1),
+  requiredOnCreation TINYINT(1), tickettypeid INT
 );
 CREATE TABLE IF NOT EXISTS htbltickettypes (
-  tickettypeid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, enabled TINYINT(1), icon VARCHAR(255),
+  tickettypeid INT AUTO_INCREMENT PRIMARY KEY, addccusers TINYINT(1), agentid INT, agentview TINYINT(1),
+  clientview TINYINT(1), color VARCHAR(255), enabled TINYINT(1), extraticketoptions INT, icon VARCHAR(255),
+  initialdescription INT, initialpriority TINYINT(1), replacementid INT, showtoclient TINYINT(1),
   typename VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS htbltickettypeslang (language INT, tickettypeid INT, typename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS htbltickettypeteams (teamid INT, tickettypeid INT);
 CREATE TABLE IF NOT EXISTS htblticketuserrelation (ticketid INT, userid INT);
+CREATE TABLE IF NOT EXISTS htbltranslations (language INT, text TEXT, translation TEXT);
 
 -- configuration
 
@@ -307,16 +743,19 @@ CREATE TABLE IF NOT EXISTS services (
   servicename VARCHAR(255), version VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysasservers (
-  Servername VARCHAR(255) PRIMARY KEY, activescanning TINYINT(1), AssetGroupsScannow TINYINT(1),
+  Servername VARCHAR(255) PRIMARY KEY, activescanning TINYINT(1), ActiveScanningInterval INT,
+  ActiveScanningMaxRescanTime INT, ActiveScanningMinRescanTime INT, AssetGroupsScannow TINYINT(1),
   Currentuser VARCHAR(255), Day1rep TINYINT(1), Day2rep TINYINT(1), Day3rep TINYINT(1), Day4rep TINYINT(1),
   Day5rep TINYINT(1), Day6rep TINYINT(1), Day7rep TINYINT(1), DNSName VARCHAR(255), DomainName VARCHAR(255),
-  enableWarrantyScanning TINYINT(1), EndIP VARCHAR(255), IPscannow TINYINT(1), IPscanThreads INT, IsDomain TINYINT(1),
-  Listenport INT, mailserver TINYINT(1), StartIP VARCHAR(255), version VARCHAR(255), workgroupscanning TINYINT(1)
+  enableWarrantyScanning TINYINT(1), EndIP VARCHAR(255), IPscannow TINYINT(1), IPscanThreads INT NOT NULL DEFAULT 64,
+  IsDomain TINYINT(1), Listenport INT, mailserver TINYINT(1), StartIP VARCHAR(255), version VARCHAR(255),
+  workgroupscanning TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS tsysconfig (
-  adminlogin TINYINT(1), assetstate VARCHAR(255), Config VARCHAR(255), DoNotShrinkLogFiles TINYINT(1),
-  Firstrun TINYINT(1), LastUpdateCheck DATETIME, MassEditInfo TINYINT(1), Qrcodehostname VARCHAR(255),
-  Reportrefresh INT, schemaversion INT, UpdateCheck TINYINT(1), WebsiteAccess VARCHAR(255)
+  Actionpath VARCHAR(255), adminlogin TINYINT(1), assetdashboard TINYINT(1), assetstate VARCHAR(255),
+  Config VARCHAR(255), DoNotShrinkLogFiles TINYINT(1), Firstrun TINYINT(1), LastUpdateCheck DATETIME,
+  MassEditInfo TINYINT(1), Qrcodehostname VARCHAR(255), Reportrefresh INT, schemaversion INT, UpdateCheck TINYINT(1),
+  WebsiteAccess VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyscustomlayout (
   loginfootercolor VARCHAR(255), loginfooterheight INT, loginfooterimg VARCHAR(255), loginfootertext TEXT,
@@ -324,7 +763,9 @@ CREATE TABLE IF NOT EXISTS tsyscustomlayout (
   loginlogo VARCHAR(255), loginmessage TEXT, loginmessagecolor VARCHAR(255), loginmessageposition INT,
   showloginfooter TINYINT(1), showloginheader TINYINT(1), showloginmessage TINYINT(1)
 );
-CREATE TABLE IF NOT EXISTS tsyscustomnames (Customname VARCHAR(255), Displayname VARCHAR(255), Type INT, `Values` TEXT);
+CREATE TABLE IF NOT EXISTS tsyscustomnames (
+  Customname VARCHAR(255), Displayname VARCHAR(255), Info TEXT, Type INT, `Values` TEXT
+);
 CREATE TABLE IF NOT EXISTS tsysupdate (
   AsDomains DATETIME, AsOU DATETIME, AsServers DATETIME, AssetGroupScan DATETIME, AssetTypeExclusions DATETIME,
   ASSites DATETIME, AsWorkgroups DATETIME, Config INT, Credentials DATETIME, DomainExclusions DATETIME,
@@ -346,7 +787,7 @@ CREATE TABLE IF NOT EXISTS tsysadsischedule (
 );
 CREATE TABLE IF NOT EXISTS tsysasdomains (
   Description TEXT, Domainname VARCHAR(255), Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME,
-  Netbiosname VARCHAR(255), ScanNow TINYINT(1), Servername VARCHAR(255)
+  Netbiosname VARCHAR(255), ScanNow TINYINT(1), Servername VARCHAR(255), UNIQUE KEY (Servername, Domainname)
 );
 CREATE TABLE IF NOT EXISTS tsysasou (OU VARCHAR(255), Servername VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysassetgroupscan (
@@ -354,45 +795,53 @@ CREATE TABLE IF NOT EXISTS tsysassetgroupscan (
   Day1time VARCHAR(255), Day2 TINYINT(1), Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255),
   Day4 TINYINT(1), Day4time VARCHAR(255), Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1),
   Day6time VARCHAR(255), Day7 TINYINT(1), Day7time VARCHAR(255), Description TEXT, DNS TINYINT(1), Enabled TINYINT(1),
-  LastAssetTypescan DATETIME, Minutes INT, Recurring TINYINT(1), report VARCHAR(255), ScanNow TINYINT(1),
+  LastAssetTypescan DATETIME, Minutes TINYINT(1), Recurring TINYINT(1), report VARCHAR(255), ScanNow TINYINT(1),
   Servername VARCHAR(255), Type INT, Waittime INT
 );
 CREATE TABLE IF NOT EXISTS tsysassettypeexclude (AssetType INT, Comment TEXT, ServerName VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysassites (NetbiosName VARCHAR(255), Servername VARCHAR(255), Sitename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysasworkgroups (
   Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME, ScanNow TINYINT(1),
-  Servername VARCHAR(255), Workgroup VARCHAR(255)
+  Servername VARCHAR(255), Workgroup VARCHAR(255), UNIQUE KEY (Servername, Workgroup)
 );
 CREATE TABLE IF NOT EXISTS tsyscredentials (
   CredID INT AUTO_INCREMENT PRIMARY KEY, Blank TINYINT(1), Credname VARCHAR(255), Credtype INT, Flags INT,
-  GlobalKey TINYINT(1), KeyHash INT, Password VARCHAR(255), Password2 VARCHAR(255), SSHKey TEXT, Username VARCHAR(255)
+  GlobalKey TINYINT(1), KeyHash INT, Password VARCHAR(255), Password2 VARCHAR(255), SSHKey TEXT, Username VARCHAR(255),
+  UNIQUE KEY (Credname)
 );
 CREATE TABLE IF NOT EXISTS tsysdomaincontrollers (
   DomainControllerID INT AUTO_INCREMENT PRIMARY KEY, DomainControllerDns VARCHAR(255), DomainNetbios VARCHAR(255),
   ServerName VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tsysdomaincredentials (CredID INT, DomainName VARCHAR(255), IsWorkgroup TINYINT(1), Priority INT);
+CREATE TABLE IF NOT EXISTS tsysdomaincredentials (
+  CredID INT, DomainName VARCHAR(255), IsWorkgroup TINYINT(1), Priority INT, UNIQUE KEY (DomainName, CredID)
+);
 CREATE TABLE IF NOT EXISTS tsysdomainexclude (Comment TEXT, DomainName VARCHAR(255), ServerName VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysdonotscan (AssetName VARCHAR(255), Comment TEXT, Servername VARCHAR(255));
-CREATE TABLE IF NOT EXISTS tsysipexclude (Comment TEXT, IPaddress VARCHAR(255), Servername VARCHAR(255));
-CREATE TABLE IF NOT EXISTS tsysiprangecredentials (CredID INT, IPrangeID INT, Priority INT);
+CREATE TABLE IF NOT EXISTS tsysipexclude (
+  Comment TEXT, IPaddress VARCHAR(255), Servername VARCHAR(255), UNIQUE KEY (Servername, IPaddress)
+);
+CREATE TABLE IF NOT EXISTS tsysiprangecredentials (CredID INT, IPrangeID INT, Priority INT, UNIQUE KEY (IPrangeID, CredID));
 CREATE TABLE IF NOT EXISTS tsysipscanranges (
   IprangeID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
   Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
   Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
   Day7time VARCHAR(255), Description TEXT, DontPing TINYINT(1), Enabled TINYINT(1), Ipend VARCHAR(255),
-  IPIgnoreKnownWindows TINYINT(1), IPIgnoreWindows TINYINT(1), Ipstart VARCHAR(255), LastIPscan DATETIME, Minutes INT,
-  NoSSH TINYINT(1), PingTimeout INT, Recurring TINYINT(1), SavePingedIP TINYINT(1), ScanNow TINYINT(1),
-  Servername VARCHAR(255), SIPPort INT, SSHport INT, Waittime INT
+  IPIgnoreKnownWindows TINYINT(1), IPIgnoreWindows TINYINT(1), Ipstart VARCHAR(255), LastIPscan DATETIME,
+  Minutes TINYINT(1), NoSSH TINYINT(1), PingTimeout INT, Recurring TINYINT(1), SavePingedIP TINYINT(1),
+  ScanNow TINYINT(1), Servername VARCHAR(255), SIPPort INT, SSHport INT, Waittime INT,
+  UNIQUE KEY (Servername, Ipstart, Ipend)
 );
 CREATE TABLE IF NOT EXISTS tsyslogschedule (
-  ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Description TEXT, Enabled TINYINT(1), EveryX INT, EveryXvalue INT,
+  ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Description TEXT, Enabled TINYINT(1), EveryX VARCHAR(1), EveryXvalue INT,
   LastScanned DATETIME, Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255), Scantype INT,
   Servername VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysscanqueue (Scantarget VARCHAR(255), Servername VARCHAR(255), Type INT);
-CREATE TABLE IF NOT EXISTS tsysuniqueipcredentials (CredID INT, IPAddress VARCHAR(255), Priority INT);
-CREATE TABLE IF NOT EXISTS tsysuniquewindowscredentials (AssetUnique VARCHAR(255), CredID INT);
+CREATE TABLE IF NOT EXISTS tsysuniqueipcredentials (
+  CredID INT, IPAddress VARCHAR(255), Priority INT, UNIQUE KEY (IPAddress, CredID)
+);
+CREATE TABLE IF NOT EXISTS tsysuniquewindowscredentials (AssetUnique VARCHAR(255), CredID INT, UNIQUE KEY (AssetUnique, CredID));
 CREATE TABLE IF NOT EXISTS tsysuserschedule (
   ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
   Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
@@ -404,30 +853,72 @@ CREATE TABLE IF NOT EXISTS tsyswarrantyqueue (AssetID INT, Queued DATETIME);
 
 -- deployment
 
-CREATE TABLE IF NOT EXISTS tsyspackages (PackageName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsysdeploylog (AssetID INT);
+CREATE TABLE IF NOT EXISTS tsysdeploymentlogs (
+  AssetID INT, Logdate DATETIME, Message TEXT, PackageName VARCHAR(255), Result VARCHAR(255), Servername VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tsysdeploymentsettings (id INT);
+CREATE TABLE IF NOT EXISTS tsyspackageconditionnames (ConditionName VARCHAR(255), ConditionNameID INT, ConditionTypeID INT);
+CREATE TABLE IF NOT EXISTS tsyspackageconditiontypes (ConditionTypeID INT, TypeName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsyspackages (
+  PackageID INT AUTO_INCREMENT PRIMARY KEY, ChangedBy VARCHAR(255), Created DATETIME, Createdby VARCHAR(255),
+  Description TEXT, Enabled TINYINT(1), Lastchanged DATETIME, PackageName VARCHAR(255), Rescan TINYINT(1), RunMode INT,
+  ShutdownOption INT, ShutdownTime INT, Timeout INT
+);
+CREATE TABLE IF NOT EXISTS tsyspackageshares (
+  ShareID INT AUTO_INCREMENT PRIMARY KEY, KeyHash INT, LocationID INT, Password VARCHAR(255), SharePath VARCHAR(255),
+  Username VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tsyspackagestepconditions (
+  ConditionID INT AUTO_INCREMENT PRIMARY KEY, ConditionNameID INT, ConditionTypeID INT, PackageStepID INT,
+  SpecificationOne VARCHAR(255), SpecificationTwo VARCHAR(255), Value TEXT
+);
+CREATE TABLE IF NOT EXISTS tsyspackagesteps (
+  PackageStepID INT AUTO_INCREMENT PRIMARY KEY, Commandline VARCHAR(255), editmode TINYINT(1), Exitcodes VARCHAR(255),
+  MSIName VARCHAR(255), MSIParameters VARCHAR(255), MSIVersion VARCHAR(255), OnFailure INT, OnSuccess INT,
+  PackageID INT, Parameters VARCHAR(255), Path VARCHAR(255), StepName VARCHAR(255), StepNr INT, StepType INT
+);
+CREATE TABLE IF NOT EXISTS tsyspackagesteptypes (StepType INT, StepTypeName VARCHAR(255));
 
 -- knowledgebase
 
 CREATE TABLE IF NOT EXISTS htblknowledgebase (
-  kbid INT AUTO_INCREMENT PRIMARY KEY, altered DATETIME DEFAULT CURRENT_TIMESTAMP, alteredby VARCHAR(255),
-  categoryid INT, createdby VARCHAR(255), message TEXT, name VARCHAR(255), sortorder INT
+  kbid INT AUTO_INCREMENT PRIMARY KEY, added DATETIME DEFAULT CURRENT_TIMESTAMP,
+  altered DATETIME DEFAULT CURRENT_TIMESTAMP, alteredby INT, categoryid INT, createdby INT, message TEXT,
+  name VARCHAR(255), sortorder INT
 );
-CREATE TABLE IF NOT EXISTS htblknowledgebasecategories (categoryid INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS htblknowledgebasecategories (
+  categoryid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), name VARCHAR(255), useraccess TINYINT(1)
+);
 CREATE TABLE IF NOT EXISTS htblknowledgebasecategorieslang (categoryid INT, language INT, name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS htblknowledgebasecategoryteams (canedit TINYINT(1), categoryid INT, teamid INT);
 CREATE TABLE IF NOT EXISTS htblknowledgebaselang (kbid INT, language INT, message TEXT, name VARCHAR(255));
-CREATE TABLE IF NOT EXISTS htblnews (newsid INT AUTO_INCREMENT PRIMARY KEY, description TEXT, text TEXT);
+CREATE TABLE IF NOT EXISTS htblnews (
+  newsid INT AUTO_INCREMENT PRIMARY KEY, description TEXT, enabled TINYINT(1), text TEXT, type INT
+);
 CREATE TABLE IF NOT EXISTS htblnewslang (description TEXT, language INT, newsid INT, text TEXT);
 
 -- reports/dashboard
 
 CREATE TABLE IF NOT EXISTS tsysdbobjects (DBobjName VARCHAR(255), Query TEXT);
+CREATE TABLE IF NOT EXISTS tsyshomepage (
+  HomepageID INT AUTO_INCREMENT PRIMARY KEY, HomepageQuery VARCHAR(255), PageID INT, Priority INT,
+  Showcolor TINYINT(1), Sortorder INT
+);
 CREATE TABLE IF NOT EXISTS tsyslabeldocs (type INT);
+CREATE TABLE IF NOT EXISTS tsyspages (image VARCHAR(255), PageID INT, Pagename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysreports (
   AlertType TINYINT(1), ChangedBy VARCHAR(255), ExportType INT, LastChanged DATETIME, Mailgroup VARCHAR(255),
   Overwrite TINYINT(1), Reportquery VARCHAR(255), Reporttitle VARCHAR(255), ScheduleId INT, Sendmail TINYINT(1),
   SendNow TINYINT(1), Total INT
 );
-CREATE TABLE IF NOT EXISTS tsyswebtabcontrols (ColumnID INT, ControlID INT, RowID INT, state TEXT, TabID INT);
+CREATE TABLE IF NOT EXISTS tsyswebcontrols (
+  ControlID INT AUTO_INCREMENT PRIMARY KEY, Controlname VARCHAR(255), Custom TINYINT(1), Icon VARCHAR(255),
+  Url VARCHAR(255)
+);
+CREATE TABLE IF NOT EXISTS tsyswebtabcontrols (
+  TabControlID INT AUTO_INCREMENT PRIMARY KEY, ColumnID INT, ControlID INT, RowID INT, state TEXT, TabID INT
+);
 CREATE TABLE IF NOT EXISTS tsyswebtabs (
   TabID INT AUTO_INCREMENT PRIMARY KEY, GlobalTabs TINYINT(1), Helpdesk TINYINT(1), PageID INT, Sortorder INT,
   TabName VARCHAR(255), TemplateID INT
@@ -476,7 +967,8 @@ CREATE TABLE IF NOT EXISTS tsyseventfilter (
   FilterID INT AUTO_INCREMENT PRIMARY KEY, AlertID INT, Compare INT, Comparevalue VARCHAR(255), Operator INT
 );
 CREATE TABLE IF NOT EXISTS tsyseventignore (
-  IgnoreID INT AUTO_INCREMENT PRIMARY KEY, Comment TEXT, Eventcode INT, Sourcename VARCHAR(255)
+  IgnoreID INT AUTO_INCREMENT PRIMARY KEY, Comment TEXT, Eventcode INT, Sourcename VARCHAR(255),
+  UNIQUE KEY (Sourcename, Eventcode)
 );
 CREATE TABLE IF NOT EXISTS tsysmailconfig (
   Error INT, ErrorText TEXT, LastTried DATETIME, Mailnow TINYINT(1), SendAlertreports TINYINT(1),
@@ -487,13 +979,20 @@ CREATE TABLE IF NOT EXISTS tsysmailconfig (
 CREATE TABLE IF NOT EXISTS tsysmailgroups (MailgroupID INT AUTO_INCREMENT PRIMARY KEY, Mailgroup VARCHAR(255), Members TEXT);
 CREATE TABLE IF NOT EXISTS tsysschedule (ScheduleID INT, ScheduleName VARCHAR(255));
 
+-- SQL Server's catalogue as the scanning pages join it (reports whose view has an AssetID column)
+
+CREATE OR REPLACE VIEW sysobjects AS SELECT TABLE_NAME AS name, TABLE_NAME AS id, IF(TABLE_TYPE = 'VIEW', 'V', 'U') AS type
+  FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE();
+CREATE OR REPLACE VIEW syscolumns AS SELECT COLUMN_NAME AS name, TABLE_NAME AS id FROM information_schema.COLUMNS
+  WHERE TABLE_SCHEMA = DATABASE();
+
 -- seed rows: what the program needs to start and sign in
 
-INSERT INTO tsysconfig (Config, schemaversion, Firstrun, adminlogin, UpdateCheck, LastUpdateCheck, Reportrefresh, WebsiteAccess, MassEditInfo, DoNotShrinkLogFiles, Qrcodehostname)
-  SELECT 'LSW', 1, 0, 1, 0, NOW(), 0, '', 1, 0, '' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysconfig);
+INSERT INTO tsysconfig (Config, schemaversion, Firstrun, adminlogin, UpdateCheck, LastUpdateCheck, Reportrefresh, WebsiteAccess, MassEditInfo, DoNotShrinkLogFiles, Qrcodehostname, assetdashboard)
+  SELECT 'LSW', 1, 0, 1, 0, NOW(), 0, '', 1, 0, '', 0 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysconfig);
 INSERT INTO tsysupdate (Config) SELECT 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysupdate);
 INSERT INTO htblsetup (firstrun, defaulttickettype, defaultpriority, autoassign, assigntocreator, assigntoeditor, assigntype, attachmentsfolder, usecustomfolder, attfolderlogin, attfolderpass, kbenabled, kbagentonly, kbattachmentstop, disablehelpdesk, selectunrelated, selectsamelocation, allowselectotheruser, allowattachments, allowmerging, clientclose, clientsaddemail, shortcuts, showagentnotes, showpriority, ticketshover, pasteventsdeletion, emailtickets)
-  SELECT 0, 1, 1, 0, 0, 0, 1, '', 0, '', '', 1, 0, 0, 0, 0, 0, 0, 1, 1, 0, 0, 1, 0, 1, 0, 0, 0 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblsetup);
+  SELECT 0, 1, 2, 0, 0, 0, 1, '', 0, '', '', 1, 0, 0, 0, 0, 0, 0, 1, 1, 0, 0, 1, 0, 1, 0, 0, 0 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblsetup);
 INSERT INTO htblemailsetup (allowkblinks, cannotaddclient, footertype, interfacelinkhostname, timeout, accepteddomains, addnewclient, cannotaddclienttext, emailprefix, footer, rejectunknownid, threshold, interfacelinks, actionlinks)
   SELECT 0, 0, 1, '', 30, '', 1, '', '', '', 0, 0, 0, 0 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblemailsetup);
 INSERT INTO htbllook (customheader, singlebg, colorbg, colorgradient1, colorgradient2, colortext, font, name, showname, nameshadow, tabcolor, tabtext, selectedtabcolor, selectedtabtext)
@@ -504,3 +1003,36 @@ INSERT INTO tsyscustomlayout (showloginheader, loginheaderheight, loginheaderimg
 SET SESSION sql_mode = CONCAT(@@SESSION.sql_mode, ',NO_AUTO_VALUE_ON_ZERO');
 INSERT INTO htblusers (userid, userdomain, username, name, language, firstdayofweek)
   SELECT 0, '..', 'Unauthenticated', 'Built-in admin', 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblusers WHERE userdomain = '..' AND username = 'Unauthenticated');
+
+-- helpdesk lookups: English (Enums.Language.Eng = 1) as the default language; the ticket type and priority
+-- htblsetup names as defaults; the states of Enums.DefaultState (1 Closed, the closed taskstate; 2 Open, the
+-- state new tickets get); source 1, which a ticket gets when none is chosen; one event type for the calendar
+INSERT INTO htbllanguages (languageid, code, name, englishname, enabled, isdefault)
+  SELECT 1, 'en-US', 'English', 'English', 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htbllanguages);
+INSERT INTO htbltickettypes (tickettypeid, typename, icon, color, enabled, replacementid, agentview, clientview, showtoclient, addccusers, initialpriority, initialdescription, extraticketoptions)
+  SELECT 1, 'General', '', '#3366cc', 1, 0, 1, 1, 1, 0, 0, 2, 2 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htbltickettypes);
+INSERT INTO htblticketstates (ticketstateid, statename, color, taskstate, replacementid, isdefault, agentview, clientview, showtoclient, sortorder)
+  SELECT * FROM (SELECT 1 AS id, 'Closed' AS n, '#999999' AS c, 1 AS t, 0 AS r, 0 AS d, 1 AS a, 1 AS cv, 1 AS sc, 4 AS o UNION ALL SELECT 2, 'Open', '#33cc33', 0, 0, 1, 1, 1, 1, 1
+    UNION ALL SELECT 3, 'In Progress', '#ff9900', 0, 0, 0, 1, 1, 1, 2 UNION ALL SELECT 4, 'Awaiting Reply', '#3399ff', 0, 0, 0, 1, 1, 1, 3) s
+  WHERE NOT EXISTS (SELECT 1 FROM htblticketstates);
+INSERT INTO htblpriorities (priority, name, color, sortorder)
+  SELECT * FROM (SELECT 1 AS id, 'Low' AS n, '#99cc99' AS c, 1 AS o UNION ALL SELECT 2, 'Normal', '#ffcc00', 2 UNION ALL SELECT 3, 'High', '#ff3333', 3) s
+  WHERE NOT EXISTS (SELECT 1 FROM htblpriorities);
+INSERT INTO htblsource (sourceid, name, icon, description)
+  SELECT 1, 'Manual', '', '' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblsource);
+INSERT INTO htblscheduletypes (typeid, name, color, agentavailable, `default`)
+  SELECT 1, 'Appointment', '#3366cc', 0, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblscheduletypes);
+-- asset types the code names by number: -1 Windows (OS pages), 13 Mac (the hardwaremac pages),
+-- 21 VMware server (AssetType.Vmwareserver), 66 location (the location page)
+INSERT INTO tsysassettypes (AssetType, AssetTypename, AssetTypeIcon10, AssetTypeIcon16, AssetTypeIcon48)
+  SELECT * FROM (SELECT -1 AS t, 'Windows' AS n, '' AS i10, '' AS i16, '' AS i48 UNION ALL SELECT 13, 'Mac', '', '', '' UNION ALL SELECT 21, 'VMware server', '', '', ''
+    UNION ALL SELECT 66, 'Location', '', '', '') s WHERE NOT EXISTS (SELECT 1 FROM tsysassettypes);
+-- the four global credentials the credentials page lists by name and the wizard sets by Credtype (empty until set)
+INSERT INTO tsyscredentials (Credname, Username, Password, Credtype, Blank, Flags, GlobalKey)
+  SELECT * FROM (SELECT 'Global Windows' AS n, '' AS u, '' AS p, 1 AS t, 1 AS b, 0 AS f, 1 AS g UNION ALL SELECT 'Global SNMP', '', '', 2, 1, 0, 1
+    UNION ALL SELECT 'Global SSH', '', '', 3, 1, 0, 1 UNION ALL SELECT 'Global VMWare', '', '', 4, 1, 0, 1) s
+  WHERE NOT EXISTS (SELECT 1 FROM tsyscredentials WHERE GlobalKey = 1);-- the reports the default dashboard of a new user shows (WebUser.AddUserRecord), under the titles it gives them
+INSERT INTO tsysreports (Reportquery, Reporttitle, LastChanged)
+  SELECT * FROM (SELECT 'web40repallservers' AS q, 'Server: All servers' AS t, NOW() AS d
+    UNION ALL SELECT 'web40repsoftchangeslast24h', 'Software: Changes in the last 24 hours', NOW()
+    UNION ALL SELECT 'web50repallscanningerrors', 'Error: All scanning errors', NOW()) s WHERE NOT EXISTS (SELECT 1 FROM tsysreports);

@@ -16,7 +16,7 @@
     <div id="Div1" runat="server"></div>
     <div id="body" runat="server">
         <div id="mainWidgets" runat="server">
-            <p id="loader"><%= Loadertext %> <%= NumberOfWidgets %></p>
+            <p id="loader" data-widgets="<%= NumberOfWidgets %>"><%= Loadertext %></p>
             <% foreach (DataRow widget in widgets.Rows) { %>
             <div class="dragbox" id="drbox<%= widget["TabControlID"] %>" data-column="<%= widget["ColumnID"] %>" data-row="<%= widget["RowID"] %>">
                 <span id="WTitle<%= widget["TabControlID"] %>"><%= HttpUtility.HtmlEncode(GARTATRO.Tr.Do(widget["Controlname"].ToString())) %></span>

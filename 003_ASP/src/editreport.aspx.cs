@@ -4,7 +4,7 @@ using GARTATRO;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 
-public partial class editreport : System.Web.UI.Page
+public partial class editreport : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     public string lastsaved = "";
     public string lastsavedby = "";

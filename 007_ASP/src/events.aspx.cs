@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using GARTATRO;
+using Enums = GARTATRO.Enums;
 using System.Data.SqlClient;
 
 #pragma warning disable 109

@@ -13,6 +13,11 @@ using GARTATRO.Enums;
 
 public partial class location : GARTATRO.NoViewStatePage
     {
+        /// <summary>The script function the map's pins call; the pins and their related assets; the selected asset's position ("left;top").</summary>
+        public string function;
+        public DataTable childassets;
+        public string relationoffset;
+
         protected void Page_Load(object sender, EventArgs e)
         {
             function = "GetAssetAjax";

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-public partial class softcomp : LsBaseClass
+public partial class softcomp : LsBaseClass, System.Web.SessionState.IRequiresSessionState
 {
     protected override void FrameworkInitialize()
     {

@@ -6,8 +6,8 @@ using GARTATRO.WS.Exclude;
 
 /// <summary>
 /// The rows of a report for the report page's script (reportjson.aspx?det=NAME, with the report's
-/// @ values): Columns holds the column names, AddedRows one array of cell texts per row. A report
-/// that fails answers Error with its message in Emsg.
+/// @ values): Columns holds the column names, AddedRows one array of cell texts per row, both made
+/// safe to write into the page. A report that fails answers Error with its message in Emsg.
 /// </summary>
 public class reportjson : NoViewStatePage
 {
@@ -26,14 +26,14 @@ public class reportjson : NoViewStatePage
             DataTable rows = GARTATRO.WS.Reportaspx.GetReport(Request["det"]);
             foreach (DataColumn column in rows.Columns)
             {
-                js.Columns.Add(column.ColumnName);
+                js.Columns.Add(DB.FilterXSS(column.ColumnName));
             }
             foreach (DataRow row in rows.Rows)
             {
                 string[] cells = new string[rows.Columns.Count];
                 for (int i = 0; i < cells.Length; i++)
                 {
-                    cells[i] = row[i].ToString();
+                    cells[i] = DB.FilterXSS(row[i].ToString());
                 }
                 js.AddedRows.Add(cells);
             }

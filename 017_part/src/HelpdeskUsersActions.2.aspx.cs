@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : System.Web.UI.Page
+public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO.NoViewStatePage
 {
     protected HtmlForm frmUploadImg;
     protected FileUpload FileText;

@@ -1,8 +1,6 @@
 using System;
 using System.Data.SqlTypes;
 using GARTATRO;
-using LS.Core;
-using LS.Core.SqlIO;
 using System.Data;
 using System.Web.UI.HtmlControls;
 
@@ -20,9 +18,6 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
 	protected HtmlForm frmeditclientdata;
 	public DataTable data = new DataTable();
     public DataTable userdoms = new DataTable();
-    protected System.Web.UI.WebControls.FileUpload FileText;
-    protected System.Web.UI.WebControls.Button btnOK2;
-    protected HtmlForm frmUploadImg;
     protected HtmlForm Form3;
 	protected HtmlForm oldwebrolesfrm;
     protected HtmlForm changemembersfrm;

@@ -1,11 +1,9 @@
 using System;
 using System.Web;
-using System.Web.HtmlControls;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using RalvorixAPI;
 using GARTATRO;
 using GARTATRO.Enums;
 using System.Web.Script.Serialization;

@@ -202,6 +202,8 @@ namespace TSql
                 string name;
                 Node done;
                 if ((u == "DBO" || u == "`DBO`") && i + 1 < l.Count && l[i + 1].Text == ".") i++;
+                // COLLATE DATABASE_DEFAULT or a SQL Server collation: MariaDB compares in the database's own.
+                else if (u == "COLLATE" && j < l.Count && l[j].Kind == 'w') i = j;
                 else if (u == "@@IDENTITY") o.Add(new Node('x', "LAST_INSERT_ID()"));
                 else if (u == "@@ROWCOUNT") o.Add(new Node('x', "ROW_COUNT()"));
                 else if (u == "SET" && Upper(l, j) == "NOCOUNT")

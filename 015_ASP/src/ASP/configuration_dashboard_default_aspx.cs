@@ -61,7 +61,7 @@ namespace ASP {
 	
             this.WriteUTF8ResourceString(@__w, 0, 271, true);
             @__w.Write(GARTATRO.General.PathPrefix());
-            @__w.Write("Configuration/Dashboard/Dashboardactions.aspx\");\r\n\r\n\r\n\r\n    //sortable\r\n    var selector = \"");
+            @__w.Write("configuration/Dashboard/Dashboardactions.aspx\");\r\n\r\n\r\n\r\n    //sortable\r\n    var selector = \"");
              // This builds a jQuery selector that lists all three sort columns of every page, for
              // example "#sort1_3,#sort2_3,#sort3_3,". Every id the list items are rendered with
              // must also appear in this selector.

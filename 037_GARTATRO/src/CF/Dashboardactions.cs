@@ -55,7 +55,10 @@ namespace GARTATRO.CF
                         js.Error = true;
                         js.Emsg = Tr.Do("Report not found");
                     }
-                    js.Emsg = js.Error ? js.Emsg : id.ToString();
+                    else
+                    {
+                        js.Emsg = id.ToString();
+                    }
                     break;
                 case "removereport":
                     DB.ExecuteNonQuery("DELETE FROM tsysHomepage WHERE HomepageID = @p1", DB.NewDBParameter("@p1", id));

@@ -5,10 +5,8 @@ using System.Web;
 using System.Web.UI;
 using System.Data;
 using System.Management;
-using System.Web.Services;
 using GARTATRO.Enums;
 using GARTATRO.Exceptions;
-using GARTATRO.Validators;
 using GARTATRO.Controllers;
 using GARTATRO.WS;
 

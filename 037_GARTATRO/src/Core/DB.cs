@@ -177,6 +177,17 @@ namespace GARTATRO
         public static int ExecuteInsert(string sql, out int id, params IDbDataParameter[] parameters) { return DB.ExecuteInsert(sql, out id, parameters); }
         public static DataTable GetDataFromCache(bool isProcedure, int minutes, string cacheKey, string sql) { return DB.GetDataFromCache(isProcedure, minutes, cacheKey, sql); }
 
+        /// <summary>
+        /// The SQL of a report saved from the report editor (tsysDBobjects), empty for any other report;
+        /// title gets the report's title (tsysreports), empty when there is no such report.
+        /// </summary>
+        public static string GetReportSQL(string report, out string title)
+        {
+            DataTable rows = DB.ExecuteDataset("SELECT r.Reporttitle, o.Query FROM tsysreports r LEFT JOIN tsysDBobjects o ON o.DBobjName = r.Reportquery WHERE r.Reportquery = @p1", DB.NewDBParameter("@p1", report));
+            title = rows.Rows.Count == 0 ? "" : rows.Rows[0]["Reporttitle"].ToString();
+            return rows.Rows.Count == 0 ? "" : rows.Rows[0]["Query"].ToString();
+        }
+
         /// <summary>Runs a stored procedure; error gets the message when it fails (and the rows are then empty).</summary>
         public static DataTable ExecuteObject(string procedure, out string error, bool dirtyRead, params IDbDataParameter[] parameters)
         {

@@ -108,5 +108,15 @@ namespace GARTATRO.WS
             // has stored it there.
             businesshours = (DataRow)HttpContext.Current.Application["businesshours"];
         }
+
+        /// <summary>
+        /// Puts the default zone's row (mon, mon2, monnot … sun2, sunnot) into application state as
+        /// the business hours that the settings page and the SLA times read.
+        /// </summary>
+        public static void LoadBusinessHours()
+        {
+            DataTable zones = Database.ExecuteDataset("SELECT TOP 1 * FROM htblzones ORDER BY [default] DESC, zoneid");
+            HttpContext.Current.Application["businesshours"] = zones.Rows.Count > 0 ? zones.Rows[0] : null;
+        }
     }
 }

@@ -28,8 +28,12 @@ namespace GARTATRO.WS
                 if (Refused(tabID, context)) return;
                 int column = int.Parse(context.Request["column"]);
                 object last = DB.ExecuteScalar("SELECT MAX(RowID) FROM tsysWebTabControls WHERE TabID = @p1 AND ColumnID = @p2", DB.NewDBParameter("@p1", tabID), DB.NewDBParameter("@p2", column));
-                DB.ExecuteInsert("INSERT INTO tsysWebTabControls (TabID, ControlID, RowID, ColumnID, state) VALUES (@p1, @p2, @p3, @p4, '')", out added,
-                    DB.NewDBParameter("@p1", tabID), DB.NewDBParameter("@p2", int.Parse(context.Request["ID"])), DB.NewDBParameter("@p3", Utils.FixDbNull<int>(last) + 1), DB.NewDBParameter("@p4", column));
+                if (DB.ExecuteInsert("INSERT INTO tsysWebTabControls (TabID, ControlID, RowID, ColumnID, state) SELECT @p1, ControlID, @p3, @p4, '' FROM tsysWebControls WHERE ControlID = @p2", out added,
+                    DB.NewDBParameter("@p1", tabID), DB.NewDBParameter("@p2", int.Parse(context.Request["ID"])), DB.NewDBParameter("@p3", Utils.FixDbNull<int>(last) + 1), DB.NewDBParameter("@p4", column)) == 0)
+                {
+                    js.Error = true;
+                    js.Emsg = Tr.Do("Widget not found");
+                }
             }
             else if (TabOf(tabID) == null)
             {

@@ -29,7 +29,7 @@ namespace GARTATRO.WS
         {
             HttpContext context = HttpContext.Current;
 
-            User user = User.Current();
+            WebUser user = User.Current();
             // The permission check runs first, so a user without EditReports never reaches the
             // report lookup.
             user.CheckRoleRedirect(Permission.EditReports);
