@@ -14,8 +14,6 @@ public class asset : NoViewStatePage
     public int Tel;
     /// <summary>How number custom fields (types 7 and 8) are read.</summary>
     public NumberStyles numberStyle = NumberStyles.Number;
-    /// <summary>The compliance pane (AssetInDashboard.aspx) is not part of this console.</summary>
-    public bool AssetDashboard;
 
     private readonly Dictionary<string, DataTable> tables = new Dictionary<string, DataTable>();
 
@@ -29,6 +27,12 @@ public class asset : NoViewStatePage
             tables[name] = table = isProcedure ? DB.ExecuteObject(sql, true, parameter) : DB.ExecuteDataset(sql, true, parameter);
         }
         return table;
+    }
+
+    /// <summary>The setting (tsysConfig.assetdashboard) that shows a Windows asset's compliance pane.</summary>
+    public bool AssetDashboard
+    {
+        get { return Utils.FixDbNull<bool>(DB.ExecuteScalar("SELECT assetdashboard FROM tsysConfig")); }
     }
 
     public DataTable DsAntivirus

@@ -454,19 +454,3 @@ namespace ASP {
 }
 
 #pragma warning restore 1591
-
-/// <summary>
-/// Code-behind of the news widget: the feed it reads (MyUrl, the NewsFeed setting, which points
-/// at a feed on this machine) and how many items it shows (MyCount, the widget's count setting).
-/// </summary>
-public class Controls_lansweepernews : GARTATRO.BaseControl, System.Web.SessionState.IReadOnlySessionState
-{
-    protected System.Web.UI.HtmlControls.HtmlForm WidgetForm;
-    public string MyUrl = System.Configuration.ConfigurationManager.AppSettings["NewsFeed"] ?? "";
-    public string MyCount = "5";
-
-    protected void Page_Load(object sender, System.EventArgs e)
-    {
-        MyCount = GARTATRO.Widgets.WidgetState.Get(this, "count", MyCount);
-    }
-}

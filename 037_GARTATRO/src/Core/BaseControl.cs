@@ -8,7 +8,7 @@ namespace GARTATRO
     /// (a tsysWebTabControls row) whose id comes as ?TabControlID= and whose settings are kept in
     /// that row's state XML.
     /// </summary>
-    public class BaseControl : Page
+    public class BaseControl : Page, System.Web.SessionState.IReadOnlySessionState
     {
         private XElement state;
 
@@ -16,6 +16,12 @@ namespace GARTATRO
         public string TabControlID
         {
             get { return Request["TabControlID"] ?? ""; }
+        }
+
+        /// <summary>A script that reloads the widget after the given seconds (through the dashboard when it hosts the widget).</summary>
+        public string AutoRefresh(int seconds)
+        {
+            return "<script>setTimeout(function(){ if (window.top.RefreshWidget) window.top.RefreshWidget(\"" + System.Web.HttpUtility.JavaScriptStringEncode(TabControlID) + "\"); else location.reload(); }, " + seconds * 1000 + ");</script>";
         }
 
         /// <summary>The widget's saved settings, e.g. &lt;state&gt;&lt;SelectPage&gt;2&lt;/SelectPage&gt;&lt;/state&gt;.</summary>

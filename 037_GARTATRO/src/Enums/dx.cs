@@ -1022,7 +1022,13 @@ namespace GARTATRO.Enums
         [Description("Access Configuration")]
         WebAdministration = EditConfiguration,
         [Description("Access Deployment")]
-        deploy_viewsettings = Deployment
+        deploy_viewsettings = Deployment,
+        [Description("Website Access")]
+        ViewBookmarksWidget = WebsiteAccess,
+        [Description("Website Access")]
+        TechDashboard = WebsiteAccess,
+        [Description("Access Configuration")]
+        Configuration = EditConfiguration
     }
 }
 namespace GARTATRO.Enums

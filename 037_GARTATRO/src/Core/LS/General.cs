@@ -1,0 +1,11 @@
+namespace LS
+{
+    /// <summary>The general helpers under the name that some page markup uses; they hand on to GARTATRO.General.</summary>
+    public static class General
+    {
+        public static string PathPrefix()
+        {
+            return GARTATRO.General.PathPrefix();
+        }
+    }
+}
