@@ -77,7 +77,7 @@ public class assetmaster : System.Web.UI.MasterPage
                 tsysIPLocations.IPLocation AS iplocation, tblComputersystem.SystemType, tblMacOSInfo.SystemVersion, tblLinuxSystem.OSRelease,
                 (SELECT MAX(Logo) FROM tsysVendors WHERE tsysVendors.Vendor = tblAssetCustom.Manufacturer) AS vendorlogo
             FROM tblAssets INNER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID
-                INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
+                LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
                 LEFT OUTER JOIN tblState ON tblState.State = tblAssetCustom.State
                 LEFT OUTER JOIN tsysOS ON tsysOS.OScode = tblAssets.OScode
                 LEFT OUTER JOIN tsysIPLocations ON tsysIPLocations.LocationID = tblAssets.LocationID
@@ -108,8 +108,8 @@ public class assetmaster : System.Web.UI.MasterPage
         {
             return Table(@"SELECT tblAssetRelations.RelationID, tblAssetRelations.StartDate, tblAssetRelations.Comments, tsysAssetRelationTypes.RelationTypeIcon16 AS iconType,
                 tsysAssetRelationTypes.Name AS Type, tsysAssetTypes.AssetTypeIcon16 AS iconChild, tblAssets.AssetID AS ChildAssetID, tblAssets.AssetName AS ChildAssetName
-            FROM tblAssetRelations INNER JOIN tsysAssetRelationTypes ON tsysAssetRelationTypes.RelationTypeID = tblAssetRelations.Type
-                INNER JOIN tblAssets ON tblAssets.AssetID = tblAssetRelations.ChildAssetID INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
+            FROM tblAssetRelations LEFT OUTER JOIN tsysAssetRelationTypes ON tsysAssetRelationTypes.RelationTypeID = tblAssetRelations.Type
+                INNER JOIN tblAssets ON tblAssets.AssetID = tblAssetRelations.ChildAssetID LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
             WHERE tblAssetRelations.ParentAssetID = @assetid AND tblAssetRelations.Type <> 14 ORDER BY tblAssetRelations.StartDate");
         }
     }
@@ -121,8 +121,8 @@ public class assetmaster : System.Web.UI.MasterPage
         {
             return Table(@"SELECT tblAssetRelations.RelationID, tblAssetRelations.StartDate, tblAssetRelations.Comments, tsysAssetRelationTypes.RelationTypeIcon16 AS iconType,
                 tsysAssetRelationTypes.ReverseName AS Type, tsysAssetTypes.AssetTypeIcon16 AS iconParent, tblAssets.AssetID AS ParentAssetID, tblAssets.AssetName AS ParentAssetName
-            FROM tblAssetRelations INNER JOIN tsysAssetRelationTypes ON tsysAssetRelationTypes.RelationTypeID = tblAssetRelations.Type
-                INNER JOIN tblAssets ON tblAssets.AssetID = tblAssetRelations.ParentAssetID INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
+            FROM tblAssetRelations LEFT OUTER JOIN tsysAssetRelationTypes ON tsysAssetRelationTypes.RelationTypeID = tblAssetRelations.Type
+                INNER JOIN tblAssets ON tblAssets.AssetID = tblAssetRelations.ParentAssetID LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
             WHERE tblAssetRelations.ChildAssetID = @assetid AND tblAssetRelations.Type <> 14 ORDER BY tblAssetRelations.StartDate");
         }
     }
@@ -134,7 +134,7 @@ public class assetmaster : System.Web.UI.MasterPage
             return Table(@"SELECT tblAssetUserRelations.RelationID, tblAssetUserRelations.StartDate, tblAssetUserRelations.Comments, tsysAssetRelationTypes.RelationTypeIcon16 AS iconType,
                 tsysAssetRelationTypes.Name AS Type, tblAssetUserRelations.Userdomain AS UserDomain, tblAssetUserRelations.Username AS UserName,
                 CASE WHEN tblADusers.Displayname IS NULL OR tblADusers.Displayname = '' THEN tblAssetUserRelations.Username ELSE tblADusers.Displayname END AS [User]
-            FROM tblAssetUserRelations INNER JOIN tsysAssetRelationTypes ON tsysAssetRelationTypes.RelationTypeID = tblAssetUserRelations.Type
+            FROM tblAssetUserRelations LEFT OUTER JOIN tsysAssetRelationTypes ON tsysAssetRelationTypes.RelationTypeID = tblAssetUserRelations.Type
                 LEFT OUTER JOIN tblADusers ON tblADusers.Userdomain = tblAssetUserRelations.Userdomain AND tblADusers.Username = tblAssetUserRelations.Username
             WHERE tblAssetUserRelations.AssetID = @assetid ORDER BY tblAssetUserRelations.StartDate");
         }
@@ -309,7 +309,7 @@ public class assetmaster : System.Web.UI.MasterPage
         get
         {
             return Table(@"SELECT m.IfIndex, m.AssetMacAddress, d.AssetID AS deviceassetid, d.AssetName AS deviceassetname, tsysAssetTypes.AssetTypeIcon16 AS deviceAssetTypeIcon16
-            FROM tblSNMPAssetMac m INNER JOIN tblAssets d ON d.Mac = m.AssetMacAddress INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = d.Assettype
+            FROM tblSNMPAssetMac m INNER JOIN tblAssets d ON d.Mac = m.AssetMacAddress LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = d.Assettype
             WHERE m.AssetID = @assetid ORDER BY m.IfIndex");
         }
     }

@@ -220,7 +220,7 @@ case "autorun":
   <%}break;
 default:%>
        ELSE <%=Server.HtmlEncode(row["item"].ToString())%> <%=Server.HtmlEncode(row["trackercode"].ToString())%> <%=Server.HtmlEncode(row["lastchanged"].ToString())%>
-  <%}// end case %></td>
+  <%break;}// end case %></td>
     </tr>
    <%
        oldhour = (DateTime)row["byhour"];

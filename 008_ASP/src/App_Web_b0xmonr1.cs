@@ -4,8 +4,6 @@ namespace ASP {
     using System.Web;
     using System.Web.Caching;
     using System.Web.DynamicData;
-    using System.Web.Mvc;
-    using System.Web.Mvc.Ajax;
     using System.Web.Profile;
     using System.Web.Routing;
     using System.Web.Security;
@@ -19,6 +17,7 @@ namespace ASP {
     using System.Linq;
     using System.Collections.Generic;
     using GARTATRO;
+    using Enums = GARTATRO.Enums;
     
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]

@@ -63,7 +63,7 @@ public partial class Configuration_Default : System.Web.UI.Page
         try
         {            
             Webversion = GARTATRO.General.Getconfigioncell("SELECT version FROM webconfig");
-            Serviceversion = GARTATRO.General.GetLansweeperVersion();
+            Serviceversion = GARTATRO.General.GetWebversion();
         }
         catch (Exception ex)
         {

@@ -8,11 +8,8 @@ using System.Web;
 using GARTATRO;
 
 using GARTATRO.CF;
-using LS.BF.Licenses;
 
-using LS.BF.Alerts;
 using LS.Exceptions;
-using LS.CORE;
 using GARTATRO.Enums;
 
 

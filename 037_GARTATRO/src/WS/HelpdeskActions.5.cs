@@ -246,7 +246,7 @@ namespace GARTATRO.WS
                 if (row["slaresolved"] == DBNull.Value)
                     continue;
                 TimeSpan resolve = (DateTime)row["slaresolved"] - new DateTime(1900, 1, 1);
-                DateTime deadline = AddSlaTime((DateTime)row["notedate"], resolve, row["slabusiness"].ToString() == "1", businesshours);
+                DateTime deadline = AddSlaTime((DateTime)row["notedate"], resolve, Utils.FixDbNull<bool>(row["slabusiness"]), businesshours);
                 Database.ExecuteNonQuery("UPDATE htblticket SET slaresolved = @p1, resolvecalc = 1 WHERE ticketid = @p2",
                     Database.NewDBParameter("@p1", deadline), Database.NewDBParameter("@p2", row["ticketid"]));
             }
