@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using GARTATRO;
+using CF = GARTATRO.CF;
 
 public partial class Software_licenses_SoftwareLicenses : GARTATRO.NoViewStatePage {
     public DataTable TblLicenses;

@@ -9,8 +9,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using GARTATRO;
-using LS.CustomFields;
-using Lansweeper;
 using GARTATRO.Controllers;
 using GARTATRO.Enums;
 using GARTATRO.Models;

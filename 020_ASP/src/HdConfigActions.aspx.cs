@@ -22,7 +22,7 @@ public class configuration_HdConfigActions : NoViewStatePage
     protected void Page_Load(object sender, EventArgs e)
     {
         // Knowledgebase articles belong to their editors; every other item to the configuration.
-        GARTATRO.User.Current().CheckRoleRedirect(Request["type"] == "kb" ? Permission.AddAndModifyKBArticles : Permission.EditConfiguration);
+        GARTATRO.User.Current().CheckRoleRedirect(Request["type"] == "kb" ? Permission.AlterKnowledgebaseArticles : Permission.EditConfiguration);
         ResponseEncoding = "utf-8";
         GARTATRO.CF.HdConfigActions.Load(sender, e, ref langdata, ref cols);
     }

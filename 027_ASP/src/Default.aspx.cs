@@ -5,7 +5,7 @@ using System.Web.UI;
 
 namespace ASP
 {
-    public class configuration_helpdeskemail_default_aspx : configuration_HelpdeskSetup_Default
+    public class configuration_helpdeskemail_default_aspx : configuration_HelpdeskEmail_Default
     {
         private static object stringResource;
 

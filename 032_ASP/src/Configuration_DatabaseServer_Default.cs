@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using GARTATRO;
 using GARTATRO.Enums;
+using GARTATRO.Exceptions;
 using GARTATRO.WS.Exclude;
 
 /// <summary>

@@ -23,10 +23,8 @@ namespace ASP {
     using System.Resources;
     using GARTATRO;
     using System.Web.Script.Serialization;
-    using System.Web.Http;
     using System.Net.Http;
     using System.Net.Http.Headers;
-    using LS.Helpers;
     using GARTATRO.Controllers;
     using Newtonsoft.Json;
     

@@ -15,7 +15,6 @@ namespace ASP {
     using System.Collections.Generic;
     using System.Data;
     using Newtonsoft.Json;
-    using Ralvorix.Utilities;
     
     
     public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskActions, System.Web.IHttpHandler {

@@ -11,7 +11,6 @@ using System.Web.Script.Serialization;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
-using LS.Objects;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using GARTATRO.WS.Exclude;

@@ -457,14 +457,14 @@ namespace GARTATRO.Enums
         AlteredTeams,
         [Description("Title altered")]
         AlteredTitle,
-        [Description("New")]
-        New,
         [Description("Dismissed")]
-        Dismissed,
+        Dismissed = 13,
         [Description("Notification only")]
         NotificationOnly,
         [Description("Event deleted")]
-        EventDeleted = Deleted
+        EventDeleted = Deleted,
+        [Description("Reminder")]
+        New = Reminder
     }
 }
 namespace GARTATRO.Enums
@@ -1028,7 +1028,12 @@ namespace GARTATRO.Enums
         [Description("Website Access")]
         TechDashboard = WebsiteAccess,
         [Description("Access Configuration")]
-        Configuration = EditConfiguration
+        Configuration = EditConfiguration,
+        CanEditHelpdeskClients = EditClientNotes,
+        CanHaveTicketsAssigned = AssignToSelf,
+        CanChangeTicketAgent = AssignOtherAgents,
+        CanAddSubscribers = AlterSubscribers,
+        CanSetPersonal = SetPersonal
     }
 }
 namespace GARTATRO.Enums

@@ -25,6 +25,8 @@ namespace GARTATRO.WS
                 CacheController.SetCacheItem(CacheItem.LoginReturn, new Dictionary<string, string>());
                 CacheController.GetFromCache(CacheItem.ScanningMenuReports_lock);
                 application["showrolechange"] = false;
+                CacheController.SetCacheItem(CacheItem.IsSqlServer, true);
+                CacheController.SetCacheItem(CacheItem.SQLVersion, 9);
                 application["runningSessions"] = new Dictionary<string, WebUser>();
                 application["UserThumbnailVersions"] = new Dictionary<string, int>();
                 application["AssetThumbnailVersions"] = new Dictionary<int, int>();
@@ -49,6 +51,8 @@ namespace GARTATRO.WS
             {
                 application.UnLock();
             }
+            // Keeps the ticket search index up to date with changed tickets.
+            new System.Threading.Thread(HelpdeskActions.RunRefreshLoop) { IsBackground = true }.Start(HttpContext.Current);
         }
 
         public static void Application_BeginRequest(object sender, EventArgs e)
