@@ -58,6 +58,7 @@ done < "$SITE/aspx.map"
 # Master pages exist only as generated classes in bin: a .compiled entry (the site is marked
 # precompiled and updatable, site/PrecompiledApp.config) points Mono at the class for the virtual path.
 while read -r path class; do
+  mkdir -p "$(dirname "$SITE/$path")"; : > "$SITE/$path"   # Mono's parser wants a file there too
   echo "<preserve resultType=\"3\" virtualPath=\"/$path\" hash=\"0\" filehash=\"0\" flags=\"110000\" assembly=\"GARTATRO.Web\" type=\"$class\" />" > "$SITE/bin/$(basename "$path").compiled"
 done < "$SITE/masters.map"
 

@@ -24,7 +24,7 @@ public class assetmaster : System.Web.UI.MasterPage
     public int Tel;
     public string Memoryname = "MB";
 
-    /// <summary>The switch port where a MAC address (column m of table n) was last seen: the switch, the port's index and names.</summary>
+    /// <summary>The switch port where a MAC address (the column in {0}) was seen: the switch, the port's index and names, and when.</summary>
     private const string SwitchPort = " LEFT OUTER JOIN tblSNMPAssetMac sm ON sm.AssetMacAddress = {0} LEFT OUTER JOIN tblSNMPInfo si ON si.AssetID = sm.AssetID AND si.IfIndex = sm.IfIndex"
         + " LEFT OUTER JOIN tblAssets sw ON sw.AssetID = sm.AssetID";
     private const string SwitchColumns = ", sm.AssetID AS switchassetid, sw.AssetName AS switchassetname, sm.IfIndex, si.IfDescription, si.Portname, si.IfName, si.IfAlias, sm.LastSeen";

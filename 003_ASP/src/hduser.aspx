@@ -90,7 +90,7 @@
                                 <td style="padding:0px !important;" width="200px" class="odd" valign="top">
                                     <table cellspacing="0" class="list" cellpadding="0" border="0" width="100%">
                                         <tbody>
-                                            <%if (GARTATRO.User.Current().IsInRole(Enums.Permission.Administration)) { %>
+                                            <%if (GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.Administration)) { %>
                                                 <tr>
                                                     <td colspan="2" class="cbar"><img src="images/cog.png" alt="" width="16" height="16" hspace="1" align="absbottom">&nbsp;Actions</td>
                                                 </tr>
@@ -111,7 +111,7 @@
                                                     <% if(GARTATRO.User.Current().IsAgent()) { %>
                                                         <tr>
                                                             <td align="center" valign="middle"><img src="<%=LS.General.PathPrefix()%>images/startnew16.png" width="16" height="16" style="padding-top:2px; float: left; margin-left: 2px;" hspace="1" /></td>
-                                                            <td width="100%" align="left" class="stippel"><a href="<%=LS.General.PathPrefix()%>helpdesk/NewTicket.aspx?tid=<%=LS.User.Current().SessionObjects["newticket"]%>&uid=<%=hduserdata.Rows[0]["userid"]%>" title="Create new ticket for this user" class="clicklink">Create new ticket</a></td>
+                                                            <td width="100%" align="left" class="stippel"><a href="<%=LS.General.PathPrefix()%>helpdesk/NewTicket.aspx?tid=<%=GARTATRO.User.Current().SessionObjects["newticket"]%>&uid=<%=hduserdata.Rows[0]["userid"]%>" title="Create new ticket for this user" class="clicklink">Create new ticket</a></td>
                                                         </tr> 
                                                     <% } %>
                                                     <tr>
@@ -307,8 +307,8 @@
                                     <td class="lef" style="white-space: nowrap;">
                                         <a class="popup" rel="hdi||<%=ticket["ticketid"]%>" href="<%=LS.General.PathPrefix()%>helpdesk/ticket.aspx?tid=<%=ticket["ticketid"]%>"><%=HttpUtility.HtmlEncode(ticket["subject"])%></a>
                                     </td>
-                                    <td class="lef" style="white-space: nowrap; color:"><img align="absbottom" alt="" src="<%=LS.General.PathPrefix()%>helpdesk/icons/<%=LS.Controllers.CacheController.GetItemFromCache(LS.Enums.CacheItem.Type, LS.Enums.TranslationAttribute.Icon, ticket["tickettypeid"].ToString())%>"/>&nbsp;<%=GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.Type, GARTATRO.Enums.TranslationAttribute.Name, ticket["tickettypeid"].ToString())%></td>
-                                    <td class="lef" style="white-space: nowrap;"><span style="border-radius: 6px; padding: 2px 5px; background-color: <%=LS.Controllers.CacheController.GetItemFromCache(LS.Enums.CacheItem.State, LS.Enums.TranslationAttribute.ColorValue, ticket["ticketstateid"].ToString())%>; font-weight: bold; color: white; box-shadow: 2px 2px 6px #bbb; margin: 0px 6px 6px 0px;"><%=GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.State, GARTATRO.Enums.TranslationAttribute.Name, ticket["ticketstateid"].ToString())%></span></td>
+                                    <td class="lef" style="white-space: nowrap; color:"><img align="absbottom" alt="" src="<%=LS.General.PathPrefix()%>helpdesk/icons/<%=GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.TicketType, GARTATRO.Enums.TranslationAttribute.Icon, ticket["tickettypeid"].ToString())%>"/>&nbsp;<%=GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.TicketType, GARTATRO.Enums.TranslationAttribute.Name, ticket["tickettypeid"].ToString())%></td>
+                                    <td class="lef" style="white-space: nowrap;"><span style="border-radius: 6px; padding: 2px 5px; background-color: <%=GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.TicketState, GARTATRO.Enums.TranslationAttribute.Color, ticket["ticketstateid"].ToString())%>; font-weight: bold; color: white; box-shadow: 2px 2px 6px #bbb; margin: 0px 6px 6px 0px;"><%=GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.TicketState, GARTATRO.Enums.TranslationAttribute.Name, ticket["ticketstateid"].ToString())%></span></td>
                                     <td class="lef" style="width: 100%;"></td>
                                 </tr>    
                             <% } %>

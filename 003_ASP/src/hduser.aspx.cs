@@ -48,10 +48,15 @@ public partial class hduser : System.Web.UI.Page
         {
             img = "images/user.png";
         }
-        if (!GARTATRO.User.Current().IsInRole(Enums.Permission.Administration))
+        if (!GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.Administration))
         {
             if (hduserdata.Rows.Count == 0 || (GARTATRO.User.Current().Scope.Locations.Count > 0 && !GARTATRO.User.Current().Scope.Locations.Contains((int)hduserdata.Rows[0]["locationid"])))
                 Response.Redirect("report.aspx?name=allusers");
+        }
+        if (Request["action"] == "picdelete")
+        {
+            DeletePicture();
+            Response.End();
         }
         hduserdata.Rows[0]["img"] = img;
 
@@ -59,5 +64,19 @@ public partial class hduser : System.Web.UI.Page
 
         // tickets
         tickets = HelpdeskController.GetTableData(0, tickettabledata[0]+"&filter=user:"+Request["uid"], tickettabledata[1], tickettabledata[2]);
+    }
+
+    /// <summary>
+    /// Removes the user's picture: the one uploaded for them (helpdesk/pictures, img) and the one in
+    /// userpictures/{domain}/{username}.jpg; the page then shows the default picture.
+    /// </summary>
+    private void DeletePicture()
+    {
+        GARTATRO.User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.Administration);
+        DataRow row = hduserdata.Rows[0];
+        foreach (string file in new[] { "~/userpictures/" + row["userdomain"] + "/" + row["username"] + ".jpg", "~/helpdesk/pictures/" + row["userid"] + ".jpg" })
+            if (System.IO.File.Exists(Server.MapPath(file)))
+                System.IO.File.Delete(Server.MapPath(file));
+        DB.ExecuteNonQuery("UPDATE htblusers SET img = '' WHERE userid = @userid", DB.NewDBParameter("@userid", row["userid"]));
     }
 }

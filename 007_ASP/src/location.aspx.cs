@@ -13,9 +13,11 @@ using GARTATRO.Enums;
 
 public partial class location : GARTATRO.NoViewStatePage
     {
-        /// <summary>The script function the map's pins call; the pins and their related assets; the selected asset's position ("left;top").</summary>
+        /// <summary>The script function the map's pins call.</summary>
         public string function;
+        /// <summary>The assets placed on the map, each with its related assets (column "relations").</summary>
         public DataTable childassets;
+        /// <summary>The selected asset's position on the map, "left;top".</summary>
         public string relationoffset;
 
         protected void Page_Load(object sender, EventArgs e)

@@ -23,7 +23,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
 {
     #region Agents
 
-    private void __RenderfrmAddSubscription(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
+    protected void __RenderfrmAddSubscription(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
     {
         __w.Write("\r\n");
         // Full agent list for the "All agents" tab: active agents with a user id above zero, one
@@ -201,7 +201,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
 
     #region Followup
 
-    private System.Web.UI.HtmlControls.HtmlForm __BuildControlfrmAddCustomFollowup()
+    protected System.Web.UI.HtmlControls.HtmlForm __BuildControlfrmAddCustomFollowup()
     {
         var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
 
@@ -219,7 +219,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
         return __ctrl;
     }
 
-    private void __RenderfrmAddCustomFollowup(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
+    protected void __RenderfrmAddCustomFollowup(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
     {
         __w.Write("\r\n<table>\r\n    <tr>\r\n        <td>\r\n            <label>\r\n                ");
         __w.Write(GARTATRO.Tr.Do("Follow up within"));
@@ -235,7 +235,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
     #endregion
     #region Template
 
-    private System.Web.UI.HtmlControls.HtmlForm __BuildControladdtemplatefrm()
+    protected System.Web.UI.HtmlControls.HtmlForm __BuildControladdtemplatefrm()
     {
         var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
 
@@ -251,7 +251,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
         return __ctrl;
     }
 
-    private void __Renderaddtemplatefrm(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
+    protected void __Renderaddtemplatefrm(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
     {
         __w.Write("\r\n");
         // Every template category becomes an option, in the order the database returns them. With
@@ -293,7 +293,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
 
     #region Client
 
-    private System.Web.UI.HtmlControls.HtmlForm __BuildControladdclientfrm()
+    protected System.Web.UI.HtmlControls.HtmlForm __BuildControladdclientfrm()
     {
         var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
 
@@ -309,7 +309,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
         return __ctrl;
     }
 
-    private void __Renderaddclientfrm(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
+    protected void __Renderaddclientfrm(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
     {
         __w.Write("\r\n<table cellpadding=\"2\" style=\"font-family: Arial, Helvetica, sans-serif; font-size: 12px\">\r\n    <tr>\r\n        <td>\r\n            ");
         __w.Write(GARTATRO.Tr.Do("Name"));
@@ -344,7 +344,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
 
     #region Ticket team
 
-    private System.Web.UI.HtmlControls.HtmlForm __BuildControlfrmChangeteams()
+    protected System.Web.UI.HtmlControls.HtmlForm __BuildControlfrmChangeteams()
     {
         var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
 
@@ -358,7 +358,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
         return __ctrl;
     }
 
-    private void __RenderfrmChangeteams(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
+    protected void __RenderfrmChangeteams(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
     {
         __w.Write("\r\n<p style=\"margin-top: -10px; font-weight: bold; margin-bottom: 5px;\">");
         __w.Write(GARTATRO.Tr.Do("Select new ticket team"));
@@ -439,7 +439,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
 
     #region Edit description
 
-    private System.Web.UI.HtmlControls.HtmlForm __BuildControlfrmEditDescription()
+    protected System.Web.UI.HtmlControls.HtmlForm __BuildControlfrmEditDescription()
     {
         var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
 
@@ -455,7 +455,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
         return __ctrl;
     }
 
-    private void __RenderfrmEditDescription(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
+    protected void __RenderfrmEditDescription(System.Web.UI.HtmlTextWriter __w, Control parameterContainer)
     {
         __w.Write("\r\n");
         // Subject of the ticket in Request["id"], HTML-encoded below before it is placed in the
@@ -480,7 +480,7 @@ public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
 
     #region Edit subject html
 
-    private HtmlForm __BuildControleditsubjecthistoryfrm()
+    protected HtmlForm __BuildControleditsubjecthistoryfrm()
     {
         var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
         this.editsubjecthistoryfrm = __ctrl;

@@ -1037,7 +1037,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                                     <td align=""top""><img alt="""" src=""" + prefix + @"images/evwarning.png""/>&nbsp;</td>
                                     <td align=""top""><div style=""width: 120px;"">This image will be used on the website.</div></td>
                                 </tr>
-                                <tr id=""imgInfo"" " + (!File.Exists(Server.MapPath("..\\..\\" + picpath)) ? "style=\"display: none;\"" : "") + @">
+                                <tr id=""imgInfo"" " + (!File.Exists(Server.MapPath("../../" + picpath)) ? "style=\"display: none;\"" : "") + @">
                                     <td align=""top""><a id=""imgDel"" href=""#""><img alt=""delete"" src=""" + prefix + @"images/cross_small.png"" width=""16"" height=""16""/>&nbsp;</a></td>
                                 </tr>
                                 <tr>

@@ -11,8 +11,8 @@ using GARTATRO.Models;
 /// <summary>
 /// The translations popup (configuration/HdConfigActions.aspx?type=…&amp;id=…): an item's texts
 /// in every language (CF.HdConfigActions). A GET shows one row per language, with the inputs
-/// lang{n} (first column), lang{n}x (second) and lang{n}xx (third); posting them saves the texts
-/// and answers with JSON.
+/// lang{n} (first column), lang{n}x (second) and lang{n}xx (third); posting them (with the form's
+/// __EVENTTARGET, which makes the post a postback) saves the texts and answers with JSON.
 /// </summary>
 public class configuration_HdConfigActions : NoViewStatePage
 {
@@ -60,6 +60,6 @@ public class configuration_HdConfigActions : NoViewStatePage
             }
             writer.Write("</tr>");
         }
-        writer.Write("</tbody></table><input type=\"hidden\" name=\"type\" value=\"" + HttpUtility.HtmlAttributeEncode(Request["type"]) + "\"/><input type=\"hidden\" name=\"id\" value=\"" + HttpUtility.HtmlAttributeEncode(Request["id"]) + "\"/></form>");
+        writer.Write("</tbody></table><input type=\"hidden\" name=\"__EVENTTARGET\" value=\"\"/><input type=\"hidden\" name=\"type\" value=\"" + HttpUtility.HtmlAttributeEncode(Request["type"]) + "\"/><input type=\"hidden\" name=\"id\" value=\"" + HttpUtility.HtmlAttributeEncode(Request["id"]) + "\"/></form>");
     }
 }

@@ -57,7 +57,8 @@ public class configuration_TicketContent_TicketContentActions : NoViewStatePage
         GARTATRO.User.Current().CheckRoleRedirect(Permission.Can_Manage_Settings);
         string iconFolder = Server.MapPath("~/helpdesk/icons");
         icons = Directory.Exists(iconFolder) ? new DirectoryInfo(iconFolder).GetFiles().Select(f => f.Name).OrderBy(n => n).ToList() : new List<string>();
-        if (!IsPostBack)
+        // A POST saves; the popups are posted without view state, so the method tells, not IsPostBack.
+        if (Request.HttpMethod != "POST")
         {
             if (Request["action"] == "getCustomFields")
             {
@@ -84,6 +85,8 @@ public class configuration_TicketContent_TicketContentActions : NoViewStatePage
         }
         Response.Clear();
         Response.Write(result.GetJson());
+        // The reply is complete; the generated page would otherwise add the popup of the action.
+        Response.End();
     }
 
     private string[] List(string name)
@@ -113,7 +116,7 @@ public class configuration_TicketContent_TicketContentActions : NoViewStatePage
                 Database.ExecuteNonQuery("DELETE FROM htbltickettypeteams WHERE teamid = @p1", P("@p1", id));
                 foreach (string type in List("typeids"))
                     Database.ExecuteNonQuery("INSERT INTO htbltickettypeteams (teamid, tickettypeid) VALUES (@p1, @p2)", P("@p1", id), P("@p2", int.Parse(type)));
-                result.AddedRows.Add(new[] { string.Join(", ", Database.ExecuteDataset("SELECT typename FROM htbltickettypes INNER JOIN htbltickettypeteams ON htbltickettypes.tickettypeid = htbltickettypeteams.tickettypeid WHERE teamid = @p1 ORDER BY typename", P("@p1", id)).AsEnumerable().Select(r => r[0].ToString())) });
+                result.AddedRows.Add(new[] { string.Join(", ", Database.ExecuteDataset("SELECT typename FROM htbltickettypes INNER JOIN htbltickettypeteams ON htbltickettypes.tickettypeid = htbltickettypeteams.tickettypeid WHERE htbltickettypeteams.teamid = @p1 ORDER BY typename", P("@p1", id)).AsEnumerable().Select(r => r[0].ToString())) });
                 Refresh(CacheItem.Team, CacheItem.TicketType);
                 AuditLog.Write(1, "Altered ticket types of a team. (Helpdesk teams)", user);
                 break;
@@ -147,7 +150,7 @@ public class configuration_TicketContent_TicketContentActions : NoViewStatePage
                 break;
             case "delticketstate":
                 id = int.Parse(Request["id"]);
-                if (id < 5)
+                if (id < 5 || Convert.ToBoolean(Database.ExecuteScalar("SELECT isdefault FROM htblticketstates WHERE ticketstateid = @p1", P("@p1", id))))
                     throw new CustomException("This ticket state cannot be deleted.");
                 object replacement = Database.ExecuteScalar("SELECT CASE WHEN replacementid > 0 THEN replacementid ELSE (SELECT TOP 1 ticketstateid FROM htblticketstates WHERE isdefault = 1) END FROM htblticketstates WHERE ticketstateid = @p1", P("@p1", id));
                 Database.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketstateid = @p2", P("@p1", replacement), P("@p2", id));
@@ -202,8 +205,16 @@ public class configuration_TicketContent_TicketContentActions : NoViewStatePage
             case "addfieldtovalue":
                 id = int.Parse(Request["id"]);
                 object owner = Database.ExecuteScalar("SELECT fieldid FROM htblcustomfieldvalues WHERE fieldvalueid = @p1", P("@p1", id));
-                foreach (string field in List("selectedfields"))
-                    Database.ExecuteNonQuery("INSERT INTO htblcustomfieldvaluelinks (fieldvalueid, fieldid, parentfieldid) VALUES (@p1, @p2, @p3)", P("@p1", id), P("@p2", int.Parse(field)), P("@p3", owner));
+                // The fields show under the value on every ticket type that has the value's field,
+                // linked as altertypecustomfields links them.
+                foreach (DataRow type in Database.ExecuteDataset("SELECT DISTINCT tickettypeid FROM htbltickettypecustomfield WHERE fieldid = @p1", P("@p1", owner)).Rows)
+                    foreach (string field in List("selectedfields"))
+                    {
+                        int typeField;
+                        Database.ExecuteInsert("INSERT INTO htbltickettypecustomfield (tickettypeid, fieldid, requiredOnCreation, requiredOnClosing, agentOnly, collapsed, linked, orderindex) VALUES (@p1, @p2, 0, 0, 0, 0, 1, @p3)", out typeField,
+                            P("@p1", type["tickettypeid"]), P("@p2", int.Parse(field)), P("@p3", Convert.ToInt32(Database.ExecuteScalar("SELECT COUNT(*) FROM htbltickettypecustomfield WHERE tickettypeid = @p1", P("@p1", type["tickettypeid"]))) + 1));
+                        Database.ExecuteNonQuery("INSERT INTO htblcustomfieldvaluelinks (fieldvalueid, fieldid, parentfieldid) VALUES (@p1, @p2, @p3)", P("@p1", id), P("@p2", typeField), P("@p3", owner));
+                    }
                 Refresh(CacheItem.HDCustomField, CacheItem.TicketType);
                 break;
             case "altertypecustomfields":

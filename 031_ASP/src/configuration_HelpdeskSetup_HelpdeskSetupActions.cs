@@ -34,7 +34,8 @@ public class configuration_HelpdeskSetup_HelpdeskSetupActions : NoViewStatePage
     protected void Page_Load(object sender, EventArgs e)
     {
         GARTATRO.User.Current().CheckRoleRedirect(Permission.Can_Manage_Settings);
-        if (!IsPostBack)
+        // A POST saves; the popups are posted without view state, so the method tells, not IsPostBack.
+        if (Request.HttpMethod != "POST")
             return;
 
         JsReturnObject result = new JsReturnObject();
@@ -135,6 +136,8 @@ public class configuration_HelpdeskSetup_HelpdeskSetupActions : NoViewStatePage
         }
         Response.Clear();
         Response.Write(result.GetJson());
+        // The reply is complete; the generated page would otherwise add the popup of the action.
+        Response.End();
     }
 
     /// <summary>The comma separated ids posted under name.</summary>

@@ -1522,7 +1522,7 @@ namespace ASP {
             @__ctrl.Title = "";
             // The master page must define placeholders named HeadContent and MainContent, or the
             // templates below have nowhere to go.
-            @__ctrl.MasterPageFile = "~/configuration/Config.master";
+            @__ctrl.MasterPageFile = "~/Configuration/Config.master";
             @__ctrl.ResponseEncoding = "utf-8";
             // Controls keep nothing in view state. Each request gets the posted values or the
             // defaults, not what was rendered last time.

@@ -30,7 +30,7 @@ public partial class Configuration_Emailalerts_Mailreports : GARTATRO.NoViewStat
         }
         else
         {
-            CF.Emailactions.Addreport(sender, e);
+            GARTATRO.CF.Emailactions.Addreport(sender, e);
         }
 
 

@@ -1,9 +1,10 @@
-// Stand-in for the Windows account sign-in service: Windows logon, the computer's domain and an
-// account's groups. It checks names and passwords against the accounts in its own settings file
-// (stubs/SignIn/accounts.json), which the appSettings key "SignInAccounts" names (a path, relative
-// to the site's root). No directory or other machine is contacted.
+// Stand-in for the Windows account sign-in service: Windows logon, the computer's domain, an
+// account's groups and its directory entry. It checks names and passwords against the accounts in
+// its own settings file (stubs/SignIn/accounts.json), which the appSettings key "SignInAccounts"
+// names (a path, relative to the site's root). No directory or other machine is contacted.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Web;
@@ -57,9 +58,34 @@ public static class CheckNTUser
         return groups;
     }
 
+    /// <summary>
+    /// The directory entry of an account: its name, domain, displayname, email and description
+    /// (those the file gives), without the password; null when there is no such account.
+    /// </summary>
+    public static Dictionary<string, string> GetUser(string user, string domain)
+    {
+        JToken account = Find(user, domain);
+        if (account == null)
+        {
+            return null;
+        }
+        Dictionary<string, string> entry = new Dictionary<string, string>();
+        foreach (string key in new[] { "name", "domain", "displayname", "email", "description" })
+        {
+            entry[key] = (string)account[key] ?? "";
+        }
+        return entry;
+    }
+
     private static JToken Find(string user, string password, string domain)
     {
-        if (user == null || password == null || domain == null)
+        JToken account = password == null ? null : Find(user, domain);
+        return account != null && (string)account["password"] == password ? account : null;
+    }
+
+    private static JToken Find(string user, string domain)
+    {
+        if (user == null || domain == null)
         {
             return null;
         }
@@ -73,7 +99,7 @@ public static class CheckNTUser
             string accountDomain = (string)account["domain"] ?? ".";
             bool sameDomain = accountDomain == "." ? domain == "." || string.Equals(domain, Environment.MachineName, StringComparison.OrdinalIgnoreCase)
                 : string.Equals(domain, accountDomain, StringComparison.OrdinalIgnoreCase);
-            if (sameDomain && string.Equals((string)account["name"], user, StringComparison.OrdinalIgnoreCase) && (string)account["password"] == password)
+            if (sameDomain && string.Equals((string)account["name"], user, StringComparison.OrdinalIgnoreCase))
             {
                 return account;
             }

@@ -415,7 +415,7 @@ namespace ASP {
                 this.WriteUTF8ResourceString(__w, 128346, 701, true);
                 // For German users the client also updates the element three siblings back with
                 // the returned value.
-                if (GARTATRO.User.Current().Lang == GARTATRO.Enums.Language.German) {
+                if (GARTATRO.User.Current().Lang == GARTATRO.Enums.Language.Deu) {
                     __w.Write("element.prev().prev().prev().html(data.AddedRows[0][0]);");
                 }
                 this.WriteUTF8ResourceString(__w, 129047, 286, true);

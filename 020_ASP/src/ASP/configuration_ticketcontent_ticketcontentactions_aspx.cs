@@ -405,7 +405,7 @@ namespace ASP
             __w.Write(GARTATRO.Tr.Do("Add attachment", new object[0]));
             WriteUTF8ResourceString(__w, 67427, 299, true);
 
-            string templateFilesPath = Server.MapPath("~") + "\\helpdesk\\templatefiles\\";
+            string templateFilesPath = Server.MapPath("~") + "/helpdesk/templatefiles/";
             if (Directory.Exists(templateFilesPath))
             {
                 DirectoryInfo templateFilesDirectory = new DirectoryInfo(templateFilesPath);
@@ -893,7 +893,7 @@ namespace ASP
                 foreach (DataRow template in templates.Rows)
                 {
                     FileInfo[] templateFiles = new FileInfo[0];
-                    string templateFilesPath = Server.MapPath("~") + "\\helpdesk\\templatefiles\\";
+                    string templateFilesPath = Server.MapPath("~") + "/helpdesk/templatefiles/";
                     if (Directory.Exists(templateFilesPath))
                     {
                         DirectoryInfo templateFilesDirectory = new DirectoryInfo(templateFilesPath);

@@ -758,7 +758,7 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.helpdesk_helpdeskactions2_aspx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.helpdesk_helpdeskactions2_aspx @__ctrl) {
             @__ctrl.ResponseEncoding = "utf-8";
             // View state and event validation are off, so the lists written as plain markup post
             // back without being checked against what was rendered.

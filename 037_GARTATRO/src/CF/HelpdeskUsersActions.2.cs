@@ -80,7 +80,7 @@ public partial class HelpdeskUsersActions
             {
                 if (dtCur.Rows[0]["userdomain"].ToString() != "" && dtCur.Rows[0]["username"].ToString() != "")
                 {
-                    string dp = hc.Server.MapPath("~/userpictures/\\" + dtCur.Rows[0]["userdomain"] + "\\" + dtCur.Rows[0]["username"] + ".jpg");
+                    string dp = hc.Server.MapPath("~/userpictures/" + dtCur.Rows[0]["userdomain"] + "/" + dtCur.Rows[0]["username"] + ".jpg");
                     System.IO.File.Delete(dp);
 
 
@@ -113,7 +113,7 @@ public partial class HelpdeskUsersActions
                 }
                 else
                 {
-                    string dp = hc.Server.MapPath("~/helpdesk/pictures/\\" + id.ToString() + ".jpg");
+                    string dp = hc.Server.MapPath("~/helpdesk/pictures/" + id.ToString() + ".jpg");
                     System.IO.File.Delete(dp);
 
 
@@ -149,14 +149,14 @@ public partial class HelpdeskUsersActions
             {
                 if (dtCur.Rows[0]["userdomain"].ToString() != "" && dtCur.Rows[0]["username"].ToString() != "")
                 {
-                    string dptest = "~/userpictures/\\" + dtCur.Rows[0]["userdomain"];
+                    string dptest = "~/userpictures/" + dtCur.Rows[0]["userdomain"];
                     if (!System.IO.Directory.Exists(hc.Server.MapPath(dptest)))
                     {
                         System.IO.Directory.CreateDirectory(hc.Server.MapPath(dptest));
                     }
 
-                    string dp = hc.Server.MapPath("~/userpictures/\\" + dtCur.Rows[0]["userdomain"] + "\\" + dtCur.Rows[0]["username"] + ".jpg");
-                    string dpdel = hc.Server.MapPath("~/helpdesk/pictures/\\" + User.Current().UserID + "(temp).jpg");
+                    string dp = hc.Server.MapPath("~/userpictures/" + dtCur.Rows[0]["userdomain"] + "/" + dtCur.Rows[0]["username"] + ".jpg");
+                    string dpdel = hc.Server.MapPath("~/helpdesk/pictures/" + User.Current().UserID + "(temp).jpg");
                     System.IO.File.Copy(dpdel, dp, true);
                     System.IO.File.Delete(dpdel);
 
@@ -197,8 +197,8 @@ public partial class HelpdeskUsersActions
                 }
                 else
                 {
-                    string dp = hc.Server.MapPath("~/helpdesk/pictures/\\" + id.ToString() + ".jpg");
-                    string dpdel = hc.Server.MapPath("~/helpdesk/pictures/\\" + User.Current().UserID + "(temp).jpg");
+                    string dp = hc.Server.MapPath("~/helpdesk/pictures/" + id.ToString() + ".jpg");
+                    string dpdel = hc.Server.MapPath("~/helpdesk/pictures/" + User.Current().UserID + "(temp).jpg");
                     System.IO.File.Copy(dpdel, dp, true);
                     System.IO.File.Delete(dpdel);
                     picture = id.ToString() + ".jpg";
@@ -351,7 +351,7 @@ public partial class HelpdeskUsersActions
 
 
 					//Maak pad naar locatie waar bestand moet opgeslagen worden
-					string path = General.PathPrefix() + "helpdesk\\pictures";
+					string path = General.PathPrefix() + "helpdesk/pictures";
 					if (!System.IO.Directory.Exists(hc.Server.MapPath(path)))
 					{
 						System.IO.Directory.CreateDirectory(hc.Server.MapPath(path));

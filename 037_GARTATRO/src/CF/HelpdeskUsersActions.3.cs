@@ -51,47 +51,52 @@ namespace GARTATRO.CF
                     GetLatestTeam();
                     return;
             }
-            if (!page.IsPostBack || action == "oldwebroles")
+            // A POST saves; the popups' own forms are posted without view state, so the method
+            // tells, not IsPostBack. oldwebroles is a list that renders on a POST too.
+            if (request.HttpMethod != "POST" || action == "oldwebroles")
                 return;
 
+            JsReturnObject result = new JsReturnObject();
             switch (action)
             {
                 case "changeteams":
                     SaveAgentTeams();
-                    return;
+                    break;
                 case "toggleagent":
                     ToggleAgentStatus();
-                    return;
+                    break;
                 case "deleteagent":
                     DeleteAgent();
-                    return;
+                    break;
                 case "setactive":
                     SetAgentActive();
-                    return;
+                    break;
                 case "changerole":
                     SetUserRole();
-                    return;
+                    break;
                 case "editclientdata":
                     UpdateUserProfile();
-                    return;
+                    break;
                 case "uploadhduserimage":
                     UploadUserPicture();
-                    return;
+                    break;
+                default:
+                    try
+                    {
+                        Save(request, result);
+                    }
+                    catch (Exception ex)
+                    {
+                        if (ex.GetType() != typeof(CustomException)) ErrorLogging.LogToFile(ex);
+                        result.Error = true;
+                        result.Emsg = ex.Message;
+                    }
+                    page.Response.Clear();
+                    page.Response.Write(result.GetJson());
+                    break;
             }
-
-            JsReturnObject result = new JsReturnObject();
-            try
-            {
-                Save(request, result);
-            }
-            catch (Exception ex)
-            {
-                if (ex.GetType() != typeof(CustomException)) ErrorLogging.LogToFile(ex);
-                result.Error = true;
-                result.Emsg = ex.Message;
-            }
-            page.Response.Clear();
-            page.Response.Write(result.GetJson());
+            // The reply is complete; the page would otherwise add the popup of the action.
+            page.Response.End();
         }
 
         /// <summary>

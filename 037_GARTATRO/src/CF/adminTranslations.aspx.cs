@@ -386,7 +386,7 @@ namespace GARTATRO.CF
                         {
                             // The double backslash replace handles MapPath("~") already ending in
                             // a separator.
-                            string kbFolder = context.Server.MapPath("~") + "\\Knowledgebase\\kbfiles\\";
+                            string kbFolder = context.Server.MapPath("~") + "/Knowledgebase/kbfiles/";
                             kbFolder = kbFolder.Replace("\\\\", "\\");
                             if (!Directory.Exists(kbFolder))
                                 Directory.CreateDirectory(kbFolder);
@@ -449,7 +449,7 @@ namespace GARTATRO.CF
                         }
                         else if (context.Request["type"] == "template")
                         {
-                            string templateFolder = context.Server.MapPath("~") + "\\helpdesk\\templatefiles\\";
+                            string templateFolder = context.Server.MapPath("~") + "/helpdesk/templatefiles/";
                             if (!Directory.Exists(templateFolder))
                                 Directory.CreateDirectory(templateFolder);
 
@@ -522,7 +522,7 @@ namespace GARTATRO.CF
 
                         foreach (KeyValuePair<GARTATRO.Enums.Language, string> body in postedBodies)
                         {
-                            string filesFolder = (context.Server.MapPath("~") + "\\helpdesk\\files\\").Replace("\\\\", "\\");
+                            string filesFolder = (context.Server.MapPath("~") + "/helpdesk/files/").Replace("\\\\", "\\");
                             string o = body.Value;
                             string q = "";
                             int n = 0;
