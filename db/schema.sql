@@ -13,14 +13,14 @@ CREATE TABLE IF NOT EXISTS tblassetcustom (
   AssetID INT, State INT, Manufacturer VARCHAR(255), Model VARCHAR(255), Serialnumber VARCHAR(255),
   Contact VARCHAR(255), Location VARCHAR(255), Building VARCHAR(255), Department VARCHAR(255),
   Branchoffice VARCHAR(255), BarCode VARCHAR(255), OrderNumber VARCHAR(255), PurchaseDate DATETIME,
-  Warrantydate DATETIME, Comments TEXT, dmidecodeerror TINYINT(1), Custom1 VARCHAR(255), Custom2 VARCHAR(255),
-  Custom3 VARCHAR(255), Custom4 VARCHAR(255), Custom5 VARCHAR(255), Custom6 VARCHAR(255), Custom7 VARCHAR(255),
-  Custom8 VARCHAR(255), Custom9 VARCHAR(255), Custom10 VARCHAR(255), Custom11 VARCHAR(255), Custom12 VARCHAR(255),
-  Custom13 VARCHAR(255), Custom14 VARCHAR(255), Custom15 VARCHAR(255), Custom16 VARCHAR(255), Custom17 VARCHAR(255),
-  Custom18 VARCHAR(255), Custom19 VARCHAR(255), Custom20 VARCHAR(255), ContactLock TINYINT(1), LastFullbackup DATETIME,
-  LastFullimage DATETIME, LastPatched DATETIME, LocationLock TINYINT(1), LockSystemSKU VARCHAR(255),
-  ManufacturerLock TINYINT(1), ModelLock TINYINT(1), PurchaseDateLock TINYINT(1), SerialnumberLock TINYINT(1),
-  SystemSKU VARCHAR(255), WarrantyDateLock TINYINT(1)
+  Warrantydate DATETIME, Comments TEXT, dmidecodeerror TINYINT(1) NOT NULL DEFAULT 0, Custom1 VARCHAR(255),
+  Custom2 VARCHAR(255), Custom3 VARCHAR(255), Custom4 VARCHAR(255), Custom5 VARCHAR(255), Custom6 VARCHAR(255),
+  Custom7 VARCHAR(255), Custom8 VARCHAR(255), Custom9 VARCHAR(255), Custom10 VARCHAR(255), Custom11 VARCHAR(255),
+  Custom12 VARCHAR(255), Custom13 VARCHAR(255), Custom14 VARCHAR(255), Custom15 VARCHAR(255), Custom16 VARCHAR(255),
+  Custom17 VARCHAR(255), Custom18 VARCHAR(255), Custom19 VARCHAR(255), Custom20 VARCHAR(255), ContactLock TINYINT(1),
+  LastFullbackup DATETIME, LastFullimage DATETIME, LastPatched DATETIME, LocationLock TINYINT(1),
+  LockSystemSKU VARCHAR(255), ManufacturerLock TINYINT(1), ModelLock TINYINT(1), PurchaseDateLock TINYINT(1),
+  SerialnumberLock TINYINT(1), SystemSKU VARCHAR(255), WarrantyDateLock TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS tblassetdocs (
   DocID INT AUTO_INCREMENT PRIMARY KEY, AddedBy VARCHAR(255), AddedDate DATETIME, AssetID INT, Filename VARCHAR(255),
@@ -132,8 +132,8 @@ CREATE TABLE IF NOT EXISTS tblwarranty (
 );
 CREATE TABLE IF NOT EXISTS tblwindowsactivation (AssetID INT, Dateseen DATETIME);
 CREATE TABLE IF NOT EXISTS tsysassetactions (
-  ActionID INT AUTO_INCREMENT PRIMARY KEY, Action TEXT, Advanced TINYINT(1), Confirmation VARCHAR(255),
-  Description TEXT, Icon VARCHAR(255), IsHyperlink TINYINT(1), Sortorder INT
+  ActionID INT AUTO_INCREMENT PRIMARY KEY, Action TEXT, Advanced TINYINT(1), Confirmation TINYINT(1), Description TEXT,
+  Icon VARCHAR(255), IsHyperlink TINYINT(1), Sortorder INT
 );
 CREATE TABLE IF NOT EXISTS tsysassetrelationtypes (
   Name VARCHAR(255), RelationTypeIcon10 VARCHAR(255), RelationTypeIcon16 VARCHAR(255), RelationTypeID INT,
@@ -154,6 +154,7 @@ CREATE TABLE IF NOT EXISTS tsysvendors (AssetLink VARCHAR(255), Logo VARCHAR(255
 CREATE TABLE IF NOT EXISTS tbladcomputers (
   AssetID INT, Comment TEXT, Company VARCHAR(255), Description TEXT, Location VARCHAR(255), OU VARCHAR(255)
 );
+CREATE TABLE IF NOT EXISTS tbladgroups (ADGroupID INT AUTO_INCREMENT PRIMARY KEY, Description TEXT, Name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tbladmembership (ADGroupID INT, Userdomain VARCHAR(255), Username VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblantivirus (
   AssetID INT, DisplayName VARCHAR(255), Lastchanged DATETIME, onAccessScanningEnabled TINYINT(1),
@@ -436,7 +437,7 @@ CREATE TABLE IF NOT EXISTS tblsnmpassetmac (AssetID INT, AssetMacAddress VARCHAR
 CREATE TABLE IF NOT EXISTS tblsnmpinfo (
   AssetID INT, IfAdminstatus VARCHAR(255), IfAlias VARCHAR(255), IfDescription VARCHAR(255), IfIndex INT,
   IfIPAddress VARCHAR(255), IfMacaddress VARCHAR(255), IfMask VARCHAR(255), IfMtu INT, IfName VARCHAR(255),
-  IfOperstatus VARCHAR(255), IfSpeed BIGINT, IfType INT, Portname VARCHAR(255), Uplink INT, Vlan VARCHAR(255)
+  IfOperstatus VARCHAR(255), IfSpeed BIGINT, IfType INT, Portname VARCHAR(255), Uplink TINYINT(1), Vlan VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblsoftware (
   AssetID INT, CurrentUser TINYINT(1), Installdate DATETIME, Lastchanged DATETIME, MSI TINYINT(1), softID INT,
@@ -489,8 +490,8 @@ CREATE TABLE IF NOT EXISTS tblvmwaredatastore (
   AssetID INT, Freespace BIGINT, Name VARCHAR(255), Totalspace BIGINT, Url VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblvmwareguest (
-  CpuCount INT, GuestAssetID INT, HostAssetID INT, Isrunning TINYINT(1), Memory INT, Name VARCHAR(255),
-  `Show` TINYINT(1), ToolsRunningStatus VARCHAR(255), ToolsVersionStatus VARCHAR(255)
+  CpuCount INT, GuestAssetID INT, HostAssetID INT, Isrunning VARCHAR(255), Memory INT, Name VARCHAR(255), `Show` INT,
+  ToolsRunningStatus VARCHAR(255), ToolsVersionStatus VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblvmwareinfo (AssetID INT, Biosdate DATETIME, Biosversion VARCHAR(255), Version VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblvmwarenetwork (
@@ -509,8 +510,10 @@ CREATE TABLE IF NOT EXISTS tsyslastscan (AssetID INT, CFGCode INT, Lasttime DATE
 -- users
 
 CREATE TABLE IF NOT EXISTS htblagentconfig (
-  agentid INT, emailonagentupdate TINYINT(1), emailonassigned TINYINT(1), emailonclientupdate TINYINT(1),
-  emailoncreation TINYINT(1), emailonmyupdate TINYINT(1), emailonstatechange TINYINT(1)
+  agentid INT, emailonagentupdate TINYINT(1) NOT NULL DEFAULT 0, emailonassigned TINYINT(1) NOT NULL DEFAULT 0,
+  emailonclientupdate TINYINT(1) NOT NULL DEFAULT 0, emailoncreation TINYINT(1) NOT NULL DEFAULT 0,
+  emailonmyupdate TINYINT(1) NOT NULL DEFAULT 0, emailonstatechange TINYINT(1) NOT NULL DEFAULT 0,
+  emailonteamchange TINYINT(1) NOT NULL DEFAULT 0, shortcuts TINYINT(1) NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS htblagents (
   agentid INT AUTO_INCREMENT PRIMARY KEY, active TINYINT(1), disabledbysystem TINYINT(1), footer TEXT, userid INT
@@ -519,29 +522,38 @@ CREATE TABLE IF NOT EXISTS htblagentteam (agentid INT, teamid INT, webroleid INT
 CREATE TABLE IF NOT EXISTS htblemailverification (email VARCHAR(255), userid INT);
 CREATE TABLE IF NOT EXISTS htblshownclientrelations (RelationTypeID INT);
 CREATE TABLE IF NOT EXISTS htblteams (
-  teamid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), img VARCHAR(255), teamname VARCHAR(255)
+  teamid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), ccauto1 TINYINT(1), ccauto2 TINYINT(1),
+  ccauto3 TINYINT(1), color VARCHAR(255), img VARCHAR(255), mail1 VARCHAR(255), mail2 VARCHAR(255), mail3 VARCHAR(255),
+  sharedview TINYINT(1), teamname VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS htblteamslang (language INT, teamid INT, teamname VARCHAR(255));
 CREATE TABLE IF NOT EXISTS htblusers (
   userid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), addressLock TINYINT(1), company VARCHAR(255),
   companyLock TINYINT(1), department VARCHAR(255), departmentLock TINYINT(1), description VARCHAR(255),
   descriptionLock TINYINT(1), email VARCHAR(255), emailLock TINYINT(1), fax VARCHAR(255), faxLock TINYINT(1),
-  firstdayofweek INT, img VARCHAR(255), info TEXT, language INT DEFAULT 1, metrocolor VARCHAR(255),
+  firstdayofweek INT, img VARCHAR(255), info TEXT, language INT DEFAULT 1, locationid INT, metrocolor VARCHAR(255),
   mobile VARCHAR(255), mobileLock TINYINT(1), name VARCHAR(255), nameLock TINYINT(1), password VARCHAR(255),
   roleid INT, telephone VARCHAR(255), telephoneLock TINYINT(1), upn VARCHAR(255), userdomain VARCHAR(255),
   username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS htblzones (
-  zoneid INT AUTO_INCREMENT PRIMARY KEY, country VARCHAR(255), dateformat VARCHAR(255), `default` TINYINT(1),
-  name VARCHAR(255), timezone VARCHAR(255)
+  zoneid INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(255), timezone VARCHAR(255), country VARCHAR(255),
+  dateformat VARCHAR(255), `default` TINYINT(1), mon DATETIME, tue DATETIME, wed DATETIME, thu DATETIME, fri DATETIME,
+  sat DATETIME, sun DATETIME, mon2 DATETIME, tue2 DATETIME, wed2 DATETIME, thu2 DATETIME, fri2 DATETIME, sat2 DATETIME,
+  sun2 DATETIME, monnot TINYINT(1), tuenot TINYINT(1), wednot TINYINT(1), thunot TINYINT(1), frinot TINYINT(1),
+  satnot TINYINT(1), sunnot TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS tbladusers (
   City VARCHAR(255), Company VARCHAR(255), Country VARCHAR(255), Department VARCHAR(255), Description VARCHAR(255),
-  Displayname VARCHAR(255), Email VARCHAR(255), Fax VARCHAR(255), Mobile VARCHAR(255), OU VARCHAR(255),
-  Street VARCHAR(255), Telephone VARCHAR(255), Userdomain VARCHAR(255), Username VARCHAR(255), whenChanged DATETIME,
-  whenCreated DATETIME, Zip VARCHAR(255)
+  Displayname VARCHAR(255), Division VARCHAR(255), Email VARCHAR(255), EmployeeID VARCHAR(255),
+  EmployeeNumber VARCHAR(255), EmployeeType VARCHAR(255), Fax VARCHAR(255), HomeDirectory VARCHAR(255),
+  HomePage VARCHAR(255), HomePhone VARCHAR(255), Info TEXT, IpPhone VARCHAR(255), Lastscanned DATETIME,
+  LogonScript VARCHAR(255), ManagerUserdomain VARCHAR(255), ManagerUsername VARCHAR(255), Mobile VARCHAR(255),
+  Office VARCHAR(255), OU VARCHAR(255), Pager VARCHAR(255), Picture LONGBLOB, ProfilePath VARCHAR(255),
+  State VARCHAR(255), Street VARCHAR(255), Telephone VARCHAR(255), Title VARCHAR(255), Upn VARCHAR(255),
+  Userdomain VARCHAR(255), Username VARCHAR(255), whenChanged DATETIME, whenCreated DATETIME, Zip VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tsysadmins (AdminName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsysadmins (AdminID INT AUTO_INCREMENT PRIMARY KEY, AdminName VARCHAR(255), Domain VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysauditlog (
   auditid INT AUTO_INCREMENT PRIMARY KEY, actiontype INT, controltype VARCHAR(50),
   date DATETIME DEFAULT CURRENT_TIMESTAMP, description TEXT, ipaddress VARCHAR(64), newvalue TEXT, oldvalue TEXT,
@@ -555,8 +567,11 @@ CREATE TABLE IF NOT EXISTS tsyspermissions (name VARCHAR(255), permissionid INT)
 CREATE TABLE IF NOT EXISTS tsysrolemembers (member VARCHAR(255), roleid INT);
 CREATE TABLE IF NOT EXISTS tsysrolepermissions (permissionid INT, roleid INT);
 CREATE TABLE IF NOT EXISTS tsysroles (roleid INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(255));
-CREATE TABLE IF NOT EXISTS tsysuseractions (ActionID INT);
-CREATE TABLE IF NOT EXISTS tsyswebroles (AuthID INT);
+CREATE TABLE IF NOT EXISTS tsysuseractions (
+  ActionID INT AUTO_INCREMENT PRIMARY KEY, Action TEXT, Advanced TINYINT(1), Confirmation TINYINT(1), Description TEXT,
+  Enabled TINYINT(1), Icon VARCHAR(255), Sortorder INT
+);
+CREATE TABLE IF NOT EXISTS tsyswebroles (AuthDescription VARCHAR(255), AuthID INT, AuthMembers TEXT, Info TEXT);
 CREATE TABLE IF NOT EXISTS tsyswebusers (
   PageID INT AUTO_INCREMENT PRIMARY KEY, dateformat VARCHAR(255), sortascending TINYINT(1) DEFAULT 0,
   username VARCHAR(255)
@@ -567,7 +582,8 @@ CREATE TABLE IF NOT EXISTS tsyswebusers (
 CREATE TABLE IF NOT EXISTS hd_ticket (customer INT, demo TINYINT(1), ticketid INT);
 CREATE TABLE IF NOT EXISTS htblassignexclusions (assignexclusionid INT AUTO_INCREMENT PRIMARY KEY, type INT, typeid INT);
 CREATE TABLE IF NOT EXISTS htblattachements (
-  attachmentid INT AUTO_INCREMENT PRIMARY KEY, contentid INT, fileid INT, filename VARCHAR(255), noteid INT
+  attachmentid INT AUTO_INCREMENT PRIMARY KEY, contentid INT, deleted TINYINT(1), fileid INT, filename VARCHAR(255),
+  noteid INT
 );
 CREATE TABLE IF NOT EXISTS htblautomaticclose (
   autocloseid INT AUTO_INCREMENT PRIMARY KEY, day1 TINYINT(1), day2 TINYINT(1), day3 TINYINT(1), lastedited DATETIME,
@@ -590,8 +606,12 @@ CREATE TABLE IF NOT EXISTS htblcustomfieldvalues (
   value VARCHAR(255), visible TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS htblcustomticketfilteritems (filterid INT, itemid INT, type INT);
-CREATE TABLE IF NOT EXISTS htblcustomticketfilters (filterid INT AUTO_INCREMENT PRIMARY KEY, title VARCHAR(255), userid INT);
-CREATE TABLE IF NOT EXISTS htbldeadlines (time INT);
+CREATE TABLE IF NOT EXISTS htblcustomticketfilters (
+  filterid INT AUTO_INCREMENT PRIMARY KEY, assigned TINYINT(1), title VARCHAR(255), unassigned TINYINT(1), userid INT
+);
+CREATE TABLE IF NOT EXISTS htbldeadlines (
+  deadlineid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), image VARCHAR(255), time INT
+);
 CREATE TABLE IF NOT EXISTS htbleventinfochecks (AgentID INT, InfoID INT);
 CREATE TABLE IF NOT EXISTS htbleventreminders (agentid INT, Checked TINYINT(1), eventid INT, NextReminder DATETIME);
 CREATE TABLE IF NOT EXISTS htblfiles (
@@ -703,9 +723,9 @@ CREATE TABLE IF NOT EXISTS htblticket (
 CREATE TABLE IF NOT EXISTS htblticketasset (assetid INT, ticketid INT);
 CREATE TABLE IF NOT EXISTS htblticketcustomfield (data TEXT, fieldid INT, ticketid INT, tickettypefieldid INT);
 CREATE TABLE IF NOT EXISTS htblticketstates (
-  ticketstateid INT AUTO_INCREMENT PRIMARY KEY, agentview TINYINT(1), clientview TINYINT(1), color VARCHAR(255),
-  isdefault TINYINT(1), replacementid INT, showtoclient TINYINT(1), sortorder INT, statename VARCHAR(255),
-  taskstate TINYINT(1)
+  ticketstateid INT AUTO_INCREMENT PRIMARY KEY, agentview TINYINT(1), clientreplies TINYINT(1), clientview TINYINT(1),
+  color VARCHAR(255), description VARCHAR(255), isdefault TINYINT(1), replacementid INT, showtoclient TINYINT(1),
+  sortorder INT, statename VARCHAR(255), taskstate TINYINT(1), trackaswork TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS htblticketstateslang (language INT, statename VARCHAR(255), ticketstateid INT);
 CREATE TABLE IF NOT EXISTS htblticketsubscribers (
@@ -720,8 +740,8 @@ CREATE TABLE IF NOT EXISTS htbltickettypecustomfield (
 CREATE TABLE IF NOT EXISTS htbltickettypes (
   tickettypeid INT AUTO_INCREMENT PRIMARY KEY, addccusers TINYINT(1), agentid INT, agentview TINYINT(1),
   clientview TINYINT(1), color VARCHAR(255), enabled TINYINT(1), extraticketoptions INT, icon VARCHAR(255),
-  initialdescription INT, initialpriority TINYINT(1), replacementid INT, showtoclient TINYINT(1),
-  typename VARCHAR(255)
+  ignoredefaultstate TINYINT(1), initialdescription INT, initialpriority TINYINT(1), notetype INT, replacementid INT,
+  showtoclient TINYINT(1), teamid INT, timeworked TINYINT(1), typename VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS htbltickettypeslang (language INT, tickettypeid INT, typename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS htbltickettypeteams (teamid INT, tickettypeid INT);
@@ -745,17 +765,36 @@ CREATE TABLE IF NOT EXISTS services (
 CREATE TABLE IF NOT EXISTS tsysasservers (
   Servername VARCHAR(255) PRIMARY KEY, activescanning TINYINT(1), ActiveScanningInterval INT,
   ActiveScanningMaxRescanTime INT, ActiveScanningMinRescanTime INT, AssetGroupsScannow TINYINT(1),
-  Currentuser VARCHAR(255), Day1rep TINYINT(1), Day2rep TINYINT(1), Day3rep TINYINT(1), Day4rep TINYINT(1),
-  Day5rep TINYINT(1), Day6rep TINYINT(1), Day7rep TINYINT(1), DNSName VARCHAR(255), DomainName VARCHAR(255),
-  enableWarrantyScanning TINYINT(1), EndIP VARCHAR(255), IPscannow TINYINT(1), IPscanThreads INT NOT NULL DEFAULT 64,
-  IsDomain TINYINT(1), Listenport INT, mailserver TINYINT(1), StartIP VARCHAR(255), version VARCHAR(255),
-  workgroupscanning TINYINT(1)
+  chkscanevfailure TINYINT(1) NOT NULL DEFAULT 1, chkscanevinformation TINYINT(1) NOT NULL DEFAULT 0,
+  chkscanevsuccess TINYINT(1) NOT NULL DEFAULT 0, chkscanevwarning TINYINT(1) NOT NULL DEFAULT 0,
+  ConcurrentThreads INT NOT NULL DEFAULT 50, Currentuser VARCHAR(255), Day1rep TINYINT(1), Day2rep TINYINT(1),
+  Day3rep TINYINT(1), Day4rep TINYINT(1), Day5rep TINYINT(1), Day6rep TINYINT(1), Day7rep TINYINT(1),
+  DELCOMP TINYINT(1) NOT NULL DEFAULT 0, DELCOMPDAYS INT NOT NULL DEFAULT 180,
+  delconfigurationlogdays INT NOT NULL DEFAULT 90, DELDEPLOYMENTLOGDAYS INT NOT NULL DEFAULT 90,
+  DELETESCANLOGS TINYINT(1) NOT NULL DEFAULT 0, DELEVENTDAYS INT NOT NULL DEFAULT 90,
+  DELHIST TINYINT(1) NOT NULL DEFAULT 0, DELHISTDAYS INT NOT NULL DEFAULT 365, delloginlogdays INT NOT NULL DEFAULT 90,
+  DELLOGONINFO INT NOT NULL DEFAULT 90, DELSYSLOGDAYS INT NOT NULL DEFAULT 90, DELUptimeDays INT NOT NULL DEFAULT 90,
+  DNSName VARCHAR(255), DomainName VARCHAR(255), enableProxy TINYINT(1) NOT NULL DEFAULT 0,
+  enableProxyAuth TINYINT(1) NOT NULL DEFAULT 0, enableWarrantyScanning TINYINT(1), EndIP VARCHAR(255),
+  IPscannow TINYINT(1), IPscanThreads INT NOT NULL DEFAULT 64, IsDomain TINYINT(1) NOT NULL DEFAULT 0,
+  KEEPSCANLOGS TINYINT(1) NOT NULL DEFAULT 0, KEEPSCANLOGSDAYS INT NOT NULL DEFAULT 7, Listenport INT,
+  mailserver TINYINT(1), MAKEACTIVE TINYINT(1) NOT NULL DEFAULT 0, MaxDeploymentThreads INT NOT NULL DEFAULT 10,
+  NAADCOMP TINYINT(1) NOT NULL DEFAULT 0, NACOMP TINYINT(1) NOT NULL DEFAULT 0, NACOMPDAYS INT NOT NULL DEFAULT 90,
+  NADICOMP TINYINT(1) NOT NULL DEFAULT 0, proxyDomain VARCHAR(255) NOT NULL DEFAULT '', proxyKeyHash INT,
+  proxyLogin VARCHAR(255) NOT NULL DEFAULT '', proxyName VARCHAR(255) NOT NULL DEFAULT '', proxyPassword TEXT,
+  proxyPort INT NOT NULL DEFAULT 8080, REFRADCOMP TINYINT(1) NOT NULL DEFAULT 0,
+  REFRADUSERS TINYINT(1) NOT NULL DEFAULT 0, renamedComputerDetection TINYINT(1) NOT NULL DEFAULT 1,
+  RMADCOMP TINYINT(1) NOT NULL DEFAULT 0, RMADUSER TINYINT(1) NOT NULL DEFAULT 0,
+  RMDICOMP TINYINT(1) NOT NULL DEFAULT 0, RMDIUSER TINYINT(1) NOT NULL DEFAULT 0, StartIP VARCHAR(255),
+  version VARCHAR(255), workgroupscanning TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS tsysconfig (
-  Actionpath VARCHAR(255), adminlogin TINYINT(1), assetdashboard TINYINT(1), assetstate VARCHAR(255),
-  Config VARCHAR(255), DoNotShrinkLogFiles TINYINT(1), Firstrun TINYINT(1), LastUpdateCheck DATETIME,
-  MassEditInfo TINYINT(1), Qrcodehostname VARCHAR(255), Reportrefresh INT, schemaversion INT, UpdateCheck TINYINT(1),
-  WebsiteAccess VARCHAR(255)
+  Actionpath VARCHAR(255), adminlogin TINYINT(1), assetdashboard TINYINT(1) NOT NULL DEFAULT 0,
+  assetstate VARCHAR(255), banner VARCHAR(255) NOT NULL DEFAULT '', Config VARCHAR(255),
+  DefaultEncryption TINYINT(1) NOT NULL DEFAULT 1, DoNotShrinkLogFiles TINYINT(1), Firstrun TINYINT(1),
+  ForceHttps TINYINT(1) NOT NULL DEFAULT 0, LastUpdateCheck DATETIME, MassEditInfo TINYINT(1),
+  Qrcodehostname VARCHAR(255), Reportrefresh INT, schemaversion INT, showbanner TINYINT(1) NOT NULL DEFAULT 0,
+  UpdateCheck TINYINT(1), WebsiteAccess VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyscustomlayout (
   loginfootercolor VARCHAR(255), loginfooterheight INT, loginfooterimg VARCHAR(255), loginfootertext TEXT,
@@ -857,28 +896,33 @@ CREATE TABLE IF NOT EXISTS tsysdeploylog (AssetID INT);
 CREATE TABLE IF NOT EXISTS tsysdeploymentlogs (
   AssetID INT, Logdate DATETIME, Message TEXT, PackageName VARCHAR(255), Result VARCHAR(255), Servername VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tsysdeploymentsettings (id INT);
-CREATE TABLE IF NOT EXISTS tsyspackageconditionnames (ConditionName VARCHAR(255), ConditionNameID INT, ConditionTypeID INT);
-CREATE TABLE IF NOT EXISTS tsyspackageconditiontypes (ConditionTypeID INT, TypeName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsysdeploymentsettings (SettingID INT PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS tsyspackageconditionnames (
+  ConditionNameID INT PRIMARY KEY, ConditionName VARCHAR(255), ConditionTypeID INT
+);
+CREATE TABLE IF NOT EXISTS tsyspackageconditiontypes (ConditionTypeID INT PRIMARY KEY, TypeName VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsyspackages (
-  PackageID INT AUTO_INCREMENT PRIMARY KEY, ChangedBy VARCHAR(255), Created DATETIME, Createdby VARCHAR(255),
-  Description TEXT, Enabled TINYINT(1), Lastchanged DATETIME, PackageName VARCHAR(255), Rescan TINYINT(1), RunMode INT,
-  ShutdownOption INT, ShutdownTime INT, Timeout INT
+  PackageID INT AUTO_INCREMENT PRIMARY KEY, ChangedBy VARCHAR(255),
+  Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, Createdby VARCHAR(255), Description TEXT,
+  Enabled TINYINT(1) NOT NULL DEFAULT 1, Lastchanged DATETIME, PackageName VARCHAR(255),
+  Rescan TINYINT(1) NOT NULL DEFAULT 0, RunMode INT NOT NULL DEFAULT -1, ShutdownOption INT NOT NULL DEFAULT 0,
+  ShutdownTime INT NOT NULL DEFAULT 0, Timeout INT NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS tsyspackageshares (
-  ShareID INT AUTO_INCREMENT PRIMARY KEY, KeyHash INT, LocationID INT, Password VARCHAR(255), SharePath VARCHAR(255),
-  Username VARCHAR(255)
+  ShareID INT AUTO_INCREMENT PRIMARY KEY, KeyHash INT, LocationID INT NOT NULL DEFAULT 0, Password VARCHAR(255),
+  SharePath VARCHAR(255), Username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyspackagestepconditions (
   ConditionID INT AUTO_INCREMENT PRIMARY KEY, ConditionNameID INT, ConditionTypeID INT, PackageStepID INT,
-  SpecificationOne VARCHAR(255), SpecificationTwo VARCHAR(255), Value TEXT
+  SpecificationOne VARCHAR(255), SpecificationTwo VARCHAR(255), Value VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyspackagesteps (
-  PackageStepID INT AUTO_INCREMENT PRIMARY KEY, Commandline VARCHAR(255), editmode TINYINT(1), Exitcodes VARCHAR(255),
-  MSIName VARCHAR(255), MSIParameters VARCHAR(255), MSIVersion VARCHAR(255), OnFailure INT, OnSuccess INT,
-  PackageID INT, Parameters VARCHAR(255), Path VARCHAR(255), StepName VARCHAR(255), StepNr INT, StepType INT
+  PackageStepID INT AUTO_INCREMENT PRIMARY KEY, Commandline TEXT, editmode TINYINT(1) NOT NULL DEFAULT 0,
+  Exitcodes VARCHAR(255), MSIName VARCHAR(255), MSIParameters VARCHAR(255), MSIVersion VARCHAR(255),
+  OnFailure INT NOT NULL DEFAULT -3, OnSuccess INT NOT NULL DEFAULT -1, PackageID INT, Parameters VARCHAR(255),
+  Path VARCHAR(255), StepName VARCHAR(255), StepNr INT, StepType INT
 );
-CREATE TABLE IF NOT EXISTS tsyspackagesteptypes (StepType INT, StepTypeName VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsyspackagesteptypes (StepType INT PRIMARY KEY, StepTypeName VARCHAR(255));
 
 -- knowledgebase
 
@@ -903,18 +947,18 @@ CREATE TABLE IF NOT EXISTS htblnewslang (description TEXT, language INT, newsid 
 CREATE TABLE IF NOT EXISTS tsysdbobjects (DBobjName VARCHAR(255), Query TEXT);
 CREATE TABLE IF NOT EXISTS tsyshomepage (
   HomepageID INT AUTO_INCREMENT PRIMARY KEY, HomepageQuery VARCHAR(255), PageID INT, Priority INT,
-  Showcolor TINYINT(1), Sortorder INT
+  Showcolor TINYINT(1) NOT NULL DEFAULT 0, Sortorder INT
 );
-CREATE TABLE IF NOT EXISTS tsyslabeldocs (type INT);
-CREATE TABLE IF NOT EXISTS tsyspages (image VARCHAR(255), PageID INT, Pagename VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsyslabeldocs (type VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tsyspages (PageID INT PRIMARY KEY, image VARCHAR(255), Pagename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysreports (
   AlertType TINYINT(1), ChangedBy VARCHAR(255), ExportType INT, LastChanged DATETIME, Mailgroup VARCHAR(255),
   Overwrite TINYINT(1), Reportquery VARCHAR(255), Reporttitle VARCHAR(255), ScheduleId INT, Sendmail TINYINT(1),
   SendNow TINYINT(1), Total INT
 );
 CREATE TABLE IF NOT EXISTS tsyswebcontrols (
-  ControlID INT AUTO_INCREMENT PRIMARY KEY, Controlname VARCHAR(255), Custom TINYINT(1), Icon VARCHAR(255),
-  Url VARCHAR(255)
+  ControlID INT AUTO_INCREMENT PRIMARY KEY, Controlname VARCHAR(255), Custom TINYINT(1) NOT NULL DEFAULT 0,
+  Icon VARCHAR(255), Url VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyswebtabcontrols (
   TabControlID INT AUTO_INCREMENT PRIMARY KEY, ColumnID INT, ControlID INT, RowID INT, state TEXT, TabID INT
@@ -990,6 +1034,7 @@ CREATE OR REPLACE VIEW syscolumns AS SELECT COLUMN_NAME AS name, TABLE_NAME AS i
 
 INSERT INTO tsysconfig (Config, schemaversion, Firstrun, adminlogin, UpdateCheck, LastUpdateCheck, Reportrefresh, WebsiteAccess, MassEditInfo, DoNotShrinkLogFiles, Qrcodehostname, assetdashboard)
   SELECT 'LSW', 1, 0, 1, 0, NOW(), 0, '', 1, 0, '', 0 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysconfig);
+INSERT INTO webconfig (version) SELECT '0.0.0.0' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM webconfig);
 INSERT INTO tsysupdate (Config) SELECT 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysupdate);
 INSERT INTO htblsetup (firstrun, defaulttickettype, defaultpriority, autoassign, assigntocreator, assigntoeditor, assigntype, attachmentsfolder, usecustomfolder, attfolderlogin, attfolderpass, kbenabled, kbagentonly, kbattachmentstop, disablehelpdesk, selectunrelated, selectsamelocation, allowselectotheruser, allowattachments, allowmerging, clientclose, clientsaddemail, shortcuts, showagentnotes, showpriority, ticketshover, pasteventsdeletion, emailtickets)
   SELECT 0, 1, 2, 0, 0, 0, 1, '', 0, '', '', 1, 0, 0, 0, 0, 0, 0, 1, 1, 0, 0, 1, 0, 1, 0, 0, 0 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblsetup);
@@ -1004,16 +1049,24 @@ SET SESSION sql_mode = CONCAT(@@SESSION.sql_mode, ',NO_AUTO_VALUE_ON_ZERO');
 INSERT INTO htblusers (userid, userdomain, username, name, language, firstdayofweek)
   SELECT 0, '..', 'Unauthenticated', 'Built-in admin', 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblusers WHERE userdomain = '..' AND username = 'Unauthenticated');
 
--- helpdesk lookups: English (Enums.Language.Eng = 1) as the default language; the ticket type and priority
+-- helpdesk lookups: the custom field types of Enums.CustomFieldType; English (Enums.Language.Eng = 1) as the default language; the ticket type and priority
 -- htblsetup names as defaults; the states of Enums.DefaultState (1 Closed, the closed taskstate; 2 Open, the
--- state new tickets get); source 1, which a ticket gets when none is chosen; one event type for the calendar
+-- state new tickets get); source 1, which a ticket gets when none is chosen; one event type for the calendar;
+-- one team, the ticket type's, with the built-in admin as its agent; the default zone's business hours
+-- (Mon-Fri 08:00-17:00), which the settings page and the SLA times read
+INSERT INTO htblcustomfieldtypes (typeid, typename)
+  SELECT * FROM (SELECT 0 AS id, 'Textbox' AS n UNION ALL SELECT 1, 'Textarea' UNION ALL SELECT 2, 'Date' UNION ALL SELECT 3, 'Checkbox'
+    UNION ALL SELECT 4, 'Combobox' UNION ALL SELECT 5, 'Radiobuttons' UNION ALL SELECT 6, 'Hyperlink' UNION ALL SELECT 7, 'Currency'
+    UNION ALL SELECT 8, 'Numeric' UNION ALL SELECT 9, 'Time' UNION ALL SELECT 10, 'Color Combobox' UNION ALL SELECT 11, 'DateTime'
+    UNION ALL SELECT 12, 'Multi Select') s WHERE NOT EXISTS (SELECT 1 FROM htblcustomfieldtypes);
 INSERT INTO htbllanguages (languageid, code, name, englishname, enabled, isdefault)
   SELECT 1, 'en-US', 'English', 'English', 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htbllanguages);
-INSERT INTO htbltickettypes (tickettypeid, typename, icon, color, enabled, replacementid, agentview, clientview, showtoclient, addccusers, initialpriority, initialdescription, extraticketoptions)
-  SELECT 1, 'General', '', '#3366cc', 1, 0, 1, 1, 1, 0, 0, 2, 2 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htbltickettypes);
-INSERT INTO htblticketstates (ticketstateid, statename, color, taskstate, replacementid, isdefault, agentview, clientview, showtoclient, sortorder)
-  SELECT * FROM (SELECT 1 AS id, 'Closed' AS n, '#999999' AS c, 1 AS t, 0 AS r, 0 AS d, 1 AS a, 1 AS cv, 1 AS sc, 4 AS o UNION ALL SELECT 2, 'Open', '#33cc33', 0, 0, 1, 1, 1, 1, 1
-    UNION ALL SELECT 3, 'In Progress', '#ff9900', 0, 0, 0, 1, 1, 1, 2 UNION ALL SELECT 4, 'Awaiting Reply', '#3399ff', 0, 0, 0, 1, 1, 1, 3) s
+INSERT INTO htbltickettypes (tickettypeid, typename, icon, color, enabled, replacementid, agentview, clientview, showtoclient, addccusers, initialpriority, initialdescription, extraticketoptions, teamid, notetype, ignoredefaultstate, timeworked)
+  SELECT 1, 'General', '', '#3366cc', 1, 0, 1, 1, 1, 0, 0, 2, 2, 1, 1, 0, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htbltickettypes);
+INSERT INTO htblticketstates (ticketstateid, statename, color, taskstate, replacementid, isdefault, agentview, clientview, showtoclient, sortorder, description, clientreplies, trackaswork)
+  SELECT * FROM (SELECT 1 AS id, 'Closed' AS n, '#999999' AS c, 1 AS t, 0 AS r, 0 AS d, 1 AS a, 1 AS cv, 1 AS sc, 4 AS o, '' AS ds, 0 AS cr, 1 AS tw
+    UNION ALL SELECT 2, 'Open', '#33cc33', 0, 0, 1, 1, 1, 1, 1, '', 0, 1 UNION ALL SELECT 3, 'In Progress', '#ff9900', 0, 0, 0, 1, 1, 1, 2, '', 0, 1
+    UNION ALL SELECT 4, 'Awaiting Reply', '#3399ff', 0, 0, 0, 1, 1, 1, 3, '', 0, 1) s
   WHERE NOT EXISTS (SELECT 1 FROM htblticketstates);
 INSERT INTO htblpriorities (priority, name, color, sortorder)
   SELECT * FROM (SELECT 1 AS id, 'Low' AS n, '#99cc99' AS c, 1 AS o UNION ALL SELECT 2, 'Normal', '#ffcc00', 2 UNION ALL SELECT 3, 'High', '#ff3333', 3) s
@@ -1022,11 +1075,38 @@ INSERT INTO htblsource (sourceid, name, icon, description)
   SELECT 1, 'Manual', '', '' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblsource);
 INSERT INTO htblscheduletypes (typeid, name, color, agentavailable, `default`)
   SELECT 1, 'Appointment', '#3366cc', 0, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblscheduletypes);
+INSERT INTO htblteams (teamid, teamname, color) SELECT 1, 'Helpdesk', '#3366cc' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblteams);
+INSERT INTO htbltickettypeteams (teamid, tickettypeid) SELECT 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htbltickettypeteams);
+INSERT INTO htblagents (agentid, userid, active) SELECT 1, 0, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblagents WHERE userid = 0);
+INSERT INTO htblagentteam (agentid, teamid, webroleid) SELECT 1, 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblagentteam);
+INSERT INTO htblzones (name, timezone, country, dateformat, `default`, mon, tue, wed, thu, fri, sat, sun, mon2, tue2, wed2, thu2, fri2, sat2, sun2,
+    monnot, tuenot, wednot, thunot, frinot, satnot, sunnot)
+  SELECT 'Default', '', '', '', 1, '1900-01-01 08:00', '1900-01-01 08:00', '1900-01-01 08:00', '1900-01-01 08:00', '1900-01-01 08:00',
+    '1900-01-01 08:00', '1900-01-01 08:00', '1900-01-01 17:00', '1900-01-01 17:00', '1900-01-01 17:00', '1900-01-01 17:00', '1900-01-01 17:00',
+    '1900-01-01 17:00', '1900-01-01 17:00', 0, 0, 0, 0, 0, 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblzones);
+-- the report a user without asset rights gets on his helpdesk tab (WebUser.SetUserData reads the first one)
+INSERT INTO htblreports (reportid, title, reporttitle) SELECT 1, 'My teammates', 'My teammates' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblreports);
+-- the web role of the sign-in stand-in's group "Helpdesk agents" (stubs/SignIn/accounts.json): Access Asset Management
+INSERT INTO tsysroles (roleid, name) SELECT 1, 'Helpdesk agents' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysroles);
+INSERT INTO tsysrolepermissions (roleid, permissionid) SELECT 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysrolepermissions);
+INSERT INTO tsysrolemembers (roleid, member) SELECT 1, 'Helpdesk agents' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM tsysrolemembers);
+-- asset states (1 is active, as the code's SQL tests), the twenty custom fields the asset pages list in order,
+-- and the relation types the code names: 12 a user of an asset, 14 an asset in a location
+INSERT INTO tblstate (State, Statename) SELECT * FROM (SELECT 1 AS s, 'Active' AS n UNION ALL SELECT 2, 'Non-active') s
+  WHERE NOT EXISTS (SELECT 1 FROM tblstate);
+INSERT INTO tsyscustomnames (Customname, Displayname, Type, `Values`)
+  SELECT CONCAT('Custom', n), '', 0, '' FROM (SELECT 1 n UNION SELECT 2 UNION SELECT 3 UNION SELECT 4 UNION SELECT 5 UNION SELECT 6 UNION SELECT 7
+    UNION SELECT 8 UNION SELECT 9 UNION SELECT 10 UNION SELECT 11 UNION SELECT 12 UNION SELECT 13 UNION SELECT 14 UNION SELECT 15 UNION SELECT 16
+    UNION SELECT 17 UNION SELECT 18 UNION SELECT 19 UNION SELECT 20) x WHERE NOT EXISTS (SELECT 1 FROM tsyscustomnames);
+INSERT INTO tsysassetrelationtypes (RelationTypeID, Name, ReverseName, RelationTypeIcon10, RelationTypeIcon16)
+  SELECT * FROM (SELECT 12 AS id, 'Is used by' AS n, 'Uses' AS r, 'user10.png' AS i10, 'user16.png' AS i16
+    UNION ALL SELECT 14, 'Contains', 'Is located in', 'map10.png', 'map16.png') s WHERE NOT EXISTS (SELECT 1 FROM tsysassetrelationtypes);
 -- asset types the code names by number: -1 Windows (OS pages), 13 Mac (the hardwaremac pages),
 -- 21 VMware server (AssetType.Vmwareserver), 66 location (the location page)
 INSERT INTO tsysassettypes (AssetType, AssetTypename, AssetTypeIcon10, AssetTypeIcon16, AssetTypeIcon48)
-  SELECT * FROM (SELECT -1 AS t, 'Windows' AS n, '' AS i10, '' AS i16, '' AS i48 UNION ALL SELECT 13, 'Mac', '', '', '' UNION ALL SELECT 21, 'VMware server', '', '', ''
-    UNION ALL SELECT 66, 'Location', '', '', '') s WHERE NOT EXISTS (SELECT 1 FROM tsysassettypes);
+  SELECT * FROM (SELECT -1 AS t, 'Windows' AS n, 'windows10.png' AS i10, 'Windows16.png' AS i16, 'computerbig.png' AS i48
+    UNION ALL SELECT 13, 'Mac', '', '', '' UNION ALL SELECT 21, 'VMware server', '', '', ''
+    UNION ALL SELECT 66, 'Location', 'location10.png', 'map16.png', 'map48.png') s WHERE NOT EXISTS (SELECT 1 FROM tsysassettypes);
 -- the four global credentials the credentials page lists by name and the wizard sets by Credtype (empty until set)
 INSERT INTO tsyscredentials (Credname, Username, Password, Credtype, Blank, Flags, GlobalKey)
   SELECT * FROM (SELECT 'Global Windows' AS n, '' AS u, '' AS p, 1 AS t, 1 AS b, 0 AS f, 1 AS g UNION ALL SELECT 'Global SNMP', '', '', 2, 1, 0, 1
@@ -1036,3 +1116,40 @@ INSERT INTO tsysreports (Reportquery, Reporttitle, LastChanged)
   SELECT * FROM (SELECT 'web40repallservers' AS q, 'Server: All servers' AS t, NOW() AS d
     UNION ALL SELECT 'web40repsoftchangeslast24h', 'Software: Changes in the last 24 hours', NOW()
     UNION ALL SELECT 'web50repallscanningerrors', 'Error: All scanning errors', NOW()) s WHERE NOT EXISTS (SELECT 1 FROM tsysreports);
+
+-- dashboard: the widgets (tsysWebControls, by the ControlIDs WebUser gives a new user's tabs) and the built-in pages 1-7
+INSERT INTO tsyswebcontrols (ControlID, Controlname, Icon, Url)
+  SELECT * FROM (SELECT 1 AS id, 'Alert reports' AS n, 'images/widgets/reports.png' AS i, 'Widgets/DashBoard.aspx' AS u
+    UNION ALL SELECT 2, 'Users by department', 'images/widgets/users.png', 'Widgets/UserDepartments.aspx'
+    UNION ALL SELECT 4, 'Software publishers', 'images/widgets/software.png', 'Widgets/PublisherOverview.aspx'
+    UNION ALL SELECT 5, 'Computer models', 'images/widgets/computer.png', 'Widgets/compmodel.aspx'
+    UNION ALL SELECT 6, 'Manufacturers', 'images/widgets/manufacturer.png', 'Widgets/ManufacturerOverview.aspx'
+    UNION ALL SELECT 9, 'IP locations', 'images/widgets/network.png', 'Widgets/IPLocations.aspx'
+    UNION ALL SELECT 10, 'Security advisories', 'images/widgets/security.png', 'Widgets/securityadvisory.aspx'
+    UNION ALL SELECT 11, 'News', 'images/widgets/news.png', 'Widgets/news.aspx'
+    UNION ALL SELECT 12, 'Windows versions', 'images/widgets/windows.png', 'Widgets/WindowsOS.aspx'
+    UNION ALL SELECT 13, 'Scan status', 'images/widgets/scan.png', 'Widgets/scanstatus.aspx'
+    UNION ALL SELECT 14, 'Web note', 'images/widgets/note.png', 'Widgets/note.aspx'
+    UNION ALL SELECT 20, 'Report', 'images/widgets/report.png', 'Widgets/onereport.aspx'
+    UNION ALL SELECT 22, 'Bookmarks', 'images/widgets/bookmarks.png', 'Widgets/bookmarks.aspx'
+    UNION ALL SELECT 31, 'My tickets', 'images/widgets/tickets.png', 'Widgets/Tickets.aspx'
+    UNION ALL SELECT 32, 'Tasks', 'images/widgets/tasks.png', 'Widgets/Tasks.aspx'
+    UNION ALL SELECT 33, 'Monthly tickets', 'images/widgets/calendar.png', 'Widgets/MonthlyTickets.aspx'
+    UNION ALL SELECT 34, 'Time chart', 'images/widgets/chart.png', 'Widgets/TimeChart.aspx'
+    UNION ALL SELECT 39, 'Ticket state summary', 'images/widgets/states.png', 'Widgets/StateSummary.aspx') s
+  WHERE NOT EXISTS (SELECT 1 FROM tsyswebcontrols);
+INSERT INTO tsyspages (PageID, Pagename, image)
+  SELECT * FROM (SELECT 1 AS id, 'Main page' AS n, 'home.png' AS i UNION ALL SELECT 2, 'Software', 'software.png'
+    UNION ALL SELECT 3, 'Hardware', 'hardware.png' UNION ALL SELECT 4, 'Servers', 'server.png' UNION ALL SELECT 5, 'General', 'general.png'
+    UNION ALL SELECT 6, 'Active Directory', 'users.png' UNION ALL SELECT 7, 'Warranty', 'warranty.png') s WHERE NOT EXISTS (SELECT 1 FROM tsyspages);
+-- deployment: the step kinds (1 installer, 3 kill process and 4 script as the step dialog tests them) and the conditions a step can test
+INSERT INTO tsyspackagesteptypes (StepType, StepTypeName)
+  SELECT * FROM (SELECT 1 AS t, 'Installer' AS n UNION ALL SELECT 2, 'Command' UNION ALL SELECT 3, 'KillProcess' UNION ALL SELECT 4, 'Script'
+    UNION ALL SELECT 5, 'Condition' UNION ALL SELECT 6, 'MSIUninstaller') s WHERE NOT EXISTS (SELECT 1 FROM tsyspackagesteptypes);
+INSERT INTO tsyspackageconditiontypes (ConditionTypeID, TypeName)
+  SELECT * FROM (SELECT 1 AS t, 'File' AS n UNION ALL SELECT 2, 'Registry' UNION ALL SELECT 3, 'Software' UNION ALL SELECT 4, 'Operating system') s
+  WHERE NOT EXISTS (SELECT 1 FROM tsyspackageconditiontypes);
+INSERT INTO tsyspackageconditionnames (ConditionNameID, ConditionTypeID, ConditionName)
+  SELECT * FROM (SELECT 1 AS id, 1 AS t, 'Exists' AS n UNION ALL SELECT 2, 1, 'Does not exist' UNION ALL SELECT 3, 2, 'Exists'
+    UNION ALL SELECT 4, 2, 'Does not exist' UNION ALL SELECT 5, 2, 'Equals' UNION ALL SELECT 6, 3, 'Installed' UNION ALL SELECT 7, 3, 'Not installed'
+    UNION ALL SELECT 8, 4, 'Is' UNION ALL SELECT 9, 4, 'Is not') s WHERE NOT EXISTS (SELECT 1 FROM tsyspackageconditionnames);

@@ -25,7 +25,7 @@ lower_case_table_names=1
 skip-name-resolve
 character-set-server=utf8mb4
 collation-server=utf8mb4_general_ci
-sql_mode=NO_BACKSLASH_ESCAPES,NO_ENGINE_SUBSTITUTION
+sql_mode=NO_ENGINE_SUBSTITUTION
 log_bin_trust_function_creators=1
 [client]
 socket=$RUN/db/mysqld.sock

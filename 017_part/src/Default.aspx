@@ -47,8 +47,8 @@
     <div class="configbartop"><%= Tr.Do("Users and agents") %> (<span id="usercount"><%= count %></span>)</div>
     <a href="<%= actions %>?action=addclient" rel="tblusers" class="btn AddForm"><%= Tr.Do("Add user") %></a>
     <a href="<%= actions %>?action=addadclients" rel="tblusers" class="btn AddForm"><%= Tr.Do("Import users") %></a>
-    <form method="get" action="" id="userfilter">
-        <input type="hidden" name="page" value="0" />
+    <%-- The filters are posted with the page's form; WS.HelpdeskUsers.Users reads them from the request. --%>
+    <div id="userfilter">
         <input name="name" value="<%: Request["name"] %>" placeholder="<%= Tr.Do("Name") %>" />
         <input name="email" value="<%: Request["email"] %>" placeholder="<%= Tr.Do("E-mail") %>" />
         <input name="username" value="<%: Request["username"] %>" placeholder="<%= Tr.Do("Username") %>" />
@@ -60,7 +60,7 @@
         <select name="role"><option value="0"><%= Tr.Do("All roles") %></option><% foreach (var role in DsRoles.Values) { %><option value="<%= role.RoleID %>" <%= Request["role"] == role.RoleID.ToString() ? "selected=\"selected\"" : "" %>><%: role.Name %></option><% } %></select>
         <select name="team"><option value="0"><%= Tr.Do("All teams") %></option><% foreach (DataRow team in DsAllTeams.Rows) { %><option value="<%: team["teamid"] %>" <%= Request["team"] == team["teamid"].ToString() ? "selected=\"selected\"" : "" %>><%: team["teamname"] %></option><% } %></select>
         <input type="submit" class="btn" value="<%= Tr.Do("Filter") %>" />
-    </form>
+    </div>
     <table id="tblusers" class="tablesorter">
         <thead><tr>
             <th axis="userid" class="dummy">ID</th>

@@ -134,7 +134,8 @@ namespace TSql
                 {
                     if (c != '\'') start = ++i;
                     i = Close(s, i, '\'');
-                    list.Add(new Node('s', s.Substring(start, i - start), 's'));
+                    // T-SQL strings have no escapes; MariaDB's treat a backslash as one, so it is doubled.
+                    list.Add(new Node('s', s.Substring(start, i - start).Replace("\\", "\\\\"), 's'));
                 }
                 else if (c == '[' || c == '"')
                 {

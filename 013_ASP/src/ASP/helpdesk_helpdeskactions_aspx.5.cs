@@ -72,7 +72,6 @@ namespace ASP {
             this.SetStringResourcePointer(global::ASP.helpdesk_helpdeskactions_aspx.@__stringResource, 0);
             this.@__BuildControlTree(this);
             this.AddWrappedFileDependencies(global::ASP.helpdesk_helpdeskactions_aspx.@__fileDependencies);
-            this.Request.ValidateInput();
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
