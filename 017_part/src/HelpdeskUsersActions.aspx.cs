@@ -22,6 +22,14 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
 	protected HtmlForm oldwebrolesfrm;
     protected HtmlForm changemembersfrm;
 
+	/// <summary>
+	/// The page is served straight from its class, so it names its own virtual path, which
+	/// ResolveUrl("~/") in the popups goes by.
+	/// </summary>
+	public configuration_HelpdeskUsers_HelpdeskUsersActions() {
+		AppRelativeVirtualPath = "~/configuration/HelpdeskUsers/HelpdeskUsersActions.aspx";
+	}
+
 	protected void Page_Load(object sender, EventArgs e) {
 		// Only the two picture actions skip the plain ConfigureHelpdeskUsers check; every other
 		// action, including an empty or absent one, requires it.

@@ -45,7 +45,8 @@ namespace GARTATRO.Controllers
                 Altered = Utils.FixDbNull<DateTime>(row["altered"]),
                 CreatedBy = Utils.FixDbNull<int>(row["createdby"]),
                 AlteredBy = Utils.FixDbNull<int>(row["alteredby"]),
-                HighlightName = row.Table.Columns.Contains("highlightname") ? Utils.FixDbNull<string>(row["highlightname"]) ?? "" : ""
+                HighlightName = row.Table.Columns.Contains("highlightname") ? Utils.FixDbNull<string>(row["highlightname"]) ?? "" : "",
+                Highlight = row.Table.Columns.Contains("highlight") ? Utils.FixDbNull<string>(row["highlight"]) ?? "" : ""
             };
         }
 

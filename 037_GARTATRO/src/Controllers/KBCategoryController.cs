@@ -45,5 +45,11 @@ namespace GARTATRO.Controllers
         {
             return CacheController.GetCloned<KBCategory>(CacheItem.KBCategory, c => c.Clone());
         }
+
+        /// <summary>A copy of one cached category</summary>
+        public static KBCategory GetCachedKbCategory(int id)
+        {
+            return GetClonedCachedKbCategories()[id];
+        }
     }
 }

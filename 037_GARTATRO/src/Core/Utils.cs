@@ -2,6 +2,15 @@ using System;
 
 namespace GARTATRO
 {
+    /// <summary>FixDbNull on a value, as value.FixDbNull&lt;T&gt;() (page markup reads rows this way).</summary>
+    public static class DbValueExtensions
+    {
+        public static T FixDbNull<T>(this object value)
+        {
+            return Utils.FixDbNull<T>(value);
+        }
+    }
+
     public static class Utils
     {
         /// <summary>

@@ -208,6 +208,8 @@ namespace GARTATRO.Enums
         HDCustomField = 9,
         [Description("kbarticles_lock")]
         KBArticles_lock = 43,
+        [Description("kbarticles_lock")]
+        BaseKbArticles = KBArticles_lock,
         [Description("kbarticles")]
         KBArticle = 10,
         /// <summary>
@@ -1033,7 +1035,9 @@ namespace GARTATRO.Enums
         CanHaveTicketsAssigned = AssignToSelf,
         CanChangeTicketAgent = AssignOtherAgents,
         CanAddSubscribers = AlterSubscribers,
-        CanSetPersonal = SetPersonal
+        CanSetPersonal = SetPersonal,
+        AddAndModifyKBArticles = AlterKnowledgebaseArticles,
+        Agent = PerformTicketActions
     }
 }
 namespace GARTATRO.Enums

@@ -31,6 +31,9 @@ namespace GARTATRO.Models
         // the name with the search words marked, or "" outside a search
         public string HighlightName { get; set; }
 
+        /// <summary>The message with the search words marked; "" outside a search.</summary>
+        public string Highlight { get; set; } = "";
+
         // diffrent language translations
         public Dictionary<Language, string> NameTranslations { get; set; }
 
