@@ -690,4 +690,11 @@ CREATE OR REPLACE PROCEDURE Web50hwmacSystem(assetid INT)
 SELECT t.ModelName, t.ModelIdentifier, t.ProcessorName, t.ProcessorSpeed, t.Memory, t.SerialNumber, t.BootROMVersion, t.Lastchanged
 FROM tblmacsystem t WHERE t.AssetID = assetid$$
 
+-- database options: table sizes (the page shows every column of every row)
+CREATE OR REPLACE PROCEDURE psystablesizes()
+SELECT TABLE_NAME AS name, TABLE_ROWS AS `rows`, DATA_LENGTH + INDEX_LENGTH AS reserved, DATA_LENGTH AS data,
+  INDEX_LENGTH AS index_size, DATA_FREE AS unused
+FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_TYPE = 'BASE TABLE'
+ORDER BY DATA_LENGTH + INDEX_LENGTH DESC$$
+
 DELIMITER ;

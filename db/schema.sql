@@ -756,7 +756,7 @@ CREATE TABLE IF NOT EXISTS agentlicensing (
   licenseid VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS configurationoverview (
-  Agent_LicenseKey VARCHAR(255), agentorderreference VARCHAR(255), licenseid VARCHAR(255)
+  Agent_LicenseKey VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS services (
   active TINYINT(1), date DATETIME, dateupdate DATETIME, serievalue VARCHAR(255), servername VARCHAR(255),

@@ -8,8 +8,8 @@ RUN=$ROOT/run
 SITE=$ROOT/site
 PORT=${PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9091}
-DB_PORT=3307
-mkdir -p "$RUN/db" "$RUN/nginx-tmp" "$SITE/App_Data"
+DB_PORT=${DB_PORT:-3307}
+mkdir -p "$RUN/db" "$RUN/nginx-tmp" "$SITE/App_Data" "$SITE/customdata" "$SITE/actions"
 
 # The database, as a plain process.
 cat > "$RUN/db/my.cnf" <<CNF

@@ -36,6 +36,30 @@ namespace Console.Tests
             return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
         }
 
+        /// <summary>Signs in through login.aspx: the Built-in Admin button, or a name and password.</summary>
+        public HttpResponseMessage SignIn(string name = null, string password = null)
+        {
+            string page = Text(Get("login.aspx"));
+            var form = new Dictionary<string, string>
+            {
+                ["__VIEWSTATE"] = Field(page, "__VIEWSTATE"),
+                ["__EVENTVALIDATION"] = Field(page, "__EVENTVALIDATION"),
+                ["NameTextBox"] = name ?? "",
+                ["PasswordTextBox"] = password ?? ""
+            };
+            if (name == null) form["defaultuser"] = "Built-in Admin";
+            else form["LoginButton"] = "Login";
+            return Post("login.aspx", form);
+        }
+
+        /// <summary>A site signed in as the built-in admin.</summary>
+        public static Site Admin()
+        {
+            var site = new Site();
+            site.SignIn();
+            return site;
+        }
+
         /// <summary>The value of a named hidden field of a form page (view state and the like).</summary>
         public static string Field(string html, string name)
         {

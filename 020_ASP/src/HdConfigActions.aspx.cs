@@ -31,10 +31,11 @@ public class configuration_HdConfigActions : NoViewStatePage
     {
         if (IsPostBack)
             return;
-        // Translation keys are positions, not languages, so they are shown as they are.
+        // The enabled languages, and any other that has a text. Translation keys are positions,
+        // not languages, so they are shown as they are.
         bool positions = Request["type"] == "translations";
         Dictionary<int, LanguageModel> languages = (Dictionary<int, LanguageModel>)CacheController.GetFromCache(CacheItem.Languages);
-        IEnumerable<int> rows = positions ? langdata.Keys : languages.Values.Where(l => l.Enabled || l.Id == (int)Language.Eng).Select(l => l.Id).Union(langdata.Keys).OrderBy(l => l);
+        IEnumerable<int> rows = positions ? langdata.Keys : languages.Values.Where(l => l.Enabled || l.Id == (int)Language.Eng).Select(l => l.Id).Union(langdata.Where(d => d.Value.Any(t => !string.IsNullOrEmpty(t))).Select(d => d.Key)).OrderBy(l => l);
         string[] suffixes = { "", "x", "xx" };
         writer.Write("<form method=\"post\" class=\"frmConfigPopup\" id=\"frmlanguages\"><table id=\"tbllanguages\"><thead><tr><th>" + Tr.Do("Language") + "</th>");
         foreach (string col in cols)

@@ -9,7 +9,7 @@ using GARTATRO;
 using GARTATRO.WS;
 using System.Data.SqlClient;
 
-public partial class helpdesk_PrintPreview : IHelpdeskPage
+public partial class helpdesk_PrintPreview : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     private const string TimeSuffix = " HH:mm";
 

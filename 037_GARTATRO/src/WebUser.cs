@@ -63,6 +63,9 @@ namespace GARTATRO
 
         public string TicketsSort = "10";
 
+        /// <summary>What the user may see.</summary>
+        public UserScope Scope = new UserScope();
+
         public WebUser()
         {
             this.License = new License();

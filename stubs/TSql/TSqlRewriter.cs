@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Text;
 
 namespace TSql
@@ -89,6 +90,9 @@ namespace TSql
         public static string Rewrite(string tsql)
         {
             if (string.IsNullOrEmpty(tsql)) return tsql;
+            // EXEC[UTE] of a procedure without arguments is a CALL.
+            Match exec = Regex.Match(tsql, @"^\s*EXEC(UTE)?\s+([\w.\[\]]+)\s*;?\s*$", RegexOptions.IgnoreCase);
+            if (exec.Success) tsql = "CALL " + exec.Groups[2].Value + "()";
             int i = 0;
             List<Node> list = Parse(tsql, ref i, false);
             Rewrite(list);

@@ -156,6 +156,15 @@ namespace GARTATRO
             return table;
         }
 
+        /// <summary>
+        /// The rows of T's table that meet the condition on one of its columns:
+        /// DB.GetRow&lt;HelpdeskUsers&gt;(HelpdeskUsers.UserID == id).
+        /// </summary>
+        public static DataTable GetRow<T>(DBCondition condition)
+        {
+            return ExecuteDataset("SELECT * FROM " + condition.Column.Table + " WHERE " + condition.Column.Name + condition.Operator + "@value", NewDBParameter("@value", condition.Value));
+        }
+
         /// <summary>Text from the database made safe to write into a page.</summary>
         public static string FilterXSS(string text)
         {

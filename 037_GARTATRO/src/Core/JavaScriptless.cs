@@ -8,7 +8,7 @@ namespace GARTATRO
     /// Base of the scanning methods action page, which renders plain HTML forms for the dialogs:
     /// CF.ScanningServerActions.Load carries out the requested action and fills what the forms show.
     /// </summary>
-    public class JavaScriptless : Page
+    public class JavaScriptless : Page, System.Web.SessionState.IRequiresSessionState
     {
         protected DataTable AssetTypes;
         protected DataTable assetGroups;

@@ -59,7 +59,7 @@ namespace GARTATRO.WS
         /// <summary>
         /// Runs a worker and writes its answer; a failure becomes the answer's error message.
         /// </summary>
-        private static void Reply(Action<JsReturnObject> work)
+        internal static void Reply(Action<JsReturnObject> work)
         {
             JsReturnObject ret = new JsReturnObject();
             try
@@ -81,18 +81,18 @@ namespace GARTATRO.WS
         /// <summary>
         /// Stops with a message unless the signed-in user may do what is asked.
         /// </summary>
-        private static void Need(bool allowed)
+        internal static void Need(bool allowed)
         {
             if (!allowed)
                 throw new CustomException(Tr.Do("You do not have the rights to do this"));
         }
 
-        private static string Req(string name)
+        internal static string Req(string name)
         {
             return HttpContext.Current.Request[name] ?? "";
         }
 
-        private static IDbDataParameter P(string name, object value)
+        internal static IDbDataParameter P(string name, object value)
         {
             return Database.NewDBParameter(name, value ?? DBNull.Value);
         }
@@ -100,7 +100,7 @@ namespace GARTATRO.WS
         /// <summary>
         /// The numbers of a comma separated list ("" gives none).
         /// </summary>
-        private static List<int> Ids(string list)
+        internal static List<int> Ids(string list)
         {
             return list.Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
         }
@@ -109,7 +109,7 @@ namespace GARTATRO.WS
         /// The tickets a save is for (ids, the ticket list's selection, else tid or id); the agent
         /// must be allowed to change each.
         /// </summary>
-        private static List<int> TicketIds()
+        internal static List<int> TicketIds()
         {
             HttpRequest r = HttpContext.Current.Request;
             List<int> tickets = Ids(r["ids"] ?? r["tid"] ?? r["id"] ?? "");
@@ -133,7 +133,7 @@ namespace GARTATRO.WS
         /// Adds a line to a ticket's history with the ticket as it is now (typeid: what changed,
         /// agentid2: the agent it concerns) and marks the ticket updated.
         /// </summary>
-        private static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null)
+        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null)
         {
             int histid;
             Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, status)

@@ -7,5 +7,10 @@ namespace LS
         {
             return GARTATRO.General.PathPrefix();
         }
+
+        public static string GetWebversion(bool full = true)
+        {
+            return GARTATRO.General.GetWebversion(full);
+        }
     }
 }
