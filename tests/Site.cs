@@ -4,6 +4,9 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 
+// The tests share one running site and its database: they run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Console.Tests
 {
     /// <summary>A browser's side of the console: one cookie jar, no automatic redirects.</summary>

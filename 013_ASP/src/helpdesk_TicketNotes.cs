@@ -15,6 +15,12 @@ public partial class helpdesk_TicketNotes : System.Web.SessionState.IRequiresSes
     // 0: full rights; else the agent's subscription (1 secondary agent, 2 internal notes only, 3 watch only)
     protected int subtype;
 
+    public helpdesk_TicketNotes()
+    {
+        // The page has no markup file, so its path (which ResolveUrl works from) is set here.
+        AppRelativeVirtualPath = "~/helpdesk/TicketNotes.aspx";
+    }
+
     protected void Page_Load(object sender, EventArgs e)
     {
         int tid, page;

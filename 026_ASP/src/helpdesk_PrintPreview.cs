@@ -24,6 +24,12 @@ public partial class helpdesk_PrintPreview
     protected int nroftickets;
     protected DateTime firstticket, lastticket;
 
+    public helpdesk_PrintPreview()
+    {
+        // The page has no markup file, so its path (which ResolveUrl works from) is set here.
+        AppRelativeVirtualPath = "~/helpdesk/PrintPreview.aspx";
+    }
+
     protected void Page_Load(object sender, EventArgs e)
     {
         hdheader = (DataTable)Application["hdlook"];
