@@ -970,7 +970,7 @@ namespace GARTATRO.CF
             try
             {
                 JavaScriptSerializer js = new JavaScriptSerializer();
-                Array a = (Array)js.Deserialize(context.Request["selected"], Type.GetType("Array"));
+                Array a = (Array)js.DeserializeObject(context.Request["selected"]);
 
                 foreach (string row in a)
                 {
