@@ -23,6 +23,17 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void UpdateCheckStampsAndRendersThePanel()
+        {
+            var site = Site.Admin();
+            Assert.Equal(HttpStatusCode.OK, site.Get("Upgrade.aspx?action=lastupdatecheck").StatusCode);
+            string panel = Site.Text(site.Get("Upgrade.aspx?action=upgrade&nw=5.1&w=5.0&ns=5.1&s=" +
+                System.Uri.EscapeDataString("[{\"ServerName\":\"localhost\",\"Version\":\"5.1\"}]")));
+            Assert.Contains("<img src=\"/images/nok.png\"/>", panel);
+            Assert.Contains("/images/ok.png", panel);
+        }
+
+        [Fact]
         public void PageNeedsSignInOnceStarted()
         {
             var response = new Site().Get("Upgrade.aspx?action=lastupdatecheck");

@@ -61,7 +61,6 @@ public class Upgrade : GARTATRO.NoViewStatePage, System.Web.SessionState.IReadOn
   </style>
 <strong><img src=""");
             writer.Write(General.PathPrefix());
-            writer.Write(General.PathPrefix());
             writer.Write("images/");
 
             if (int.Parse(Request["nw"].Replace(".", "").Replace(",", "")) > int.Parse(Request["w"].Replace(".", "").Replace(",", "")))
