@@ -9,7 +9,9 @@ SITE=$ROOT/site
 PORT=${PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9091}
 DB_PORT=${DB_PORT:-3307}
-mkdir -p "$RUN/db" "$RUN/nginx-tmp" "$SITE/App_Data" "$SITE/customdata" "$SITE/actions"
+mkdir -p "$RUN/db" "$RUN/nginx-tmp" "$SITE/App_Data" "$SITE/customdata" "$SITE/actions" "$SITE/helpdesk/icons"
+# The helpdesk settings list the icons of this folder: it gets one plain icon (a 1x1 PNG) to start with.
+[ -n "$(ls "$SITE/helpdesk/icons")" ] || printf '\x89PNG\r\n\x1a\n\0\0\0\rIHDR\0\0\0\x01\0\0\0\x01\x08\x06\0\0\0\x1f\x15\xc4\x89\0\0\0\rIDATx\x9cc\xf8\x0f\0\0\x01\x01\x01\0\x18\xdd\x8d\xb0\0\0\0\0IEND\xaeB`\x82' > "$SITE/helpdesk/icons/ticket.png"
 
 # The database, as a plain process.
 cat > "$RUN/db/my.cnf" <<CNF

@@ -187,6 +187,29 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
         DB.ExecuteInsert("INSERT INTO htblnotes (ticketid, userid, [date], note, notetype, status) VALUES (@p1, @p2, GETDATE(), @p3, @p4, 1)", out noteid,
             DB.NewDBParameter("@p1", tid), DB.NewDBParameter("@p2", user.UserID), DB.NewDBParameter("@p3", note), DB.NewDBParameter("@p4", notetype));
         DB.ExecuteNonQuery("UPDATE htblticket SET userid_lastnote = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", user.UserID), DB.NewDBParameter("@p2", tid));
+        // Attached files are kept once by their SHA-1 (bithash), under a uid, in the attachments folder.
+        for (int i = 0; i < Request.Files.Count && GARTATRO.Utils.FixDbNull<bool>(((DataTable)Application["hdsetup"]).Rows[0]["allowattachments"]); i++)
+        {
+            System.Web.HttpPostedFile file = Request.Files[i];
+            if (file.ContentLength == 0)
+                continue;
+            byte[] data = new byte[file.ContentLength];
+            file.InputStream.Read(data, 0, data.Length);
+            string hash = BitConverter.ToString(System.Security.Cryptography.SHA1.Create().ComputeHash(data)).Replace("-", "").ToLower();
+            DataTable known = DB.ExecuteDataset("SELECT fileid FROM htblfiles WHERE bithash = @p1", DB.NewDBParameter("@p1", hash));
+            int fileid;
+            if (known.Rows.Count > 0)
+                fileid = (int)known.Rows[0]["fileid"];
+            else
+            {
+                string uid = Guid.NewGuid().ToString();
+                System.IO.Directory.CreateDirectory(HelpdeskActions.AttachmentsFolder());
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(HelpdeskActions.AttachmentsFolder(), uid), data);
+                DB.ExecuteInsert("INSERT INTO htblfiles (uid, bithash, uploaded) VALUES (@p1, @p2, GETDATE())", out fileid, DB.NewDBParameter("@p1", uid), DB.NewDBParameter("@p2", hash));
+            }
+            DB.ExecuteNonQuery("INSERT INTO htblattachements (noteid, fileid, filename, deleted) VALUES (@p1, @p2, @p3, 0)",
+                DB.NewDBParameter("@p1", noteid), DB.NewDBParameter("@p2", fileid), DB.NewDBParameter("@p3", System.IO.Path.GetFileName(file.FileName)));
+        }
         int state;
         if (user.IsAgent() && user.IsInRole(Permission.AllowToChangeStateOfTickets) && int.TryParse(Request["newstate"], out state) && state > 0)
             DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", state), DB.NewDBParameter("@p2", tid));

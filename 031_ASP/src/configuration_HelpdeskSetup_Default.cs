@@ -11,7 +11,7 @@ using GARTATRO.Enums;
 /// generated page writes the settings straight from these fields; the popups and the saving are
 /// in HelpdeskSetupActions.aspx.
 /// </summary>
-public class configuration_HelpdeskSetup_Default : NoViewStatePage
+public partial class configuration_HelpdeskSetup_Default : NoViewStatePage
 {
     /// <summary>The joined htblsetup and htblemailsetup row.</summary>
     protected DataRow DsSetup;

@@ -91,23 +91,23 @@ namespace ASP
         }
 }
 
-    #region Edit subject html
+        #region Edit subject html
 
-    private HtmlForm __BuildControleditsubjecthistoryfrm()
-    {
-        var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
-        this.editsubjecthistoryfrm = __ctrl;
-        __ctrl.ID = "editsubjecthistoryfrm";
-        __ctrl.Method="post";
-        __ctrl.Attributes.Add("class", "frmConfigPopup");
-        __ctrl.Enctype="multipart/form-data";
-        // Inline width limits for this popup come in addition to the shared frmConfigPopup class.
-        __ctrl.Attributes.Add("style", "max-width:1165px; min-width:102%;");
-        __ctrl.SetRenderMethodDelegate(this.__Rendereditsubjecthistoryfrm);
-        return __ctrl;
-    }
+        private HtmlForm __BuildControleditsubjecthistoryfrm()
+        {
+            var __ctrl = new System.Web.UI.HtmlControls.HtmlForm();
+            this.editsubjecthistoryfrm = __ctrl;
+            __ctrl.ID = "editsubjecthistoryfrm";
+            __ctrl.Method="post";
+            __ctrl.Attributes.Add("class", "frmConfigPopup");
+            __ctrl.Enctype="multipart/form-data";
+            // Inline width limits for this popup come in addition to the shared frmConfigPopup class.
+            __ctrl.Attributes.Add("style", "max-width:1165px; min-width:102%;");
+            __ctrl.SetRenderMethodDelegate(this.__Rendereditsubjecthistoryfrm);
+            return __ctrl;
+        }
 
-    #endregion
+        #endregion
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private System.Web.UI.HtmlControls.HtmlForm __BuildControlsettimeworkedfrm() {

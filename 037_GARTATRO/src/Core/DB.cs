@@ -88,6 +88,12 @@ namespace GARTATRO
             return Fill(sql, CommandType.Text, 0, 0, parameters);
         }
 
+        /// <summary>One page of a query's rows: maxRecords rows from startRecord on.</summary>
+        public static DataTable ExecuteDataset(string sql, int startRecord, int maxRecords, params IDbDataParameter[] parameters)
+        {
+            return Fill(sql, CommandType.Text, startRecord, maxRecords, parameters);
+        }
+
         /// <summary>Runs a stored procedure and returns its rows.</summary>
         public static DataTable ExecuteObject(string procedure, params IDbDataParameter[] parameters)
         {
@@ -178,6 +184,7 @@ namespace GARTATRO
         public static IDbDataParameter NewDBParameter(string name, object value) { return DB.NewDBParameter(name, value); }
         public static DataTable ExecuteDataset(string sql, params IDbDataParameter[] parameters) { return DB.ExecuteDataset(sql, parameters); }
         public static DataTable ExecuteDataset(string sql, bool dirtyRead, params IDbDataParameter[] parameters) { return DB.ExecuteDataset(sql, dirtyRead, parameters); }
+        public static DataTable ExecuteDataset(string sql, int startRecord, int maxRecords, params IDbDataParameter[] parameters) { return DB.ExecuteDataset(sql, startRecord, maxRecords, parameters); }
         public static DataTable ExecuteObject(string procedure, params IDbDataParameter[] parameters) { return DB.ExecuteObject(procedure, parameters); }
         public static DataTable ExecuteObject(string procedure, bool dirtyRead, params IDbDataParameter[] parameters) { return DB.ExecuteObject(procedure, dirtyRead, parameters); }
         public static object ExecuteScalar(string sql, params IDbDataParameter[] parameters) { return DB.ExecuteScalar(sql, parameters); }

@@ -46,6 +46,7 @@ namespace GARTATRO.WS
                 application["hdlook"] = Database.ExecuteDataset("SELECT * FROM htbllook");
                 application["personalfooter"] = Convert.ToString(Database.ExecuteScalar("SELECT footertype FROM htblemailsetup")) != "1";
                 application["error"] = null;
+                HelpdeskSetup.LoadBusinessHours();
             }
             finally
             {

@@ -174,13 +174,24 @@ namespace GARTATRO.WS
         }
 
         /// <summary>
-        /// A ticket's replies and internal notes with their writer, edit and time worked
+        /// The folder of the helpdesk's attachments (files named by their uid): the one set up, or helpdesk/files.
+        /// </summary>
+        internal static string AttachmentsFolder()
+        {
+            HttpContext context = HttpContext.Current;
+            DataRow hdsetup = ((DataTable)context.Application["hdsetup"]).Rows[0];
+            return Utils.FixDbNull<bool>(hdsetup["usecustomfolder"]) && hdsetup["attachmentsfolder"].ToString() != "" ? hdsetup["attachmentsfolder"].ToString() : context.Server.MapPath("~") + "/helpdesk/files/";
+        }
+
+        /// <summary>
+        /// A ticket's replies and internal notes with their writer, edit and time worked (once set)
         /// information and files, in the user's order (edited: the note has a history; dtype -2: the
         /// writer is neither the ticket's user, a CC user nor an agent).
         /// </summary>
         internal static DataTable GetTicketNotes(int ticketid)
         {
-            DataTable notes = Database.ExecuteDataset(@"SELECT htblnotes.noteid, htblnotes.notetype, htblnotes.date, htblnotes.note, htblnotes.userid, htblnotes.timeworked,
+            DataTable notes = Database.ExecuteDataset(@"SELECT htblnotes.noteid, htblnotes.notetype, htblnotes.date, htblnotes.note, htblnotes.userid,
+                    CASE WHEN htblnotes.timeworked > 0 AND htblnotes.timeworkeddate IS NOT NULL THEN htblnotes.timeworked END AS timeworked,
                     htblnotes.timeworkeddate, htblnotes.status, htblusers.name, htblusers.username, htblusers.userdomain, htblagents.agentid, worker.name AS timeworkedname,
                     (SELECT COUNT(*) FROM htblnotehistory WHERE htblnotehistory.noteid = htblnotes.noteid) AS changes,
                     CASE WHEN htblagents.agentid IS NULL AND htblnotes.userid <> htblticket.fromuserid AND htblnotes.userid > 0
@@ -749,9 +760,7 @@ namespace GARTATRO.WS
                 context.Response.StatusCode = 404;
                 return;
             }
-            DataRow hdsetup = ((DataTable)context.Application["hdsetup"]).Rows[0];
-            string folder = Utils.FixDbNull<bool>(hdsetup["usecustomfolder"]) && hdsetup["attachmentsfolder"].ToString() != "" ? hdsetup["attachmentsfolder"].ToString() : context.Server.MapPath("~") + "/helpdesk/files/";
-            string path = System.IO.Path.Combine(folder, System.IO.Path.GetFileName(Req("fileuid")));
+            string path = System.IO.Path.Combine(AttachmentsFolder(), System.IO.Path.GetFileName(Req("fileuid")));
             if (!System.IO.File.Exists(path))
             {
                 context.Response.StatusCode = 404;
