@@ -258,23 +258,7 @@ namespace GARTATRO.Controllers
         /// </summary>
         public static DateTime WeekdayNumber(DateTime dt, int nr, DayOfWeek dw)
         {
-            if (nr < 5)
-            {
-                int n = 1;
-                while (dt.DayOfWeek != dw || n != nr)
-                {
-                    if (dt.DayOfWeek == dw)
-                        n++;
-                    dt = dt.AddDays(1);
-                }
-            }
-            else
-            {
-                dt = new DateTime(dt.Year, dt.Month, DateTime.DaysInMonth(dt.Year, dt.Month), dt.Hour, dt.Minute, 0);
-                while (dt.DayOfWeek != dw)
-                    dt = dt.AddDays(-1);
-            }
-            return dt;
+            return WS.CalendarActions.WeekdayNumber(dt, nr, dw);
         }
 
         /// <summary>

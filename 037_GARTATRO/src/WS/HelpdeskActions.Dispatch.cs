@@ -50,9 +50,6 @@ namespace GARTATRO.WS
             Action work;
             if (!(((Page)c.Handler).IsPostBack && popupSaves.TryGetValue(action, out work)) && !scriptCalls.TryGetValue(action, out work))
                 return;
-            // The SLA times count in the business hours of the default zone.
-            if (c.Application["businesshours"] == null)
-                c.Application["businesshours"] = Database.ExecuteDataset("SELECT TOP 1 * FROM htblzones ORDER BY [default] DESC, zoneid").Rows.Cast<DataRow>().FirstOrDefault();
             work();
             c.Response.End();
         }
