@@ -587,7 +587,7 @@ CREATE TABLE IF NOT EXISTS htblattachements (
 );
 CREATE TABLE IF NOT EXISTS htblautomaticclose (
   autocloseid INT AUTO_INCREMENT PRIMARY KEY, day1 TINYINT(1), day2 TINYINT(1), day3 TINYINT(1), lastedited DATETIME,
-  mail1 VARCHAR(255), mail2 VARCHAR(255), message1 TEXT, message2 TEXT, time1 INT, time2 INT, time3 INT
+  mail1 TINYINT(1), mail2 TINYINT(1), message1 TEXT, message2 TEXT, time1 INT, time2 INT, time3 INT
 );
 CREATE TABLE IF NOT EXISTS htblautomaticcloselang (autocloseid INT, language INT, message1 TEXT, message2 TEXT);
 CREATE TABLE IF NOT EXISTS htblautomaticcloseticketstates (autocloseid INT, ticketstateid INT);
@@ -952,7 +952,8 @@ CREATE TABLE IF NOT EXISTS tsyshomepage (
 CREATE TABLE IF NOT EXISTS tsyslabeldocs (type VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsyspages (PageID INT PRIMARY KEY, image VARCHAR(255), Pagename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysreports (
-  AlertType TINYINT(1), ChangedBy VARCHAR(255), ExportType INT, LastChanged DATETIME, Mailgroup VARCHAR(255),
+  AlertType TINYINT(1), ChangedBy VARCHAR(255), ErrorDate DATETIME, ExportError TEXT, ExportType INT, LastAlert DATETIME,
+  LastChanged DATETIME, Mailgroup VARCHAR(255),
   Overwrite TINYINT(1), Reportquery VARCHAR(255), Reporttitle VARCHAR(255), ScheduleId INT, Sendmail TINYINT(1),
   SendNow TINYINT(1), Total INT
 );
@@ -973,8 +974,8 @@ CREATE TABLE IF NOT EXISTS tsyswebtabs (
 CREATE TABLE IF NOT EXISTS htblemailaccounts (
   accountid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), aliases TEXT, archivefolder VARCHAR(255),
   authenticationincoming TINYINT(1), authenticationoutgoing TINYINT(1), `default` TINYINT(1), displayname VARCHAR(255),
-  emsgincoming VARCHAR(255), emsgoutgoing VARCHAR(255), errorincoming INT, erroroutgoing INT, inboxfolders TEXT,
-  incomingmailserver VARCHAR(255), lasttried DATETIME, noincoming TINYINT(1), nooutgoing TINYINT(1),
+  errorincoming INT, erroroutgoing INT, inboxfolders TEXT,
+  incomingmailserver VARCHAR(255), lastchanged DATETIME, lasttried DATETIME, noincoming TINYINT(1), nooutgoing TINYINT(1),
   passwordincoming VARCHAR(255), PasswordKeyHash INT, passwordoutgoing VARCHAR(255), protocol INT,
   protocoloutgoing INT, serverport INT, SMTPport INT, SMTPserver VARCHAR(255), sslincoming INT, ssloutgoing INT,
   trashfolder VARCHAR(255), usernameincoming VARCHAR(255), usernameoutgoing VARCHAR(255)
@@ -1003,7 +1004,7 @@ CREATE TABLE IF NOT EXISTS htblemailtemplatestickettypes (templateid INT, ticket
 CREATE TABLE IF NOT EXISTS htblfooterattachements (
   contentid INT, fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), userid INT
 );
-CREATE TABLE IF NOT EXISTS tsysalertschedule (AlertId INT, LastRun DATETIME, ScheduleID INT);
+CREATE TABLE IF NOT EXISTS tsysalertschedule (AlertId VARCHAR(255), LastRun DATETIME, ScheduleID INT);
 CREATE TABLE IF NOT EXISTS tsyseventalerts (
   AlertID INT AUTO_INCREMENT PRIMARY KEY, Alertname VARCHAR(255), enabled TINYINT(1), Mailgroup VARCHAR(255)
 );

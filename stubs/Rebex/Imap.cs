@@ -68,7 +68,7 @@ namespace Rebex.Net
                 ssl.AuthenticateAsClient(serverName);
                 network = ssl;
             }
-            stream = new BufferedStream(network);
+            stream = network;
             string greeting = ReadResponseLine();
             if (!greeting.StartsWith("* OK", StringComparison.OrdinalIgnoreCase) && !greeting.StartsWith("* PREAUTH", StringComparison.OrdinalIgnoreCase))
             {
