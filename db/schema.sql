@@ -605,9 +605,12 @@ CREATE TABLE IF NOT EXISTS htblcustomfieldvalues (
   fieldvalueid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), color2 VARCHAR(255), fieldid INT,
   value VARCHAR(255), visible TINYINT(1)
 );
-CREATE TABLE IF NOT EXISTS htblcustomticketfilteritems (filterid INT, itemid INT, type INT);
+CREATE TABLE IF NOT EXISTS htblcustomticketfilteritems (filterid INT, itemid VARCHAR(255), type INT);
 CREATE TABLE IF NOT EXISTS htblcustomticketfilters (
-  filterid INT AUTO_INCREMENT PRIMARY KEY, assigned TINYINT(1), title VARCHAR(255), unassigned TINYINT(1), userid INT
+  filterid INT AUTO_INCREMENT PRIMARY KEY, agentinit TINYINT(1), agents TEXT, assigned TINYINT(1), clients TEXT,
+  datefrom VARCHAR(50), dateto VARCHAR(50), flagged VARCHAR(10), `order` VARCHAR(10), related TINYINT(1), search VARCHAR(255),
+  slaovertime TINYINT(1), `sort` VARCHAR(10), spam TINYINT(1), subscribed TINYINT(1), title VARCHAR(255), `top` INT,
+  unanswered TINYINT(1), unassigned TINYINT(1), userid INT
 );
 CREATE TABLE IF NOT EXISTS htbldeadlines (
   deadlineid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), image VARCHAR(255), time INT
@@ -635,8 +638,8 @@ CREATE TABLE IF NOT EXISTS htbllook (
 );
 CREATE TABLE IF NOT EXISTS htblnotehistory (date DATETIME, note TEXT, noteid INT, userid INT);
 CREATE TABLE IF NOT EXISTS htblnotes (
-  noteid INT AUTO_INCREMENT PRIMARY KEY, date DATETIME, note TEXT, notetype INT, ticketid INT, timeworked INT,
-  userid INT
+  noteid INT AUTO_INCREMENT PRIMARY KEY, date DATETIME, note TEXT, notetype INT, status INT DEFAULT 1, ticketid INT,
+  timeworked INT, timeworkeddate DATETIME, timeworkeduserid INT, userid INT
 );
 CREATE TABLE IF NOT EXISTS htbloldticketdata (changed DATETIME, description TEXT, subject VARCHAR(255), ticketid INT, userid INT);
 CREATE TABLE IF NOT EXISTS htbloldticketsubjects (changed DATETIME, subject VARCHAR(255), ticketid INT, userid INT);
@@ -716,7 +719,7 @@ CREATE TABLE IF NOT EXISTS htbltemplateslang (language INT, name VARCHAR(255), t
 CREATE TABLE IF NOT EXISTS htblticket (
   ticketid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, agentinitiated TINYINT(1), autoclose TINYINT(1), date DATETIME,
   deadline DATETIME, flagged TINYINT(1), flaggeddate DATETIME, fromuserid INT, histid INT, ispersonal TINYINT(1),
-  priority INT, resolvecalc INT, slabusiness INT, slainitial DATETIME, slaname VARCHAR(255), slaresolved DATETIME,
+  priority INT, resolvecalc TINYINT(1), slabusiness INT, slainitial DATETIME, slaname VARCHAR(255), slaresolved DATETIME,
   sourceid INT, spam TINYINT(1), subject VARCHAR(255), ticketstateid INT, tickettypeid INT, updated DATETIME,
   userid_lastnote INT, websitechange TINYINT(1)
 );

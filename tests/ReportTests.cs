@@ -60,7 +60,7 @@ namespace Console.Tests
         public void DeploymentLogsAndDynamicGroupShowTheirLists()
         {
             var site = Site.Admin();
-            Assert.Contains("id=\"localhostlogs\">localhost", Site.Text(site.Get("report.aspx?det=web50deploymentLogs&title=Logs&@ServerName=localhost")));
+            Assert.Contains("@Servername=localhost\" id=\"localhostlogs\">", Site.Text(site.Get("report.aspx?det=web50deploymentLogs&title=Logs&@ServerName=localhost")));
             Assert.Contains(Rows(site, "det=web50deploymentLogs&%40Servername=localhost").GetProperty("Columns").EnumerateArray(), c => c.GetString() == "PackageName");
             Assert.Contains("Edit Dynamic Group", Site.Text(site.Get("report.aspx?det=dynamicGroup&@assetgroupid=1&title=Servers")));
             Assert.False(Rows(site, "det=dynamicGroup&%40assetgroupid=1").GetProperty("Error").GetBoolean());

@@ -90,7 +90,7 @@ namespace Console.Tests
             }));
             Assert.Contains("\"Error\":false", Act(site, "actaddscanningtarget", new Dictionary<string, string>
             {
-                ["ScanningTarget"] = "1", ["Servername"] = "localhost", ["DomDNS"] = dns, ["DomNetbios"] = "CORP", ["Description"] = "dom", ["enabledcheck"] = "on",
+                ["ScanningTarget"] = "1", ["Servername"] = "localhost", ["DomDNS"] = dns, ["DomNetbios"] = "CORP", ["Description"] = "dom", ["enabledcheck"] = "on", ["ous"] = "", ["sites"] = "",
                 ["chksm"] = AssetForm.Checksum(dns + "CORP")
             }));
             Assert.Contains("\"Error\":false", Act(site, "actaddscanningtarget", new Dictionary<string, string>
@@ -177,7 +177,8 @@ namespace Console.Tests
             var site = Site.Admin();
             Assert.Equal("All IP ranges will be scanned", Site.Text(site.Get(Actions + "scanAllIpranges&servername=localhost")));
             string computer = AssetForm.Unique("pc");
-            Act(site, "exectext", new Dictionary<string, string> { ["scanningtext"] = computer, ["scanningserver"] = "localhost", ["ping"] = "1" });
+            var queued = site.Post(Actions + "exectext", new Dictionary<string, string> { ["scanningtext"] = computer, ["scanningserver"] = "localhost", ["ping"] = "1" });
+            Assert.Contains("Added to the scanning queue", Site.Text(queued));
             Assert.EndsWith(",#000", Site.Text(site.Get(Actions + "getscantime&ipstart=10.0.0.1&ipend=10.0.0.100&servername=localhost")));
             Assert.Contains("10.0.0.0/16", Site.Text(site.Get(Actions + "getsubnettime&ip=10.0.0.0&range=16&servername=localhost")));
         }

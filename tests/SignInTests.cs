@@ -41,9 +41,11 @@ namespace Console.Tests
             var site = new Site();
             var response = site.SignIn("helpdesk", "Helpdesk-1");
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
-            Assert.Contains("<strong>", Site.Text(site.Get("Default.aspx")));
+            Assert.Equal("/Default.aspx", response.Headers.Location.ToString());
+            Assert.Contains("\\helpdesk</strong>", Site.Text(site.Get("Default.aspx")));
+            // Signed out, the login page fills in the name the custauth cookie remembers.
             site.Get("login.aspx?lo=1");
-            Assert.Matches("value=\"helpdesk\" name=\"NameTextBox\"", Site.Text(site.Get("login.aspx")));
+            Assert.Contains("value=\"helpdesk\" name=\"NameTextBox\"", Site.Text(site.Get("login.aspx")));
         }
 
         [Fact]

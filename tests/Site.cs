@@ -34,6 +34,15 @@ namespace Console.Tests
             return client.PostAsync(path, new FormUrlEncodedContent(form)).GetAwaiter().GetResult();
         }
 
+        /// <summary>Posts a form with one file, as a multipart upload.</summary>
+        public HttpResponseMessage Upload(string path, Dictionary<string, string> form, string fileField, string fileName, byte[] content)
+        {
+            var body = new MultipartFormDataContent();
+            foreach (var pair in form) body.Add(new StringContent(pair.Value), pair.Key);
+            body.Add(new ByteArrayContent(content), fileField, fileName);
+            return client.PostAsync(path, body).GetAwaiter().GetResult();
+        }
+
         public static string Text(HttpResponseMessage response)
         {
             return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
