@@ -179,7 +179,9 @@ namespace Console.Tests
             string computer = AssetForm.Unique("pc");
             var queued = site.Post(Actions + "exectext", new Dictionary<string, string> { ["scanningtext"] = computer, ["scanningserver"] = "localhost", ["ping"] = "1" });
             Assert.Contains("Added to the scanning queue", Site.Text(queued));
-            Assert.EndsWith(",#000", Site.Text(site.Get(Actions + "getscantime&ipstart=10.0.0.1&ipend=10.0.0.100&servername=localhost")));
+            string[] range = NewRange();
+            AddRange(site, range);
+            Assert.EndsWith(",#000", Site.Text(site.Get(Actions + "getscantime&ipstart=" + range[0] + "&ipend=" + range[1] + "&servername=localhost")));
             Assert.Contains("10.0.0.0/16", Site.Text(site.Get(Actions + "getsubnettime&ip=10.0.0.0&range=16&servername=localhost")));
         }
 

@@ -90,10 +90,15 @@ namespace GARTATRO.WS
             HttpContext.Current.Application["IsSqlServer"] = true;
         }
 
-        /// <summary>Makes the user with these credentials the session's user.</summary>
+        /// <summary>
+        /// Makes the user with these credentials the session's user. A user who signs in for the first
+        /// time gets a row of their own among the helpdesk's users (the built-in admin has one already).
+        /// </summary>
         public static void SignIn(string domain, string user, string password)
         {
             HttpContext context = HttpContext.Current;
+            if (!(domain == "admin" && user == "admin") && Convert.ToInt32(Database.ExecuteScalar("SELECT COUNT(*) FROM htblusers WHERE username = @p1 AND userdomain = @p2", Database.NewDBParameter("@p1", user), Database.NewDBParameter("@p2", domain))) == 0)
+                Database.ExecuteNonQuery("INSERT INTO htblusers (username, userdomain) VALUES (@p1, @p2)", Database.NewDBParameter("@p1", user), Database.NewDBParameter("@p2", domain));
             WebUser webUser = new WebUser(domain, user, password);
             context.Session["Webuser"] = webUser;
             Dictionary<string, WebUser> users = (Dictionary<string, WebUser>)CacheController.GetFromCache(CacheItem.WebUsers);
