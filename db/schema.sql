@@ -848,7 +848,7 @@ CREATE TABLE IF NOT EXISTS tsysasworkgroups (
 );
 CREATE TABLE IF NOT EXISTS tsyscredentials (
   CredID INT AUTO_INCREMENT PRIMARY KEY, Blank TINYINT(1), Credname VARCHAR(255), Credtype INT, Flags INT,
-  GlobalKey TINYINT(1), KeyHash INT, Password VARCHAR(255), Password2 VARCHAR(255), SSHKey TEXT, Username VARCHAR(255),
+  GlobalKey TINYINT(1) NOT NULL DEFAULT 0, KeyHash INT, Password VARCHAR(255), Password2 VARCHAR(255), SSHKey TEXT, Username VARCHAR(255),
   UNIQUE KEY (Credname)
 );
 CREATE TABLE IF NOT EXISTS tsysdomaincontrollers (
@@ -868,9 +868,9 @@ CREATE TABLE IF NOT EXISTS tsysipscanranges (
   IprangeID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
   Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
   Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
-  Day7time VARCHAR(255), Description TEXT, DontPing TINYINT(1), Enabled TINYINT(1), Ipend VARCHAR(255),
-  IPIgnoreKnownWindows TINYINT(1), IPIgnoreWindows TINYINT(1), Ipstart VARCHAR(255), LastIPscan DATETIME,
-  Minutes TINYINT(1), NoSSH TINYINT(1), PingTimeout INT, Recurring TINYINT(1), SavePingedIP TINYINT(1),
+  Day7time VARCHAR(255), Description TEXT, DontPing TINYINT(1) NOT NULL DEFAULT 0, Enabled TINYINT(1), Ipend VARCHAR(255),
+  IPIgnoreKnownWindows TINYINT(1) NOT NULL DEFAULT 0, IPIgnoreWindows TINYINT(1) NOT NULL DEFAULT 0, Ipstart VARCHAR(255), LastIPscan DATETIME,
+  Minutes TINYINT(1), NoSSH TINYINT(1) NOT NULL DEFAULT 0, PingTimeout INT, Recurring TINYINT(1), SavePingedIP TINYINT(1) NOT NULL DEFAULT 0,
   ScanNow TINYINT(1), Servername VARCHAR(255), SIPPort INT, SSHport INT, Waittime INT,
   UNIQUE KEY (Servername, Ipstart, Ipend)
 );
