@@ -146,12 +146,11 @@ namespace Console.Tests
             var site = Site.Admin();
             DateTime today = DateTime.Today;
             string title = "Weekly reminder " + Guid.NewGuid().ToString("N");
-            Save(site, "scheduleinfo", today, new Dictionary<string, string> { ["title"] = title, ["reminder"] = "15", ["repeat"] = "on", ["repeattype"] = "2", ["ends"] = "2", ["occurrences"] = "2", ["weekday" + ((int)(today.DayOfWeek + 6) % 7 + 1)] = "on" });
+            Save(site, "scheduleinfo", today, new Dictionary<string, string> { ["title"] = title, ["reminder"] = "15", ["repeat"] = "on", ["repeattype"] = "2", ["amount"] = "1", ["ends"] = "2", ["occurrences"] = "2", ["weekday" + ((int)(today.DayOfWeek + 6) % 7 + 1)] = "on" });
             int id = Week(site, today.AddDays(-(int)(today.DayOfWeek + 6) % 7), title).First().GetProperty("id").GetInt32();
             try
             {
-                var again = new Site();
-                Assert.Equal("/Default.aspx", again.SignIn().Headers.Location.ToString());
+                Assert.All(new[] { new Site(), new Site() }, again => Assert.Equal("/Default.aspx", again.SignIn().Headers.Location.ToString()));
             }
             finally
             {

@@ -86,7 +86,7 @@ public class UserActions : NoViewStatePage
         foreach (string key in Request.Form.AllKeys)
         {
             Match field = Regex.Match(key ?? "", "^(usercomments|startdate)([0-9]{1,9})$");
-            if (!field.Success)
+            if (!field.Success || (field.Groups[1].Value == "startdate" && General.GetSaveDate(Request.Form[key].Trim()) == DBNull.Value))
                 continue;
             bool comments = field.Groups[1].Value == "usercomments";
             DB.ExecuteNonQuery("UPDATE tblAssetUserRelations SET " + (comments ? "Comments" : "StartDate") + " = @value WHERE RelationID = @relation AND Userdomain = @domain AND Username = @username",

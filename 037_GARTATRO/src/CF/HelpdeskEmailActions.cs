@@ -558,7 +558,7 @@ namespace GARTATRO.CF
                     });
 
                     string html = value.ToString();
-                    string attachFolderPath = (context.Server.MapPath("~") + @"\helpdesk\files\").Replace(@"\\", @"\");
+                    string attachFolderPath = (context.Server.MapPath("~") + "/helpdesk/files/").Replace("//", "/");
                     if (!Directory.Exists(attachFolderPath))
                     {
                         try
@@ -1432,7 +1432,7 @@ namespace GARTATRO.CF
                         }
                     }
 
-                    string attachFolderPath = (context.Server.MapPath("~") + @"\helpdesk\files\").Replace(@"\\", @"\");
+                    string attachFolderPath = (context.Server.MapPath("~") + "/helpdesk/files/").Replace("//", "/");
                     if (!Directory.Exists(attachFolderPath))
                     {
                         try
@@ -1870,7 +1870,7 @@ namespace GARTATRO.CF
                         }
                     }
 
-                    string attachFolderPath = (context.Server.MapPath("~") + @"\helpdesk\files\").Replace(@"\\", @"\");
+                    string attachFolderPath = (context.Server.MapPath("~") + "/helpdesk/files/").Replace("//", "/");
                     if (!Directory.Exists(attachFolderPath))
                     {
                         try
@@ -3744,12 +3744,12 @@ namespace GARTATRO.CF
                     orgFilename = uid;
                 }
 
-                string attachFolderPath = (context.Server.MapPath("~") + @"\helpdesk\files\").Replace(@"\\", @"\");
+                string attachFolderPath = (context.Server.MapPath("~") + "/helpdesk/files/").Replace("//", "/");
 
                 // Both paths are normalised with GetFullPath, so a uid containing ".." or a rooted
                 // path resolves outside the base folder and is refused.
-                string baseFolder = Path.GetFullPath(attachFolderPath.TrimEnd('\\') + "\\");
-                string fileName = Path.GetFullPath(attachFolderPath.TrimEnd('\\') + "\\" + uid);
+                string baseFolder = Path.GetFullPath(attachFolderPath.TrimEnd('/') + "/");
+                string fileName = Path.GetFullPath(attachFolderPath.TrimEnd('/') + "/" + uid);
                 if (!fileName.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase)) throw new CustomException("file not found on fileserver...");
                 if (!File.Exists(fileName)) throw new CustomException("file not found on fileserver...");
                 context.Response.Clear();
