@@ -276,6 +276,10 @@ CREATE OR REPLACE PROCEDURE web50deploymentLogs(Servername VARCHAR(255))
 SELECT l.Logdate, l.AssetID, a.AssetName, l.PackageName, l.Result, l.Message
 FROM tsysdeploymentlogs l LEFT JOIN tblassets a ON a.AssetID = l.AssetID WHERE l.Servername = Servername ORDER BY l.Logdate DESC$$
 
+CREATE OR REPLACE PROCEDURE dynamicGroup(assetgroupid INT)
+SELECT r.* FROM web50activeassets r JOIN tblassetgrouplink g ON g.AssetID = r.AssetID JOIN tblassetgroups ag ON ag.AssetGroupID = g.AssetGroupID
+WHERE g.AssetGroupID = assetgroupid AND ag.Dynamic = 1 ORDER BY r.AssetName$$
+
 -- dashboard widgets: charts (label, Total) and reports
 
 CREATE OR REPLACE PROCEDURE web50repchartAssettype()

@@ -1157,3 +1157,5 @@ INSERT INTO tsyspackageconditionnames (ConditionNameID, ConditionTypeID, Conditi
   SELECT * FROM (SELECT 1 AS id, 1 AS t, 'Exists' AS n UNION ALL SELECT 2, 1, 'Does not exist' UNION ALL SELECT 3, 2, 'Exists'
     UNION ALL SELECT 4, 2, 'Does not exist' UNION ALL SELECT 5, 2, 'Equals' UNION ALL SELECT 6, 3, 'Installed' UNION ALL SELECT 7, 3, 'Not installed'
     UNION ALL SELECT 8, 4, 'Is' UNION ALL SELECT 9, 4, 'Is not') s WHERE NOT EXISTS (SELECT 1 FROM tsyspackageconditionnames);
+INSERT INTO htblknowledgebasecategories (categoryid, color, name, useraccess) SELECT 1, '#3366cc', 'General', 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblknowledgebasecategories);
+INSERT INTO htblknowledgebasecategoryteams (canedit, categoryid, teamid) SELECT 1, 1, 1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM htblknowledgebasecategoryteams);

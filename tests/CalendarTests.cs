@@ -84,6 +84,22 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void ASavedTypeFilterShowsOnThePage()
+        {
+            var site = Site.Admin();
+            site.Get(Actions + "changeeventtypefilter&ids=1");
+            try
+            {
+                Assert.Contains("<tr data-typeid=\"1\" title=\"Appointment\" class=\"inactive\">", Site.Text(site.Get("Calendar/Default.aspx")));
+            }
+            finally
+            {
+                site.Get(Actions + "changeeventtypefilter&ids=");
+            }
+            Assert.Contains("<tr data-typeid=\"1\" title=\"Appointment\" class=\"\">", Site.Text(site.Get("Calendar/Default.aspx")));
+        }
+
+        [Fact]
         public void AnEventIsCreatedEditedAndDeleted()
         {
             var site = Site.Admin();

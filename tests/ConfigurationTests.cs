@@ -130,6 +130,7 @@ namespace Console.Tests
             string answer = Site.Text(run);
             Assert.StartsWith("<span>- Command completed successfully</span><span class='rred'>- ", answer);
             Assert.Contains("<td>" + table + "</td>", Site.Text(site.Get(options + "getsizes")));
+            site.Post(options + "execsql", new Dictionary<string, string> { ["sqltext"] = "DROP TABLE " + table });
             Assert.Equal(HttpStatusCode.OK, site.Get(options + "shrinkLog&shrink=true&description=Shrink").StatusCode);
         }
 

@@ -245,11 +245,13 @@ namespace GARTATRO.Controllers
         }
 
         /// <summary>
-        /// The first day of the current user's week that holds the date, at the date's time
+        /// The first day of the current user's week that holds the date, at the date's time (Monday
+        /// while the session has no user yet, as during sign-in)
         /// </summary>
         public static DateTime FirstDayOfWeek(DateTime date)
         {
-            DayOfWeek first = (DayOfWeek)(User.Current().Firstdayofweek % 7);
+            WebUser user = System.Web.HttpContext.Current?.Session?["Webuser"] as WebUser;
+            DayOfWeek first = (DayOfWeek)((user == null ? 1 : user.Firstdayofweek) % 7);
             return date.AddDays(-(((int)date.DayOfWeek - (int)first + 7) % 7));
         }
 

@@ -104,6 +104,10 @@ namespace GARTATRO.Controllers
             IEnumerable<KBArticle> found = GetClonedCachedArticles().Values.Where(a => a.Category != null && (agent || a.Category.UserAccess));
             if (categoryId > 0)
                 found = found.Where(a => a.Category.KBCatergoryID == categoryId);
+            // The page asks for one article (?kbid=) and shows it as the first result.
+            int kbid;
+            if (int.TryParse(System.Web.HttpContext.Current.Request["kbid"], out kbid))
+                found = found.Where(a => a.KBArticleID == kbid);
             if (!string.IsNullOrEmpty(searchText))
                 found = found.Where(a => a.GetNameTranslation().IndexOf(searchText, StringComparison.OrdinalIgnoreCase) >= 0 || a.Message.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) >= 0);
             return new KnowledgebaseArticles { KBArticles = found.Skip((Math.Max(page, 1) - 1) * PageSize).Take(PageSize).ToDictionary(a => a.KBArticleID, a => a) };
