@@ -7,14 +7,4 @@ public partial class Scanning_ScanningMethods_ScanningServerActions
     {
         get { return Request["action"]; }
     }
-
-    /// <summary>
-    /// Like the other scanning target pop-ups (ShowOptions, ShowSchedule), only users who may change
-    /// sensitive settings get here; the base then runs the requested action.
-    /// </summary>
-    protected override void OnLoad(EventArgs e)
-    {
-        GARTATRO.User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.SensitiveWrite);
-        base.OnLoad(e);
-    }
 }
