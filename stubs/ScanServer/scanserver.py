@@ -2,8 +2,12 @@
 """Stand-in for the scanning server (a server that scans and deploys to other machines, which is not
 rebuilt here). It registers itself in tsysASServers, answers on its listen port so that the console
 finds the service up, and takes the scan requests the console leaves in the database (ScanNow flags and
-tsysscanqueue rows): it records each one in its log and clears it. Nothing is sent to any other address."""
-import os, socket, subprocess, sys, threading, time
+tsysscanqueue rows): it records each one in its log and clears it. It also sends the console's mail
+(tsysMailConfig, tsysreports): a test mail when the settings changed, the reports asked for by Mailnow or
+SendNow, each with the report's rows as CSV, through the SMTP server that is set, which must be on this
+machine. Nothing is sent to any other address."""
+import csv, io, os, smtplib, socket, subprocess, sys, threading, time
+from email.message import EmailMessage
 
 NAME = os.environ.get('SCANSERVER_NAME', 'localhost')
 PORT = int(os.environ.get('SCANSERVER_PORT', '9524'))
@@ -45,10 +49,72 @@ def take_requests():
     sql("DELETE FROM tsysscanqueue WHERE Servername = '%s'" % NAME)
 
 
+def q(value):
+    return "'" + value.replace("'", "''") + "'"
+
+
+def send(config, to, subject, text, attachment=None):
+    server, port, sender, display = config
+    if server not in ('127.0.0.1', 'localhost', '::1'):
+        raise Exception('Only a mail server on this machine is used, not %s.' % server)
+    message = EmailMessage()
+    message['From'] = '%s <%s>' % (display, sender) if display not in ('', 'NULL') else sender
+    message['To'] = ', '.join(to)
+    message['Subject'] = subject
+    message.set_content(text)
+    if attachment:
+        message.add_attachment(attachment[1].encode('utf-8'), maintype='text', subtype='csv', filename=attachment[0])
+    with smtplib.SMTP(server, int(port) if port not in ('', 'NULL') else 25, timeout=30) as smtp:
+        smtp.send_message(message)
+
+
+def report_csv(report):
+    out = subprocess.run(['mariadb', '--defaults-file=' + MYCNF, '-u', 'root', '-B', DATABASE, '-e', 'CALL `%s`()' % report.replace('`', '')],
+                         capture_output=True, text=True)
+    if out.returncode != 0:
+        raise Exception(out.stderr.strip())
+    text = io.StringIO()
+    csv.writer(text).writerows(line.split('\t') for line in out.stdout.splitlines())
+    return text.getvalue()
+
+
+def take_mail():
+    """The mail server's work: a test mail after the settings changed (Error = -1), then the reports."""
+    rows = sql("SELECT SMTPServer, SMTPPort, SMTPFROM, SMTPFROMDisplay, Error, Mailnow FROM tsysMailConfig WHERE Servername = %s" % q(NAME))
+    if not rows:
+        return
+    config, error, mailnow = rows[0][:4], rows[0][4], rows[0][5] == '1'
+    if error == '-1' or mailnow:
+        try:
+            send(config, [config[2]], 'Test mail', 'The mail settings of %s work.' % NAME)
+            sql("UPDATE tsysMailConfig SET Error = 0, ErrorText = '', LastTried = NOW() WHERE Servername = %s" % q(NAME))
+            log('test mail sent through %s:%s' % (config[0], config[1]))
+        except Exception as e:
+            sql("UPDATE tsysMailConfig SET Error = 1, ErrorText = %s, LastTried = NOW() WHERE Servername = %s" % (q(str(e)), q(NAME)))
+            log('test mail failed: %s' % e)
+    reports = sql("SELECT Reportquery, Reporttitle, IFNULL(Mailgroup, '') FROM tsysreports WHERE Sendmail = 1 AND AlertType = 1%s"
+                  % ('' if mailnow else ' AND SendNow = 1'))
+    for report, title, group in reports:
+        try:
+            members = sql("SELECT Members FROM tsysMailgroups WHERE Mailgroup = %s" % q(group))
+            to = [m.strip() for m in (members[0][0] if members else '').replace(';', ',').split(',') if m.strip()]
+            if not to:
+                raise Exception('No mail group members.')
+            send(config, to, title, 'The report %s is attached.' % title, (report + '.csv', report_csv(report)))
+            sql("UPDATE tsysreports SET SendNow = 0, LastAlert = NOW(), ExportError = NULL, ErrorDate = NULL WHERE Reportquery = %s" % q(report))
+            log('report %s mailed to %s' % (report, ', '.join(to)))
+        except Exception as e:
+            sql("UPDATE tsysreports SET SendNow = 0, ExportError = %s, ErrorDate = NOW() WHERE Reportquery = %s" % (q(str(e)), q(report)))
+            log('report %s not mailed: %s' % (report, e))
+    if mailnow:
+        sql("UPDATE tsysMailConfig SET Mailnow = 0 WHERE Servername = %s" % q(NAME))
+
+
 sql("INSERT INTO tsysASServers (Servername, Version, Listenport) VALUES ('%s', '1.0', %d) "
     "ON DUPLICATE KEY UPDATE Listenport = %d" % (NAME, PORT, PORT))
 threading.Thread(target=listen, daemon=True).start()
 log('scanning server stand-in up as %s:%d' % (NAME, PORT))
 while True:
     take_requests()
+    take_mail()
     time.sleep(3)
