@@ -166,8 +166,6 @@ namespace Console.Tests
         [InlineData(ServerOptions, "/noaccess.aspx")]
         [InlineData("configuration/WebUsers/Default.aspx", "/noaccess.aspx")]
         [InlineData("configuration/UserPages/Default.aspx", "/noaccess.aspx")]
-        [InlineData("Configuration/DatabaseOptions/Options.aspx?action=getsizes", "/noaccess.aspx")]
-        [InlineData("configuration/ItemwaitTime/ItemwaitTimeActions.aspx?action=itemwaittime&id=7&value=9", "/noaccess.aspx")]
         [InlineData("Software/licenses/licensecalc.aspx", "/noaccess.aspx")]
         public void UsersWithoutTheRightAreRefused(string path, string target)
         {

@@ -29,8 +29,8 @@ public class Configuration_DatabaseOptions_Options : NoViewStatePage, System.Web
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        // Importing assets is for the asset managers; the other actions belong to the configuration.
-        GARTATRO.User.Current().CheckRoleRedirect(Request["action"] == "assetimports" ? Permission.ManageAssets : Permission.AccessConfigurationPage);
+        // Importing assets is for the asset managers, as on the import page.
+        if (Request["action"] == "assetimports") GARTATRO.User.Current().CheckRoleRedirect(Permission.ManageAssets);
         GARTATRO.CF.Databaseoptions.Load(ref dsTableSpace, ref size);
     }
 

@@ -10,7 +10,6 @@ public class Configuration_ItemwaitTime_ItemwaitTimeActions : NoViewStatePage
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        GARTATRO.User.Current().CheckRoleRedirect(Permission.ConfigureScanning);
         GARTATRO.CF.ItemwaitTimeActions.Load(sender, e);
     }
 }

@@ -293,8 +293,8 @@ namespace ASP
                     __w.Write("\r\n                        <div id=\"ButtonBrowseContainer\">\r\n                            <img id=\"attachmentloader\" src=\""); 
                     __w.Write("images/ajax-loader.gif\" align=\"middle\" name=\"attachmentloader\" width=\"16\"\r\n                                height=\"16\" border=\"0\" style=\"padding-left:10px;display: none\"\r\n                                id=\"attachmentloader\" />\r\n                        </div>\r\n");
                     //load files
-                    if (Directory.Exists(Server.MapPath("~") + "\\helpdesk\\templatefiles\\")) {
-                        DirectoryInfo di = new DirectoryInfo(Server.MapPath("~") + "\\helpdesk\\templatefiles\\");
+                    if (Directory.Exists(Server.MapPath("~") + "/helpdesk/templatefiles/")) {
+                        DirectoryInfo di = new DirectoryInfo(Server.MapPath("~") + "/helpdesk/templatefiles/");
                         FileInfo[] rgFiles = di.GetFiles(Request["id"] + "_*");
                         int length_id = Request["id"].Length + 1;
                         __w.Write("\r\n            <ul id=\"currentfiles\" style=\"display: none;\">\r\n                ");
