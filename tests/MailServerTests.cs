@@ -67,7 +67,10 @@ namespace Console.Tests
             });
             Assert.True(mail.Received.Wait(TimeSpan.FromSeconds(40)), "no mail reached the mail server");
             Assert.Contains("Subject: Test mail", mail.Message);
-            string state = Site.Text(site.Get("configuration/Emailalerts/Emailactions.aspx?action=testmailconfig&servername=localhost"));
+            // The stand-in records the outcome just after the mail went out.
+            string state = "";
+            for (int i = 0; i < 20 && !state.Contains("[\"0\","); i++, Thread.Sleep(500))
+                state = Site.Text(site.Get("configuration/Emailalerts/Emailactions.aspx?action=testmailconfig&servername=localhost"));
             Assert.Contains("[\"0\",", state);
         }
     }

@@ -156,7 +156,7 @@ public partial class helpdesk_helpdesk : System.Web.UI.MasterPage
             if (tabid > 0 && !opentabs.ContainsKey(tabid))
             {
                 object subject = DB.ExecuteScalar("SELECT subject FROM htblticket WHERE ticketid = @p1", DB.NewDBParameter("@p1", tabid));
-                if (subject != null)
+                if (subject != null && TicketController.HasTicketAccess(tabid, false))
                     opentabs.Add(tabid, subject.ToString());
             }
         }
