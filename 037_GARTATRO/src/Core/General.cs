@@ -44,9 +44,9 @@ namespace GARTATRO
         /// <summary>True when at least one registered scanning server answers on its listen port.</summary>
         public static bool ScanServerAvailable()
         {
-            foreach (DataRow server in DB.ExecuteDataset("SELECT Servername FROM tsysASServers").Rows)
+            foreach (DataRow server in DB.ExecuteDataset("SELECT Servername, Listenport FROM tsysASServers").Rows)
             {
-                if (!ServiceDown(server["Servername"].ToString())) return true;
+                if (Answers(server["Servername"].ToString(), server["Listenport"])) return true;
             }
             return false;
         }
@@ -69,18 +69,30 @@ namespace GARTATRO
         {
             try
             {
-                object port = DB.ExecuteScalar("SELECT Listenport FROM tsysASServers WHERE Servername = @p1", DB.NewDBParameter("@p1", servername));
-                using (TcpClient client = new TcpClient())
-                {
-                    IAsyncResult connect = client.BeginConnect(servername, Convert.ToInt32(port), null, null);
-                    if (!connect.AsyncWaitHandle.WaitOne(2000)) return true;
-                    client.EndConnect(connect);
-                    return false;
-                }
+                return !Answers(servername, DB.ExecuteScalar("SELECT Listenport FROM tsysASServers WHERE Servername = @p1", DB.NewDBParameter("@p1", servername)));
             }
             catch
             {
                 return true;
+            }
+        }
+
+        /// <summary>True when the host takes a connection on the port within two seconds.</summary>
+        private static bool Answers(string host, object port)
+        {
+            try
+            {
+                using (TcpClient client = new TcpClient())
+                {
+                    IAsyncResult connect = client.BeginConnect(host, Convert.ToInt32(port), null, null);
+                    if (!connect.AsyncWaitHandle.WaitOne(2000)) return false;
+                    client.EndConnect(connect);
+                    return true;
+                }
+            }
+            catch
+            {
+                return false;
             }
         }
 

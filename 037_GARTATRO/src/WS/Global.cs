@@ -25,8 +25,6 @@ namespace GARTATRO.WS
                 CacheController.SetCacheItem(CacheItem.LoginReturn, new Dictionary<string, string>());
                 CacheController.GetFromCache(CacheItem.ScanningMenuReports_lock);
                 application["showrolechange"] = false;
-                CacheController.SetCacheItem(CacheItem.IsSqlServer, true);
-                CacheController.SetCacheItem(CacheItem.SQLVersion, 9);
                 application["runningSessions"] = new Dictionary<string, WebUser>();
                 application["UserThumbnailVersions"] = new Dictionary<string, int>();
                 application["AssetThumbnailVersions"] = new Dictionary<int, int>();
@@ -84,10 +82,15 @@ namespace GARTATRO.WS
             CacheController.SetCacheItem(CacheItem.ApplicationError, error.GetBaseException().Message);
         }
 
-        /// <summary>The database is a server (not a local file database): its errors are SqlExceptions.</summary>
+        /// <summary>
+        /// The database is a server (not a local file database): its errors are SqlExceptions. Its version is
+        /// given as 9, below 10, so that search hits go into an IN list, which the server here reads.
+        /// </summary>
         public static void SetDatabaseInfo()
         {
             HttpContext.Current.Application["IsSqlServer"] = true;
+            CacheController.SetCacheItem(CacheItem.IsSqlServer, true);
+            CacheController.SetCacheItem(CacheItem.SQLVersion, 9);
         }
 
         /// <summary>
