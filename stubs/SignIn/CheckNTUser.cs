@@ -1,11 +1,13 @@
-// Stand-in for the Windows account sign-in service: Windows logon, the computer's domain, an
-// account's groups and its directory entry. It checks names and passwords against the accounts in
-// its own settings file (stubs/SignIn/accounts.json), which the appSettings key "SignInAccounts"
-// names (a path, relative to the site's root). No directory or other machine is contacted.
+// Stand-in for the Windows account sign-in service: Windows logon, the computer's domain and local
+// accounts, an account's groups and its directory entry. It checks names and passwords against the
+// accounts in its own settings file (stubs/SignIn/accounts.json), which the appSettings key
+// "SignInAccounts" names (a path, relative to the site's root). No directory or other machine is
+// contacted.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data;
 using System.IO;
 using System.Web;
 using GARTATRO.WS.Exclude;
@@ -75,6 +77,25 @@ public static class CheckNTUser
             entry[key] = (string)account[key] ?? "";
         }
         return entry;
+    }
+
+    /// <summary>
+    /// The local accounts of this computer, as Windows lists them: Name, and Domain (the
+    /// computer's name, which sign-in gives local accounts).
+    /// </summary>
+    public static DataTable LocalAccounts()
+    {
+        DataTable accounts = new DataTable();
+        accounts.Columns.Add("Name");
+        accounts.Columns.Add("Domain");
+        foreach (JToken account in Settings()["accounts"] ?? new JArray())
+        {
+            if (((string)account["domain"] ?? ".") == ".")
+            {
+                accounts.Rows.Add((string)account["name"], Environment.MachineName);
+            }
+        }
+        return accounts;
     }
 
     private static JToken Find(string user, string password, string domain)

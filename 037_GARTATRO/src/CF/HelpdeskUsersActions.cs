@@ -496,11 +496,12 @@ namespace GARTATRO.CF
         static void LoadLocalWindowsAccounts(ref DataTable o_table)
         {
             HttpContext o_context = HttpContext.Current;
-            // Only enabled local accounts are read through WMI.
+            // Only enabled local accounts are listed. WMI's search is not implemented on Mono: the
+            // Windows-account stand-in hands on the accounts (Name, Domain).
             ManagementObjectSearcher ob = new ManagementObjectSearcher("select Caption,Domain,Name from win32_UserAccount WHERE LocalAccount=True AND Disabled = False");
             try
             {
-                ManagementObjectCollection coll = ob.Get();
+                DataTable coll = CheckNTUser.LocalAccounts();
                 try
                 {
                     o_table = new DataTable();
@@ -530,7 +531,7 @@ namespace GARTATRO.CF
 
 
                     //Go through the collection with users. For each user test if the user already exists in the system (based on username and domain)
-                    foreach (ManagementObject m in coll)
+                    foreach (DataRow m in coll.Rows)
                     {
                         bool newuser = true;
                         foreach (DataRow r in temp_table.Rows)
