@@ -220,8 +220,10 @@ public class configuration_HelpdeskSetup_HelpdeskSetupActions : NoViewStatePage
         foreach (string kind in new[] { "company", "department" })
         {
             string table = kind == "company" ? "htblslacompanies" : "htblsladepartments";
+            // The popup posts one input each: slacompanies{n}, sladeps{n}.
+            string input = kind == "company" ? "slacompanies" : "sladeps";
             Database.ExecuteNonQuery("DELETE FROM " + table + " WHERE slaid = @p1", Database.NewDBParameter("@p1", slaid));
-            foreach (string value in Request.Form.GetValues(kind) ?? new string[0])
+            foreach (string value in Request.Form.AllKeys.Where(k => k.StartsWith(input)).Select(k => Request.Form[k]))
                 if (value.Trim() != "")
                     Database.ExecuteNonQuery("INSERT INTO " + table + " (slaid, " + kind + ") VALUES (@p1, @p2)", Database.NewDBParameter("@p1", slaid), Database.NewDBParameter("@p2", value.Trim()));
         }
