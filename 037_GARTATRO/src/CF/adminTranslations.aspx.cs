@@ -237,7 +237,7 @@ namespace GARTATRO.CF
                         // Keys here are array positions starting at 0, not language numbers as in
                         // the database types. The id is URL-decoded because translation keys can
                         // contain characters that arrive encoded.
-                        langdata = ((Tr.Translation)((Hashtable)context.Application["Translations"])[System.Web.HttpUtility.UrlDecode((context.Request["id"]))]).Trans.Select((b, d) => new { Index = d, Text = b }).ToDictionary(b => b.Index, b => new[] { b.Text });
+                        langdata = ((Tr.Translation)Tr.Translations(context, true)[System.Web.HttpUtility.UrlDecode((context.Request["id"]))]).Trans.Select((b, d) => new { Index = d, Text = b }).ToDictionary(b => b.Index, b => new[] { b.Text });
                         cols.Add("Text");
                         break;
                 }

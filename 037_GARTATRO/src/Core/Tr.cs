@@ -61,14 +61,17 @@ namespace GARTATRO
             return translation.Trans[index];
         }
 
-        /// <summary>The application's translations, read from the database the first time they are needed.</summary>
-        private static Hashtable Translations(HttpContext context)
+        /// <summary>
+        /// The application's translations, read from the database the first time they are needed,
+        /// or again when reload is set (the translations popup shows what is stored).
+        /// </summary>
+        internal static Hashtable Translations(HttpContext context, bool reload = false)
         {
             Hashtable table = context.Application["Translations"] as Hashtable;
-            if (table == null || ReferenceEquals(table, loadedTable)) return table;
+            if (table == null || !reload && ReferenceEquals(table, loadedTable)) return table;
             lock (loadLock)
             {
-                if (!ReferenceEquals(table, loadedTable))
+                if (reload || !ReferenceEquals(table, loadedTable))
                 {
                     try
                     {
