@@ -678,9 +678,8 @@ namespace ASP {
             __w.Write("\r\n                </select>\r\n                <img id=\"previmg\" alt=\"\" src=\"");
             __w.Write(GARTATRO.General.PathPrefix());
             __w.Write("helpdesk/icons/");
-            // The preview uses the first listed file. Writing the FileInfo object writes its file
-            // name.
-            __w.Write(icons[0]);
+            // The preview uses the first listed file, by its name.
+            __w.Write(icons[0].Name);
             __w.Write("\" style=\"margin-left: 5px;\" width=\"16\" height=\"16\"/>\r\n            </td>\r\n        </tr>\r\n    </table>\r\n    <input type=\"hidden\" id=\"Hidden1\" name=\"color\" value=\"#ffffff\"/>\r\n");
         }
         
