@@ -1,6 +1,6 @@
 // Stand-in for System.Data.SqlServerCe (SQL Server Compact), which is not on NuGet: only the
-// exception types the code catches, with the members it reads. The database here is MariaDB, so
-// nothing throws them; they keep the catch blocks compiling and correct.
+// exception types the code catches, with the members it reads. The database here is MariaDB: the
+// T-SQL stand-in (stubs/TSql) throws SqlCeException for a duplicate key, as the code expects.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Common;

@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
+using System.Data.SqlServerCe;
 using System.Linq;
 using MySqlConnector;
 
@@ -78,7 +79,16 @@ namespace TSql
         public override int ExecuteNonQuery()
         {
             Ready();
-            return inner.ExecuteNonQuery();
+            try
+            {
+                return inner.ExecuteNonQuery();
+            }
+            catch (MySqlException e) when (e.ErrorCode == MySqlErrorCode.DuplicateKeyEntry)
+            {
+                // A duplicate key: SQL Server Compact's duplicate-value error, which the code's
+                // inserts catch to say what already exists.
+                throw new SqlCeException(e.Message, new SqlCeError(25016));
+            }
         }
 
         /// <summary>The first column of the first row of the first result that has columns.</summary>
