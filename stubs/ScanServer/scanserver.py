@@ -5,8 +5,10 @@ finds the service up, and takes the scan requests the console leaves in the data
 tsysscanqueue rows): it records each one in its log and clears it. It also sends the console's mail
 (tsysMailConfig, tsysreports): a test mail when the settings changed, the reports asked for by Mailnow or
 SendNow, each with the report's rows as CSV, through the SMTP server that is set, which must be on this
-machine. Nothing is sent to any other address."""
+machine; and, as the helpdesk's mail server, it tests the helpdesk mail accounts (htblemailaccounts) against
+their servers when these are on this machine. Nothing is sent to any other address."""
 import csv, io, os, smtplib, socket, subprocess, sys, threading, time
+import base64, hashlib, imaplib, poplib, re, struct
 from email.message import EmailMessage
 
 NAME = os.environ.get('SCANSERVER_NAME', 'localhost')
@@ -110,6 +112,98 @@ def take_mail():
         sql("UPDATE tsysMailConfig SET Mailnow = 0 WHERE Servername = %s" % q(NAME))
 
 
+def stored_password(value, keyhash):
+    """A password as the console stores it (AES-256-CBC under site/App_Data/credentials.key, the IV first,
+    Base64); None when it was stored under another key."""
+    if value == '':
+        return ''
+    key = base64.b64decode(open(os.path.join(os.path.dirname(os.path.abspath(__file__)), '../../site/App_Data/credentials.key')).read())
+    if keyhash != '' and int(keyhash) != struct.unpack('<i', hashlib.sha256(key).digest()[:4])[0]:
+        return None
+    data = base64.b64decode(value)
+    out = subprocess.run(['openssl', 'enc', '-d', '-aes-256-cbc', '-K', key.hex(), '-iv', data[:16].hex()],
+                         input=data[16:], capture_output=True, check=True)
+    return out.stdout.decode()
+
+
+def test_incoming(protocol, server, port, ssl, auth, user, password, folders):
+    """The incoming error code: 0 ok, 2 no connection, 3/4/5 the inbox/archive/trash folder not found,
+    6 login failed, 7 the password is under another key. Protocol 1 is POP3, else IMAP."""
+    if password is None:
+        return 7
+    pop = protocol == '1'
+    try:
+        if pop:
+            box = (poplib.POP3_SSL if ssl == '2' else poplib.POP3)(server, int(port), timeout=10)
+        else:
+            box = (imaplib.IMAP4_SSL if ssl == '2' else imaplib.IMAP4)(server, int(port), timeout=10)
+        if ssl == '1' and pop:
+            box.stls()
+        elif ssl == '1':
+            box.starttls()
+    except Exception:
+        return 2
+    try:
+        if auth == '1' and pop:
+            box.user(user)
+            box.pass_(password)
+        elif auth == '1':
+            box.login(user, password)
+        for code, names in [] if pop else folders:
+            if any(box.select(name, readonly=True)[0] != 'OK' for name in re.split('[;,]', names) if name):
+                return code
+        return 0
+    except Exception:
+        return 6
+
+
+def test_outgoing(server, port, ssl, auth, user, password):
+    """The outgoing error code: 0 ok, 7 the password is under another key, 8 no connection, 9 login
+    failed, 10 TLS failed."""
+    if password is None:
+        return 7
+    try:
+        smtp = (smtplib.SMTP_SSL if ssl == '2' else smtplib.SMTP)(server, int(port), timeout=10)
+    except Exception:
+        return 8
+    with smtp:
+        try:
+            if ssl == '1':
+                smtp.starttls()
+        except Exception:
+            return 10
+        try:
+            if auth == '1':
+                smtp.login(user, password)
+        except Exception:
+            return 9
+    return 0
+
+
+def test_mail_accounts():
+    """As the helpdesk's mail server (mailserver = 1): tests each mail account not tried since it changed
+    (lasttried empty) and records the outcome. A server not on this machine is not contacted: that is a
+    connection error."""
+    if sql("SELECT mailserver FROM tsysASServers WHERE Servername = %s" % q(NAME)) != [['1']]:
+        return
+    local = ('127.0.0.1', 'localhost', '::1')
+    for a in sql("SELECT accountid, noincoming, protocol, incomingmailserver, serverport, sslincoming, authenticationincoming, "
+                 "usernameincoming, IFNULL(passwordincoming, ''), inboxfolders, archivefolder, trashfolder, nooutgoing, SMTPserver, "
+                 "SMTPport, ssloutgoing, authenticationoutgoing, usernameoutgoing, IFNULL(passwordoutgoing, ''), "
+                 "IFNULL(PasswordKeyHash, '') FROM htblemailaccounts WHERE lasttried IS NULL"):
+        try:
+            incoming = 0 if a[1] == '1' else 2 if a[3] not in local else test_incoming(
+                a[2], a[3], a[4], a[5], a[6], a[7], stored_password(a[8], a[19]), [(3, a[9]), (4, a[10]), (5, a[11])])
+            outgoing = 0 if a[12] == '1' else 8 if a[13] not in local else test_outgoing(
+                a[13], a[14], a[15], a[16], a[17], stored_password(a[18], a[19]))
+        except Exception as e:
+            incoming = outgoing = 1
+            log('mail account %s not tested: %s' % (a[0], e))
+        sql("UPDATE htblemailaccounts SET errorincoming = %d, erroroutgoing = %d, lasttried = NOW() WHERE accountid = %s"
+            % (incoming, outgoing, a[0]))
+        log('mail account %s tested: incoming %d, outgoing %d' % (a[0], incoming, outgoing))
+
+
 sql("INSERT INTO tsysASServers (Servername, Version, Listenport) VALUES ('%s', '1.0', %d) "
     "ON DUPLICATE KEY UPDATE Listenport = %d" % (NAME, PORT, PORT))
 threading.Thread(target=listen, daemon=True).start()
@@ -117,4 +211,5 @@ log('scanning server stand-in up as %s:%d' % (NAME, PORT))
 while True:
     take_requests()
     take_mail()
+    test_mail_accounts()
     time.sleep(3)
