@@ -13,7 +13,7 @@ namespace Console.Tests
     public class MailServerTests
     {
         /// <summary>A mail server on 127.0.0.1 that takes one message and keeps its text.</summary>
-        private sealed class OneMailServer
+        internal sealed class OneMailServer
         {
             private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             public readonly ManualResetEventSlim Received = new ManualResetEventSlim();

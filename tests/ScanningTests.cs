@@ -22,7 +22,7 @@ namespace Console.Tests
         }
 
         /// <summary>A range of its own: 10.a.b.1 to 10.a.b.200.</summary>
-        private static string[] NewRange()
+        internal static string[] NewRange()
         {
             var random = new Random();
             string net = "10." + random.Next(100, 250) + "." + random.Next(0, 255) + ".";
@@ -30,7 +30,7 @@ namespace Console.Tests
         }
 
         /// <summary>Adds the IP range target as its form does (scanned daily at 12:00, chksm filled in).</summary>
-        private static string AddRange(Site site, string[] range)
+        internal static string AddRange(Site site, string[] range)
         {
             var form = new Dictionary<string, string>
             {
