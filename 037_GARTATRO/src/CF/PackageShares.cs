@@ -101,6 +101,7 @@ namespace GARTATRO.CF
                 jro.Emsg = ex.Message;
             }
             context.Response.Write(jro.GetJson());
+            context.Response.End();
         }
     }
 }
