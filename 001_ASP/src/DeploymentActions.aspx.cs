@@ -5,7 +5,8 @@ using GARTATRO;
 
 /// <summary>
 /// The package and step fragments of the deployment page. Page_Load fills the tables the markup
-/// reads for the requested action; the other fields stay empty.
+/// reads for the requested action; the other fields stay empty. A posted form is saved instead
+/// (CF.DeploymentActions.Save answers JSON), and a package is exported or asked about.
 /// </summary>
 public class Deployment_DeploymentActions : NoViewStatePage, System.Web.SessionState.IRequiresSessionState
 {
@@ -19,6 +20,10 @@ public class Deployment_DeploymentActions : NoViewStatePage, System.Web.SessionS
     protected void Page_Load(object sender, EventArgs e)
     {
         User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.deploy_viewsettings);
+        if (Request.HttpMethod == "POST")
+        {
+            GARTATRO.CF.DeploymentActions.Save();
+        }
 
         switch (Request["action"])
         {
@@ -36,6 +41,17 @@ public class Deployment_DeploymentActions : NoViewStatePage, System.Web.SessionS
             case "addStep":
             case "editStep":
                 LoadStepForm();
+                break;
+            case "ExportPackage":
+                DataSet export = GARTATRO.CF.DeploymentActions.Export(Request["PackageID"]);
+                Response.ContentType = "application/xml";
+                Response.AddHeader("Content-Disposition", "attachment; filename=\"" + export.Tables["tsysPackages"].Rows[0]["PackageName"].ToString().Replace("\"", "") + ".xml\"");
+                export.WriteXml(Response.OutputStream, XmlWriteMode.WriteSchema);
+                Response.End();
+                break;
+            case "IsShutDownPackage":
+                Response.Write(GARTATRO.CF.DeploymentActions.IsShutDownPackage(Request["packageID"]));
+                Response.End();
                 break;
         }
     }
