@@ -12,7 +12,8 @@ using Utils = GARTATRO.Utils;
 
 /// <summary>
 /// This page returns popup fragments chosen by the "action" query value. Only first requests render
-/// anything, and a postback or an unknown action produces an empty body.
+/// anything; a posted addkbcategory form is saved (answering JSON), and other postbacks or an
+/// unknown action produce an empty body.
 /// </summary>
 public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
@@ -54,6 +55,15 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
         // appear only where RenderPage calls RenderControl on them, and at most one of them is
         // rendered per request.
         SetRenderMethodDelegate(RenderPage);
+    }
+
+    protected override void OnLoad(EventArgs e)
+    {
+        base.OnLoad(e);
+        if (Request["action"] == "addkbcategory" && IsPostBack)
+        {
+            GARTATRO.CF.KnowledgebaseActions.AddCategory();
+        }
     }
 
     /// <summary>

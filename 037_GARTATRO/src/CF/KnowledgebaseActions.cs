@@ -1,4 +1,9 @@
+using System;
+using System.Web;
 using GARTATRO.Controllers;
+using GARTATRO.Enums;
+using GARTATRO.Exceptions;
+using GARTATRO.WS.Exclude;
 
 namespace GARTATRO.CF
 {
@@ -18,6 +23,37 @@ namespace GARTATRO.CF
         public static void UpdateIndex(int kbid)
         {
             ArticleIndexer.arx(KBArticleController.Load(kbid), false);
+        }
+
+        /// <summary>
+        /// Saves the posted category form (addkbcategory: its name) as a new category, which the
+        /// teams of the agent who adds it may read and edit, and answers as the knowledgebase's
+        /// other saves do: AddedRows holds the name and id.
+        /// </summary>
+        public static void AddCategory()
+        {
+            User.Current().CheckRoleRedirect(Permission.AlterKnowledgebaseArticles);
+            HttpContext context = HttpContext.Current;
+            JsReturnObject jro = new JsReturnObject();
+            try
+            {
+                string name = context.Request["name"];
+                int id;
+                Database.ExecuteInsert("INSERT INTO htblknowledgebasecategories (name) VALUES (@p1)", out id, Database.NewDBParameter("@p1", name));
+                Models.Agent agent = AgentController.GetCachedAgent(User.Current().AgentID);
+                if (agent != null && agent.Teams != null)
+                    foreach (int team in agent.Teams.Keys)
+                        Database.ExecuteNonQuery("INSERT INTO htblknowledgebasecategoryteams (canedit, categoryid, teamid) VALUES (1, @p1, @p2)", Database.NewDBParameter("@p1", id), Database.NewDBParameter("@p2", team));
+                CacheController.UpdateCacheItem(CacheItem.KBCategory, id, true);
+                jro.AddedRows.Add(new[] { name, id.ToString() });
+            }
+            catch (Exception ex)
+            {
+                if (ex.GetType() != typeof(CustomException)) { ErrorLogging.LogToFile(ex, ""); }
+                jro.Error = true;
+                jro.Emsg = ex.Message;
+            }
+            context.Response.Write(jro.GetJson());
         }
     }
 }
