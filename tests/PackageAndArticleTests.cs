@@ -103,7 +103,7 @@ namespace Console.Tests
 
             var file = site.Get(Actions + "ExportPackage&PackageID=" + id);
             Assert.Equal("attachment; filename=\"Reader " + Run + ".xml\"", file.Content.Headers.GetValues("Content-Disposition").Single());
-            var imported = Json(site.Upload(Actions + "LoadImportPackage", new Dictionary<string, string> { ["__VIEWSTATE"] = "" }, "file", "package.xml", file.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult())).GetProperty("AddedRows")[0];
+            var imported = Json(site.Upload(Actions + "LoadImportPackage", new Dictionary<string, string> { ["__VIEWSTATE"] = "" }, "file", "package.xml", Encoding.UTF8.GetBytes(Site.Text(file)))).GetProperty("AddedRows")[0];
             Assert.NotEqual(id, imported[0].GetString());
             Assert.Equal(new[] { "Install", "Kill" }, StepNames(site, imported[0].GetString()));
             Assert.Equal("{PackageShare}\\setup.exe", (string)Exported(site, imported[0].GetString()).Element("tsysPackageSteps").Element("Path"));
@@ -169,8 +169,7 @@ namespace Console.Tests
             string kbid = Article(site, "1", "Paper jam " + Run, "<p>Open tray 2.</p><img alt=\"tray.png\" src=\"data:image/png;base64," + png + "\">");
             string text = Site.Text(site.Get("Knowledgebase/KBArticle.aspx?kbid=" + kbid));
             Assert.Contains("<p>Open tray 2.</p><img alt=\"tray.png\" src=\"/Knowledgebase/KnowledgebasePageActions.aspx?action=getkbfile&amp;file=" + kbid + "_tray.png\">", text);
-            var image = site.Get("Knowledgebase/KnowledgebasePageActions.aspx?action=getkbfile&file=" + kbid + "_tray.png").Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-            Assert.Equal("PNG", Encoding.ASCII.GetString(image, 1, 3));
+            Assert.Equal("PNG", Site.Text(site.Get("Knowledgebase/KnowledgebasePageActions.aspx?action=getkbfile&file=" + kbid + "_tray.png")).Substring(1, 3));
         }
     }
 }

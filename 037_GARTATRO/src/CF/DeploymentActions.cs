@@ -19,6 +19,12 @@ namespace GARTATRO.CF
             return Utils.FixDbNull<int>(Database.ExecuteScalar("SELECT COUNT(*) FROM tsysPackageShares WHERE LocationID = 0 AND ISNULL(SharePath, '') <> ''")) > 0;
         }
 
+        /// <summary>"True" when the package shuts down or restarts the computer after its steps, else "False".</summary>
+        public static string IsShutDownPackage(string packageId)
+        {
+            return (Utils.FixDbNull<int>(Database.ExecuteScalar("SELECT ShutdownOption FROM tsysPackages WHERE PackageID = @p1", Database.NewDBParameter("@p1", packageId))) != 0).ToString();
+        }
+
         // The package settings the package page posts one at a time, with the column each sets.
         private static readonly Dictionary<string, string> PackageSettings = new Dictionary<string, string> {
             { "editPackageName", "PackageName" }, { "editPackageDescription", "Description" }, { "editEnabled", "Enabled" },
@@ -27,9 +33,9 @@ namespace GARTATRO.CF
 
         /// <summary>
         /// The posts of deployment/DeploymentActions.aspx (other actions save nothing here): saves
-        /// a package or step form, each field under the name of its column (the one
-        /// setting a package page posts is "value", "enabled", or "hours", "mins" and "secs"), and
-        /// answers JSON: AddedRows holds the id and name of the package or step saved.
+        /// a package or step form, each field under the name of its column (a single package
+        /// setting comes as "value", "enabled", or "hours", "mins" and "secs"), and answers JSON:
+        /// AddedRows holds the id and name of the package or step saved.
         /// </summary>
         public static void Save()
         {
@@ -188,12 +194,6 @@ namespace GARTATRO.CF
             if (column.DataType == typeof(bool))
                 return text == "on" || text == "1" || text.ToLower() == "true";
             return Convert.ChangeType(text, column.DataType, CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>"True" when the package shuts down or restarts the computer after its steps, else "False".</summary>
-        public static string IsShutDownPackage(string packageId)
-        {
-            return (Utils.FixDbNull<int>(Database.ExecuteScalar("SELECT ShutdownOption FROM tsysPackages WHERE PackageID = @p1", Database.NewDBParameter("@p1", packageId))) != 0).ToString();
         }
 
         private static int Seconds(string text)
