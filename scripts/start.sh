@@ -57,6 +57,8 @@ echo $! > "$RUN/scanserver.pid"
 while read -r from to; do
   mkdir -p "$(dirname "$SITE/$to")"; sed 's/ CodeFile="[^"]*"//' "$ROOT/$from" > "$SITE/$to"
 done < "$SITE/aspx.map"
+# They answer in any letter case, as on the code's own server (nginx matches map keys ignoring case).
+awk '$2 ~ /\.aspx$/ { print "/" $2, "/" $2 ";" }' "$SITE/aspx.map" > "$RUN/pages.map"
 # Master pages exist only as generated classes in bin: a .compiled entry (the site is marked
 # precompiled and updatable, site/PrecompiledApp.config) points Mono at the class for the virtual path.
 while read -r path class; do
@@ -76,11 +78,14 @@ http {
   client_body_temp_path $RUN/nginx-tmp/body; proxy_temp_path $RUN/nginx-tmp/proxy;
   fastcgi_temp_path $RUN/nginx-tmp/fcgi; uwsgi_temp_path $RUN/nginx-tmp/uwsgi; scgi_temp_path $RUN/nginx-tmp/scgi;
   client_max_body_size 50m;
+  map \$uri \$page { default \$uri; include $RUN/pages.map; }
   server {
     listen 127.0.0.1:$PORT;
     root $SITE;
     location /App_Data { deny all; }
     location / {
+      rewrite ^(.*/)\$ \$1Default.aspx;   # a folder's default document
+      rewrite ^ \$page break;               # a markup page, in any letter case
       fastcgi_pass 127.0.0.1:$FCGI_PORT;
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
