@@ -245,7 +245,7 @@ namespace GARTATRO.WS.Exclude
             lock (user.TabsLock)
             {
                 // Nothing is counted unless the tabs cache holds an entry for this session.
-                if (((Dictionary<string, Dictionary<int, DataRow>>)CacheController.GetFromCache(CacheItem.Tabs)).ContainsKey(sessionID))
+                if (((Dictionary<string, Dictionary<int, DataRow>>)CacheController.GetFromCache(CacheItem.Tabs))?.ContainsKey(sessionID) == true)
                 {
                     Dictionary<int, DataRow> tabs;
                     if (sessionID != null)

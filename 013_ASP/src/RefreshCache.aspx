@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="GARTATRO.NoViewStatePage" ContentType="application/json" ResponseEncoding="utf-8" %><% GARTATRO.WebUser user = GARTATRO.User.Current(); %><%= user.Cache.RefreshCache(user, Session.SessionID).GetJson() %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="UpgradeInProgress" EnableViewState="false" EnableEventValidation="false" ResponseEncoding="utf-8" %><% if (Request["action"] != null && Request["action"].ToLower() == "schema") { %><%= CurrentSchema %><% } %>
