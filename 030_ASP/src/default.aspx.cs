@@ -501,8 +501,9 @@ public class calendar_calendar : LsPage, System.Web.SessionState.IRequiresSessio
             ");
         }
 
-        // resizeDrop posts the day and minute deltas. Unless the server answers "-1", it then asks
-        // for the repeat series of the moved event to be deleted and redraws the calendar.
+        // resizeDrop posts the day and minute deltas and its action (drop or resize). Unless the
+        // server answers "-1", it then asks for the repeat series of the moved event to be deleted
+        // and redraws the calendar.
         w.Write(@"
         });
 
@@ -554,7 +555,7 @@ public class calendar_calendar : LsPage, System.Web.SessionState.IRequiresSessio
         }
 
         function resizeDrop(event, dayDelta, minuteDelta, allDay, revertFunc, action) {
-            $.post('" + prefix + @"Calendar/CalendarActions.aspx?action=resizedrop', { eventid: event.id, recurringid: event.recurringId, dayDelta: dayDelta, minuteDelta: minuteDelta, allDay: (allDay ? ""1"" : """"), repeatText: $(""#calendar"").fullCalendar('option', 'repeatText') }, function(result) {
+            $.post('" + prefix + @"Calendar/CalendarActions.aspx?action=resizedrop', { eventid: event.id, recurringid: event.recurringId, dayDelta: dayDelta, minuteDelta: minuteDelta, allDay: (allDay ? ""1"" : """"), action: action, repeatText: $(""#calendar"").fullCalendar('option', 'repeatText') }, function(result) {
                 if (result != ""-1"") {
                     $.post('CalendarActions.aspx?action=deleterepeat', { eventid: event.recurringId });
                 }

@@ -71,7 +71,10 @@ namespace GARTATRO.WS
                     LoadSchedule();
                     break;
 
+                // The calendar page saves its popup as scheduleinfoins (a new event) and scheduleinfoeditins.
                 case "scheduleinfo":
+                case "scheduleinfoins":
+                case "scheduleinfoeditins":
                     int eventId;
                     var isValidEventId = int.TryParse(request.Request["id"], out eventId);
                     
@@ -81,7 +84,7 @@ namespace GARTATRO.WS
                         return;
                     }
 
-                    if (page.IsPostBack)
+                    if (page.IsPostBack || request.Request["action"].ToLower() != "scheduleinfo")
                     {
                         if (isValidEventId && !EventController.IsEventEditable(eventId))
                         {
@@ -92,15 +95,28 @@ namespace GARTATRO.WS
                     break;
                 
                 case "eventresize":
-                    EventResize();
+                    EventResize(Int32.Parse(request.Request["id"]), Int32.Parse(request.Request["days"]), Int32.Parse(request.Request["minutes"]));
                     break;
                 
                 case "eventdrop":
-                    EventDrop();
+                    EventDrop(Int32.Parse(request.Request["id"]), Int32.Parse(request.Request["days"]), Int32.Parse(request.Request["minutes"]), Int32.Parse(request.Request["allday"]) == 1);
+                    break;
+
+                // The calendar page posts a moved or resized event as eventid, dayDelta, minuteDelta
+                // and allDay, with its action (drop or resize) in the form.
+                case "resizedrop":
+                    if (request.Request.Form["action"] == "resize")
+                        EventResize(Int32.Parse(request.Request["eventid"]), Int32.Parse(request.Request["dayDelta"]), Int32.Parse(request.Request["minuteDelta"]));
+                    else
+                        EventDrop(Int32.Parse(request.Request["eventid"]), Int32.Parse(request.Request["dayDelta"]), Int32.Parse(request.Request["minuteDelta"]), request.Request["allDay"] == "1");
                     break;
 
                 case "deleteevent":
-                    DeleteEvent();
+                    DeleteEvent(Int32.Parse(request.Request["id"]));
+                    break;
+
+                case "deleterepeat":
+                    DeleteEvent(Int32.Parse(request.Request["eventid"]));
                     break;
 
                 case "cloneevent":
@@ -1319,12 +1335,9 @@ namespace GARTATRO.WS
             page.Response.Write(jso.GetJson());
         }
 
-        static void EventResize()
+        static void EventResize(Int32 scheduleId, Int32 days, Int32 minutes)
         {
             var request = HttpContext.Current;
-            var scheduleId = Int32.Parse(request.Request["id"]);
-            var days = Int32.Parse(request.Request["days"]);
-            var minutes = Int32.Parse(request.Request["minutes"]);
             var ticketAction = 0;
 
             var agentIdsBeforChange = Database.ExecuteDataset("SELECT agentid FROM htblscheduleagents WHERE scheduleid = @p1", 
@@ -1391,14 +1404,10 @@ namespace GARTATRO.WS
             request.Response.Write(General.EndOfDay(endtime) < DateTime.Now ? "0" : "1");
         }
 
-        static void EventDrop()
+        static void EventDrop(Int32 scheduleId, Int32 days, Int32 minutes, bool allDay)
         {
             var request = HttpContext.Current;
-            Int32 scheduleId = Int32.Parse(request.Request["id"]);
             Int32 ticketAction;
-            var days = Int32.Parse(request.Request["days"]);
-            var minutes = Int32.Parse(request.Request["minutes"]);
-            var allDay = Int32.Parse(request.Request["allday"]) == 1;
 
             ticketAction = 0;
             
@@ -1493,11 +1502,8 @@ namespace GARTATRO.WS
             request.Response.Write(General.EndOfDay(end) < DateTime.Now ? "0" : "1");
         }
 
-        static void DeleteEvent()
+        static void DeleteEvent(Int32 scheduleId)
         {
-            var request = HttpContext.Current;
-            Int32 scheduleId = Int32.Parse(request.Request["id"]);
-            
             var ehh = Database.ExecuteDataset("SELECT agentid FROM htblscheduleagents WHERE scheduleid = @p1",
                                         Database.NewDBParameter("@p1", scheduleId)).AsEnumerable().Select(GetDeletedEventAgentId).ToList();
             var deletesql = "SELECT ticketid, title FROM htblschedule WHERE scheduleid = @p1";
