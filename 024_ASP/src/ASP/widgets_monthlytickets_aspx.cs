@@ -6,8 +6,8 @@ using System.Web.UI.WebControls;
 namespace ASP
 {
     /// <summary>
-    /// Monthly tickets widget: one row per priority, status or source with a ticket count per month
-    /// of the chosen year, a row total, and a bottom row of month totals.
+    /// Monthly tickets widget: one row per priority, ticket type or source with a ticket count per
+    /// month of the chosen year, a row total, and a bottom row of month totals.
     /// </summary>
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class widgets_monthlytickets_aspx : global::Widgets_MonthlyTickets, System.Web.IHttpHandler
@@ -202,8 +202,8 @@ namespace ASP
                         total = 0;
                         __w.Write("\r\n                                <tr>\r\n                                    <td>\r\n                                        <table>\r\n                                            <tr>\r\n                                                ");
                         
-    // Report type "3" labels rows by status and "4" by source. Any other value, including an empty
-    // one, labels them by priority.
+    // Report type "3" labels rows by ticket type and "4" by source. Any other value, including an
+    // empty one, labels them by priority.
     switch (this.monthwidgettype.SelectedValue) {
         case "3":
         
@@ -212,7 +212,8 @@ namespace ASP
                         __w.Write("helpdesk/icons/");
                         __w.Write(HttpUtility.HtmlEncode(this.data.Rows[i]["icon"]));
                         __w.Write("\"/></td>\r\n                                                            <td style=\"border: none;\"><a style=\"color: ");
-                        // Colour and name come from the status cache under the row's elementid.
+                        // Colour and name come from the ticket type cache (CacheItem.Status) under
+                        // the row's elementid.
                         __w.Write(HttpUtility.HtmlEncode(GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.Status, GARTATRO.Enums.TranslationAttribute.Color, this.data.Rows[i]["elementid"].ToString(), null)));
                         __w.Write("; font-weight: bold;\" href=\"");
                         __w.Write(GARTATRO.General.PathPrefix());

@@ -324,8 +324,8 @@ namespace GARTATRO.Enums
         KbCategories = KBCategory,
         [Description("teams")]
         SiteMap = Team,
-        [Description("ticketstates")]
-        Status = TicketState,
+        [Description("tickettypes")]
+        Status = TicketType,
         [Description("ticketstates")]
         TICKETSTATE = TicketState,
         [Description("ticketstates")]
