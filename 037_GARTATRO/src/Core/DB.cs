@@ -94,21 +94,32 @@ namespace GARTATRO
             return Fill(sql, CommandType.Text, startRecord, maxRecords, parameters);
         }
 
-        /// <summary>Runs a stored procedure and returns its rows.</summary>
+        /// <summary>
+        /// Runs a report by name and returns its rows: the SQL saved under the name from the report
+        /// editor (tsysDBobjects), else the stored procedure of that name.
+        /// </summary>
         public static DataTable ExecuteObject(string procedure, params IDbDataParameter[] parameters)
         {
-            return Fill(procedure, CommandType.StoredProcedure, 0, 0, parameters);
+            return ExecuteObject(procedure, 0, 0, false, parameters);
         }
 
         public static DataTable ExecuteObject(string procedure, bool dirtyRead, params IDbDataParameter[] parameters)
         {
-            return Fill(procedure, CommandType.StoredProcedure, 0, 0, parameters);
+            return ExecuteObject(procedure, 0, 0, dirtyRead, parameters);
         }
 
-        /// <summary>One page of a stored procedure's rows: maxRecords rows from startRecord on.</summary>
+        /// <summary>One page of a report's rows: maxRecords rows from startRecord on.</summary>
         public static DataTable ExecuteObject(string procedure, int startRecord, int maxRecords, bool dirtyRead, params IDbDataParameter[] parameters)
         {
-            return Fill(procedure, CommandType.StoredProcedure, startRecord, maxRecords, parameters);
+            string sql = ReportQuery(procedure);
+            return sql == null ? Fill(procedure, CommandType.StoredProcedure, startRecord, maxRecords, parameters) : Fill(sql, CommandType.Text, startRecord, maxRecords, parameters);
+        }
+
+        /// <summary>The SQL of a report saved from the report editor (tsysDBobjects), or null for any other name.</summary>
+        public static string ReportQuery(string name)
+        {
+            object sql = ExecuteScalar("SELECT Query FROM tsysDBobjects WHERE DBobjName = @p1", NewDBParameter("@p1", name ?? ""));
+            return sql == null || sql == DBNull.Value ? null : sql.ToString();
         }
 
         public static object ExecuteScalar(string sql, params IDbDataParameter[] parameters)

@@ -48,7 +48,7 @@ namespace GARTATRO.WS
             }
             url = "det=" + HttpUtility.UrlEncode(det) + "&title=" + HttpUtility.UrlEncode(title) + dbparams;
 
-            isreadonly = det == "all" || StoredSQL(det) == null;
+            isreadonly = det == "all" || DB.ReportQuery(det) == null;
 
             if (det == "web50deploymentLogs")
             {
@@ -58,8 +58,8 @@ namespace GARTATRO.WS
 
         /// <summary>
         /// The rows of a report, for the page's script: det=all lists the reports (title, name,
-        /// total); a report saved from the editor runs its SQL; otherwise det must name a stored
-        /// procedure, which gets the request's @ values as parameters.
+        /// total); otherwise det must name a report saved from the editor or a stored procedure,
+        /// which runs by name with the request's @ values as parameters.
         /// </summary>
         public static DataTable GetReport(string det)
         {
@@ -67,12 +67,7 @@ namespace GARTATRO.WS
             {
                 return Database.ExecuteDataset("SELECT Reporttitle,Reportquery,Total FROM tsysreports order by reporttitle asc", true);
             }
-            string sql = StoredSQL(det);
-            if (sql != null)
-            {
-                return Database.ExecuteDataset(sql, true);
-            }
-            if (Convert.ToInt32(Database.ExecuteScalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.ROUTINES WHERE ROUTINE_NAME = @p1 AND ROUTINE_TYPE = 'PROCEDURE'", Database.NewDBParameter("@p1", det ?? ""))) == 0)
+            if (DB.ReportQuery(det) == null && Convert.ToInt32(Database.ExecuteScalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.ROUTINES WHERE ROUTINE_NAME = @p1 AND ROUTINE_TYPE = 'PROCEDURE'", Database.NewDBParameter("@p1", det ?? ""))) == 0)
             {
                 throw new GARTATRO.Exceptions.CustomException(Tr.Do("Report not found"));
             }
@@ -86,13 +81,6 @@ namespace GARTATRO.WS
                 }
             }
             return Database.ExecuteObject(det, true, parameters.ToArray());
-        }
-
-        /// <summary>The SQL of a report saved from the editor, or null for any other name.</summary>
-        private static string StoredSQL(string det)
-        {
-            object sql = Database.ExecuteScalar("SELECT Query FROM tsysDBobjects WHERE DBobjName = @p1", Database.NewDBParameter("@p1", det ?? ""));
-            return sql == null || sql == DBNull.Value ? null : sql.ToString();
         }
     }
 }
