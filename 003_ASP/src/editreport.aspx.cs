@@ -28,6 +28,11 @@ public partial class editreport : System.Web.UI.Page, System.Web.SessionState.IR
                 }
             }
         }
+        else if (Request["det"] != null)
+        {
+            string sql = "";
+            GARTATRO.WS.EditReport.Load(sender, e, ref reporttitle, ref lastsaved, ref lastsavedby, out prevlink, ref showTitle, ref sql);
+        }
         else if (Request["do"] != null && Request["where"] != null)
         {
         }

@@ -9,10 +9,10 @@ using GARTATRO;
 
 /// <summary>
 /// The query builder of the report editor (editreport.aspx). The SQL of the report that templateid
-/// names is edited in the SQL editor; dBobjName keeps that name across postbacks. Save stores the
-/// SQL and the page's title under the name, Save as stores them as a new report and opens it, and
-/// Execute shows the rows of the SQL in the grid. A report is its SQL in tsysDBobjects and its row
-/// in tsysreports, under a name of the form web50rep….
+/// (or det, from the report page) names is edited in the SQL editor; dBobjName keeps that name
+/// across postbacks. Save stores the SQL and the page's title under the name, Save as stores them
+/// as a new report and opens it, and Execute shows the rows of the SQL in the grid. A report is its
+/// SQL in tsysDBobjects and its row in tsysreports, under a name of the form web50rep….
 /// </summary>
 public class QueryBuilderReport : UserControl
 {
@@ -35,18 +35,19 @@ public class QueryBuilderReport : UserControl
 
     /// <summary>
     /// Only users who may edit reports reach the editor. The first request loads the SQL of the
-    /// saved report that templateid names.
+    /// saved report that templateid (or det) names.
     /// </summary>
     protected void QueryBuilderControl1_Init(object sender, EventArgs e)
     {
         GARTATRO.User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.ReportsCreateEditDelete);
-        if (IsPostBack || Request["templateid"] == null)
+        string name = Request["templateid"] ?? Request["det"];
+        if (IsPostBack || name == null)
             return;
-        object sql = DB.ExecuteScalar("SELECT Query FROM tsysDBobjects WHERE DBobjName = @p1", DB.NewDBParameter("@p1", Request["templateid"]));
-        if (sql == null || sql == DBNull.Value)
+        string sql = DB.ReportQuery(name);
+        if (sql == null)
             return;
-        QueryBuilderControl1.QueryBuilder.SQL = sql.ToString();
-        dBobjName.Value = Request["templateid"];
+        QueryBuilderControl1.QueryBuilder.SQL = sql;
+        dBobjName.Value = name;
     }
 
     protected void queryBuilder1_SqlError(object sender, EventArgs e)
