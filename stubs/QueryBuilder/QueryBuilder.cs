@@ -1,9 +1,10 @@
 // Stand-in for ActiveDatabaseSoftware.ActiveQueryBuilder (a paid visual query designer for Web
 // Forms that cannot be had here): plain web controls with only the members QueryBuilderReport.ascx
 // sets. There is no designer: the query is the SQL text, which the SqlEditor shows in a plain
-// textarea and takes back on postback.
+// textarea and takes back on postback when the console's database accepts it.
 using System;
 using System.Collections.Specialized;
+using System.Data;
 using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -16,7 +17,7 @@ namespace ActiveDatabaseSoftware.ActiveQueryBuilder
     public enum ObjectsSortingType { Original }
 
     /// <summary>
-    /// Raised on an error in the SQL; the stand-in has no SQL parser and so never raises it.
+    /// Raised when the database rejects the SQL posted from the SqlEditor.
     /// </summary>
     public delegate void SqlErrorEvenHandler(object sender, EventArgs e);
 
@@ -45,8 +46,10 @@ namespace ActiveDatabaseSoftware.ActiveQueryBuilder
 namespace ActiveDatabaseSoftware.ActiveQueryBuilder.Web.Control
 {
     /// <summary>
-    /// Holds the query across postbacks (in view state) and raises SQLUpdated when the SqlEditor
-    /// posts changed SQL.
+    /// Holds the query across postbacks (in view state). Changed SQL from the SqlEditor is run
+    /// against the database without reading rows: SQL the database accepts becomes the query and
+    /// raises SQLUpdated; SQL it rejects leaves the last good query and raises SqlError as the page
+    /// is about to render, after the buttons' work, so that the page's status shows it.
     /// </summary>
     public class QueryBuilderControl : WebControl
     {
@@ -65,9 +68,32 @@ namespace ActiveDatabaseSoftware.ActiveQueryBuilder.Web.Control
 
         public event EventHandler SQLUpdated;
 
-        internal void OnSQLUpdated()
+        private bool rejected;
+
+        internal void TakeSQL(string sql)
         {
+            try
+            {
+                using (IDbConnection connection = GARTATRO.DB.OpenConnection())
+                using (IDbCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    command.ExecuteReader(CommandBehavior.SchemaOnly).Dispose();
+                }
+            }
+            catch (Exception)
+            {
+                rejected = true;
+                return;
+            }
+            QueryBuilder.SQL = sql;
             SQLUpdated?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (rejected) SqlError?.Invoke(this, EventArgs.Empty);
         }
 
         protected override void LoadViewState(object savedState)
@@ -84,7 +110,7 @@ namespace ActiveDatabaseSoftware.ActiveQueryBuilder.Web.Control
     }
 
     /// <summary>
-    /// A textarea with the SQL of the QueryBuilderControl beside it; posted text replaces the SQL.
+    /// A textarea with the SQL of the QueryBuilderControl beside it; posted text is handed to it.
     /// </summary>
     public class SqlEditor : WebControl, IPostBackDataHandler
     {
@@ -112,21 +138,18 @@ namespace ActiveDatabaseSoftware.ActiveQueryBuilder.Web.Control
             }
         }
 
+        private string posted;
+
         public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
             QueryBuilderControl builder = Builder;
-            string sql = postCollection[postDataKey];
-            if (builder == null || sql == null || sql == builder.QueryBuilder.SQL)
-            {
-                return false;
-            }
-            builder.QueryBuilder.SQL = sql;
-            return true;
+            posted = postCollection[postDataKey];
+            return builder != null && posted != null && posted != builder.QueryBuilder.SQL;
         }
 
         public void RaisePostDataChangedEvent()
         {
-            Builder.OnSQLUpdated();
+            Builder.TakeSQL(posted);
         }
     }
 
