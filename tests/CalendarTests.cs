@@ -14,13 +14,13 @@ namespace Console.Tests
         private static readonly Random Random = new Random();
 
         /// <summary>A Monday of its own, far ahead, so that no other event shares its week.</summary>
-        private static DateTime NewMonday()
+        internal static DateTime NewMonday()
         {
             return new DateTime(2040, 1, 2).AddDays(7 * Random.Next(0, 5000));
         }
 
         /// <summary>Saves the event popup of CalendarActions.aspx (action scheduleinfo, cloneevent) with the values, agent 1, no reminder.</summary>
-        private static JsonElement Save(Site site, string query, DateTime day, Dictionary<string, string> values)
+        internal static JsonElement Save(Site site, string query, DateTime day, Dictionary<string, string> values)
         {
             string popup = Site.Text(site.Get(Actions + "scheduleinfo&allday=0&date=" + day.ToString("yyyy-M-d")));
             var form = new Dictionary<string, string>
@@ -43,7 +43,7 @@ namespace Console.Tests
         }
 
         /// <summary>The events of the week from monday that carry the title, as the calendar asks for them.</summary>
-        private static JsonElement[] Week(Site site, DateTime monday, string title, string filter = "")
+        internal static JsonElement[] Week(Site site, DateTime monday, string title, string filter = "")
         {
             var response = site.Get(Actions + "schedule&mode=agendaWeek&start=" + new DateTimeOffset(monday).ToUnixTimeMilliseconds()
                 + "&end=" + new DateTimeOffset(monday.AddDays(7)).ToUnixTimeMilliseconds() + filter);

@@ -13,20 +13,20 @@ namespace Console.Tests
     {
         private const string Handler = "WidgetHandler.ashx?MethodName=";
 
-        private static JsonElement Json(Site site, string path, Dictionary<string, string> form = null)
+        internal static JsonElement Json(Site site, string path, Dictionary<string, string> form = null)
         {
             var response = form == null ? site.Get(path) : site.Post(path, form);
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             return JsonDocument.Parse(Site.Text(response)).RootElement;
         }
 
-        private static string NewTab(Site site, string name)
+        internal static string NewTab(Site site, string name)
         {
             return Json(site, Handler + "AddTabs", new Dictionary<string, string> { ["name"] = name }).GetProperty("Emsg").GetString();
         }
 
         /// <summary>Adds the widget (a tsysWebControls ControlID) to column 1 of the tab; its TabControlID.</summary>
-        private static string AddWidget(Site site, string tab, int control)
+        internal static string AddWidget(Site site, string tab, int control)
         {
             return Json(site, Handler + "GetWidgets&column=1&tabID=" + tab + "&ID=" + control).GetProperty("AddedRows")[0][0].GetString();
         }

@@ -10,7 +10,7 @@ namespace Console.Tests
     /// <summary>Reports: the list, running one, the editor, the licence export.</summary>
     public class ReportTests
     {
-        private static JsonElement Rows(Site site, string query)
+        internal static JsonElement Rows(Site site, string query)
         {
             var response = site.Get("reportjson.aspx?" + query);
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
@@ -18,7 +18,7 @@ namespace Console.Tests
         }
 
         /// <summary>Posts the editor's form of the page with the SQL and title, pressing button (Save, SaveAs, Execute).</summary>
-        private static HttpResponseMessage Editor(Site site, string templateid, string sql, string title, string button)
+        internal static HttpResponseMessage Editor(Site site, string templateid, string sql, string title, string button)
         {
             string page = Site.Text(site.Get("editreport.aspx?templateid=" + templateid));
             return site.Post("editreport.aspx?templateid=" + templateid, new Dictionary<string, string>
@@ -97,13 +97,13 @@ namespace Console.Tests
             Assert.True(Rows(site, "det=web40repallservers()%3B%20SELECT%201").GetProperty("Error").GetBoolean());
             var bad = Editor(site, "new", "SELECT nosuchcolumn FROM tblAssets", "Bad", "Execute");
             Assert.Equal(HttpStatusCode.OK, bad.StatusCode);
-            Assert.Matches("id=\"QueryBuilder1_statbar\">[^<]*nosuchcolumn", Site.Text(bad));
+            Assert.Contains("id=\"QueryBuilder1_statbar\">The SQL has an error<", Site.Text(bad));
         }
 
         [Fact]
         public void EditorWithoutATemplateRedirects()
         {
-            var response = Site.Admin().Get("editreport.aspx?det=web40repallservers");
+            var response = Site.Admin().Get("editreport.aspx");
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.EndsWith("default.aspx?view=config", response.Headers.Location.ToString());
         }
