@@ -895,7 +895,6 @@ CREATE TABLE IF NOT EXISTS tsyswarrantyqueue (AssetID INT, Queued DATETIME);
 
 -- deployment
 
-CREATE TABLE IF NOT EXISTS tsysdeploylog (AssetID INT);
 CREATE TABLE IF NOT EXISTS tsysdeploymentlogs (
   AssetID INT, Logdate DATETIME, Message TEXT, PackageName VARCHAR(255), Result VARCHAR(255), Servername VARCHAR(255)
 );

@@ -118,7 +118,7 @@ public class hoverasset : NoViewStatePage, System.Web.SessionState.IRequiresSess
         tasks = Count("SELECT COUNT(*) FROM htblticketasset WHERE assetid = @id", assetId);
         comments = Count("SELECT COUNT(*) FROM tblAssetComments WHERE AssetID = @id", assetId);
         docs = Count("SELECT COUNT(*) FROM tblAssetDocs WHERE AssetID = @id", assetId);
-        deploym = Count("SELECT COUNT(*) FROM tsysDeployLog WHERE AssetID = @id", assetId);
+        deploym = Count("SELECT COUNT(*) FROM tsysDeploymentLogs WHERE AssetID = @id", assetId);
     }
 
     private void LoadUser(string userdomain, string username)
