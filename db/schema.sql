@@ -528,12 +528,12 @@ CREATE TABLE IF NOT EXISTS htblteams (
 );
 CREATE TABLE IF NOT EXISTS htblteamslang (language INT, teamid INT, teamname VARCHAR(255));
 CREATE TABLE IF NOT EXISTS htblusers (
-  userid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), addressLock TINYINT(1), company VARCHAR(255),
-  companyLock TINYINT(1), department VARCHAR(255), departmentLock TINYINT(1), description VARCHAR(255),
-  descriptionLock TINYINT(1), email VARCHAR(255), emailLock TINYINT(1), fax VARCHAR(255), faxLock TINYINT(1),
+  userid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), addressLock TINYINT(1) NOT NULL DEFAULT 0, company VARCHAR(255),
+  companyLock TINYINT(1) NOT NULL DEFAULT 0, department VARCHAR(255), departmentLock TINYINT(1) NOT NULL DEFAULT 0, description VARCHAR(255),
+  descriptionLock TINYINT(1) NOT NULL DEFAULT 0, email VARCHAR(255), emailLock TINYINT(1) NOT NULL DEFAULT 0, fax VARCHAR(255), faxLock TINYINT(1) NOT NULL DEFAULT 0,
   firstdayofweek INT, img VARCHAR(255), info TEXT, language INT DEFAULT 1, locationid INT, metrocolor VARCHAR(255),
-  mobile VARCHAR(255), mobileLock TINYINT(1), name VARCHAR(255), nameLock TINYINT(1), password VARCHAR(255),
-  roleid INT, telephone VARCHAR(255), telephoneLock TINYINT(1), upn VARCHAR(255), userdomain VARCHAR(255),
+  mobile VARCHAR(255), mobileLock TINYINT(1) NOT NULL DEFAULT 0, name VARCHAR(255), nameLock TINYINT(1) NOT NULL DEFAULT 0, password VARCHAR(255),
+  roleid INT, telephone VARCHAR(255), telephoneLock TINYINT(1) NOT NULL DEFAULT 0, upn VARCHAR(255), userdomain VARCHAR(255),
   username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS htblzones (
