@@ -113,6 +113,8 @@ public class editasset : NoViewStatePage
             Update("tblAssetCustom", custom, assetId);
             SaveGroups(form.GetValues("assetgroups"), assetId);
             SaveRelations(form, assetId);
+            if (type == 66)
+                Asset.PlaceLocation(assetId);
             r.Emsg = assetId.ToString();
             return r;
         }

@@ -108,6 +108,8 @@ public partial class AssetActions : System.Web.SessionState.IRequiresSessionStat
                     // An asset is in one location at a time.
                     DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ChildAssetID = @asset AND Type = 14", p);
                     DB.ExecuteNonQuery("INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, KeyField, AssetID, posX, posY, rootasset) VALUES (@location, @asset, 14, @location, @asset, 0, 0, 0)", p);
+                    // What the location map (location.aspx) reads of a placed asset.
+                    DB.ExecuteNonQuery("UPDATE tblAssets SET Name = 'Location', State = 0, Icon = (SELECT AssetTypeIcon16 FROM tsysAssetTypes WHERE AssetType = tblAssets.Assettype) WHERE AssetID = @asset", p);
                 }
                 break;
             case "masseditinfo":

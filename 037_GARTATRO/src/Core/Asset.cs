@@ -36,6 +36,13 @@ namespace GARTATRO
         /// <summary>The AssetID of the top of the hierarchy this asset is placed in (the asset itself when it is placed nowhere).</summary>
         public string RootAssetHierarchyID { get; private set; }
 
+        /// <summary>Gives a location (asset type 66) its own placement, once: the top of its map, placed in itself.</summary>
+        public static void PlaceLocation(int assetId)
+        {
+            DB.ExecuteNonQuery(@"INSERT INTO tblAssetRelations (AssetID, KeyField, posX, posY, rootasset) SELECT @assetid, @assetid, 0, 0, 1
+                WHERE NOT EXISTS (SELECT 1 FROM tblAssetRelations WHERE AssetID = @assetid AND rootasset = 1)", DB.NewDBParameter("@assetid", assetId));
+        }
+
         public Relation GetRelation(int relationId)
         {
             return Relations.Find(r => r.RelationID == relationId);

@@ -134,6 +134,8 @@ namespace GARTATRO
                 parameters.Add(DB.NewDBParameter("@c" + i, value == "" ? null : DateColumns.Contains(names[i]) ? General.GetSaveDate(value) : value));
             }
             DB.ExecuteNonQuery("INSERT INTO tblAssetCustom (AssetID, State" + string.Concat(names.Select(n => ", " + n)) + ") VALUES (@id, 1" + string.Concat(names.Select((n, i) => ", @c" + i)) + ")", parameters.ToArray());
+            if (Convert.ToInt32(AssetTypeNumber(Value(row, columns, "AssetType"))) == 66)
+                Asset.PlaceLocation(assetId);
         }
     }
 }
