@@ -89,10 +89,7 @@ public class editasset : NoViewStatePage
             r.Emsg = "Fill in the asset name.";
         else if (!int.TryParse(form["assettype"], out type))
             r.Emsg = "Choose an asset type.";
-        else if (Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(*) FROM tblAssets WHERE AssetUnique = @unique AND AssetID <> @assetid",
-            DB.NewDBParameter("@unique", unique), DB.NewDBParameter("@assetid", assetId))) > 0)
-            r.Emsg = "Asset '" + unique + "' already exists.";
-        else
+        else if ((r.Emsg = UniqueRefusal(unique, assetId)) == "")
         {
             if (isNew)
             {
@@ -120,6 +117,13 @@ public class editasset : NoViewStatePage
         }
         r.Error = true;
         return r;
+    }
+
+    /// <summary>Why the name (domain\name) may not be given to the asset: another asset has it; else "".</summary>
+    public static string UniqueRefusal(string unique, int assetId)
+    {
+        return Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(*) FROM tblAssets WHERE AssetUnique = @unique AND AssetID <> @assetid",
+            DB.NewDBParameter("@unique", unique), DB.NewDBParameter("@assetid", assetId))) > 0 ? "Asset '" + unique + "' already exists." : "";
     }
 
     /// <summary>The parameters (@column) of the posted fields: text trimmed, dates in the user's format, checkboxes ticked or not.</summary>

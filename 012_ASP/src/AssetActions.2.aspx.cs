@@ -12,9 +12,10 @@ using GARTATRO.WS.Exclude;
 
 /// <summary>
 /// The data behind the asset dialogs: what a dialog shows before Render writes it, the lists the
-/// pickers load (getassets, showusers) and the saves; also the menus' rescans, wol and removelocation. A dialog's form posts back to its own
-/// action; "assetid" names the asset, or the assets separated by commas. A save answers with a
-/// JsReturnObject; a refused upload comes back as the dialog with its error.
+/// pickers load (getassets, showusers) and the saves; also the menus' rescans, wol, rescanwarranty,
+/// removelocation and remove, and the asset form's checkAssetUniqueExisting. A dialog's form posts
+/// back to its own action; "assetid" names the asset, or the assets separated by commas. A save
+/// answers with a JsReturnObject; a refused upload comes back as the dialog with its error.
 /// </summary>
 public partial class AssetActions : System.Web.SessionState.IRequiresSessionState
 {
@@ -45,6 +46,27 @@ public partial class AssetActions : System.Web.SessionState.IRequiresSessionStat
             GARTATRO.User.Current().CheckRoleRedirect(Permission.EditAssets);
             foreach (int asset in AssetIDs())
                 DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ChildAssetID = @asset AND Type = 14", DB.NewDBParameter("@asset", asset));
+            return;
+        }
+        if (action == "rescanwarranty")
+        {
+            GARTATRO.User.Current().CheckRoleRedirect(Permission.RescanSingleComputers);
+            // The scanning server takes the asset from its warranty queue.
+            int queued = DB.ExecuteNonQuery("INSERT INTO tsysWarrantyQueue (AssetID, Queued) SELECT AssetID, GETDATE() FROM tblAssets WHERE AssetID = @asset", DB.NewDBParameter("@asset", Request["id"]));
+            Response.Write(queued == 0 ? "No asset to rescan." : "Warranty rescan requested.");
+            return;
+        }
+        if (action == "remove" || action == "checkAssetUniqueExisting")
+        {
+            GARTATRO.User.Current().CheckRoleRedirect(Permission.EditAssets);
+            JsReturnObject answer = new JsReturnObject { ErrorType = "known" };
+            int asset;
+            if (action == "remove")
+                RemoveAssets(AssetIDs());
+            else if (int.TryParse(Request["assetid"], out asset))
+                answer.Error = (answer.Emsg = editasset.UniqueRefusal(Request["assetunique"] ?? "", asset)) != "";
+            Response.ContentType = "application/json";
+            Response.Write(answer.GetJson());
             return;
         }
         if (!IsPostBack)
@@ -133,6 +155,26 @@ public partial class AssetActions : System.Web.SessionState.IRequiresSessionStat
             if (int.TryParse(part.Trim(), out id))
                 ids.Add(id);
         return ids;
+    }
+
+    /// <summary>
+    /// Deletes the assets with what hangs on them: the rows of every table with an AssetID column
+    /// (the asset's own among them), its relations either side, its documents and its picture.
+    /// </summary>
+    private void RemoveAssets(List<int> assets)
+    {
+        DataTable tables = DB.ExecuteDataset(@"SELECT c.TABLE_NAME FROM INFORMATION_SCHEMA.COLUMNS c INNER JOIN INFORMATION_SCHEMA.TABLES t ON t.TABLE_SCHEMA = c.TABLE_SCHEMA AND t.TABLE_NAME = c.TABLE_NAME
+            WHERE c.COLUMN_NAME = 'AssetID' AND t.TABLE_TYPE = 'BASE TABLE'");
+        foreach (int asset in assets)
+        {
+            IDbDataParameter[] p = { DB.NewDBParameter("@asset", asset) };
+            foreach (DataRow doc in DB.ExecuteDataset("SELECT DocID, Filename FROM tblAssetDocs WHERE AssetID = @asset", p).Rows)
+                File.Delete(Server.MapPath("~/App_Data/assetdocs/" + doc["DocID"] + Path.GetExtension(doc["Filename"].ToString()).ToLowerInvariant()));
+            File.Delete(Server.MapPath("~/assetpictures/" + asset + ".jpg"));
+            DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ChildAssetID = @asset OR ParentAssetID = @asset OR KeyField = @asset", p);
+            foreach (DataRow table in tables.Rows)
+                DB.ExecuteNonQuery("DELETE FROM " + table[0] + " WHERE AssetID = @asset", p);
+        }
     }
 
     /// <summary>Sends the dialog back with the reason an upload was refused.</summary>

@@ -47,6 +47,10 @@ def take_requests():
     for row in sql("SELECT Scantarget, Type FROM tsysscanqueue WHERE Servername = '%s'" % NAME):
         log('queued scan taken: target %s type %s' % tuple(row))
     sql("DELETE FROM tsysscanqueue WHERE Servername = '%s'" % NAME)
+    # The warranty rescans asked for (tsysWarrantyQueue rows), taken the same way.
+    for (asset,) in sql("SELECT DISTINCT AssetID FROM tsysWarrantyQueue"):
+        log('warranty rescan taken: asset %s' % asset)
+        sql("DELETE FROM tsysWarrantyQueue WHERE AssetID = %s" % asset)
 
 
 def q(value):
