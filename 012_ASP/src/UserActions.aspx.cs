@@ -12,11 +12,11 @@ using GARTATRO.Enums;
 using GARTATRO.WS.Exclude;
 
 /// <summary>
-/// The user popups, which the page writes (deleteuser, imgupload, logout), and the saves of the
-/// user pages. A popup's form posts back to its own action; saveuser comes from user.aspx in edit
-/// mode, savehduser from hduser.aspx. "username" and "userdomain" name a directory user, "uid" a
-/// helpdesk user. A save answers with a JsReturnObject; a refused upload comes back as the popup
-/// with its error.
+/// The user popups, which the page writes (deleteuser, imgupload, logout), the saves of the user
+/// pages and the resize of hduser.aspx's picture (resizeimage). A popup's form posts back to its
+/// own action; saveuser comes from user.aspx in edit mode, savehduser from hduser.aspx. "username"
+/// and "userdomain" name a directory user, "uid" a helpdesk user. A save answers with a
+/// JsReturnObject; a refused upload comes back as the popup with its error.
 /// </summary>
 public class UserActions : NoViewStatePage
 {
@@ -59,6 +59,10 @@ public class UserActions : NoViewStatePage
                 if (!UploadImage(domain, name))
                     return;
                 break;
+            case "resizeimage":
+                user.CheckRoleRedirect(Permission.UploadUserPictures);
+                Response.Write(ResizeImage(Request["uid"]));
+                return;
             default:
                 return;
         }
@@ -138,10 +142,38 @@ public class UserActions : NoViewStatePage
             Directory.CreateDirectory(Server.MapPath("~/userpictures/" + domain));
             image.Save(Server.MapPath("~/userpictures/" + domain + "/" + name + ".jpg"), ImageFormat.Jpeg);
         }
+        NewVersion(domain + "\\" + name);
+        return true;
+    }
+
+    /// <summary>Bumps the thumbnail version of a user's picture (domain\username, or the userid of a helpdesk user).</summary>
+    private void NewVersion(string key)
+    {
         Dictionary<string, int> versions = (Dictionary<string, int>)Application["UserThumbnailVersions"];
         lock (versions)
-            versions[domain + "\\" + name] = versions.ContainsKey(domain + "\\" + name) ? versions[domain + "\\" + name] + 1 : 1;
-        return true;
+            versions[key] = versions.ContainsKey(key) ? versions[key] + 1 : 1;
+    }
+
+    /// <summary>
+    /// Resizes the helpdesk user's stored picture to "width" by "height" pixels: the directory user's
+    /// userpictures/{domain}/{username}.jpg, else helpdesk/pictures/{userid}.jpg. Returns the text the page shows.
+    /// </summary>
+    private string ResizeImage(string uid)
+    {
+        int width, height;
+        DataTable users = DB.ExecuteDataset("SELECT userid, userdomain, username FROM htblusers WHERE userid = @userid", DB.NewDBParameter("@userid", uid));
+        if (users.Rows.Count == 0 || !int.TryParse(Request["width"], out width) || !int.TryParse(Request["height"], out height) || width < 1 || height < 1)
+            return "Name the user and the size.";
+        DataRow row = users.Rows[0];
+        bool directory = PathName(row["userdomain"].ToString()) && PathName(row["username"].ToString());
+        string file = Server.MapPath(directory ? "~/userpictures/" + row["userdomain"] + "/" + row["username"] + ".jpg" : "~/helpdesk/pictures/" + row["userid"] + ".jpg");
+        if (!File.Exists(file))
+            return "No picture is stored for this user.";
+        using (System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(file))))
+        using (System.Drawing.Bitmap resized = new System.Drawing.Bitmap(image, width, height))
+            resized.Save(file, ImageFormat.Jpeg);
+        NewVersion(directory ? row["userdomain"] + "\\" + row["username"] : row["userid"].ToString());
+        return "The picture is resized to " + width + " x " + height + ".";
     }
 
     /// <summary>True when the name can be a folder or file name of its own (no separators, not "." or "..").</summary>
