@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Console.Tests
@@ -108,7 +109,7 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void ResizeImageResizesTheUsersStoredPicture()
+        public async Task ResizeImageResizesTheUsersStoredPicture()
         {
             var site = Site.Admin();
             string uid = Regex.Match(Site.Text(site.Post("configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=addadclients",
@@ -118,7 +119,7 @@ namespace Console.Tests
             site.Upload(upload, form, "FileText", "me.png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
 
             Assert.Equal("The picture is resized to 100 x 100.", Site.Text(site.Post("UserActions.aspx?action=resizeimage&width=100&height=100&uid=" + uid, new Dictionary<string, string>())));
-            byte[] jpeg = site.Get("userpictures/D" + Run + "/pic" + Run + ".jpg").Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+            byte[] jpeg = await site.Get("userpictures/D" + Run + "/pic" + Run + ".jpg").Content.ReadAsByteArrayAsync();
             int sof = 2;
             while (jpeg[sof + 1] != 0xC0) sof += 2 + (jpeg[sof + 2] << 8 | jpeg[sof + 3]);
             Assert.Equal((100, 100), (jpeg[sof + 7] << 8 | jpeg[sof + 8], jpeg[sof + 5] << 8 | jpeg[sof + 6]));
