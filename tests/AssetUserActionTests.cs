@@ -64,11 +64,10 @@ namespace Console.Tests
             var site = Site.Admin();
             const string user = "user.aspx?username=enduser&userdomain=.";
             site.Post("configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=addadclients", new Dictionary<string, string> { ["added"] = "enduser|||." });
-            string uid = Regex.Match(Site.Text(site.Get(user)), "&uid=(\\d+)").Groups[1].Value;
+            string uid = Regex.Match(Site.Text(site.Get(user)), "NewTicket.aspx\\?tid=-?\\d+&uid=(\\d+)").Groups[1].Value;
+            Assert.Matches("^\\d+$", uid);
             Assert.Contains("\"Error\":false", Site.Text(site.Post("UserActions.aspx?action=savehduser&uid=" + uid, new Dictionary<string, string> { ["name"] = "End " + Run, ["telephone"] = "555-" + Run })));
-            var page = site.Get(user);
-            Assert.Equal(HttpStatusCode.OK, page.StatusCode);
-            Assert.Contains("&uid=" + uid, Site.Text(page));
+            Assert.Equal(HttpStatusCode.OK, site.Get(user).StatusCode);
         }
 
         [Fact]
