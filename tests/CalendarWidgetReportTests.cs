@@ -37,17 +37,19 @@ namespace Console.Tests
             Assert.Contains("\"Error\":false", Site.Text(site.Get(Calendar + "scheduleinfoins&" + values)));
             CalendarTests.Save(site, "scheduleinfoins", monday, new Dictionary<string, string> { ["title"] = daily, ["repeat"] = "on", ["repeattype"] = "1", ["amount"] = "1", ["ends"] = "2", ["occurrences"] = "3" });
             string id = CalendarTests.Week(site, monday, single).Single().GetProperty("id").ToString();
-            string repeat = CalendarTests.Week(site, monday, daily).First().GetProperty("id").ToString();
+            var repeat = CalendarTests.Week(site, monday, daily).First();
 
             CalendarTests.Save(site, "scheduleinfoeditins", monday, new Dictionary<string, string> { ["id"] = id, ["title"] = single, ["txtStart"] = "11:00", ["txtEnd"] = "12:00" });
             site.Post(Calendar + "resizedrop", new Dictionary<string, string> { ["eventid"] = id, ["dayDelta"] = "1", ["minuteDelta"] = "30", ["allDay"] = "", ["action"] = "drop" });
             site.Post(Calendar + "resizedrop", new Dictionary<string, string> { ["eventid"] = id, ["dayDelta"] = "0", ["minuteDelta"] = "45", ["allDay"] = "", ["action"] = "resize" });
-            site.Post(Calendar + "deleterepeat", new Dictionary<string, string> { ["eventid"] = repeat });
+            // the repeating event moved a day on, then its repeat deleted, as the page does after a move
+            site.Post(Calendar + "resizedrop", new Dictionary<string, string> { ["eventid"] = repeat.GetProperty("id").ToString(), ["dayDelta"] = "1", ["minuteDelta"] = "0", ["allDay"] = "", ["action"] = "drop" });
+            site.Post(Calendar + "deleterepeat", new Dictionary<string, string> { ["eventid"] = repeat.GetProperty("recurringId").GetString() });
 
             var moved = CalendarTests.Week(site, monday, single).Single();
             Assert.Equal(monday.AddDays(1).ToString("yyyy-MM-dd") + "T11:30:00", moved.GetProperty("start").GetString());
             Assert.Equal(monday.AddDays(1).ToString("yyyy-MM-dd") + "T13:15:00", moved.GetProperty("end").GetString());
-            Assert.Empty(CalendarTests.Week(site, monday, daily));
+            Assert.Equal(monday.AddDays(1).ToString("yyyy-MM-dd") + "T09:30:00", CalendarTests.Week(site, monday, daily).Single().GetProperty("start").GetString());
         }
 
         [Fact]

@@ -502,7 +502,7 @@ public class calendar_calendar : LsPage, System.Web.SessionState.IRequiresSessio
         }
 
         // resizeDrop posts the day and minute deltas and its action (drop or resize). Unless the
-        // server answers "-1", it then asks for the repeat series of the moved event to be deleted
+        // server answers "-1", it then asks for the repeat of a moved repeating event to be deleted
         // and redraws the calendar.
         w.Write(@"
         });

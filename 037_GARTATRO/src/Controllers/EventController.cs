@@ -238,7 +238,7 @@ namespace GARTATRO.Controllers
                 typeid = ev.EventType == null ? 0 : ev.EventType.EventTypeID,
                 ticketid = ev.TicketID,
                 recurring = ev.IsRepeating,
-                recurringId = ev.IsRepeating ? ev.Start.ToString("yyyy-MM-ddTHH:mm:ss") : "",
+                recurringId = ev.IsRepeating ? ev.EventID.ToString() : "",
                 isPublic = ev.IsPublic,
                 editable = editable
             });

@@ -115,8 +115,10 @@ namespace GARTATRO.WS
                     DeleteEvent(Int32.Parse(request.Request["id"]));
                     break;
 
+                // After a repeating event was moved or resized, the page asks for its repeat to go: the
+                // event stays as a single event, to be adjusted by hand.
                 case "deleterepeat":
-                    DeleteEvent(Int32.Parse(request.Request["eventid"]));
+                    DeleteRepeat(Int32.Parse(request.Request["eventid"]));
                     break;
 
                 case "cloneevent":
@@ -1553,6 +1555,15 @@ namespace GARTATRO.WS
             }
 
             EventController.DeleteEvent(scheduleId);
+        }
+
+        static void DeleteRepeat(Int32 scheduleId)
+        {
+            Database.ExecuteNonQuery("DELETE FROM htblschedulerepeat WHERE scheduleid = @p1", Database.NewDBParameter("@p1", scheduleId));
+            Event e = EventController.GetCachedEvent(scheduleId);
+            if (e != null)
+                lock (CacheController.GetFromCache(CacheItem.Events_lock))
+                    e.IsRepeating = false;
         }
 
         static void DragCopy()
