@@ -417,6 +417,10 @@ namespace GARTATRO.WS
                                 // Limit ticket view for non-agents
                                 if (!User.Current().IsAgent())
                                 {
+                                    // The visible types or states are a group of their own, ANDed
+                                    // to the values asked for.
+                                    string limit = "";
+
                                     // Limit tickettype
                                     if (curtype == FilterType.Type)
                                     {
@@ -431,8 +435,7 @@ namespace GARTATRO.WS
 
                                             foreach (KeyValuePair<int, TicketType> ktt in tickettypestempft)
                                             {
-                                                if (wheretemp != "") wheretemp += " OR ";
-                                                wheretemp += "htblticket.tickettypeid = @pfa" + (int)curtype + "" + curlimit;
+                                                limit += (limit == "" ? "" : " OR ") + "htblticket.tickettypeid = @pfa" + (int)curtype + "" + curlimit;
                                                 parameter.Add(Database.NewDBParameter("@pfa" + (int)curtype + "" + curlimit, ktt.Value.TicketTypeID));
                                                 curlimit += 1;
                                             }
@@ -446,12 +449,13 @@ namespace GARTATRO.WS
 
                                         foreach (KeyValuePair<int, State> ks in statestempft)
                                         {
-                                            if (wheretemp != "") wheretemp += " OR ";
-                                            wheretemp += "htblticket.ticketstateid = @pfa" + (int)curtype + "" + curlimit;
+                                            limit += (limit == "" ? "" : " OR ") + "htblticket.ticketstateid = @pfa" + (int)curtype + "" + curlimit;
                                             parameter.Add(Database.NewDBParameter("@pfa" + (int)curtype + "" + curlimit, ks.Value.StateID));
                                             curlimit += 1;
                                         }
                                     }
+                                    if (limit != "")
+                                        where += " AND (" + limit + ")";
                                 }
 
                                 rowindex++;
@@ -610,7 +614,7 @@ namespace GARTATRO.WS
                     // Filters
                     foreach (FilterType ft in filters.Keys)
                     {
-                        string orWhere = "";
+                        string orWhere = "", limit = "";
                         if (filters[ft] != null)
                         {
                             // Create dictionary object
@@ -749,10 +753,10 @@ namespace GARTATRO.WS
                                         tickettypestempft = TicketTypeController.GetClonedCachedTicketTypes().AsEnumerable().Where(t => t.Value.AgentView == true && t.Value.ClientView == true).ToList();
                                         foreach (KeyValuePair<int, TicketType> ktt in tickettypestempft)
                                         {
-                                            // These terms are ORed into the same group as the
-                                            // requested values. A client's group therefore also
-                                            // admits every visible type or state.
-                                            orWhere += " OR htblticket.tickettypeid = @p" + (idp).ToString();
+                                            // These terms make a group of their own, ANDed to the
+                                            // requested values: a client gets only visible types
+                                            // or states.
+                                            limit += (limit == "" ? "" : " OR ") + "htblticket.tickettypeid = @p" + (idp).ToString();
                                             parameter.Add(Database.NewDBParameter("@p" + (idp).ToString(), ktt.Value.TicketTypeID));
                                             idp += 1;
                                         }
@@ -765,7 +769,7 @@ namespace GARTATRO.WS
 
                                     foreach (KeyValuePair<int, State> ks in statestempft)
                                     {
-                                        orWhere += " OR htblticket.ticketstateid = @p" + (idp).ToString();
+                                        limit += (limit == "" ? "" : " OR ") + "htblticket.ticketstateid = @p" + (idp).ToString();
                                         parameter.Add(Database.NewDBParameter("@p" + (idp).ToString(), ks.Value.StateID));
                                         idp += 1;
                                     }
@@ -774,6 +778,8 @@ namespace GARTATRO.WS
 
                             if (orWhere != "")
                                 where += " AND (" + orWhere + ")";
+                            if (limit != "")
+                                where += " AND (" + limit + ")";
                         }
                     }
 
