@@ -13,8 +13,9 @@ using LS.Exceptions;
 
 /// <summary>
 /// Code-behind of helpdesk/HelpdeskActions2.aspx: the saves of its popups when their form is
-/// posted back (a saved ticket filter, the first mail account, a ticket's event, merging) and the
-/// ticket page's replies, ignoring and closing calls. Each answers JSON and ends the response.
+/// posted back (a saved ticket filter, the first mail account, a ticket's event, merging, the ticket
+/// picked for an event) and the ticket page's replies, ignoring and closing calls and the clearing
+/// of the notifications. Each answers JSON and ends the response.
 /// </summary>
 public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
@@ -34,9 +35,11 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
             case "sendmessage": work = SendMessage; break;
             case "declarespam": work = DeclareSpam; break;
             case "changestates": work = ChangeStates; break;
+            case "selectticketforevent": work = PickTicket; break;
+            case "clearallnotifications": work = r => GARTATRO.User.Current().Cache.ClearNotifications(); break;
             default: return;
         }
-        if (!IsPostBack && Request["action"] != "sendmessage" && Request["action"] != "declarespam" && Request["action"] != "changestates")
+        if (!IsPostBack && Request["action"] != "sendmessage" && Request["action"] != "declarespam" && Request["action"] != "changestates" && Request["action"] != "clearallnotifications")
             return;
         HelpdeskActions.Reply(work);
         Response.End();
@@ -132,7 +135,7 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
         int state;
         if (int.TryParse(Request["schedulestate"], out state) && state > 0)
             DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", state), DB.NewDBParameter("@p2", tid));
-        HelpdeskActions.AddHistory(tid, 15);
+        HelpdeskActions.AddHistory(tid, 8);
         ret.AddedRows.Add(new[] { eventid.ToString(), Request["title"], start.ToString(user.DateFormatTime) });
     }
 
@@ -162,7 +165,7 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
         int state;
         if (int.TryParse(Request["mergestatus"], out state) && state > 0)
             DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", state), DB.NewDBParameter("@p2", parent));
-        HelpdeskActions.AddHistory(parent, 20);
+        HelpdeskActions.AddHistory(parent, 9);
         foreach (int schedule in DB.ExecuteDataset("SELECT scheduleid FROM htblschedule WHERE ticketid = @p1", DB.NewDBParameter("@p1", parent)).Rows.Cast<DataRow>().Select(r => (int)r["scheduleid"]))
             CacheController.UpdateCacheItem(CacheItem.Event, schedule);
         ret.Emsg = parent.ToString();
@@ -211,10 +214,20 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
                 DB.NewDBParameter("@p1", noteid), DB.NewDBParameter("@p2", fileid), DB.NewDBParameter("@p3", System.IO.Path.GetFileName(file.FileName)));
         }
         int state;
-        if (user.IsAgent() && user.IsInRole(Permission.AllowToChangeStateOfTickets) && int.TryParse(Request["newstate"], out state) && state > 0)
-            DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", state), DB.NewDBParameter("@p2", tid));
-        HelpdeskActions.AddHistory(tid, notetype == 2 ? 9 : 10);
+        bool changed = user.IsAgent() && user.IsInRole(Permission.AllowToChangeStateOfTickets) && int.TryParse(Request["newstate"], out state) && state > 0
+            && DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", state), DB.NewDBParameter("@p2", tid)) > 0;
+        // A reply is history type 11 (30 with a new state), an internal note 12 (50), with the note.
+        HelpdeskActions.AddHistory(tid, notetype == 2 ? (changed ? 50 : 12) : (changed ? 30 : 11), null, null, noteid);
         ret.Emsg = noteid.ToString();
+    }
+
+    /// <summary>
+    /// The ticket picked for an event (ids): its number and subject.
+    /// </summary>
+    private void PickTicket(JsReturnObject ret)
+    {
+        int tid = HelpdeskActions.TicketIds().First();
+        ret.AddedRows.Add(new[] { tid.ToString(), DB.ExecuteScalar("SELECT subject FROM htblticket WHERE ticketid = @p1", DB.NewDBParameter("@p1", tid)).ToString() });
     }
 
     /// <summary>
@@ -226,7 +239,7 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
         foreach (int tid in HelpdeskActions.TicketIds())
         {
             DB.ExecuteNonQuery("UPDATE htblticket SET spam = 1 WHERE ticketid = @p1", DB.NewDBParameter("@p1", tid));
-            HelpdeskActions.AddHistory(tid, 11);
+            HelpdeskActions.AddHistory(tid, 20);
         }
     }
 

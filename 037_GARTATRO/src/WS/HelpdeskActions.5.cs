@@ -112,12 +112,13 @@ namespace GARTATRO.WS
         }
 
         /// <summary>
-        /// An event reminder's due text ("Due in 1 hours, 30 minutes") in the user's language.
+        /// An event reminder's due text ("Due in 1 hours, 30 minutes") in the user's language; an
+        /// event info (a change by someone else) has none.
         /// </summary>
         public static string TranslateEventInfo(string dueString)
         {
             foreach (string part in new[] { "Due in", "days", "hours", "minutes", "overdue" })
-                dueString = dueString.Replace(part, Tr.Do(part));
+                dueString = dueString?.Replace(part, Tr.Do(part));
             return dueString;
         }
 

@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.UI;
 using GARTATRO.Controllers;
 using GARTATRO.Enums;
+using GARTATRO.Models;
 using GARTATRO.WS.Exclude;
 using LS.Exceptions;
 
@@ -26,7 +27,10 @@ namespace GARTATRO.WS
             { "edittemplate", () => Reply(SaveTemplate) }, { "changefooter", () => Reply(ChangeFooter) }, { "addsubscription", () => Reply(AddSubscriptions) },
             { "addmultiplesubscription", () => Reply(AddSubscriptions) }, { "addcustomfollowup", () => Reply(SetFollowUp) }, { "addmulticustomfollowup", () => Reply(SetFollowUp) },
             { "addclient", () => Reply(AddClient) }, { "editdescription", () => Reply(EditDescription) }, { "settimeworked", () => Reply(SetTimeWorked) },
-            { "selectcustomfields", () => Reply(r => r.Emsg = HttpContext.Current.Request["customfieldsshown"] ?? "") }
+            { "selectcustomfields", () => Reply(r => r.Emsg = HttpContext.Current.Request["customfieldsshown"] ?? "") },
+            { "assignnewticket", () => Reply(r => PickAgents(r, agent => agent["userid"].ToString())) }, { "selectsubscriber", () => Reply(r => PickAgents(r, agent => Req("subscr"))) },
+            { "addassetnewticket", () => Reply(PickAssets) }, { "selectknowledge", () => Reply(PickArticle) }, { "mergewithaduser", () => Reply(SelectClient) },
+            { "transferfromuser", () => Reply(SelectClient) }
         };
 
         // The calls of the ticket pages' scripts
@@ -35,7 +39,11 @@ namespace GARTATRO.WS
             { "checkticketagent", () => Reply(CheckTicketAgent) }, { "assignone", () => Reply(AssignOne) }, { "unassign", () => Reply(Unassign) },
             { "deleteccuser", () => Reply(RemoveCcUsers) }, { "delasset", () => Reply(DeleteAsset) }, { "deleteattachment", () => Reply(DeleteAttachment) },
             { "deletesingleattachment", () => Reply(DeleteAttachment) }, { "removetask", () => Reply(RemoveTask) }, { "getassets", () => Reply(GetAssets) },
-            { "getclients", () => Reply(GetClients) }, { "selectmergeable", () => Reply(SelectMergeable) }, { "getattachement", GetAttachment }
+            { "getclients", () => Reply(GetClients) }, { "selectmergeable", () => Reply(SelectMergeable) }, { "getattachement", GetAttachment },
+            { "alltickets", () => AllTickets(HttpContext.Current.Request["currenttickets"] != null) }, { "customfilterjson", WriteCustomFilterJson },
+            { "ticketagentinfo", WriteTicketAgentInfo }, { "ticketcounts", WriteTicketCounts }, { "dismissreminder", () => DismissReminderFromRequest(false, 0) },
+            { "snoozereminder", () => Reply(r => EventReminderController.SnoozeReminder(int.Parse(Req("eid")), User.Current().AgentID, int.Parse(Req("snoozeduration")))) },
+            { "dismisseventinfo", () => Reply(r => EventReminderController.DismissEventInfo(int.Parse(Req("eid")), User.Current().AgentID)) }
         };
 
         /// <summary>
@@ -131,15 +139,15 @@ namespace GARTATRO.WS
 
         /// <summary>
         /// Adds a line to a ticket's history with the ticket as it is now (typeid: what changed,
-        /// agentid2: the agent it concerns) and marks the ticket updated.
+        /// agentid2: the agent it concerns, noteid: the note added) and marks the ticket updated.
         /// </summary>
-        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null)
+        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null, object noteid = null)
         {
             int histid;
-            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, status)
-                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, 1
+            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, noteid, status)
+                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, @p6, 1
                 FROM htblticket LEFT OUTER JOIN htblticketteam ON htblticketteam.ticketid = htblticket.ticketid WHERE htblticket.ticketid = @p2", out histid,
-                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action));
+                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action), P("@p6", noteid));
             Database.ExecuteNonQuery("UPDATE htblticket SET updated = GETDATE(), histid = @p1 WHERE ticketid = @p2", P("@p1", histid), P("@p2", ticketid));
             ClearTicketCache(ticketid, true);
         }
@@ -599,7 +607,7 @@ namespace GARTATRO.WS
                 Database.ExecuteNonQuery("INSERT INTO htbloldticketsubjects (ticketid, userid, subject, changed) VALUES (@p1, @p2, @p3, GETDATE())", P("@p1", tid), P("@p2", user.UserID), P("@p3", old["subject"]));
             Database.ExecuteNonQuery("UPDATE htblticket SET subject = @p1 WHERE ticketid = @p2", P("@p1", subject), P("@p2", tid));
             Database.ExecuteNonQuery("UPDATE htblnotes SET note = @p1 WHERE ticketid = @p2 AND notetype = 3", P("@p1", text), P("@p2", tid));
-            AddHistory(tid, 6);
+            AddHistory(tid, 46);
             ret.AddedRows.Add(new[] { subject, text });
         }
 
@@ -617,6 +625,41 @@ namespace GARTATRO.WS
             Database.ExecuteNonQuery("UPDATE htblnotes SET timeworked = @p1, timeworkeddate = GETDATE(), timeworkeduserid = @p2 WHERE noteid = @p3",
                 P("@p1", remove ? null : (object)minutes), P("@p2", User.Current().UserID), P("@p3", Req("nid")));
             ret.AddedRows.Add(new[] { Req("nid"), remove ? "" : minutes.ToString() });
+        }
+
+        /// <summary>
+        /// The agents picked in an agent picker (agentid, a list): id, name, account name, domain
+        /// and, last, what the picker adds (a new ticket's agent his user id, a subscriber the
+        /// type chosen).
+        /// </summary>
+        private static void PickAgents(JsReturnObject ret, Func<DataRow, string> last)
+        {
+            Need(User.Current().IsAgent());
+            foreach (int agent in Ids(Req("agentid")))
+                foreach (DataRow row in Database.ExecuteDataset(@"SELECT htblagents.agentid, htblusers.name, htblusers.username, htblusers.userdomain, htblusers.userid FROM htblagents
+                    INNER JOIN htblusers ON htblusers.userid = htblagents.userid WHERE htblagents.agentid = @p1", P("@p1", agent)).Rows)
+                    ret.AddedRows.Add(new[] { row["agentid"].ToString(), row["name"].ToString(), row["username"].ToString(), row["userdomain"].ToString(), last(row) });
+        }
+
+        /// <summary>
+        /// The assets picked for a new ticket (agentid, a list): id, name, icon and domain.
+        /// </summary>
+        private static void PickAssets(JsReturnObject ret)
+        {
+            foreach (int asset in Ids(Req("agentid")))
+                foreach (DataRow row in Database.ExecuteDataset(@"SELECT tblassets.AssetID, tblassets.AssetName, tsysassettypes.AssetTypeIcon10, tblassets.Domain FROM tblassets
+                    LEFT OUTER JOIN tsysassettypes ON tsysassettypes.AssetType = tblassets.Assettype WHERE tblassets.AssetID = @p1", P("@p1", asset)).Rows)
+                    ret.AddedRows.Add(row.ItemArray.Select(v => v.ToString()).ToArray());
+        }
+
+        /// <summary>
+        /// The knowledgebase article picked (kbid), of a category users may read: id and name.
+        /// </summary>
+        private static void PickArticle(JsReturnObject ret)
+        {
+            KBArticle article = KBArticleController.GetCachedArticle(int.Parse(Req("kbid")));
+            Need(article != null && article.Category != null && article.Category.UserAccess);
+            ret.AddedRows.Add(new[] { article.KBArticleID.ToString(), article.Name });
         }
 
         #endregion
