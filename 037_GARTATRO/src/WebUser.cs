@@ -424,9 +424,9 @@ namespace GARTATRO
 
             }
 
-            if (!IsInRole(Permission.AccessAssetManagement))
+            if (IsAgent() || !IsInRole(Permission.AccessAssetManagement))
             {
-                // This code just makes sure that helpdesk page is in place even if the default home page was converted to the asset page only version.
+                // This code just makes sure that helpdesk page is in place even if the default home page was converted to the asset page only version; an agent's start page is this tab.
                 if (Database.ExecuteDataset("SELECT TabID FROM tsysWebTabs WHERE Helpdesk = 1 AND PageID = @pageID", Database.NewDBParameter("@pageID", PageID)).Rows.Count == 0)
                 {
                     // First add a Helpdesk tab to the view. 
