@@ -574,7 +574,7 @@ CREATE TABLE IF NOT EXISTS tsysuseractions (
 CREATE TABLE IF NOT EXISTS tsyswebroles (AuthDescription VARCHAR(255), AuthID INT, AuthMembers TEXT, Info TEXT);
 CREATE TABLE IF NOT EXISTS tsyswebusers (
   PageID INT AUTO_INCREMENT PRIMARY KEY, dateformat VARCHAR(255), sortascending TINYINT(1) DEFAULT 0,
-  username VARCHAR(255)
+  ticketssort VARCHAR(255) DEFAULT '11', username VARCHAR(255)
 );
 
 -- helpdesk

@@ -108,7 +108,7 @@ namespace Console.Tests
             return site.Post("usersettings.aspx", new Dictionary<string, string>
             {
                 ["__VIEWSTATE"] = Site.Field(page, "__VIEWSTATE"), ["dateformat"] = dateformat, ["firstdayoftheweek"] = firstday,
-                ["language"] = "1", ["sortascending"] = ascending, ["shortcuts"] = shortcuts, ["ticketssort"] = "41"
+                ["language"] = "1", ["sortascending"] = ascending, ["shortcuts"] = shortcuts, ["ticketssort"] = "11"
             });
         }
 

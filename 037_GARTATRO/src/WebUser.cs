@@ -445,8 +445,9 @@ namespace GARTATRO
                 }
             }
 
-            var stax = Database.ExecuteDataset("SELECT sortascending FROM tsysWebUsers WHERE username = @p1", Database.NewDBParameter("@p1", WindowsName));
+            var stax = Database.ExecuteDataset("SELECT sortascending, ticketssort FROM tsysWebUsers WHERE username = @p1", Database.NewDBParameter("@p1", WindowsName));
             this.sortAscending = (Boolean)stax.Rows[0]["sortascending"];
+            TicketsSort = stax.Rows[0]["ticketssort"].ToString();
         }
 
         private void AddUserRecord()

@@ -336,7 +336,8 @@ namespace GARTATRO.WS
         }
 
         /// <summary>
-        /// A new tab of the given table, showing every ticket; title "0" is a tab not filtered yet.
+        /// A new tab of the given table, showing every ticket in the user's default ticket sort
+        /// (column * 10 + 1 for descending); title "0" is a tab not filtered yet.
         /// </summary>
         internal static DataRow NewFilterTab(DataTable tabs, string title)
         {
@@ -347,8 +348,9 @@ namespace GARTATRO.WS
                 tab[column] = false;
             tab["title"] = title;
             tab["flagged"] = "0";
-            tab["sort"] = "1";
-            tab["order"] = "desc";
+            int sort = int.Parse(User.Current().TicketsSort);
+            tab["sort"] = (sort / 10).ToString();
+            tab["order"] = sort % 10 == 1 ? "desc" : "asc";
             tab["top"] = 50;
             tab["page"] = 1;
             DataTable items = new DataTable("filters");

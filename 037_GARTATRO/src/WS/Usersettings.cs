@@ -93,6 +93,7 @@ namespace GARTATRO.WS
                 if (request.Form["ticketssort"] != null)
                 {
                     user.TicketsSort = request.Form["ticketssort"];
+                    Database.ExecuteNonQuery("UPDATE tsyswebusers SET ticketssort = @p1 WHERE username = @p2", Database.NewDBParameter("@p1", user.TicketsSort), Database.NewDBParameter("@p2", user.WindowsName));
                 }
             }
         }
