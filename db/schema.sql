@@ -7,23 +7,23 @@ ALTER DATABASE CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
 -- assets
 
 CREATE TABLE IF NOT EXISTS tblassetcomments (
-  CommentID INT AUTO_INCREMENT PRIMARY KEY, AddedBy VARCHAR(255), AddedDate DATETIME, AssetID INT, Comment TEXT
+  CommentID INT AUTO_INCREMENT PRIMARY KEY, AddedBy VARCHAR(255), AddedDate DATETIME(3), AssetID INT, Comment TEXT
 );
 CREATE TABLE IF NOT EXISTS tblassetcustom (
   AssetID INT, State INT, Manufacturer VARCHAR(255), Model VARCHAR(255), Serialnumber VARCHAR(255),
   Contact VARCHAR(255), Location VARCHAR(255), Building VARCHAR(255), Department VARCHAR(255),
-  Branchoffice VARCHAR(255), BarCode VARCHAR(255), OrderNumber VARCHAR(255), PurchaseDate DATETIME,
-  Warrantydate DATETIME, Comments TEXT, dmidecodeerror TINYINT(1) NOT NULL DEFAULT 0, Custom1 VARCHAR(255),
+  Branchoffice VARCHAR(255), BarCode VARCHAR(255), OrderNumber VARCHAR(255), PurchaseDate DATETIME(3),
+  Warrantydate DATETIME(3), Comments TEXT, dmidecodeerror TINYINT(1) NOT NULL DEFAULT 0, Custom1 VARCHAR(255),
   Custom2 VARCHAR(255), Custom3 VARCHAR(255), Custom4 VARCHAR(255), Custom5 VARCHAR(255), Custom6 VARCHAR(255),
   Custom7 VARCHAR(255), Custom8 VARCHAR(255), Custom9 VARCHAR(255), Custom10 VARCHAR(255), Custom11 VARCHAR(255),
   Custom12 VARCHAR(255), Custom13 VARCHAR(255), Custom14 VARCHAR(255), Custom15 VARCHAR(255), Custom16 VARCHAR(255),
   Custom17 VARCHAR(255), Custom18 VARCHAR(255), Custom19 VARCHAR(255), Custom20 VARCHAR(255), ContactLock TINYINT(1),
-  LastFullbackup DATETIME, LastFullimage DATETIME, LastPatched DATETIME, LocationLock TINYINT(1),
+  LastFullbackup DATETIME(3), LastFullimage DATETIME(3), LastPatched DATETIME(3), LocationLock TINYINT(1),
   LockSystemSKU VARCHAR(255), ManufacturerLock TINYINT(1), ModelLock TINYINT(1), PurchaseDateLock TINYINT(1),
   SerialnumberLock TINYINT(1), SystemSKU VARCHAR(255), WarrantyDateLock TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS tblassetdocs (
-  DocID INT AUTO_INCREMENT PRIMARY KEY, AddedBy VARCHAR(255), AddedDate DATETIME, AssetID INT, Filename VARCHAR(255),
+  DocID INT AUTO_INCREMENT PRIMARY KEY, AddedBy VARCHAR(255), AddedDate DATETIME(3), AssetID INT, Filename VARCHAR(255),
   Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblassetgrouplink (AssetGroupID INT, AssetID INT);
@@ -32,77 +32,77 @@ CREATE TABLE IF NOT EXISTS tblassetgroups (
 );
 CREATE TABLE IF NOT EXISTS tblassetrelations (
   RelationID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, ChildAssetID INT, Comments TEXT, KeyField VARCHAR(255),
-  ParentAssetID INT, posX INT, posY INT, rootasset TINYINT(1), StartDate DATETIME, Type INT
+  ParentAssetID INT, posX INT, posY INT, rootasset TINYINT(1), StartDate DATETIME(3), Type INT
 );
 CREATE TABLE IF NOT EXISTS tblassets (
   AssetID INT AUTO_INCREMENT PRIMARY KEY, AssetName VARCHAR(255), AssetNameLock TINYINT(1), Assettype INT,
   AssettypeLock TINYINT(1), AssetUnique VARCHAR(255), Description VARCHAR(255), DescriptionLock TINYINT(1),
-  DisplayName VARCHAR(255), DNSName VARCHAR(255), Domain VARCHAR(255), Firstseen DATETIME, FQDN VARCHAR(255),
+  DisplayName VARCHAR(255), DNSName VARCHAR(255), Domain VARCHAR(255), Firstseen DATETIME(3), FQDN VARCHAR(255),
   Ftpheader VARCHAR(255), Httpserver VARCHAR(255), Httpsserver VARCHAR(255), Httptitle VARCHAR(255), Icon VARCHAR(255),
-  IPAddress VARCHAR(255), IPaddressString VARCHAR(255), Lastseen DATETIME, Lasttried DATETIME, LocationID INT,
+  IPAddress VARCHAR(255), IPaddressString VARCHAR(255), Lastseen DATETIME(3), Lasttried DATETIME(3), LocationID INT,
   Mac VARCHAR(255), ManualMAC VARCHAR(255), Memory INT, Name VARCHAR(255), NrProcessors INT, OScode VARCHAR(255),
   PreventCleanup TINYINT(1), Printedpages INT, Printerstatus VARCHAR(255), Processor VARCHAR(255),
   Scanserver VARCHAR(255), Smtpheader VARCHAR(255), Snmpoid VARCHAR(255), SP INT, Sshserver VARCHAR(255), State INT,
   Uptime BIGINT, Userdomain VARCHAR(255), Username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblassetuserrelations (
-  RelationID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, Comments TEXT, StartDate DATETIME, Type INT,
+  RelationID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, Comments TEXT, StartDate DATETIME(3), Type INT,
   Userdomain VARCHAR(255), Username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblautorunhist (
-  Action INT, AssetID INT, AutorunUNI INT, Lastchanged DATETIME, Trackercode VARCHAR(255)
+  Action INT, AssetID INT, AutorunUNI INT, Lastchanged DATETIME(3), Trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblautorununi (AutorunUNI INT, Caption VARCHAR(255), Command VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblclients (AssetType INT, clientname VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblcomputers (AssetID INT, Assetname VARCHAR(255), Compimage VARCHAR(255), FQDN VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblcomputersystem (
-  AssetID INT, Domain VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Model VARCHAR(255),
+  AssetID INT, Domain VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), Model VARCHAR(255),
   NumberOfProcessors INT, PrimaryOwnerName VARCHAR(255), SystemType VARCHAR(255), TotalPhysicalMemory BIGINT
 );
-CREATE TABLE IF NOT EXISTS tblcplogoninfo (AssetID INT, Domain VARCHAR(255), Logontime DATETIME, Username VARCHAR(255));
-CREATE TABLE IF NOT EXISTS tblgroupshist (Action INT, GroupID INT, Lastchanged DATETIME, Trackercode VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblcplogoninfo (AssetID INT, Domain VARCHAR(255), Logontime DATETIME(3), Username VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblgroupshist (Action INT, GroupID INT, Lastchanged DATETIME(3), Trackercode VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblgroupuni (GroupID INT, Name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblhistory (
-  AssetID INT, Item VARCHAR(255), LastChanged DATETIME, Selected TINYINT(1), Trackercode VARCHAR(255)
+  AssetID INT, Item VARCHAR(255), LastChanged DATETIME(3), Selected TINYINT(1), Trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblidecontrollerhist (
-  Action INT, AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, trackercode VARCHAR(255)
+  Action INT, AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblieactivexhist (
-  Action INT, AssetID INT, Codebase VARCHAR(255), Lastchanged DATETIME, trackercode VARCHAR(255)
+  Action INT, AssetID INT, Codebase VARCHAR(255), Lastchanged DATETIME(3), trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbliebarshist (
-  Action INT, AssetID INT, Control VARCHAR(255), Item VARCHAR(255), Lastchanged DATETIME, trackercode VARCHAR(255)
+  Action INT, AssetID INT, Control VARCHAR(255), Item VARCHAR(255), Lastchanged DATETIME(3), trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbliebhohist (
-  Action INT, AssetID INT, Control VARCHAR(255), Lastchanged DATETIME, trackercode VARCHAR(255)
+  Action INT, AssetID INT, Control VARCHAR(255), Lastchanged DATETIME(3), trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblieextensionshist (
-  Action INT, AssetID INT, Buttontext VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME,
+  Action INT, AssetID INT, Buttontext VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME(3),
   trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllicenses_online (Nr_assets INT);
 CREATE TABLE IF NOT EXISTS tbllinuxsystem (
   AssetID INT, Hostname VARCHAR(255), KernelName VARCHAR(255), KernelRelease VARCHAR(255), KernelVersion VARCHAR(255),
-  Lastchanged DATETIME, OSRelease VARCHAR(255)
+  Lastchanged DATETIME(3), OSRelease VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacosinfo (AssetID INT, SystemVersion VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblmonitorhist (
-  Action INT, AssetID INT, Lastchanged DATETIME, MonitorManufacturer VARCHAR(255), MonitorModel VARCHAR(255),
+  Action INT, AssetID INT, Lastchanged DATETIME(3), MonitorManufacturer VARCHAR(255), MonitorModel VARCHAR(255),
   trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblntlog (
   AssetID INT, Eventcode INT, EventlogID INT, Eventtype INT, Logfile VARCHAR(255), Loguser VARCHAR(255), MessageID INT,
-  SourcenameID INT, TimeGenerated DATETIME
+  SourcenameID INT, TimeGenerated DATETIME(3)
 );
 CREATE TABLE IF NOT EXISTS tblntlogmessage (Message TEXT, MessageID INT);
 CREATE TABLE IF NOT EXISTS tblntlogsource (Sourcename VARCHAR(255), SourcenameID INT);
 CREATE TABLE IF NOT EXISTS tblphysicalmemoryarrayhist (
-  Action INT, AssetID INT, Lastchanged DATETIME, MaxCapacity DECIMAL(20,0), MemoryDevices INT,
+  Action INT, AssetID INT, Lastchanged DATETIME(3), MaxCapacity DECIMAL(20,0), MemoryDevices INT,
   trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblphysicalmemoryhist (
-  Action INT, AssetID INT, Capacity DOUBLE, DeviceLocator VARCHAR(255), Lastchanged DATETIME, trackercode VARCHAR(255)
+  Action INT, AssetID INT, Capacity DOUBLE, DeviceLocator VARCHAR(255), Lastchanged DATETIME(3), trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblproperties (scanname VARCHAR(255), Value TEXT);
 CREATE TABLE IF NOT EXISTS tblquickfixengineeringhist (Action INT, AssetID INT, QFEID INT, Trackercode VARCHAR(255));
@@ -112,11 +112,11 @@ CREATE TABLE IF NOT EXISTS tblscanqueue (
   servername VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblshareshist (
-  Action INT, AssetID INT, Lastchanged DATETIME, ShareUniqueID INT, Trackercode VARCHAR(255)
+  Action INT, AssetID INT, Lastchanged DATETIME(3), ShareUniqueID INT, Trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblsharesuni (Caption VARCHAR(255), Name VARCHAR(255), Path VARCHAR(255), ShareUniqueID INT, Type INT);
 CREATE TABLE IF NOT EXISTS tblsoftwarehist (
-  Action INT, AssetID INT, Installdate DATETIME, Lastchanged DATETIME, softid INT, softwareVersion VARCHAR(255),
+  Action INT, AssetID INT, Installdate DATETIME(3), Lastchanged DATETIME(3), softid INT, softwareVersion VARCHAR(255),
   Trackercode VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblsoftwareuni (
@@ -124,13 +124,13 @@ CREATE TABLE IF NOT EXISTS tblsoftwareuni (
 );
 CREATE TABLE IF NOT EXISTS tblstate (State INT, Statename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblusersingrouphist (
-  Action INT, AssetID INT, Domainname VARCHAR(255), Groupname VARCHAR(255), Lastchanged DATETIME,
+  Action INT, AssetID INT, Domainname VARCHAR(255), Groupname VARCHAR(255), Lastchanged DATETIME(3),
   trackercode VARCHAR(255), Username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblwarranty (
-  AssetID INT, LastWarrantySuccess DATETIME, PurchaseCountry VARCHAR(255), Shipdate DATETIME
+  AssetID INT, LastWarrantySuccess DATETIME(3), PurchaseCountry VARCHAR(255), Shipdate DATETIME(3)
 );
-CREATE TABLE IF NOT EXISTS tblwindowsactivation (AssetID INT, Dateseen DATETIME);
+CREATE TABLE IF NOT EXISTS tblwindowsactivation (AssetID INT, Dateseen DATETIME(3));
 CREATE TABLE IF NOT EXISTS tsysassetactions (
   ActionID INT AUTO_INCREMENT PRIMARY KEY, Action TEXT, Advanced TINYINT(1), Confirmation TINYINT(1), Description TEXT,
   Icon VARCHAR(255), IsHyperlink TINYINT(1), Sortorder INT
@@ -157,98 +157,98 @@ CREATE TABLE IF NOT EXISTS tbladcomputers (
 CREATE TABLE IF NOT EXISTS tbladgroups (ADGroupID INT AUTO_INCREMENT PRIMARY KEY, Description TEXT, Name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tbladmembership (ADGroupID INT, Userdomain VARCHAR(255), Username VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblantivirus (
-  AssetID INT, DisplayName VARCHAR(255), Lastchanged DATETIME, onAccessScanningEnabled TINYINT(1),
+  AssetID INT, DisplayName VARCHAR(255), Lastchanged DATETIME(3), onAccessScanningEnabled TINYINT(1),
   productUpToDate TINYINT(1)
 );
-CREATE TABLE IF NOT EXISTS tblautorun (AssetID INT, AutorunUNI INT, Lastchanged DATETIME, Location VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblautorun (AssetID INT, AutorunUNI INT, Lastchanged DATETIME(3), Location VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblbaseboard (
-  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), Product VARCHAR(255), SerialNumber VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), Manufacturer VARCHAR(255), Product VARCHAR(255), SerialNumber VARCHAR(255),
   Version VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblbattery (
-  AssetID INT, Chemistry VARCHAR(255), DesignVoltage INT, DeviceID VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, Chemistry VARCHAR(255), DesignVoltage INT, DeviceID VARCHAR(255), Lastchanged DATETIME(3),
   Name VARCHAR(255), Status VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblbios (
-  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), ReleaseDate DATETIME, SerialNumber VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), Manufacturer VARCHAR(255), ReleaseDate DATETIME(3), SerialNumber VARCHAR(255),
   SMBIOSBIOSVersion VARCHAR(255), Version VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblbootconfiguration (
-  AssetID INT, BootDirectory VARCHAR(255), ConfigurationPath VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255),
+  AssetID INT, BootDirectory VARCHAR(255), ConfigurationPath VARCHAR(255), Lastchanged DATETIME(3), Name VARCHAR(255),
   ScratchDirectory VARCHAR(255), TempDirectory VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblbus (AssetID INT, BusNum INT, BusType VARCHAR(255), DeviceID VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblbus (AssetID INT, BusNum INT, BusType VARCHAR(255), DeviceID VARCHAR(255), Lastchanged DATETIME(3));
 CREATE TABLE IF NOT EXISTS tblcdromdrive (
-  AssetID INT, Caption VARCHAR(255), Drive VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255),
+  AssetID INT, Caption VARCHAR(255), Drive VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255),
   MediaType VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblcodecs (
-  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255)
+  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), Name VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblcomapplication (AppID VARCHAR(255), AssetID INT, Lastchanged DATETIME, Name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblcomapplication (AppID VARCHAR(255), AssetID INT, Lastchanged DATETIME(3), Name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblcomponentcategory (
-  AssetID INT, Caption VARCHAR(255), CategoryID VARCHAR(255), Lastchanged DATETIME
+  AssetID INT, Caption VARCHAR(255), CategoryID VARCHAR(255), Lastchanged DATETIME(3)
 );
 CREATE TABLE IF NOT EXISTS tblcomputersystemproduct (
-  AssetID INT, IdentifyingNumber VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255), UUID VARCHAR(255),
+  AssetID INT, IdentifyingNumber VARCHAR(255), Lastchanged DATETIME(3), Name VARCHAR(255), UUID VARCHAR(255),
   Vendor VARCHAR(255), Version VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tbldcomapplication (AppID VARCHAR(255), AssetID INT, Lastchanged DATETIME, Name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tbldcomapplication (AppID VARCHAR(255), AssetID INT, Lastchanged DATETIME(3), Name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tbldesktop (
-  AssetID INT, Lastchanged DATETIME, Name VARCHAR(255), ScreenSaverActive TINYINT(1),
+  AssetID INT, Lastchanged DATETIME(3), Name VARCHAR(255), ScreenSaverActive TINYINT(1),
   ScreenSaverExecutable VARCHAR(255), ScreenSaverTimeout INT, Wallpaper VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbldiskdrives (
   AssetID INT, Caption VARCHAR(255), DriveType VARCHAR(255), FileSystem VARCHAR(255), FreeSpace BIGINT,
-  Lastchanged DATETIME, Size BIGINT, VolumeName VARCHAR(255)
+  Lastchanged DATETIME(3), Size BIGINT, VolumeName VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbldiskpartition (
-  AssetID INT, Bootable TINYINT(1), Lastchanged DATETIME, Name VARCHAR(255), PrimaryPartition TINYINT(1), Size BIGINT,
+  AssetID INT, Bootable TINYINT(1), Lastchanged DATETIME(3), Name VARCHAR(255), PrimaryPartition TINYINT(1), Size BIGINT,
   Type VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbldisplayconfiguration (
-  AssetID INT, BitsPerPel INT, DeviceName VARCHAR(255), DisplayFrequency INT, Lastchanged DATETIME, PelsHeight INT,
+  AssetID INT, BitsPerPel INT, DeviceName VARCHAR(255), DisplayFrequency INT, Lastchanged DATETIME(3), PelsHeight INT,
   PelsWidth INT
 );
 CREATE TABLE IF NOT EXISTS tbldisplaycontrollerconfiguration (
-  AssetID INT, BitsPerPixel INT, HorizontalResolution INT, Lastchanged DATETIME, Name VARCHAR(255), RefreshRate INT,
+  AssetID INT, BitsPerPixel INT, HorizontalResolution INT, Lastchanged DATETIME(3), Name VARCHAR(255), RefreshRate INT,
   VerticalResolution INT
 );
 CREATE TABLE IF NOT EXISTS tblencryptablevolume (
-  AssetID INT, DriveLetter VARCHAR(255), EncryptionMethod INT, Lastchanged DATETIME, PersistentVolumeID VARCHAR(255),
+  AssetID INT, DriveLetter VARCHAR(255), EncryptionMethod INT, Lastchanged DATETIME(3), PersistentVolumeID VARCHAR(255),
   ProtectionStatus INT
 );
 CREATE TABLE IF NOT EXISTS tblenvironment (
-  AssetID INT, Lastchanged DATETIME, Name VARCHAR(255), SystemVariable TINYINT(1), UserName VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), Name VARCHAR(255), SystemVariable TINYINT(1), UserName VARCHAR(255),
   VariableValue VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblerrors (
-  AssetID INT, Cfgname VARCHAR(255), Errormsg VARCHAR(255), ErrorText TEXT, ErrorType INT, Lastchanged DATETIME
+  AssetID INT, Cfgname VARCHAR(255), Errormsg VARCHAR(255), ErrorText TEXT, ErrorType INT, Lastchanged DATETIME(3)
 );
-CREATE TABLE IF NOT EXISTS tblfeatures (AssetID INT, FeatureCaption VARCHAR(255), FeatureName VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblfeatures (AssetID INT, FeatureCaption VARCHAR(255), FeatureName VARCHAR(255), Lastchanged DATETIME(3));
 CREATE TABLE IF NOT EXISTS tblfileversions (
   AssetID INT, CompanyName VARCHAR(255), FilePathfull VARCHAR(255), Filesize BIGINT, FileVersion VARCHAR(255),
-  Found TINYINT(1), Lastchanged DATETIME
+  Found TINYINT(1), Lastchanged DATETIME(3)
 );
 CREATE TABLE IF NOT EXISTS tblfloppy (
-  AssetID INT, InterfaceType VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Model VARCHAR(255),
+  AssetID INT, InterfaceType VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), Model VARCHAR(255),
   Name VARCHAR(255), Size BIGINT
 );
-CREATE TABLE IF NOT EXISTS tblgroups (AssetID INT, GroupID INT, Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblgroups (AssetID INT, GroupID INT, Lastchanged DATETIME(3));
 CREATE TABLE IF NOT EXISTS tblhypervguest (
   Enabledstate VARCHAR(255), GuestAssetID INT, Healthstate VARCHAR(255), HostAssetID INT, Memory INT,
   Name VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblidecontroller (AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
-CREATE TABLE IF NOT EXISTS tblieactivex (AssetID INT, Codebase VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME);
-CREATE TABLE IF NOT EXISTS tbliebars (AssetID INT, Control VARCHAR(255), Item VARCHAR(255), Lastchanged DATETIME);
-CREATE TABLE IF NOT EXISTS tbliebho (AssetID INT, Control VARCHAR(255), Lastchanged DATETIME);
-CREATE TABLE IF NOT EXISTS tblieextensions (AssetID INT, Buttontext VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME);
+CREATE TABLE IF NOT EXISTS tblidecontroller (AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblieactivex (AssetID INT, Codebase VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME(3));
+CREATE TABLE IF NOT EXISTS tbliebars (AssetID INT, Control VARCHAR(255), Item VARCHAR(255), Lastchanged DATETIME(3));
+CREATE TABLE IF NOT EXISTS tbliebho (AssetID INT, Control VARCHAR(255), Lastchanged DATETIME(3));
+CREATE TABLE IF NOT EXISTS tblieextensions (AssetID INT, Buttontext VARCHAR(255), Control VARCHAR(255), Lastchanged DATETIME(3));
 CREATE TABLE IF NOT EXISTS tblinfrared (
-  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblkeyboard (
-  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME, Layout VARCHAR(255), NumberOfFunctionKeys INT
+  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME(3), Layout VARCHAR(255), NumberOfFunctionKeys INT
 );
 CREATE TABLE IF NOT EXISTS tbllicenseproducts (LicenseID INT, ProductName VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tbllicenses (
@@ -257,234 +257,234 @@ CREATE TABLE IF NOT EXISTS tbllicenses (
   PricePerServer DOUBLE, PricePerTerm DOUBLE
 );
 CREATE TABLE IF NOT EXISTS tbllinuxbaseboard (
-  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), ProductName VARCHAR(255), SerialNumber VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), Manufacturer VARCHAR(255), ProductName VARCHAR(255), SerialNumber VARCHAR(255),
   Version VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxbios (
-  AssetID INT, Lastchanged DATETIME, ReleaseDate VARCHAR(255), RomSize VARCHAR(255), Vendor VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), ReleaseDate VARCHAR(255), RomSize VARCHAR(255), Vendor VARCHAR(255),
   Version VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxcdrom (
-  AssetID INT, Lastchanged DATETIME, Model VARCHAR(255), Name VARCHAR(255), Vendor VARCHAR(255)
+  AssetID INT, Lastchanged DATETIME(3), Model VARCHAR(255), Name VARCHAR(255), Vendor VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxdiskpartition (
-  AssetID INT, Device VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255), Size BIGINT, Type VARCHAR(255)
+  AssetID INT, Device VARCHAR(255), Lastchanged DATETIME(3), MountPoint VARCHAR(255), Size BIGINT, Type VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxenclosure (
-  AssetID INT, AssetTag VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), SerialNumber VARCHAR(255),
+  AssetID INT, AssetTag VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), SerialNumber VARCHAR(255),
   Type VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxmemorycontroller (
-  AssetID INT, ErrorDetectingMethod VARCHAR(255), Lastchanged DATETIME, MaximumModuleSize VARCHAR(255),
+  AssetID INT, ErrorDetectingMethod VARCHAR(255), Lastchanged DATETIME(3), MaximumModuleSize VARCHAR(255),
   MaximumTotalSize VARCHAR(255), SupportedSpeeds VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxmemorydevices (
-  AssetID INT, Lastchanged DATETIME, Locator VARCHAR(255), Manufacturer VARCHAR(255), Size VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), Locator VARCHAR(255), Manufacturer VARCHAR(255), Size VARCHAR(255),
   Speed VARCHAR(255), Type VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxmemorymodules (
-  AssetID INT, CurrentSpeed VARCHAR(255), InstalledSize VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, CurrentSpeed VARCHAR(255), InstalledSize VARCHAR(255), Lastchanged DATETIME(3),
   SocketDesignation VARCHAR(255), Type VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxnetwork (
-  AssetID INT, InterfaceName VARCHAR(255), IPAddress VARCHAR(255), Lastchanged DATETIME, MACAddress VARCHAR(255),
+  AssetID INT, InterfaceName VARCHAR(255), IPAddress VARCHAR(255), Lastchanged DATETIME(3), MACAddress VARCHAR(255),
   Netmask VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxpcicards (
-  AssetID INT, ClassName VARCHAR(255), Device VARCHAR(255), Lastchanged DATETIME, Slot VARCHAR(255),
+  AssetID INT, ClassName VARCHAR(255), Device VARCHAR(255), Lastchanged DATETIME(3), Slot VARCHAR(255),
   Vendor VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbllinuxprocessor (
-  AssetID INT, Cores INT, CurrentSpeed VARCHAR(255), Family VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, Cores INT, CurrentSpeed VARCHAR(255), Family VARCHAR(255), Lastchanged DATETIME(3),
   Manufacturer VARCHAR(255), Name VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tbllinuxsound (AssetID INT, Device VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
-CREATE TABLE IF NOT EXISTS tbllinuxvideo (AssetID INT, Device VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tbllinuxsound (AssetID INT, Device VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tbllinuxvideo (AssetID INT, Device VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tbllinuxvolumes (
-  AssetID INT, Available BIGINT, Filesystem VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255),
+  AssetID INT, Available BIGINT, Filesystem VARCHAR(255), Lastchanged DATETIME(3), MountPoint VARCHAR(255),
   Percentage VARCHAR(255), Size BIGINT, Used BIGINT
 );
 CREATE TABLE IF NOT EXISTS tblmaccdrom (
-  AssetID INT, Firmware VARCHAR(255), Lastchanged DATETIME, Model VARCHAR(255), Name VARCHAR(255)
+  AssetID INT, Firmware VARCHAR(255), Lastchanged DATETIME(3), Model VARCHAR(255), Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacdiskpartition (
-  AssetID INT, Available BIGINT, FileSystem VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255),
+  AssetID INT, Available BIGINT, FileSystem VARCHAR(255), Lastchanged DATETIME(3), MountPoint VARCHAR(255),
   Name VARCHAR(255), Percentage VARCHAR(255), Size BIGINT, Used BIGINT
 );
 CREATE TABLE IF NOT EXISTS tblmacdisplay (
-  AssetID INT, DisplayType VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255), Resolution VARCHAR(255),
+  AssetID INT, DisplayType VARCHAR(255), Lastchanged DATETIME(3), Name VARCHAR(255), Resolution VARCHAR(255),
   VRAM VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacfirewire (
-  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255), Speed VARCHAR(255)
+  AssetID INT, Lastchanged DATETIME(3), Manufacturer VARCHAR(255), Name VARCHAR(255), Speed VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacmemorydevices (
-  AssetID INT, Lastchanged DATETIME, Locator VARCHAR(255), Size VARCHAR(255), Speed VARCHAR(255), Type VARCHAR(255)
+  AssetID INT, Lastchanged DATETIME(3), Locator VARCHAR(255), Size VARCHAR(255), Speed VARCHAR(255), Type VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacmodem (
-  AssetID INT, Lastchanged DATETIME, Model VARCHAR(255), Modulation VARCHAR(255), Name VARCHAR(255)
+  AssetID INT, Lastchanged DATETIME(3), Model VARCHAR(255), Modulation VARCHAR(255), Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacnetwork (
-  AssetID INT, Gateway VARCHAR(255), IPAddress VARCHAR(255), Lastchanged DATETIME, MACAddress VARCHAR(255),
+  AssetID INT, Gateway VARCHAR(255), IPAddress VARCHAR(255), Lastchanged DATETIME(3), MACAddress VARCHAR(255),
   Name VARCHAR(255), SubnetMask VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacnetworkvolumes (
-  AssetID INT, Automounted TINYINT(1), FileSystem VARCHAR(255), Lastchanged DATETIME, MountPoint VARCHAR(255),
+  AssetID INT, Automounted TINYINT(1), FileSystem VARCHAR(255), Lastchanged DATETIME(3), MountPoint VARCHAR(255),
   Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacos (
-  AssetID INT, BootVolume VARCHAR(255), ComputerName VARCHAR(255), KernelVersion VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, BootVolume VARCHAR(255), ComputerName VARCHAR(255), KernelVersion VARCHAR(255), Lastchanged DATETIME(3),
   SystemVersion VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmacsystem (
-  AssetID INT, BootROMVersion VARCHAR(255), Lastchanged DATETIME, Memory VARCHAR(255), ModelIdentifier VARCHAR(255),
+  AssetID INT, BootROMVersion VARCHAR(255), Lastchanged DATETIME(3), Memory VARCHAR(255), ModelIdentifier VARCHAR(255),
   ModelName VARCHAR(255), ProcessorName VARCHAR(255), ProcessorSpeed VARCHAR(255), SerialNumber VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmappeddrives (
-  AssetID INT, Driveletter VARCHAR(255), Lastchanged DATETIME, UserDomain VARCHAR(255), UserName VARCHAR(255),
+  AssetID INT, Driveletter VARCHAR(255), Lastchanged DATETIME(3), UserDomain VARCHAR(255), UserName VARCHAR(255),
   UserRemotePath VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblmonitor (
-  AssetID INT, Lastchanged DATETIME, MonitorManufacturer VARCHAR(255), MonitorModel VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), MonitorManufacturer VARCHAR(255), MonitorModel VARCHAR(255),
   SerialNumber VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblnetwork (
   AssetID INT, DefaultIPGateway VARCHAR(255), Description VARCHAR(255), DHCPEnabled TINYINT(1),
-  DNSServerSearchOrder VARCHAR(255), IPAddress VARCHAR(255), IPSubnet VARCHAR(255), Lastchanged DATETIME,
+  DNSServerSearchOrder VARCHAR(255), IPAddress VARCHAR(255), IPSubnet VARCHAR(255), Lastchanged DATETIME(3),
   MACAddress VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblnetworkclient (
-  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255)
+  AssetID INT, Description VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblonboarddevice (
-  AssetID INT, Description VARCHAR(255), DeviceType VARCHAR(255), Enabled TINYINT(1), Lastchanged DATETIME
+  AssetID INT, Description VARCHAR(255), DeviceType VARCHAR(255), Enabled TINYINT(1), Lastchanged DATETIME(3)
 );
 CREATE TABLE IF NOT EXISTS tbloperatingsystem (
-  AssetID INT, BuildNumber VARCHAR(255), Caption VARCHAR(255), CSDVersion VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, BuildNumber VARCHAR(255), Caption VARCHAR(255), CSDVersion VARCHAR(255), Lastchanged DATETIME(3),
   OSLanguage VARCHAR(255), SerialNumber VARCHAR(255), Version VARCHAR(255), WindowsDirectory VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblosrecoveryconfiguration (
-  AssetID INT, AutoReboot TINYINT(1), DebugFilePath VARCHAR(255), Lastchanged DATETIME, MiniDumpDirectory VARCHAR(255),
+  AssetID INT, AutoReboot TINYINT(1), DebugFilePath VARCHAR(255), Lastchanged DATETIME(3), MiniDumpDirectory VARCHAR(255),
   WriteToSystemLog TINYINT(1)
 );
-CREATE TABLE IF NOT EXISTS tblpagefile (AssetID INT, InitialSize INT, Lastchanged DATETIME, MaximumSize INT, Name VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblpagefile (AssetID INT, InitialSize INT, Lastchanged DATETIME(3), MaximumSize INT, Name VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblparallelport (
-  AssetID INT, Availability VARCHAR(255), Caption VARCHAR(255), Lastchanged DATETIME, ProtocolSupported VARCHAR(255)
+  AssetID INT, Availability VARCHAR(255), Caption VARCHAR(255), Lastchanged DATETIME(3), ProtocolSupported VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblpcmciacontroller (
-  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblphysicalmemory (
-  AssetID INT, Capacity DOUBLE, DeviceLocator VARCHAR(255), FormFactor VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, Capacity DOUBLE, DeviceLocator VARCHAR(255), FormFactor VARCHAR(255), Lastchanged DATETIME(3),
   MemoryType VARCHAR(255), Speed INT
 );
 CREATE TABLE IF NOT EXISTS tblphysicalmemoryarray (
-  AssetID INT, Lastchanged DATETIME, Location VARCHAR(255), MaxCapacity DECIMAL(20,0), MemoryDevices INT
+  AssetID INT, Lastchanged DATETIME(3), Location VARCHAR(255), MaxCapacity DECIMAL(20,0), MemoryDevices INT
 );
 CREATE TABLE IF NOT EXISTS tblpointingdevice (
-  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), NumberOfButtons INT,
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), NumberOfButtons INT,
   PointingType VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblportablebattery (
-  AssetID INT, Chemistry VARCHAR(255), DesignCapacity INT, DesignVoltage INT, Lastchanged DATETIME,
+  AssetID INT, Chemistry VARCHAR(255), DesignCapacity INT, DesignVoltage INT, Lastchanged DATETIME(3),
   Manufacturer VARCHAR(255), Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblportconnector (
   AssetID INT, ConnectorType VARCHAR(255), ExternalReferenceDesignator VARCHAR(255),
-  InternalReferenceDesignator VARCHAR(255), Lastchanged DATETIME, PortType VARCHAR(255)
+  InternalReferenceDesignator VARCHAR(255), Lastchanged DATETIME(3), PortType VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblpotsmodem (
-  AssetID INT, AttachedTo VARCHAR(255), DeviceType VARCHAR(255), Lastchanged DATETIME, Model VARCHAR(255),
+  AssetID INT, AttachedTo VARCHAR(255), DeviceType VARCHAR(255), Lastchanged DATETIME(3), Model VARCHAR(255),
   Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblprinters (
-  AssetID INT, Caption VARCHAR(255), Comment VARCHAR(255), DriverName VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, Caption VARCHAR(255), Comment VARCHAR(255), DriverName VARCHAR(255), Lastchanged DATETIME(3),
   Location VARCHAR(255), PortName VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblprocesses (
-  AssetID INT, Caption VARCHAR(255), ExecutablePath VARCHAR(255), Lastchanged DATETIME, Priority INT
+  AssetID INT, Caption VARCHAR(255), ExecutablePath VARCHAR(255), Lastchanged DATETIME(3), Priority INT
 );
 CREATE TABLE IF NOT EXISTS tblprocessor (
-  AssetID INT, Lastchanged DATETIME, Manufacturer VARCHAR(255), MaxClockSpeed INT, Name VARCHAR(255),
+  AssetID INT, Lastchanged DATETIME(3), Manufacturer VARCHAR(255), MaxClockSpeed INT, Name VARCHAR(255),
   NumberOfCores INT, NumberOfLogicalProcessors INT, SocketDesignation VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblquickfixengineering (
-  AssetID INT, InstalledBy VARCHAR(255), InstalledOn VARCHAR(255), Lastchanged DATETIME, QFEID INT
+  AssetID INT, InstalledBy VARCHAR(255), InstalledOn VARCHAR(255), Lastchanged DATETIME(3), QFEID INT
 );
 CREATE TABLE IF NOT EXISTS tblregistry (
-  AssetID INT, Lastchanged DATETIME, Regkey VARCHAR(255), Value VARCHAR(255), Valuename VARCHAR(255)
+  AssetID INT, Lastchanged DATETIME(3), Regkey VARCHAR(255), Value VARCHAR(255), Valuename VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblscsicontroller (
-  AssetID INT, Caption VARCHAR(255), DriverName VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255)
+  AssetID INT, Caption VARCHAR(255), DriverName VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblserialnumber (
-  AssetID INT, Lastchanged DATETIME, Product VARCHAR(255), ProductID VARCHAR(255), ProductKey VARCHAR(255)
+  AssetID INT, Lastchanged DATETIME(3), Product VARCHAR(255), ProductID VARCHAR(255), ProductKey VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblserialport (
-  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, MaxBaudRate INT, Name VARCHAR(255),
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), MaxBaudRate INT, Name VARCHAR(255),
   ProviderType VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblservices (
-  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Name VARCHAR(255), PathName VARCHAR(255),
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), Name VARCHAR(255), PathName VARCHAR(255),
   StartMode VARCHAR(255), StartName VARCHAR(255), State VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblsharepermissions (
-  AssetID INT, CanRead TINYINT(1), CanWrite TINYINT(1), Denied TINYINT(1), FullAccess TINYINT(1), Lastchanged DATETIME,
+  AssetID INT, CanRead TINYINT(1), CanWrite TINYINT(1), Denied TINYINT(1), FullAccess TINYINT(1), Lastchanged DATETIME(3),
   ShareUniqueID INT, Trustee VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblshares (AssetID INT, Lastchanged DATETIME, ShareUniqueID INT);
-CREATE TABLE IF NOT EXISTS tblsnmpassetmac (AssetID INT, AssetMacAddress VARCHAR(255), IfIndex INT, LastSeen DATETIME);
+CREATE TABLE IF NOT EXISTS tblshares (AssetID INT, Lastchanged DATETIME(3), ShareUniqueID INT);
+CREATE TABLE IF NOT EXISTS tblsnmpassetmac (AssetID INT, AssetMacAddress VARCHAR(255), IfIndex INT, LastSeen DATETIME(3));
 CREATE TABLE IF NOT EXISTS tblsnmpinfo (
   AssetID INT, IfAdminstatus VARCHAR(255), IfAlias VARCHAR(255), IfDescription VARCHAR(255), IfIndex INT,
   IfIPAddress VARCHAR(255), IfMacaddress VARCHAR(255), IfMask VARCHAR(255), IfMtu INT, IfName VARCHAR(255),
   IfOperstatus VARCHAR(255), IfSpeed BIGINT, IfType INT, Portname VARCHAR(255), Uplink TINYINT(1), Vlan VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblsoftware (
-  AssetID INT, CurrentUser TINYINT(1), Installdate DATETIME, Lastchanged DATETIME, MSI TINYINT(1), softID INT,
+  AssetID INT, CurrentUser TINYINT(1), Installdate DATETIME(3), Lastchanged DATETIME(3), MSI TINYINT(1), softID INT,
   softwareVersion VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblsounddevice (AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblsounddevice (AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblsqldatabases (
   DataFilesSizeKb BIGINT, LogFilesSizeKb BIGINT, LogFilesUsedSizeKb BIGINT, Name VARCHAR(255), SqlServerID INT
 );
 CREATE TABLE IF NOT EXISTS tblsqlservers (
   SqlServerID INT AUTO_INCREMENT PRIMARY KEY, AssetID INT, DataPath VARCHAR(255), DisplayVersion VARCHAR(255),
-  FileVersion VARCHAR(255), InstallPath VARCHAR(255), IsWow64 INT, Language INT, Lastchanged DATETIME,
+  FileVersion VARCHAR(255), InstallPath VARCHAR(255), IsWow64 INT, Language INT, Lastchanged DATETIME(3),
   ServiceName VARCHAR(255), SkuName VARCHAR(255), SpLevel INT, Version VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblsystemenclosure (
-  AssetID INT, ChassisTypes VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), SerialNumber VARCHAR(255),
+  AssetID INT, ChassisTypes VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), SerialNumber VARCHAR(255),
   SMBIOSAssetTag VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbltapedrive (
-  AssetID INT, Caption VARCHAR(255), Description VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255)
+  AssetID INT, Caption VARCHAR(255), Description VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tbltoner (AssetID INT, Tonercolornr INT, Tonermaximum INT, Tonername VARCHAR(255), Tonerremaining INT);
 CREATE TABLE IF NOT EXISTS tbltpm (
-  AssetID INT, IsActivated TINYINT(1), IsEnabled TINYINT(1), IsOwned TINYINT(1), Lastchanged DATETIME,
+  AssetID INT, IsActivated TINYINT(1), IsEnabled TINYINT(1), IsOwned TINYINT(1), Lastchanged DATETIME(3),
   ManufacturerId VARCHAR(255), ManufacturerVersion VARCHAR(255), SpecVersion VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblups (
   AssetID INT, BatteryCurrent VARCHAR(255), BatteryStatus VARCHAR(255), BatteryTemperature VARCHAR(255),
   BatteryVoltage VARCHAR(255), EstimatedChargeRemaining VARCHAR(255), EstimatedMinutesRemaining VARCHAR(255),
-  LastChanged DATETIME, SecondsOnBattery VARCHAR(255)
+  LastChanged DATETIME(3), SecondsOnBattery VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblusbcontroller (
-  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
+  AssetID INT, Caption VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), ProtocolSupported VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblusbdevices (
-  AssetID INT, DeviceKey VARCHAR(255), Lastchanged DATETIME, Manufacturer VARCHAR(255), Name VARCHAR(255)
+  AssetID INT, DeviceKey VARCHAR(255), Lastchanged DATETIME(3), Manufacturer VARCHAR(255), Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblusers (
-  AssetID INT, Description VARCHAR(255), Disabled TINYINT(1), Fullname VARCHAR(255), Lastchanged DATETIME,
+  AssetID INT, Description VARCHAR(255), Disabled TINYINT(1), Fullname VARCHAR(255), Lastchanged DATETIME(3),
   Lockout TINYINT(1), Name VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblusersingroup (
-  AssetID INT, Domainname VARCHAR(255), Groupname VARCHAR(255), Lastchanged DATETIME, Username VARCHAR(255)
+  AssetID INT, Domainname VARCHAR(255), Groupname VARCHAR(255), Lastchanged DATETIME(3), Username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblvideocontroller (
   AdapterRAM BIGINT, AssetID INT, Caption VARCHAR(255), CurrentHorizontalResolution INT, CurrentVerticalResolution INT,
-  DriverVersion VARCHAR(255), Lastchanged DATETIME, VideoProcessor VARCHAR(255)
+  DriverVersion VARCHAR(255), Lastchanged DATETIME(3), VideoProcessor VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblvmwaredatastore (
   AssetID INT, Freespace BIGINT, Name VARCHAR(255), Totalspace BIGINT, Url VARCHAR(255)
@@ -493,19 +493,19 @@ CREATE TABLE IF NOT EXISTS tblvmwareguest (
   CpuCount INT, GuestAssetID INT, HostAssetID INT, Isrunning VARCHAR(255), Memory INT, Name VARCHAR(255), `Show` INT,
   ToolsRunningStatus VARCHAR(255), ToolsVersionStatus VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tblvmwareinfo (AssetID INT, Biosdate DATETIME, Biosversion VARCHAR(255), Version VARCHAR(255));
+CREATE TABLE IF NOT EXISTS tblvmwareinfo (AssetID INT, Biosdate DATETIME(3), Biosversion VARCHAR(255), Version VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblvmwarenetwork (
   AssetID INT, IPAddress VARCHAR(255), MACAddress VARCHAR(255), Name VARCHAR(255), Subnet VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tblvpro (AssetID INT, Version VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tblwarrantydetails (
-  AssetID INT, Servicetype VARCHAR(255), Warrantyenddate DATETIME, Warrantystartdate DATETIME
+  AssetID INT, Servicetype VARCHAR(255), Warrantyenddate DATETIME(3), Warrantystartdate DATETIME(3)
 );
 CREATE TABLE IF NOT EXISTS tblwinsat (
   AssetID INT, CPUScore DECIMAL(3,1), D3DScore DECIMAL(3,1), DiskScore DECIMAL(3,1), GraphicsScore DECIMAL(3,1),
-  Lastchanged DATETIME, MemoryScore DECIMAL(3,1), WinSPRLevel DECIMAL(3,1)
+  Lastchanged DATETIME(3), MemoryScore DECIMAL(3,1), WinSPRLevel DECIMAL(3,1)
 );
-CREATE TABLE IF NOT EXISTS tsyslastscan (AssetID INT, CFGCode INT, Lasttime DATETIME, Scantime DOUBLE);
+CREATE TABLE IF NOT EXISTS tsyslastscan (AssetID INT, CFGCode INT, Lasttime DATETIME(3), Scantime DOUBLE);
 
 -- users
 
@@ -538,29 +538,29 @@ CREATE TABLE IF NOT EXISTS htblusers (
 );
 CREATE TABLE IF NOT EXISTS htblzones (
   zoneid INT AUTO_INCREMENT PRIMARY KEY, name VARCHAR(255), timezone VARCHAR(255), country VARCHAR(255),
-  dateformat VARCHAR(255), `default` TINYINT(1), mon DATETIME, tue DATETIME, wed DATETIME, thu DATETIME, fri DATETIME,
-  sat DATETIME, sun DATETIME, mon2 DATETIME, tue2 DATETIME, wed2 DATETIME, thu2 DATETIME, fri2 DATETIME, sat2 DATETIME,
-  sun2 DATETIME, monnot TINYINT(1), tuenot TINYINT(1), wednot TINYINT(1), thunot TINYINT(1), frinot TINYINT(1),
+  dateformat VARCHAR(255), `default` TINYINT(1), mon DATETIME(3), tue DATETIME(3), wed DATETIME(3), thu DATETIME(3), fri DATETIME(3),
+  sat DATETIME(3), sun DATETIME(3), mon2 DATETIME(3), tue2 DATETIME(3), wed2 DATETIME(3), thu2 DATETIME(3), fri2 DATETIME(3), sat2 DATETIME(3),
+  sun2 DATETIME(3), monnot TINYINT(1), tuenot TINYINT(1), wednot TINYINT(1), thunot TINYINT(1), frinot TINYINT(1),
   satnot TINYINT(1), sunnot TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS tbladusers (
   City VARCHAR(255), Company VARCHAR(255), Country VARCHAR(255), Department VARCHAR(255), Description VARCHAR(255),
   Displayname VARCHAR(255), Division VARCHAR(255), Email VARCHAR(255), EmployeeID VARCHAR(255),
   EmployeeNumber VARCHAR(255), EmployeeType VARCHAR(255), Fax VARCHAR(255), HomeDirectory VARCHAR(255),
-  HomePage VARCHAR(255), HomePhone VARCHAR(255), Info TEXT, IpPhone VARCHAR(255), Lastscanned DATETIME,
+  HomePage VARCHAR(255), HomePhone VARCHAR(255), Info TEXT, IpPhone VARCHAR(255), Lastscanned DATETIME(3),
   LogonScript VARCHAR(255), ManagerUserdomain VARCHAR(255), ManagerUsername VARCHAR(255), Mobile VARCHAR(255),
   Office VARCHAR(255), OU VARCHAR(255), Pager VARCHAR(255), Picture LONGBLOB, ProfilePath VARCHAR(255),
   State VARCHAR(255), Street VARCHAR(255), Telephone VARCHAR(255), Title VARCHAR(255), Upn VARCHAR(255),
-  Userdomain VARCHAR(255), Username VARCHAR(255), whenChanged DATETIME, whenCreated DATETIME, Zip VARCHAR(255)
+  Userdomain VARCHAR(255), Username VARCHAR(255), whenChanged DATETIME(3), whenCreated DATETIME(3), Zip VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysadmins (AdminID INT AUTO_INCREMENT PRIMARY KEY, AdminName VARCHAR(255), Domain VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysauditlog (
   auditid INT AUTO_INCREMENT PRIMARY KEY, actiontype INT, controltype VARCHAR(50),
-  date DATETIME DEFAULT CURRENT_TIMESTAMP, description TEXT, ipaddress VARCHAR(64), newvalue TEXT, oldvalue TEXT,
+  date DATETIME(3) DEFAULT CURRENT_TIMESTAMP(3), description TEXT, ipaddress VARCHAR(64), newvalue TEXT, oldvalue TEXT,
   userid INT, username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyslogonlog (
-  logonid INT AUTO_INCREMENT PRIMARY KEY, date DATETIME DEFAULT CURRENT_TIMESTAMP, ipaddress VARCHAR(64),
+  logonid INT AUTO_INCREMENT PRIMARY KEY, date DATETIME(3) DEFAULT CURRENT_TIMESTAMP(3), ipaddress VARCHAR(64),
   success TINYINT(1), username VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsyspermissions (name VARCHAR(255), permissionid INT);
@@ -586,7 +586,7 @@ CREATE TABLE IF NOT EXISTS htblattachements (
   noteid INT
 );
 CREATE TABLE IF NOT EXISTS htblautomaticclose (
-  autocloseid INT AUTO_INCREMENT PRIMARY KEY, day1 TINYINT(1), day2 TINYINT(1), day3 TINYINT(1), lastedited DATETIME,
+  autocloseid INT AUTO_INCREMENT PRIMARY KEY, day1 TINYINT(1), day2 TINYINT(1), day3 TINYINT(1), lastedited DATETIME(3),
   mail1 TINYINT(1), mail2 TINYINT(1), message1 TEXT, message2 TEXT, time1 INT, time2 INT, time3 INT
 );
 CREATE TABLE IF NOT EXISTS htblautomaticcloselang (autocloseid INT, language INT, message1 TEXT, message2 TEXT);
@@ -616,14 +616,14 @@ CREATE TABLE IF NOT EXISTS htbldeadlines (
   deadlineid INT AUTO_INCREMENT PRIMARY KEY, color VARCHAR(255), image VARCHAR(255), time INT
 );
 CREATE TABLE IF NOT EXISTS htbleventinfochecks (AgentID INT, InfoID INT);
-CREATE TABLE IF NOT EXISTS htbleventreminders (agentid INT, Checked TINYINT(1), eventid INT, NextReminder DATETIME);
+CREATE TABLE IF NOT EXISTS htbleventreminders (agentid INT, Checked TINYINT(1), eventid INT, NextReminder DATETIME(3));
 CREATE TABLE IF NOT EXISTS htblfiles (
   fileid INT AUTO_INCREMENT PRIMARY KEY, bithash VARCHAR(255), uid VARCHAR(255),
-  uploaded DATETIME DEFAULT CURRENT_TIMESTAMP
+  uploaded DATETIME(3) DEFAULT CURRENT_TIMESTAMP(3)
 );
 CREATE TABLE IF NOT EXISTS htblhistory (
   histid INT AUTO_INCREMENT PRIMARY KEY, action TEXT, agentid INT, agentid2 INT,
-  date DATETIME DEFAULT CURRENT_TIMESTAMP, fieldid INT, luceneadded TINYINT(1) DEFAULT 0, noteid INT, priority INT,
+  date DATETIME(3) DEFAULT CURRENT_TIMESTAMP(3), fieldid INT, luceneadded TINYINT(1) DEFAULT 0, noteid INT, priority INT,
   scheduleid INT, status INT, teamid INT, ticketid INT, ticketstateid INT, tickettypeid INT, type INT, typeid INT,
   userid INT, userid2 INT
 );
@@ -636,13 +636,13 @@ CREATE TABLE IF NOT EXISTS htbllook (
   customheader TINYINT(1), font VARCHAR(255), name VARCHAR(255), nameshadow TINYINT(1), selectedtabcolor VARCHAR(255),
   selectedtabtext VARCHAR(255), showname TINYINT(1), singlebg TINYINT(1), tabcolor VARCHAR(255), tabtext VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS htblnotehistory (date DATETIME, note TEXT, noteid INT, userid INT);
+CREATE TABLE IF NOT EXISTS htblnotehistory (date DATETIME(3), note TEXT, noteid INT, userid INT);
 CREATE TABLE IF NOT EXISTS htblnotes (
-  noteid INT AUTO_INCREMENT PRIMARY KEY, date DATETIME, note TEXT, notetype INT, status INT DEFAULT 1, ticketid INT,
-  timeworked INT, timeworkeddate DATETIME, timeworkeduserid INT, userid INT
+  noteid INT AUTO_INCREMENT PRIMARY KEY, date DATETIME(3), note TEXT, notetype INT, status INT DEFAULT 1, ticketid INT,
+  timeworked INT, timeworkeddate DATETIME(3), timeworkeduserid INT, userid INT
 );
-CREATE TABLE IF NOT EXISTS htbloldticketdata (changed DATETIME, description TEXT, subject VARCHAR(255), ticketid INT, userid INT);
-CREATE TABLE IF NOT EXISTS htbloldticketsubjects (changed DATETIME, subject VARCHAR(255), ticketid INT, userid INT);
+CREATE TABLE IF NOT EXISTS htbloldticketdata (changed DATETIME(3), description TEXT, subject VARCHAR(255), ticketid INT, userid INT);
+CREATE TABLE IF NOT EXISTS htbloldticketsubjects (changed DATETIME(3), subject VARCHAR(255), ticketid INT, userid INT);
 CREATE TABLE IF NOT EXISTS htblpriorities (color VARCHAR(255), name VARCHAR(255), priority INT, sortorder INT);
 CREATE TABLE IF NOT EXISTS htblprioritieslang (language INT, name VARCHAR(255), priority INT);
 CREATE TABLE IF NOT EXISTS htblreports (
@@ -652,19 +652,19 @@ CREATE TABLE IF NOT EXISTS htblreports (
 CREATE TABLE IF NOT EXISTS htblreportslang (language INT, reportid INT, title VARCHAR(255));
 CREATE TABLE IF NOT EXISTS htblsavedcustomfilters (userid INT);
 CREATE TABLE IF NOT EXISTS htblschedule (
-  scheduleid INT AUTO_INCREMENT PRIMARY KEY, allday TINYINT(1), alteredby INT, createdby INT, date DATETIME,
-  deleted TINYINT(1) DEFAULT 0, description TEXT, enddate DATETIME, public TINYINT(1), reminder INT, status INT,
+  scheduleid INT AUTO_INCREMENT PRIMARY KEY, allday TINYINT(1), alteredby INT, createdby INT, date DATETIME(3),
+  deleted TINYINT(1) DEFAULT 0, description TEXT, enddate DATETIME(3), public TINYINT(1), reminder INT, status INT,
   ticketid INT, title VARCHAR(255), typeid INT
 );
 CREATE TABLE IF NOT EXISTS htblscheduleagents (
-  agentid INT, editAllowed TINYINT(1), nextreminder DATETIME, scheduleid INT, status INT
+  agentid INT, editAllowed TINYINT(1), nextreminder DATETIME(3), scheduleid INT, status INT
 );
 CREATE TABLE IF NOT EXISTS htblscheduleinfo (
-  infoid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, datechanged DATETIME DEFAULT CURRENT_TIMESTAMP, infotype INT,
+  infoid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, datechanged DATETIME(3) DEFAULT CURRENT_TIMESTAMP(3), infotype INT,
   scheduleid INT, userid INT
 );
 CREATE TABLE IF NOT EXISTS htblschedulerepeat (
-  repeatid INT AUTO_INCREMENT PRIMARY KEY, amount INT, day VARCHAR(10), dayofmonth TINYINT(1), enddate DATETIME,
+  repeatid INT AUTO_INCREMENT PRIMARY KEY, amount INT, day VARCHAR(10), dayofmonth TINYINT(1), enddate DATETIME(3),
   ends INT, occurrences INT, repeattype INT, scheduleid INT, weekdays VARCHAR(7)
 );
 CREATE TABLE IF NOT EXISTS htblscheduleteams (EditAllowed TINYINT(1), scheduleid INT, TeamID INT);
@@ -686,8 +686,8 @@ CREATE TABLE IF NOT EXISTS htblsetup (
 CREATE TABLE IF NOT EXISTS htblshortcuts (code VARCHAR(255), effect VARCHAR(255), `key` VARCHAR(255), keyid INT);
 CREATE TABLE IF NOT EXISTS htblshortcutslang (effect VARCHAR(255), keyid INT, language INT);
 CREATE TABLE IF NOT EXISTS htblsla (
-  slaid INT AUTO_INCREMENT PRIMARY KEY, enabled TINYINT(1), hours INT, initial DATETIME, name VARCHAR(255),
-  resolved DATETIME, sortorder INT
+  slaid INT AUTO_INCREMENT PRIMARY KEY, enabled TINYINT(1), hours INT, initial DATETIME(3), name VARCHAR(255),
+  resolved DATETIME(3), sortorder INT
 );
 CREATE TABLE IF NOT EXISTS htblslacompanies (company VARCHAR(255), slaid INT);
 CREATE TABLE IF NOT EXISTS htblsladepartments (department VARCHAR(255), slaid INT);
@@ -717,10 +717,10 @@ CREATE TABLE IF NOT EXISTS htbltemplates (
 );
 CREATE TABLE IF NOT EXISTS htbltemplateslang (language INT, name VARCHAR(255), templateid INT, text TEXT);
 CREATE TABLE IF NOT EXISTS htblticket (
-  ticketid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, agentinitiated TINYINT(1), autoclose TINYINT(1), date DATETIME,
-  deadline DATETIME, flagged TINYINT(1), flaggeddate DATETIME, fromuserid INT, histid INT, ispersonal TINYINT(1),
-  priority INT, resolvecalc TINYINT(1), slabusiness INT, slainitial DATETIME, slaname VARCHAR(255), slaresolved DATETIME,
-  sourceid INT, spam TINYINT(1), subject VARCHAR(255), ticketstateid INT, tickettypeid INT, updated DATETIME,
+  ticketid INT AUTO_INCREMENT PRIMARY KEY, agentid INT, agentinitiated TINYINT(1), autoclose TINYINT(1), date DATETIME(3),
+  deadline DATETIME(3), flagged TINYINT(1), flaggeddate DATETIME(3), fromuserid INT, histid INT, ispersonal TINYINT(1),
+  priority INT, resolvecalc TINYINT(1), slabusiness INT, slainitial DATETIME(3), slaname VARCHAR(255), slaresolved DATETIME(3),
+  sourceid INT, spam TINYINT(1), subject VARCHAR(255), ticketstateid INT, tickettypeid INT, updated DATETIME(3),
   userid_lastnote INT, websitechange TINYINT(1)
 );
 CREATE TABLE IF NOT EXISTS htblticketasset (assetid INT, ticketid INT);
@@ -755,14 +755,14 @@ CREATE TABLE IF NOT EXISTS htbltranslations (language INT, text TEXT, translatio
 
 CREATE TABLE IF NOT EXISTS agentlicensing (
   agentlicensequantity INT, agentlicensestatus VARCHAR(255), agentOrderedby VARCHAR(255),
-  agentOrderedbyuserid VARCHAR(255), agentorderreference VARCHAR(255), agentvaliddays INT, agentvalidto DATETIME,
+  agentOrderedbyuserid VARCHAR(255), agentorderreference VARCHAR(255), agentvaliddays INT, agentvalidto DATETIME(3),
   licenseid VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS configurationoverview (
   Agent_LicenseKey VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS services (
-  active TINYINT(1), date DATETIME, dateupdate DATETIME, serievalue VARCHAR(255), servername VARCHAR(255),
+  active TINYINT(1), date DATETIME(3), dateupdate DATETIME(3), serievalue VARCHAR(255), servername VARCHAR(255),
   servicename VARCHAR(255), version VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysasservers (
@@ -795,7 +795,7 @@ CREATE TABLE IF NOT EXISTS tsysconfig (
   Actionpath VARCHAR(255), adminlogin TINYINT(1), assetdashboard TINYINT(1) NOT NULL DEFAULT 0,
   assetstate VARCHAR(255), banner VARCHAR(255) NOT NULL DEFAULT '', Config VARCHAR(255),
   DefaultEncryption TINYINT(1) NOT NULL DEFAULT 1, DoNotShrinkLogFiles TINYINT(1), Firstrun TINYINT(1),
-  ForceHttps TINYINT(1) NOT NULL DEFAULT 0, LastUpdateCheck DATETIME, MassEditInfo TINYINT(1),
+  ForceHttps TINYINT(1) NOT NULL DEFAULT 0, LastUpdateCheck DATETIME(3), MassEditInfo TINYINT(1),
   Qrcodehostname VARCHAR(255), Reportrefresh INT, schemaversion INT, showbanner TINYINT(1) NOT NULL DEFAULT 0,
   UpdateCheck TINYINT(1), WebsiteAccess VARCHAR(255)
 );
@@ -809,11 +809,11 @@ CREATE TABLE IF NOT EXISTS tsyscustomnames (
   Customname VARCHAR(255), Displayname VARCHAR(255), Info TEXT, Type INT, `Values` TEXT
 );
 CREATE TABLE IF NOT EXISTS tsysupdate (
-  AsDomains DATETIME, AsOU DATETIME, AsServers DATETIME, AssetGroupScan DATETIME, AssetTypeExclusions DATETIME,
-  ASSites DATETIME, AsWorkgroups DATETIME, Config INT, Credentials DATETIME, DomainExclusions DATETIME,
-  DomainUserScanning DATETIME, DoNotScan DATETIME, EventAlert DATETIME, EventsIgnore DATETIME,
-  HelpDeskMailConfig DATETIME, IpExcluxions DATETIME, IpScanRanges DATETIME, LogSchedule DATETIME, Mail DATETIME,
-  ScheduledComputerScanning DATETIME, TsysConfig DATETIME, Waittime DATETIME
+  AsDomains DATETIME(3), AsOU DATETIME(3), AsServers DATETIME(3), AssetGroupScan DATETIME(3), AssetTypeExclusions DATETIME(3),
+  ASSites DATETIME(3), AsWorkgroups DATETIME(3), Config INT, Credentials DATETIME(3), DomainExclusions DATETIME(3),
+  DomainUserScanning DATETIME(3), DoNotScan DATETIME(3), EventAlert DATETIME(3), EventsIgnore DATETIME(3),
+  HelpDeskMailConfig DATETIME(3), IpExcluxions DATETIME(3), IpScanRanges DATETIME(3), LogSchedule DATETIME(3), Mail DATETIME(3),
+  ScheduledComputerScanning DATETIME(3), TsysConfig DATETIME(3), Waittime DATETIME(3)
 );
 CREATE TABLE IF NOT EXISTS tsyswaittime (CFGCode INT, cfgname VARCHAR(255), Trackchanges TINYINT(1), Waitdays INT);
 CREATE TABLE IF NOT EXISTS webconfig (version VARCHAR(255));
@@ -824,11 +824,11 @@ CREATE TABLE IF NOT EXISTS tsysadsischedule (
   ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
   Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
   Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
-  Day7time VARCHAR(255), Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME,
+  Day7time VARCHAR(255), Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME(3),
   Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255), Scantype INT, Servername VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysasdomains (
-  Description TEXT, Domainname VARCHAR(255), Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME,
+  Description TEXT, Domainname VARCHAR(255), Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME(3),
   Netbiosname VARCHAR(255), ScanNow TINYINT(1), Servername VARCHAR(255), UNIQUE KEY (Servername, Domainname)
 );
 CREATE TABLE IF NOT EXISTS tsysasou (OU VARCHAR(255), Servername VARCHAR(255));
@@ -837,13 +837,13 @@ CREATE TABLE IF NOT EXISTS tsysassetgroupscan (
   Day1time VARCHAR(255), Day2 TINYINT(1), Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255),
   Day4 TINYINT(1), Day4time VARCHAR(255), Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1),
   Day6time VARCHAR(255), Day7 TINYINT(1), Day7time VARCHAR(255), Description TEXT, DNS TINYINT(1), Enabled TINYINT(1),
-  LastAssetTypescan DATETIME, Minutes TINYINT(1), Recurring TINYINT(1), report VARCHAR(255), ScanNow TINYINT(1),
+  LastAssetTypescan DATETIME(3), Minutes TINYINT(1), Recurring TINYINT(1), report VARCHAR(255), ScanNow TINYINT(1),
   Servername VARCHAR(255), Type INT, Waittime INT
 );
 CREATE TABLE IF NOT EXISTS tsysassettypeexclude (AssetType INT, Comment TEXT, ServerName VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysassites (NetbiosName VARCHAR(255), Servername VARCHAR(255), Sitename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysasworkgroups (
-  Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME, ScanNow TINYINT(1),
+  Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME(3), ScanNow TINYINT(1),
   Servername VARCHAR(255), Workgroup VARCHAR(255), UNIQUE KEY (Servername, Workgroup)
 );
 CREATE TABLE IF NOT EXISTS tsyscredentials (
@@ -869,14 +869,14 @@ CREATE TABLE IF NOT EXISTS tsysipscanranges (
   Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
   Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
   Day7time VARCHAR(255), Description TEXT, DontPing TINYINT(1) NOT NULL DEFAULT 0, Enabled TINYINT(1), Ipend VARCHAR(255),
-  IPIgnoreKnownWindows TINYINT(1) NOT NULL DEFAULT 0, IPIgnoreWindows TINYINT(1) NOT NULL DEFAULT 0, Ipstart VARCHAR(255), LastIPscan DATETIME,
+  IPIgnoreKnownWindows TINYINT(1) NOT NULL DEFAULT 0, IPIgnoreWindows TINYINT(1) NOT NULL DEFAULT 0, Ipstart VARCHAR(255), LastIPscan DATETIME(3),
   Minutes TINYINT(1), NoSSH TINYINT(1) NOT NULL DEFAULT 0, PingTimeout INT, Recurring TINYINT(1), SavePingedIP TINYINT(1) NOT NULL DEFAULT 0,
   ScanNow TINYINT(1), Servername VARCHAR(255), SIPPort INT, SSHport INT, Waittime INT,
   UNIQUE KEY (Servername, Ipstart, Ipend)
 );
 CREATE TABLE IF NOT EXISTS tsyslogschedule (
   ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Description TEXT, Enabled TINYINT(1), EveryX VARCHAR(1), EveryXvalue INT,
-  LastScanned DATETIME, Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255), Scantype INT,
+  LastScanned DATETIME(3), Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255), Scantype INT,
   Servername VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysscanqueue (Scantarget VARCHAR(255), Servername VARCHAR(255), Type INT);
@@ -888,15 +888,15 @@ CREATE TABLE IF NOT EXISTS tsysuserschedule (
   ScheduleID INT AUTO_INCREMENT PRIMARY KEY, Day1 TINYINT(1), Day1time VARCHAR(255), Day2 TINYINT(1),
   Day2time VARCHAR(255), Day3 TINYINT(1), Day3time VARCHAR(255), Day4 TINYINT(1), Day4time VARCHAR(255),
   Day5 TINYINT(1), Day5time VARCHAR(255), Day6 TINYINT(1), Day6time VARCHAR(255), Day7 TINYINT(1),
-  Day7time VARCHAR(255), Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME,
+  Day7time VARCHAR(255), Description TEXT, Enabled TINYINT(1), ErrorText TEXT, LastScanned DATETIME(3),
   Netbiosdomain VARCHAR(255), ScanNow TINYINT(1), Scantarget VARCHAR(255), Servername VARCHAR(255)
 );
-CREATE TABLE IF NOT EXISTS tsyswarrantyqueue (AssetID INT, Queued DATETIME);
+CREATE TABLE IF NOT EXISTS tsyswarrantyqueue (AssetID INT, Queued DATETIME(3));
 
 -- deployment
 
 CREATE TABLE IF NOT EXISTS tsysdeploymentlogs (
-  AssetID INT, Logdate DATETIME, Message TEXT, PackageName VARCHAR(255), Result VARCHAR(255), Servername VARCHAR(255)
+  AssetID INT, Logdate DATETIME(3), Message TEXT, PackageName VARCHAR(255), Result VARCHAR(255), Servername VARCHAR(255)
 );
 CREATE TABLE IF NOT EXISTS tsysdeploymentsettings (SettingID INT PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS tsyspackageconditionnames (
@@ -905,8 +905,8 @@ CREATE TABLE IF NOT EXISTS tsyspackageconditionnames (
 CREATE TABLE IF NOT EXISTS tsyspackageconditiontypes (ConditionTypeID INT PRIMARY KEY, TypeName VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsyspackages (
   PackageID INT AUTO_INCREMENT PRIMARY KEY, ChangedBy VARCHAR(255),
-  Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP, Createdby VARCHAR(255), Description TEXT,
-  Enabled TINYINT(1) NOT NULL DEFAULT 1, Lastchanged DATETIME, PackageName VARCHAR(255),
+  Created DATETIME(3) NOT NULL DEFAULT CURRENT_TIMESTAMP(3), Createdby VARCHAR(255), Description TEXT,
+  Enabled TINYINT(1) NOT NULL DEFAULT 1, Lastchanged DATETIME(3), PackageName VARCHAR(255),
   Rescan TINYINT(1) NOT NULL DEFAULT 0, RunMode INT NOT NULL DEFAULT -1, ShutdownOption INT NOT NULL DEFAULT 0,
   ShutdownTime INT NOT NULL DEFAULT 0, Timeout INT NOT NULL DEFAULT 0
 );
@@ -929,8 +929,8 @@ CREATE TABLE IF NOT EXISTS tsyspackagesteptypes (StepType INT PRIMARY KEY, StepT
 -- knowledgebase
 
 CREATE TABLE IF NOT EXISTS htblknowledgebase (
-  kbid INT AUTO_INCREMENT PRIMARY KEY, added DATETIME DEFAULT CURRENT_TIMESTAMP,
-  altered DATETIME DEFAULT CURRENT_TIMESTAMP, alteredby INT, categoryid INT, createdby INT, message TEXT,
+  kbid INT AUTO_INCREMENT PRIMARY KEY, added DATETIME(3) DEFAULT CURRENT_TIMESTAMP(3),
+  altered DATETIME(3) DEFAULT CURRENT_TIMESTAMP(3), alteredby INT, categoryid INT, createdby INT, message TEXT,
   name VARCHAR(255), sortorder INT
 );
 CREATE TABLE IF NOT EXISTS htblknowledgebasecategories (
@@ -954,8 +954,8 @@ CREATE TABLE IF NOT EXISTS tsyshomepage (
 CREATE TABLE IF NOT EXISTS tsyslabeldocs (type VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsyspages (PageID INT PRIMARY KEY, image VARCHAR(255), Pagename VARCHAR(255));
 CREATE TABLE IF NOT EXISTS tsysreports (
-  AlertType TINYINT(1), ChangedBy VARCHAR(255), ErrorDate DATETIME, ExportError TEXT, ExportType INT, LastAlert DATETIME,
-  LastChanged DATETIME, Mailgroup VARCHAR(255),
+  AlertType TINYINT(1), ChangedBy VARCHAR(255), ErrorDate DATETIME(3), ExportError TEXT, ExportType INT, LastAlert DATETIME(3),
+  LastChanged DATETIME(3), Mailgroup VARCHAR(255),
   Overwrite TINYINT(1), Reportquery VARCHAR(255), Reporttitle VARCHAR(255), ScheduleId INT, Sendmail TINYINT(1),
   SendNow TINYINT(1), Total INT
 );
@@ -977,7 +977,7 @@ CREATE TABLE IF NOT EXISTS htblemailaccounts (
   accountid INT AUTO_INCREMENT PRIMARY KEY, address VARCHAR(255), aliases TEXT, archivefolder VARCHAR(255),
   authenticationincoming TINYINT(1), authenticationoutgoing TINYINT(1), `default` TINYINT(1), displayname VARCHAR(255),
   errorincoming INT, erroroutgoing INT, inboxfolders TEXT,
-  incomingmailserver VARCHAR(255), lastchanged DATETIME, lasttried DATETIME, noincoming TINYINT(1), nooutgoing TINYINT(1),
+  incomingmailserver VARCHAR(255), lastchanged DATETIME(3), lasttried DATETIME(3), noincoming TINYINT(1), nooutgoing TINYINT(1),
   passwordincoming VARCHAR(255), PasswordKeyHash INT, passwordoutgoing VARCHAR(255), protocol INT,
   protocoloutgoing INT, serverport INT, SMTPport INT, SMTPserver VARCHAR(255), sslincoming INT, ssloutgoing INT,
   trashfolder VARCHAR(255), usernameincoming VARCHAR(255), usernameoutgoing VARCHAR(255)
@@ -1006,7 +1006,7 @@ CREATE TABLE IF NOT EXISTS htblemailtemplatestickettypes (templateid INT, ticket
 CREATE TABLE IF NOT EXISTS htblfooterattachements (
   contentid INT, fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), userid INT
 );
-CREATE TABLE IF NOT EXISTS tsysalertschedule (AlertId VARCHAR(255), LastRun DATETIME, ScheduleID INT);
+CREATE TABLE IF NOT EXISTS tsysalertschedule (AlertId VARCHAR(255), LastRun DATETIME(3), ScheduleID INT);
 CREATE TABLE IF NOT EXISTS tsyseventalerts (
   AlertID INT AUTO_INCREMENT PRIMARY KEY, Alertname VARCHAR(255), enabled TINYINT(1), Mailgroup VARCHAR(255)
 );
@@ -1018,7 +1018,7 @@ CREATE TABLE IF NOT EXISTS tsyseventignore (
   UNIQUE KEY (Sourcename, Eventcode)
 );
 CREATE TABLE IF NOT EXISTS tsysmailconfig (
-  Error INT, ErrorText TEXT, LastTried DATETIME, Mailnow TINYINT(1), SendAlertreports TINYINT(1),
+  Error INT, ErrorText TEXT, LastTried DATETIME(3), Mailnow TINYINT(1), SendAlertreports TINYINT(1),
   SendEventAlerts TINYINT(1), Servername VARCHAR(255), SMTPAuthenticate TINYINT(1), SMTPFROM VARCHAR(255),
   SMTPFROMDisplay VARCHAR(255), SMTPPassword VARCHAR(255), SMTPPasswordKeyHash INT, SMTPPort INT,
   SMTPServer VARCHAR(255), SMTPSSL INT, SMTPUsername VARCHAR(255)

@@ -176,7 +176,23 @@ namespace Console.Tests
             string later = tasks(Site.Admin());
             Assert.Contains("Snoozed" + Run, later);
             Assert.DoesNotContain("Dismissed" + Run, later);
+        }
+
+        [Fact]
+        public void AUsersReplyNotifiesTheAgentUntilCleared()
+        {
+            var agent = Site.Admin();
+            var user = SignedIn("enduser", "Enduser-1");
+            string tid = NewTicket(user, "Bell " + Run);
+            Picked(agent, HA + "assigntickets&id=" + tid, "agentid", "1", "subscr", "0", "subscr2", "0");
             Save(agent, HA2 + "clearallnotifications");
+            Func<int> count = () => JsonDocument.Parse(Page(agent, "helpdesk/RefreshCache.aspx")).RootElement.GetProperty("NotificationCount").GetInt32();
+            Assert.Equal(0, count());
+            // a reply in the same second as the last refresh is still told
+            Save(user, HA2 + "sendmessage&tid=" + tid, "note", "<p>More " + Run + "</p>", "notetype", "1");
+            Assert.Equal(1, count());
+            Save(agent, HA2 + "clearallnotifications");
+            Assert.Equal(0, count());
         }
 
         [Fact]

@@ -228,7 +228,7 @@ namespace TSql
                 }
                 else if (call != null && (u == "GETDATE" || u == "GETUTCDATE"))
                 {
-                    o.Add(new Node('x', u == "GETDATE" ? "NOW()" : "UTC_TIMESTAMP()", 'd'));
+                    o.Add(new Node('x', u == "GETDATE" ? "NOW(3)" : "UTC_TIMESTAMP(3)", 'd'));
                     i = j;
                 }
                 else if (call != null && Functions.TryGetValue(u, out name))
