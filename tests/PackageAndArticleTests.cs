@@ -137,9 +137,12 @@ namespace Console.Tests
         }
 
         /// <summary>Adds a category through its popup; its id.</summary>
-        private static string Category(Site site, string name)
+        /// <summary>Adds a category through the popup of the page (its form, then posted back); its id.</summary>
+        private static string Category(Site site, string page, string name)
         {
-            var added = Json(site.Post("Knowledgebase/KnowledgebaseOptions/KnowledgebaseActions.aspx?action=addkbcategory", new Dictionary<string, string> { ["__VIEWSTATE"] = "", ["name"] = name })).GetProperty("AddedRows")[0];
+            string popup = "Knowledgebase/" + page + "?action=addkbcategory";
+            Assert.Contains("name=\"name\"", Site.Text(site.Get(popup)));
+            var added = Json(site.Post(popup, new Dictionary<string, string> { ["__VIEWSTATE"] = "", ["name"] = name })).GetProperty("AddedRows")[0];
             Assert.Equal(name, added[0].GetString());
             return added[1].GetString();
         }
@@ -155,9 +158,13 @@ namespace Console.Tests
         public void AddedCategoriesHoldArticles()
         {
             var site = Site.Admin();
-            string category = Category(site, "Printers " + Run);
-            string kbid = Article(site, category, "Toner " + Run, "<p>Replace it.</p>");
-            Assert.Contains("kbid=" + kbid + "\"", Site.Text(site.Get("Knowledgebase/Default.aspx?catid=" + category)));
+            // the configuration's popup, and the knowledgebase page's own "Add category" dialog
+            foreach (string page in new[] { "KnowledgebaseOptions/KnowledgebaseActions.aspx", "KnowledgebasePageActions.aspx" })
+            {
+                string category = Category(site, page, "Printers " + page + Run);
+                string kbid = Article(site, category, "Toner " + Run, "<p>Replace it.</p>");
+                Assert.Contains("kbid=" + kbid + "\"", Site.Text(site.Get("Knowledgebase/Default.aspx?catid=" + category)));
+            }
         }
 
         [Fact]
