@@ -7,6 +7,7 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
+using static Console.Tests.HelpdeskTests;
 
 namespace Console.Tests
 {
@@ -19,34 +20,11 @@ namespace Console.Tests
         private static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
         private const string HA = "helpdesk/HelpdeskActions.aspx?action=", HA2 = "helpdesk/HelpdeskActions2.aspx?action=";
 
-        private static string Page(Site site, string path)
-        {
-            var response = site.Get(path);
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            return Site.Text(response);
-        }
-
-        /// <summary>Posts the fields (name, value, …) and gives the JSON answer, which must have no error.</summary>
-        private static JsonElement Save(Site site, string path, params string[] fields)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < fields.Length; i += 2)
-                form[fields[i]] = fields[i + 1];
-            var reply = JsonDocument.Parse(Site.Text(site.Post(path, form))).RootElement;
-            Assert.False(reply.GetProperty("Error").GetBoolean(), path + ": " + reply.GetProperty("Emsg").GetString());
-            return reply;
-        }
-
         /// <summary>Opens a popup and posts its form back with the fields: the first row of its answer.</summary>
         private static string[] Picked(Site site, string path, params string[] fields)
         {
             var rows = Save(site, path, new[] { "__VIEWSTATE", Site.Field(Page(site, path), "__VIEWSTATE") }.Concat(fields).ToArray()).GetProperty("AddedRows");
             return rows[0].EnumerateArray().Select(v => v.GetString()).ToArray();
-        }
-
-        private static string NewTicket(Site site, string subject, params string[] fields)
-        {
-            return Save(site, "helpdesk/NewTicket.aspx", new[] { "tsubject", subject, "tdescription", "<p>About " + subject + "</p>" }.Concat(fields).ToArray()).GetProperty("Emsg").GetString();
         }
 
         private static Site SignedIn(string name, string password)

@@ -15,7 +15,7 @@ namespace Console.Tests
     {
         private static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
 
-        private static string Page(Site site, string path)
+        internal static string Page(Site site, string path)
         {
             var response = site.Get(path);
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
@@ -23,7 +23,7 @@ namespace Console.Tests
         }
 
         /// <summary>Posts the fields (name, value, …) and gives the JSON answer, which must have no error.</summary>
-        private static JsonElement Save(Site site, string path, params string[] fields)
+        internal static JsonElement Save(Site site, string path, params string[] fields)
         {
             var form = new Dictionary<string, string>();
             for (int i = 0; i < fields.Length; i += 2)
@@ -34,7 +34,7 @@ namespace Console.Tests
         }
 
         /// <summary>A new ticket with this subject through the new ticket form; its id.</summary>
-        private static string NewTicket(Site site, string subject, params string[] fields)
+        internal static string NewTicket(Site site, string subject, params string[] fields)
         {
             var all = new List<string> { "tsubject", subject, "tdescription", "<p>About " + subject + "</p>" };
             all.AddRange(fields);
