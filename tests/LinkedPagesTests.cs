@@ -15,10 +15,13 @@ namespace Console.Tests
     /// </summary>
     public class LinkedPagesTests
     {
-        private const string Users = "configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=";
+        internal const string Users = "configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=";
         private static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
+        /// <summary>PNG pictures of 4 x 2 and 2 x 6 pixels.</summary>
+        internal static readonly byte[] Wide = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAACCAIAAADwyuo0AAAAEElEQVR4nGP4z8AARwzIHABvqgf5gNwAKAAAAABJRU5ErkJggg=="),
+            Tall = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAIAAAAGCAIAAABmRdhlAAAAD0lEQVR4nGNgYPgPRgQpAO86C/WdT3vLAAAAAElFTkSuQmCC");
 
-        private static string Page(Site site, string path)
+        internal static string Page(Site site, string path)
         {
             var response = site.Get(path);
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
@@ -26,7 +29,7 @@ namespace Console.Tests
         }
 
         /// <summary>Posts the fields; the first cell of the JSON answer's first added row.</summary>
-        private static string Added(Site site, string path, Dictionary<string, string> form)
+        internal static string Added(Site site, string path, Dictionary<string, string> form)
         {
             var reply = JsonDocument.Parse(Site.Text(site.Post(path, form))).RootElement;
             Assert.False(reply.GetProperty("Error").GetBoolean(), reply.GetProperty("Emsg").GetString());
@@ -34,14 +37,14 @@ namespace Console.Tests
         }
 
         /// <summary>Uploads the picture as the file of the form page at path.</summary>
-        private static void Upload(Site site, string path, byte[] picture)
+        internal static void Upload(Site site, string path, byte[] picture)
         {
             var form = new Dictionary<string, string> { ["__VIEWSTATE"] = Site.Field(Page(site, path), "__VIEWSTATE") };
             Assert.Equal(HttpStatusCode.OK, site.Upload(path, form, "FileText", "me.png", picture).StatusCode);
         }
 
         /// <summary>Width and height of the PNG the path answers.</summary>
-        private static (int, int) PngSize(Site site, string path)
+        internal static (int, int) PngSize(Site site, string path)
         {
             var response = site.Get(path);
             Assert.Equal("image/png", response.Content.Headers.ContentType.MediaType);
@@ -101,10 +104,9 @@ namespace Console.Tests
         {
             var site = Site.Admin();
             Added(site, Users + "addadclients", new Dictionary<string, string> { ["added"] = "pic" + Run + "|||D" + Run });
-            Upload(site, "UserActions.aspx?action=imgupload&username=pic" + Run + "&userdomain=D" + Run,
-                Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAACCAIAAADwyuo0AAAAEElEQVR4nGP4z8AARwzIHABvqgf5gNwAKAAAAABJRU5ErkJggg=="));
+            Upload(site, "UserActions.aspx?action=imgupload&username=pic" + Run + "&userdomain=D" + Run, Wide);
             string local = Added(site, Users + "addclient", new Dictionary<string, string> { ["fullname"] = "Pic " + Run, ["username"] = "PIC" + Run, ["email"] = "pic" + Run + "@example.com" });
-            Upload(site, Users + "uploadhduserimage", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAIAAAAGCAIAAABmRdhlAAAAD0lEQVR4nGNgYPgPRgQpAO86C/WdT3vLAAAAAElFTkSuQmCC"));
+            Upload(site, Users + "uploadhduserimage", Tall);
             Added(site, Users + "editclientdata", new Dictionary<string, string> { ["id"] = local, ["displayname"] = "Pic " + Run, ["email"] = "pic" + Run + "@example.com", ["picture"] = "1", ["teams"] = "", ["leaders"] = "" });
 
             Assert.Equal((100, 50), PngSize(site, "Thumbnail.aspx?user=pic" + Run + "&domain=D" + Run + "&size=100"));

@@ -6,9 +6,10 @@ using System.Linq;
 
 /// <summary>
 /// The picture the console stores for a user or an asset, as a PNG scaled to fit size x size pixels
-/// where size is given: Thumbnail.aspx?user=&amp;domain= (userpictures/{domain}/{user}.jpg, as the
-/// user page's and the helpdesk users' uploads save it), uid= (helpdesk/pictures/{uid}.jpg, a
-/// helpdesk user without a domain) or assetid= (assetpictures/{assetid}.jpg). Where none is stored,
+/// where size is given: Thumbnail.aspx?file= (hduser.aspx and the hover card), user=&amp;domain=
+/// (userpictures/{domain}/{user}.jpg, as the user page's and the helpdesk users' uploads save it),
+/// uid= (helpdesk/pictures/{uid}.jpg, a helpdesk user without a domain), user= alone (the agent lists)
+/// or assetid= (assetpictures/{assetid}.jpg). Where none is stored,
 /// a blank placeholder of that size.
 /// </summary>
 public class Thumbnail : GARTATRO.NoViewStatePage
@@ -18,12 +19,20 @@ public class Thumbnail : GARTATRO.NoViewStatePage
         GARTATRO.User.Current();
         int size;
         int.TryParse(Request["size"], out size);
+        // file= names the picture (userpictures/{domain}/{user}.jpg, or a helpdesk user's img in helpdesk/pictures);
+        // user= alone is the display name of a helpdesk user with a stored img.
+        string img = Request["file"];
+        if (img == null && Request["user"] != null && Request["domain"] == null && Request["uid"] == null)
+            img = GARTATRO.DB.ExecuteScalar("SELECT img FROM htblusers WHERE name = @name AND img <> ''", GARTATRO.DB.NewDBParameter("@name", Request["user"])) as string;
+        string[] file = (img ?? "").Split('/');
         string stored = new[]
         {
-            Request["assetid"] == null ? null : "~/assetpictures/" + Request["assetid"] + ".jpg",
-            Request["user"] == null || Request["domain"] == null ? null : "~/userpictures/" + Request["domain"] + "/" + Request["user"] + ".jpg",
-            Request["uid"] == null ? null : "~/helpdesk/pictures/" + Request["uid"] + ".jpg"
-        }.FirstOrDefault(path => path != null && File.Exists(Server.MapPath(path)));
+            file.Length == 3 && file[0] == "userpictures" ? file : new[] { "helpdesk", "pictures", file.Length == 1 ? file[0] : null },
+            new[] { "assetpictures", Request["assetid"] == null ? null : Request["assetid"] + ".jpg" },
+            new[] { "userpictures", Request["domain"], Request["user"] == null ? null : Request["user"] + ".jpg" },
+            new[] { "helpdesk", "pictures", Request["uid"] == null ? null : Request["uid"] + ".jpg" }
+        }.Where(names => names.All(name => name != null && UserActions.PathName(name))) // names inside the picture folders only
+            .Select(names => "~/" + string.Join("/", names)).FirstOrDefault(path => File.Exists(Server.MapPath(path)));
 
         Bitmap thumbnail;
         if (stored == null)

@@ -177,7 +177,7 @@ public class UserActions : NoViewStatePage
     }
 
     /// <summary>True when the name can be a folder or file name of its own (no separators, not "." or "..").</summary>
-    private static bool PathName(string name)
+    internal static bool PathName(string name)
     {
         return name != "" && name != "." && name != ".." && name.IndexOfAny(new[] { '/', '\\', ':' }) < 0;
     }
