@@ -39,5 +39,13 @@ namespace Console.Tests
             Assert.Equal((10, 10), PngSize(site, "Thumbnail.aspx?assetid=../userpictures/D" + Run + "/dir" + Run + "&size=10"));
             site.Post(Users + "toggleagent", new Dictionary<string, string> { ["id"] = local, ["toagent"] = "0" });
         }
+
+        [Fact]
+        public void AnUnknownReportsExportAnswersItsError()
+        {
+            var answer = Site.Admin().Get("export.aspx?export=csv&det=nosuch" + Run);
+            Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+            Assert.StartsWith("{\"Error\":true,\"Emsg\":\"Report not found\"", Site.Text(answer));
+        }
     }
 }

@@ -16,7 +16,20 @@ public class export : NoViewStatePage
     protected void Page_Load(object sender, EventArgs e)
     {
         GARTATRO.User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.ReportsView);
-        DataTable rows = GARTATRO.WS.Reportaspx.GetReport(Request["det"]);
+        DataTable rows;
+        try
+        {
+            rows = GARTATRO.WS.Reportaspx.GetReport(Request["det"]);
+        }
+        catch (Exception ex)
+        {
+            // A report that fails answers as reportjson.aspx does: Error with its message in Emsg.
+            if (!(ex is GARTATRO.Exceptions.CustomException))
+                ErrorLogging.LogToFile(ex, Request.RawUrl);
+            Response.ContentType = "application/json";
+            Response.Write(new GARTATRO.WS.Exclude.JsReturnObject { Error = true, Emsg = ex.Message }.GetJson());
+            return;
+        }
         string name = (Request["title"] ?? Request["det"]).Replace("\"", "");
         switch (Request["export"])
         {
