@@ -83,6 +83,7 @@ http {
     listen 127.0.0.1:$PORT;
     root $SITE;
     location /App_Data { deny all; }
+    location /bin/ { deny all; }          # the build's output, as on the code's own server
     location / {
       rewrite ^(.*/)\$ \$1Default.aspx;   # a folder's default document
       rewrite ^ \$page break;               # a markup page, in any letter case

@@ -47,5 +47,11 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
             Assert.StartsWith("{\"Error\":true,\"Emsg\":\"Report not found\"", Site.Text(answer));
         }
+
+        [Fact]
+        public void TheBuildFolderIsRefused()
+        {
+            Assert.Equal(HttpStatusCode.Forbidden, new Site().Get("bin/GARTATRO.Web.dll").StatusCode);
+        }
     }
 }
