@@ -24,5 +24,20 @@ namespace GARTATRO.Models
         public string Subject { get; set; }
 
         public DateTime Date { get; set; }
+
+        // what the bell's text names (js/Ralvorix.js.aspx): the state, type, priority, team, agent or
+        // custom field of the change
+        public string ActionName { get; set; }
+
+        // with ActionName: the state's style, the type's icon file, the priority's or team's colour;
+        // the follow up flag's colour
+        public string IconColor { get; set; }
+
+        // the change's extra value (htblhistory.action): the deadline, task, SLA, time worked or the
+        // number of the ticket duplicated from or to
+        public string Action { get; set; }
+
+        // the change's extra number (htblhistory.type): the kind of subscription, the follow up's days
+        public int? Type { get; set; }
     }
 }

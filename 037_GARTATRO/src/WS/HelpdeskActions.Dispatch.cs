@@ -139,15 +139,16 @@ namespace GARTATRO.WS
 
         /// <summary>
         /// Adds a line to a ticket's history with the ticket as it is now (typeid: what changed,
-        /// agentid2: the agent it concerns, noteid: the note added) and marks the ticket updated.
+        /// agentid2: the agent it concerns, noteid: the note added, type: the kind of subscription) and
+        /// marks the ticket updated.
         /// </summary>
-        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null, object noteid = null)
+        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null, object noteid = null, object type = null)
         {
             int histid;
-            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, noteid, status)
-                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, @p6, 1
+            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, noteid, [type], status)
+                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, @p6, @p7, 1
                 FROM htblticket LEFT OUTER JOIN htblticketteam ON htblticketteam.ticketid = htblticket.ticketid WHERE htblticket.ticketid = @p2", out histid,
-                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action), P("@p6", noteid));
+                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action), P("@p6", noteid), P("@p7", type));
             Database.ExecuteNonQuery("UPDATE htblticket SET updated = GETDATE(), histid = @p1 WHERE ticketid = @p2", P("@p1", histid), P("@p2", ticketid));
             ClearTicketCache(ticketid, true);
         }
