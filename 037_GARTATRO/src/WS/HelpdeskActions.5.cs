@@ -511,15 +511,13 @@ namespace GARTATRO.WS
                 Database.ExecuteInsert("INSERT INTO htblnotes (ticketid, userid, [date], note, notetype, timeworked) VALUES (@p1, @p2, GETDATE(), @p3, 3, 0)", out noteid,
                     Database.NewDBParameter("@p1", ticketid), Database.NewDBParameter("@p2", user.UserID), Database.NewDBParameter("@p3", Vereyon.Web.HtmlSanitizer.SanitizeHtml(context.Request["tdescription"] ?? "")));
 
-                // History type 0 is the making of the ticket; the search index reads the ticket from it.
+                // History type 13 is the making of the ticket, 31 with its agent; the search index reads the ticket from it.
                 string history = "INSERT htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, noteid, [type], status) VALUES (@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,1)";
                 Func<int, object, object, object, IDbDataParameter[]> historyValues = (typeid, agent2, note, kind) => new IDbDataParameter[] {
                     Database.NewDBParameter("@p1", user.UserID), Database.NewDBParameter("@p2", ticketid), Database.NewDBParameter("@p3", typeid), Database.NewDBParameter("@p4", state.StateID),
                     Database.NewDBParameter("@p5", type), Database.NewDBParameter("@p6", priority), Database.NewDBParameter("@p7", team), Database.NewDBParameter("@p8", agent > 0 ? (object)agent : DBNull.Value),
                     Database.NewDBParameter("@p9", fromuser), Database.NewDBParameter("@p10", agent2), Database.NewDBParameter("@p11", note), Database.NewDBParameter("@p12", kind) };
-                Database.ExecuteInsert(history, out histid, historyValues(0, DBNull.Value, noteid, DBNull.Value));
-                if (agent > 0)
-                    Database.ExecuteInsert(history, out histid, historyValues(5, agent, DBNull.Value, DBNull.Value));
+                Database.ExecuteInsert(history, out histid, historyValues(agent > 0 ? 31 : 13, agent > 0 ? (object)agent : DBNull.Value, noteid, DBNull.Value));
 
                 if (user.IsAgent() && user.IsInRole(Permission.AlterSubscribers))
                     foreach (string subscriber in (context.Request["subscribers"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))

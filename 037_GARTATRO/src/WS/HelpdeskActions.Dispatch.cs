@@ -164,7 +164,7 @@ namespace GARTATRO.WS
                 return;
             if (Database.ExecuteNonQuery("UPDATE htblticketsubscribers SET [type] = @p3 WHERE ticketid = @p1 AND agentid = @p2", P("@p1", ticketid), P("@p2", agentid), P("@p3", type)) == 0)
                 Database.ExecuteNonQuery("INSERT INTO htblticketsubscribers (ticketid, agentid, [type]) VALUES (@p1, @p2, @p3)", P("@p1", ticketid), P("@p2", agentid), P("@p3", type));
-            AddHistory(ticketid, 32, agentid, type);
+            AddHistory(ticketid, 32, agentid, null, null, type);
         }
 
         /// <summary>
@@ -415,7 +415,8 @@ namespace GARTATRO.WS
             if (Req("dupattach") == "on")
                 Database.ExecuteNonQuery(@"INSERT INTO htblattachements (noteid, fileid, filename, contentid) SELECT @p1, htblattachements.fileid, htblattachements.filename, htblattachements.contentid
                     FROM htblattachements INNER JOIN htblnotes ON htblnotes.noteid = htblattachements.noteid WHERE htblnotes.ticketid = @p2 AND htblnotes.notetype = 3", P("@p1", noteid), P("@p2", source));
-            AddHistory(ticketid, 0);
+            AddHistory(ticketid, 39, null, source.ToString());
+            AddHistory(source, 38, null, ticketid.ToString());
             ret.Emsg = ticketid.ToString();
         }
 
