@@ -139,15 +139,16 @@ namespace GARTATRO.WS
 
         /// <summary>
         /// Adds a line to a ticket's history with the ticket as it is now (typeid: what changed,
-        /// agentid2: the agent it concerns, noteid: the note added) and marks the ticket updated.
+        /// agentid2: the agent it concerns, noteid: the note added, type: the kind of subscription) and
+        /// marks the ticket updated.
         /// </summary>
-        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null, object noteid = null)
+        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null, object noteid = null, object type = null)
         {
             int histid;
-            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, noteid, status)
-                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, @p6, 1
+            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, noteid, [type], status)
+                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, @p6, @p7, 1
                 FROM htblticket LEFT OUTER JOIN htblticketteam ON htblticketteam.ticketid = htblticket.ticketid WHERE htblticket.ticketid = @p2", out histid,
-                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action), P("@p6", noteid));
+                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action), P("@p6", noteid), P("@p7", type));
             Database.ExecuteNonQuery("UPDATE htblticket SET updated = GETDATE(), histid = @p1 WHERE ticketid = @p2", P("@p1", histid), P("@p2", ticketid));
             ClearTicketCache(ticketid, true);
         }
@@ -163,7 +164,7 @@ namespace GARTATRO.WS
                 return;
             if (Database.ExecuteNonQuery("UPDATE htblticketsubscribers SET [type] = @p3 WHERE ticketid = @p1 AND agentid = @p2", P("@p1", ticketid), P("@p2", agentid), P("@p3", type)) == 0)
                 Database.ExecuteNonQuery("INSERT INTO htblticketsubscribers (ticketid, agentid, [type]) VALUES (@p1, @p2, @p3)", P("@p1", ticketid), P("@p2", agentid), P("@p3", type));
-            AddHistory(ticketid, 32, agentid, type);
+            AddHistory(ticketid, 32, agentid, null, null, type);
         }
 
         /// <summary>
@@ -414,7 +415,8 @@ namespace GARTATRO.WS
             if (Req("dupattach") == "on")
                 Database.ExecuteNonQuery(@"INSERT INTO htblattachements (noteid, fileid, filename, contentid) SELECT @p1, htblattachements.fileid, htblattachements.filename, htblattachements.contentid
                     FROM htblattachements INNER JOIN htblnotes ON htblnotes.noteid = htblattachements.noteid WHERE htblnotes.ticketid = @p2 AND htblnotes.notetype = 3", P("@p1", noteid), P("@p2", source));
-            AddHistory(ticketid, 0);
+            AddHistory(ticketid, 39, null, source.ToString());
+            AddHistory(source, 38, null, ticketid.ToString());
             ret.Emsg = ticketid.ToString();
         }
 
