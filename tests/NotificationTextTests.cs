@@ -14,6 +14,7 @@ namespace Console.Tests
     {
         private static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
         private const string HA = "helpdesk/HelpdeskActions.aspx?action=";
+        private const string Users = "configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=";
 
         /// <summary>Opens a popup and posts its form back with the fields.</summary>
         private static JsonElement Popup(Site site, string path, params string[] fields)
@@ -21,18 +22,29 @@ namespace Console.Tests
             return Save(site, path, new[] { "__VIEWSTATE", Site.Field(Page(site, path), "__VIEWSTATE") }.Concat(fields).ToArray());
         }
 
-        /// <summary>The "helpdesk" account, made an agent of the Helpdesk team the first time: signed in; its agent id and name.</summary>
-        private static Site Agent(Site admin, out string id, out string name)
+        /// <summary>
+        /// The "helpdesk" account, made an agent of the Helpdesk team the first time and made active (the
+        /// unlicensed edition's one agent licence, which the test gives back with Inactive): signed in; its user
+        /// id, agent id and name.
+        /// </summary>
+        private static Site Agent(Site admin, out string user, out string id, out string name)
         {
             new Site().SignIn("helpdesk", "Helpdesk-1");
-            foreach (JsonElement user in Save(admin, HA + "getclients&hdusersonly=1&s=helpdesk").GetProperty("AddedRows").EnumerateArray().Where(u => u[3].GetString() == "helpdesk"))
-                Save(admin, "configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=toggleagent", "id", user[0].GetString(), "toagent", "1", "teams", "1", "leaders", "");
+            foreach (JsonElement client in Save(admin, HA + "getclients&hdusersonly=1&s=helpdesk").GetProperty("AddedRows").EnumerateArray().Where(u => u[3].GetString() == "helpdesk"))
+                Save(admin, Users + "toggleagent", "id", client[0].GetString(), "toagent", "1", "teams", "1", "leaders", "");
+            user = Save(admin, HA + "getclients&s=helpdesk").GetProperty("AddedRows").EnumerateArray().First(u => u[3].GetString() == "helpdesk")[0].GetString();
+            Save(admin, Users + "setactive", "id", user, "active", "1");
             JsonElement agent = Popup(admin, HA + "assignnewticket", "agentid", string.Join(",", Enumerable.Range(1, 99))).GetProperty("AddedRows").EnumerateArray().First(a => a[2].GetString() == "helpdesk");
             id = agent[0].GetString();
             name = agent[1].GetString();
             var site = new Site();
             site.SignIn("helpdesk", "Helpdesk-1");
             return site;
+        }
+
+        private static void Inactive(Site admin, string user)
+        {
+            Save(admin, Users + "setactive", "id", user, "active", "0");
         }
 
         /// <summary>The agent's bell: the kind of change told of ticket tid, with the fields its text reads.</summary>
@@ -47,25 +59,33 @@ namespace Console.Tests
         public void AStateAndAPriorityChangeShowTheirNameAndColour()
         {
             var admin = Site.Admin();
-            var agent = Agent(admin, out string id, out string name);
-            string tid = NewTicket(admin, "Bell text " + Run, "agentassign", id);
-            Save(admin, "helpdesk/HelpdeskActions2.aspx?action=changestates&ids=" + tid, "state", "3");
-            Assert.Equal(new[] { "1", "In Progress", "background-color: #ff9900; color: #ffffff;", "" }, Bell(agent, tid));
-            Popup(admin, HA + "changepriorities&id=" + tid, "priority", "3");
-            Assert.Equal(new[] { "3", "High", "#ff3333", "" }, Bell(agent, tid));
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell text " + Run, "agentassign", id);
+                Save(admin, "helpdesk/HelpdeskActions2.aspx?action=changestates&ids=" + tid, "state", "3");
+                Assert.Equal(new[] { "1", "In Progress", "background-color: #ff9900; color: #ffffff;", "" }, Bell(agent, tid));
+                Popup(admin, HA + "changepriorities&id=" + tid, "priority", "3");
+                Assert.Equal(new[] { "3", "High", "#ff3333", "" }, Bell(agent, tid));
+            }
+            finally { Inactive(admin, user); }
         }
 
         [Fact]
         public void ANewAndADuplicatedTicketShowTheirTexts()
         {
             var admin = Site.Admin();
-            var agent = Agent(admin, out string id, out string name);
-            string tid = NewTicket(admin, "Bell new " + Run, "agentassign", id);
-            Assert.Equal(new[] { "31", name, "", "" }, Bell(agent, tid));
-            string copy = Popup(admin, HA + "duplicateticket&id=" + tid, "subject", "Bell copy " + Run, "duplicatedescription", "<p>Copy</p>", "clientforcopydata", "0",
-                "agentforcopy", id, "type", "1", "state", "2", "priority", "1", "team", "1").GetProperty("Emsg").GetString();
-            Assert.Equal(new[] { "38", "", "", copy }, Bell(agent, tid));
-            Assert.Equal(new[] { "39", "", "", tid }, Bell(agent, copy));
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell new " + Run, "agentassign", id);
+                Assert.Equal(new[] { "31", name, "", "" }, Bell(agent, tid));
+                string copy = Popup(admin, HA + "duplicateticket&id=" + tid, "subject", "Bell copy " + Run, "duplicatedescription", "<p>Copy</p>", "clientforcopydata", "0",
+                    "agentforcopy", id, "type", "1", "state", "2", "priority", "1", "team", "1").GetProperty("Emsg").GetString();
+                Assert.Equal(new[] { "38", "", "", copy }, Bell(agent, tid));
+                Assert.Equal(new[] { "39", "", "", tid }, Bell(agent, copy));
+            }
+            finally { Inactive(admin, user); }
         }
     }
 }
