@@ -115,10 +115,11 @@ namespace GARTATRO.WS
                     DeleteEvent(Int32.Parse(request.Request["id"]));
                     break;
 
-                // After a repeating event was moved or resized, the page asks for its repeat to go: the
-                // event stays as a single event, to be adjusted by hand.
+                // After an event was moved or resized, the page asks for its repeat to go: the event
+                // stays as a single event, to be adjusted by hand. A single event sends no id: no repeat.
                 case "deleterepeat":
-                    DeleteRepeat(Int32.Parse(request.Request["eventid"]));
+                    if (!string.IsNullOrEmpty(request.Request["eventid"]))
+                        DeleteRepeat(Int32.Parse(request.Request["eventid"]));
                     break;
 
                 case "cloneevent":
