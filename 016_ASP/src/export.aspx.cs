@@ -56,7 +56,7 @@ public class export : NoViewStatePage
     }
 
     /// <summary>One line of the CSV file: each value quoted, its quotes doubled.</summary>
-    private static string CsvLine(System.Collections.Generic.IEnumerable<string> values)
+    internal static string CsvLine(System.Collections.Generic.IEnumerable<string> values)
     {
         return string.Join(",", values.Select(value => "\"" + value.Replace("\"", "\"\"") + "\"")) + "\r\n";
     }

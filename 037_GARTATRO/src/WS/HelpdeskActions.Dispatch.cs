@@ -40,6 +40,7 @@ namespace GARTATRO.WS
             { "deleteccuser", () => Reply(RemoveCcUsers) }, { "delasset", () => Reply(DeleteAsset) }, { "deleteattachment", () => Reply(DeleteAttachment) },
             { "deletesingleattachment", () => Reply(DeleteAttachment) }, { "removetask", () => Reply(RemoveTask) }, { "getassets", () => Reply(GetAssets) },
             { "getclients", () => Reply(GetClients) }, { "selectmergeable", () => Reply(SelectMergeable) }, { "getattachement", GetAttachment },
+            { "exporttickets", ExportTickets },
             { "alltickets", () => AllTickets(HttpContext.Current.Request["currenttickets"] != null) }, { "customfilterjson", WriteCustomFilterJson },
             { "ticketagentinfo", WriteTicketAgentInfo }, { "ticketcounts", WriteTicketCounts }, { "dismissreminder", () => DismissReminderFromRequest(false, 0) },
             { "snoozereminder", () => Reply(r => EventReminderController.SnoozeReminder(int.Parse(Req("eid")), User.Current().AgentID, int.Parse(Req("snoozeduration")))) },
@@ -809,6 +810,26 @@ namespace GARTATRO.WS
             context.Response.ContentType = MimeMapping.GetMimeMapping(file.Rows[0]["filename"].ToString());
             context.Response.AddHeader("Content-Disposition", "inline; filename=\"" + file.Rows[0]["filename"].ToString().Replace("\"", "") + "\"");
             context.Response.TransmitFile(path);
+        }
+
+        /// <summary>
+        /// The chosen tickets (tickets, a list) that the user may see, with the ticket list's
+        /// columns, as a CSV download.
+        /// </summary>
+        private static void ExportTickets()
+        {
+            HttpResponse response = HttpContext.Current.Response;
+            response.ContentType = "text/csv";
+            response.AddHeader("Content-Disposition", "attachment; filename=\"tickets.csv\"");
+            response.Write(export.CsvLine(new[] { "Ticket", "Subject", "User", "State", "Type", "Priority", "Agent", "Date", "Updated" }));
+            foreach (int tid in Ids(Req("tickets")).Distinct().Where(t => TicketController.HasTicketAccess(t, false)))
+                foreach (DataRow ticket in Database.ExecuteDataset(@"SELECT htblticket.ticketid, htblticket.subject, htblusers.name, htblticketstates.statename, htbltickettypes.typename,
+                    htblpriorities.name AS priorityname, agent.name AS agentname, htblticket.date, htblticket.updated FROM htblticket
+                    LEFT OUTER JOIN htblusers ON htblusers.userid = htblticket.fromuserid LEFT OUTER JOIN htblticketstates ON htblticketstates.ticketstateid = htblticket.ticketstateid
+                    LEFT OUTER JOIN htbltickettypes ON htbltickettypes.tickettypeid = htblticket.tickettypeid LEFT OUTER JOIN htblpriorities ON htblpriorities.priority = htblticket.priority
+                    LEFT OUTER JOIN htblagents ON htblagents.agentid = htblticket.agentid LEFT OUTER JOIN htblusers AS agent ON agent.userid = htblagents.userid
+                    WHERE htblticket.ticketid = @p1", P("@p1", tid)).Rows)
+                    response.Write(export.CsvLine(ticket.ItemArray.Select(v => v is DateTime ? ((DateTime)v).ToString(User.Current().DateFormatTime) : v.ToString())));
         }
 
         #endregion
