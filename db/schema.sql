@@ -1004,7 +1004,7 @@ CREATE TABLE IF NOT EXISTS htblemailtemplatespriorities (priority INT, templatei
 CREATE TABLE IF NOT EXISTS htblemailtemplatesticketstates (templateid INT, ticketstateid INT);
 CREATE TABLE IF NOT EXISTS htblemailtemplatestickettypes (templateid INT, tickettypeid INT);
 CREATE TABLE IF NOT EXISTS htblfooterattachements (
-  contentid INT, fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), userid INT
+  contentid VARCHAR(255), fileid INT, filename VARCHAR(255), mediatype VARCHAR(255), userid INT
 );
 CREATE TABLE IF NOT EXISTS tsysalertschedule (AlertId VARCHAR(255), LastRun DATETIME(3), ScheduleID INT);
 CREATE TABLE IF NOT EXISTS tsyseventalerts (

@@ -32,6 +32,10 @@ public class configuration_HelpdeskEmail_Default : NoViewStatePage
         int? hash = ((CredentialEncryption)Application["CredentialEncryption"]).credentialEncryptionHash;
 
         DsSetup = DB.ExecuteDataset("SELECT TOP 1 * FROM htblemailsetup").Rows[0];
+        // The footer's pictures (cid: references) are shown from their stored files, in the form the footer's save reads back.
+        DsSetup["footer"] = System.Text.RegularExpressions.Regex.Replace(DsSetup["footer"].ToString(), "src=\"cid:([^\"]*)\"", m => "src=\"../../helpdesk/HelpdeskActions.aspx?action=getfooterattachement&fileuid="
+            + DB.ExecuteScalar("SELECT htblfiles.uid FROM htblfiles INNER JOIN htblfooterattachements ON htblfooterattachements.fileid = htblfiles.fileid WHERE htblfooterattachements.contentid = @p1 AND htblfooterattachements.userid IS NULL",
+                DB.NewDBParameter("@p1", m.Groups[1].Value)) + "\"");
         DsEmailAccounts = DB.ExecuteDataset("SELECT accountid, displayname, CASE WHEN ISNULL(passwordincoming, '') = '' AND ISNULL(passwordoutgoing, '') = '' OR PasswordKeyHash = @p1 THEN '' ELSE '1' END AS password FROM htblemailaccounts ORDER BY accountid",
             DB.NewDBParameter("@p1", (object)hash ?? DBNull.Value));
         foreach (DataRow account in DsEmailAccounts.Rows)

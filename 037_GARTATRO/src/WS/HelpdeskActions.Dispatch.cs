@@ -40,7 +40,7 @@ namespace GARTATRO.WS
             { "deleteccuser", () => Reply(RemoveCcUsers) }, { "delasset", () => Reply(DeleteAsset) }, { "deleteattachment", () => Reply(DeleteAttachment) },
             { "deletesingleattachment", () => Reply(DeleteAttachment) }, { "removetask", () => Reply(RemoveTask) }, { "getassets", () => Reply(GetAssets) },
             { "getclients", () => Reply(GetClients) }, { "selectmergeable", () => Reply(SelectMergeable) }, { "getattachement", GetAttachment },
-            { "exporttickets", ExportTickets },
+            { "exporttickets", ExportTickets }, { "getfooterattachement", GetFooterAttachment },
             { "alltickets", () => AllTickets(HttpContext.Current.Request["currenttickets"] != null) }, { "customfilterjson", WriteCustomFilterJson },
             { "ticketagentinfo", WriteTicketAgentInfo }, { "ticketcounts", WriteTicketCounts }, { "dismissreminder", () => DismissReminderFromRequest(false, 0) },
             { "snoozereminder", () => Reply(r => EventReminderController.SnoozeReminder(int.Parse(Req("eid")), User.Current().AgentID, int.Parse(Req("snoozeduration")))) },
@@ -792,23 +792,39 @@ namespace GARTATRO.WS
         /// </summary>
         private static void GetAttachment()
         {
-            HttpContext context = HttpContext.Current;
             DataTable file = Database.ExecuteDataset(@"SELECT htblattachements.filename, htblnotes.ticketid, htblnotes.notetype FROM htblattachements
                 INNER JOIN htblfiles ON htblfiles.fileid = htblattachements.fileid INNER JOIN htblnotes ON htblnotes.noteid = htblattachements.noteid
                 WHERE htblfiles.uid = @p1 AND htblattachements.noteid = @p2", P("@p1", Req("fileuid")), P("@p2", Req("nid")));
             if (file.Rows.Count == 0 || !TicketController.HasTicketAccess((int)file.Rows[0]["ticketid"], false) || (file.Rows[0]["notetype"].ToString() == "2" && !User.Current().IsAgent()))
-            {
-                context.Response.StatusCode = 404;
-                return;
-            }
+                SendFile(null, null);
+            else
+                SendFile(file.Rows[0]["filename"].ToString(), MimeMapping.GetMimeMapping(file.Rows[0]["filename"].ToString()));
+        }
+
+        /// <summary>
+        /// Sends the picture fileuid of an e-mail footer (an agent's or the helpdesk's).
+        /// </summary>
+        private static void GetFooterAttachment()
+        {
+            DataTable file = Database.ExecuteDataset(@"SELECT htblfooterattachements.filename, htblfooterattachements.mediatype FROM htblfooterattachements
+                INNER JOIN htblfiles ON htblfiles.fileid = htblfooterattachements.fileid WHERE htblfiles.uid = @p1", P("@p1", Req("fileuid")));
+            SendFile(file.Rows.Count == 0 ? null : file.Rows[0]["filename"].ToString(), file.Rows.Count == 0 ? null : file.Rows[0]["mediatype"].ToString());
+        }
+
+        /// <summary>
+        /// Sends the stored file fileuid under the name given; without a name, or the file, answers 404.
+        /// </summary>
+        private static void SendFile(string filename, string contentType)
+        {
+            HttpContext context = HttpContext.Current;
             string path = System.IO.Path.Combine(AttachmentsFolder(), System.IO.Path.GetFileName(Req("fileuid")));
-            if (!System.IO.File.Exists(path))
+            if (filename == null || !System.IO.File.Exists(path))
             {
                 context.Response.StatusCode = 404;
                 return;
             }
-            context.Response.ContentType = MimeMapping.GetMimeMapping(file.Rows[0]["filename"].ToString());
-            context.Response.AddHeader("Content-Disposition", "inline; filename=\"" + file.Rows[0]["filename"].ToString().Replace("\"", "") + "\"");
+            context.Response.ContentType = contentType;
+            context.Response.AddHeader("Content-Disposition", "inline; filename=\"" + filename.Replace("\"", "") + "\"");
             context.Response.TransmitFile(path);
         }
 
