@@ -187,7 +187,9 @@ def test_outgoing(server, port, ssl, auth, user, password):
 def test_mail_accounts():
     """As the helpdesk's mail server (mailserver = 1): tests each mail account not tried since it changed
     (lasttried empty) and records the outcome. A server not on this machine is not contacted: that is a
-    connection error."""
+    connection error. As the only scanning server it is the helpdesk's mail server."""
+    if sql("SELECT COUNT(*) FROM tsysASServers") == [['1']]:
+        sql("UPDATE tsysASServers SET mailserver = 1 WHERE IFNULL(mailserver, 0) = 0")
     if sql("SELECT mailserver FROM tsysASServers WHERE Servername = %s" % q(NAME)) != [['1']]:
         return
     local = ('127.0.0.1', 'localhost', '::1')

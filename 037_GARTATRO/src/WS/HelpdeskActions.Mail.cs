@@ -10,7 +10,7 @@ namespace GARTATRO.WS
         /// </summary>
         public static void RefreshEmailAccounts()
         {
-            HttpContext.Current.Application["mailservererrors"] = CF.HelpdeskEmailActions.TestEmailAccounts(true).AddedRows;
+            HttpContext.Current.Application["mailservererrors"] = CF.HelpdeskEmailActions.TestEmailAccounts(true, "-1").AddedRows;
         }
     }
 }

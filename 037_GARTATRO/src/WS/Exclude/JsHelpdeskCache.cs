@@ -111,6 +111,9 @@ namespace GARTATRO.WS.Exclude
                 }
                 lastupdate = System.DateTime.Now;
                 DateFormatTime = user.DateFormatTime;
+                // The mail accounts' states, as the scanning server last tested them
+                HelpdeskActions.RefreshEmailAccounts();
+                SetMailservers((List<string[]>)HttpContext.Current.Application["mailservererrors"]);
             }
             catch (Exception exc)
             {
