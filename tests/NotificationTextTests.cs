@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using Xunit;
@@ -33,7 +34,7 @@ namespace Console.Tests
             foreach (JsonElement client in Save(admin, HA + "getclients&hdusersonly=1&s=helpdesk").GetProperty("AddedRows").EnumerateArray().Where(u => u[3].GetString() == "helpdesk"))
                 Save(admin, Users + "toggleagent", "id", client[0].GetString(), "toagent", "1", "teams", "1", "leaders", "");
             user = Save(admin, HA + "getclients&s=helpdesk").GetProperty("AddedRows").EnumerateArray().First(u => u[3].GetString() == "helpdesk")[0].GetString();
-            Save(admin, Users + "setactive", "id", user, "active", "1");
+            admin.Post(Users + "setactive", new Dictionary<string, string> { ["id"] = user, ["active"] = "1" }); // refused when already active
             JsonElement agent = Popup(admin, HA + "assignnewticket", "agentid", string.Join(",", Enumerable.Range(1, 99))).GetProperty("AddedRows").EnumerateArray().First(a => a[2].GetString() == "helpdesk");
             id = agent[0].GetString();
             name = agent[1].GetString();
