@@ -239,24 +239,29 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
             return;
         }
 
-        // Add new category
-        if (Request["action"] == "addkbcategory" && !IsPostBack)
+        // Add new category; edit one (the knowledgebase page's dialog): the same form, with its name
+        if ((Request["action"] == "addkbcategory" || Request["action"] == "editkbcategory") && !IsPostBack)
         {
+            if (Request["action"] == "editkbcategory")
+            {
+                LiteralControl fields = (LiteralControl)Form1.Controls[0];
+                fields.Text = fields.Text.Replace("<input name=\"name\"", "<input name=\"name\" value=\"" + HttpUtility.HtmlAttributeEncode(KBCategoryController.GetCachedKbCategory(int.Parse(Request["id"])).Name) + "\"");
+            }
             Form1.RenderControl(writer);
             writer.Write("\r\n");
             return;
         }
 
-        // New Article
-        if (Request["action"] == "addkbarticle" && !IsPostBack)
+        // New Article (addknowledge: the knowledgebase page's dialog, its category as catid)
+        if ((Request["action"] == "addkbarticle" || Request["action"] == "addknowledge") && !IsPostBack)
         {
             addkbfrm.RenderControl(writer);
             writer.Write("\r\n");
             return;
         }
 
-        // Edit article
-        if (Request["action"] == "editkbarticle" && !IsPostBack)
+        // Edit article (editkb: the knowledgebase page's dialog)
+        if ((Request["action"] == "editkbarticle" || Request["action"] == "editkb") && !IsPostBack)
         {
             // The hidden id field is written before the form markup and outside of it, so it is
             // not part of kbeditfrm's posted fields.
@@ -279,9 +284,9 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
         writer.Write(General.PathPrefix());
         writer.Write("images/icon-paperclip.png\" align=\"absbottom\" width=\"16\" height=\"16\"/>&nbsp;");
         writer.Write(Tr.Do("Add attachment"));
-        // catid carries the raw request id back with the post, HTML-encoded but not parsed.
+        // catid carries the raw request id (the dialog's catid) back with the post, HTML-encoded but not parsed.
         writer.Write("</a>\r\n                            <input type=\"file\" id=\"attach\" class=\"multi\" />\r\n                        </div>\r\n                    </td>\r\n                </tr>\r\n            </tbody>\r\n        </table>\r\n        <input type=\"hidden\" id=\"catid\" name=\"catid\" value=\"");
-        writer.Write(HttpUtility.HtmlEncode(Request["id"]));
+        writer.Write(HttpUtility.HtmlEncode(Request["id"] ?? Request["catid"]));
         writer.Write("\"/>\r\n        <input type=\"hidden\" id=\"inlineattachments\" name=\"inlineattachments\" value=\"0\"/>\r\n    ");
     }
 

@@ -8,12 +8,21 @@ public class Knowledgebase_KnowledgebasePageActions : GARTATRO.NoViewStatePage, 
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        // The knowledgebase page's "Add category" dialog: the category form of the knowledgebase
-        // popups' page, and its save when posted.
-        if (Request["action"] == "addkbcategory" && Request.HttpMethod == "POST")
+        // The knowledgebase page's dialogs show the forms of the knowledgebase popups' page (the
+        // translations page's for an article's languages); posted, they are saved here.
+        string action = Request["action"];
+        if (Request.HttpMethod == "GET" && (action == "addkbcategory" || action == "editkbcategory" || action == "addknowledge" || action == "editkb" || action == "editkblang"))
+        {
+            GARTATRO.User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.AlterKnowledgebaseArticles);
+            if (action == "editkblang")
+                Server.Transfer("~/configuration/HdConfigActions.aspx?type=kb&id=" + Server.UrlEncode(Request["id"]), false);
+            else
+                Server.Transfer(new Knowledgebase_Knowledgebase_KnowledgebaseActions(), true);
+        }
+        else if (action == "addkbcategory")
             GARTATRO.CF.KnowledgebaseActions.AddCategory();
-        else if (Request["action"] == "addkbcategory")
-            Server.Transfer(new Knowledgebase_Knowledgebase_KnowledgebaseActions(), true);
+        else if (action == "editkbcategory")
+            GARTATRO.CF.KnowledgebaseActions.EditCategory();
         else
             GARTATRO.WS.KnowledgebasePageActions.Load(sender, e);
     }

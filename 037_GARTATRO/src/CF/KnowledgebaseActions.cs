@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Web;
 using GARTATRO.Controllers;
 using GARTATRO.Enums;
@@ -54,6 +55,49 @@ namespace GARTATRO.CF
                 jro.Emsg = ex.Message;
             }
             context.Response.Write(jro.GetJson());
+        }
+
+        /// <summary>
+        /// The knowledgebase page's "Edit category" dialog posted (?action=editkbcategory&amp;id=):
+        /// the category's name, saved as the translations page saves it.
+        /// </summary>
+        public static void EditCategory()
+        {
+            Save(context =>
+            {
+                int id = CheckEditRights(context.Request["id"]);
+                Database.ExecuteNonQuery("UPDATE htblknowledgebasecategories SET name = @p1 WHERE categoryid = @p2", Database.NewDBParameter("@p1", context.Request["name"]), Database.NewDBParameter("@p2", id));
+                CacheController.UpdateCacheItem(CacheItem.KBCategory, id, true);
+            });
+        }
+
+        // A category's id, when the agent may edit the category (his session's kbcategories say so).
+        private static int CheckEditRights(string category)
+        {
+            int id = int.Parse(category);
+            bool canedit;
+            if (!((Dictionary<int, bool>)HttpContext.Current.Session["kbcategories"]).TryGetValue(id, out canedit) || !canedit)
+                throw new CustomException("You do not have edit rights for this knowledgebase category.");
+            return id;
+        }
+
+        // Runs a category save for an agent who may alter the knowledgebase, and answers Error,
+        // with the message as Emsg and ErrorMessage.
+        private static void Save(Action<HttpContext> save)
+        {
+            User.Current().CheckRoleRedirect(Permission.AlterKnowledgebaseArticles);
+            JsReturnObject jro = new JsReturnObject();
+            try
+            {
+                save(HttpContext.Current);
+            }
+            catch (Exception ex)
+            {
+                if (ex.GetType() != typeof(CustomException)) { ErrorLogging.LogToFile(ex, ""); }
+                jro.Error = true;
+                jro.Emsg = jro.ErrorMessage = ex.Message;
+            }
+            HttpContext.Current.Response.Write(jro.GetJson());
         }
     }
 }

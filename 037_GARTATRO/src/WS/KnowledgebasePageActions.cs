@@ -37,6 +37,7 @@ namespace GARTATRO.WS
                     KnowledgebasePageActions.deletekbarticle();
                     break;
                 case "editkbarticle":
+                case "editkb":
                     User.Current().CheckRoleRedirect(Permission.AlterKnowledgebaseArticles);
                     if (p.IsPostBack)
                     {
@@ -103,9 +104,10 @@ namespace GARTATRO.WS
 
             try
             {
-                name = context.Request["title"];
-                text = Vereyon.Web.HtmlSanitizer.SanitizeHtml(context.Request["text"]);
-                kbkeyid = int.Parse(context.Request["category"]);
+                // the names of the popups' article form (name, kbtext, catid) as well
+                name = context.Request["title"] ?? context.Request["name"];
+                text = Vereyon.Web.HtmlSanitizer.SanitizeHtml(context.Request["text"] ?? context.Request["kbtext"]);
+                kbkeyid = int.Parse(context.Request["category"] ?? context.Request["catid"]);
                 HttpFileCollection files = context.Request.Files;
                 
                 //Security
@@ -229,6 +231,7 @@ namespace GARTATRO.WS
 
                 //Return name and kbid
                 jro.AddedRows.Add(new string[2] { name, kbid.ToString() });
+                jro.ArticleID = kbid;
 
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBArticle, kbid, true);
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBCategory, kbkeyid, true);
@@ -298,9 +301,10 @@ namespace GARTATRO.WS
             Page p = (Page)HttpContext.Current.Handler;
             JsReturnObject jro = new JsReturnObject();
             HttpFileCollection files = context.Request.Files;
-            int kbid = int.Parse(context.Request["kbid"]);
+            // the popups' article form names the text kbtext; the dialog's URL holds the id
+            int kbid = int.Parse(context.Request["kbid"] ?? context.Request["id"]);
             string name = context.Request["name"];
-            string text = context.Request["text"];
+            string text = context.Request["text"] ?? context.Request["kbtext"];
             int kbno = int.Parse(context.Request["category"]);
             int i, j, filecount;
 
@@ -490,6 +494,7 @@ namespace GARTATRO.WS
                     }
                 }
                 jro.AddedRows.Add(new string[2] { name, kbno.ToString() });
+                jro.ArticleID = kbid;
 
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBArticle, kbid, true);
                 if (kbno != kbkeyid)

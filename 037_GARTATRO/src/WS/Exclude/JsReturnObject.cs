@@ -16,6 +16,11 @@ namespace GARTATRO.WS.Exclude
         public string Action = "";
         public List<string[]> AddedRows = new List<string[]>();
         public Dictionary<string, object> ReturnValues = new Dictionary<string, object>();
+        // Read by the knowledgebase page's callbacks; left out of the answer when not set.
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public int? ArticleID, CatID;
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string ErrorMessage;
 
         public string GetJson()
         {
