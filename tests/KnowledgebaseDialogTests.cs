@@ -7,10 +7,11 @@ using Xunit;
 
 namespace Console.Tests
 {
-    /// <summary>The knowledgebase page's dialogs (Knowledgebase/Default.aspx's buttons).</summary>
+    /// <summary>The knowledgebase page's dialogs, deletes and category permissions (Knowledgebase/Default.aspx's buttons).</summary>
     public class KnowledgebaseDialogTests
     {
         private const string Actions = "Knowledgebase/KnowledgebasePageActions.aspx";
+        private const string Popups = "Knowledgebase/KnowledgebaseOptions/KnowledgebaseActions.aspx?action=";
         private static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
 
         /// <summary>Posts (a dialog's form, as its fields are named) and gives the answer, which must be no error.</summary>
@@ -72,6 +73,56 @@ namespace Console.Tests
             Assert.Contains("Mobiles " + Run, page);
             Assert.Contains(">Toner cartridge " + Run + "</a>", page);
             Assert.Contains(">Battery swap " + Run + "</a>", page);
+        }
+
+        [Fact]
+        public void DeletesRemoveTheArticleAndTheCategory()
+        {
+            var site = Site.Admin();
+            string[] printers = CategoryWithArticle(site, "Scanners " + Run, "Glass " + Run);
+            string[] phones = CategoryWithArticle(site, "Headsets " + Run, "Cable " + Run);
+
+            var deleted = Post(site, Actions, "action", "delarticle", "articleid", printers[1]);
+            Assert.Equal(printers[0], deleted.GetProperty("CatID").GetInt32().ToString());
+            Assert.DoesNotContain("kbid=" + printers[1] + "\"", Site.Text(site.Get("Knowledgebase/Default.aspx?catid=" + printers[0])));
+
+            Post(site, Actions, "action", "delkbcategory", "itemid", phones[0]);
+            string page = Site.Text(site.Get("Knowledgebase/Default.aspx"));
+            Assert.DoesNotContain("Headsets " + Run, page);
+            Assert.DoesNotContain("kbid=" + phones[1] + "\"", page);
+            Assert.Contains("Scanners " + Run, page);
+
+            var refused = JsonDocument.Parse(Site.Text(site.Post(Actions, new Dictionary<string, string> { ["action"] = "delkbcategory", ["itemid"] = phones[0] }))).RootElement;
+            Assert.True(refused.GetProperty("Error").GetBoolean());
+            Assert.Equal("You do not have edit rights for this knowledgebase category.", refused.GetProperty("ErrorMessage").GetString());
+        }
+
+        [Fact]
+        public void CategoryPermissionsAreSavedAndShown()
+        {
+            var site = Site.Admin();
+            string category = CategoryWithArticle(site, "Monitors " + Run, "Cable " + Run)[0];
+            Assert.Contains("<tr data-id=\"1\">", Site.Text(site.Get(Popups + "getkbcategory&id=" + category)));
+            Post(site, Popups + "kbteampermissions", "id", category, "teams", "[{\"id\": 1, \"view\": true, \"edit\": false}]");
+            string popup = Site.Text(site.Get(Popups + "getkbcategory&id=" + category));
+            Assert.Contains("<input class=\"teamaccess\" type=\"checkbox\" checked=\"checked\"/></td>", popup);
+            Assert.Contains("<input class=\"teameditaccess\" type=\"checkbox\" /></td>", popup);
+        }
+
+        [Fact]
+        public void EndUsersAreRefused()
+        {
+            var user = new Site();
+            user.SignIn("enduser", "Enduser-1");
+            foreach (var refused in new[] {
+                user.Get(Actions + "?action=editkbcategory&id=1"),
+                user.Post(Actions, new Dictionary<string, string> { ["action"] = "delkbcategory", ["itemid"] = "1" }),
+                user.Post(Popups + "kbteampermissions", new Dictionary<string, string> { ["id"] = "1", ["teams"] = "[]" }) })
+            {
+                Assert.Equal(HttpStatusCode.Found, refused.StatusCode);
+                Assert.StartsWith("/noaccess.aspx", refused.Headers.Location.ToString());
+            }
+            Assert.Contains("catid=1\" class=\"catlink\"", Site.Text(Site.Admin().Get("Knowledgebase/Default.aspx")));
         }
     }
 }

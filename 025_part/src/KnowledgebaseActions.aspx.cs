@@ -12,8 +12,8 @@ using Utils = GARTATRO.Utils;
 
 /// <summary>
 /// This page returns popup fragments chosen by the "action" query value. Only first requests render
-/// anything; a posted addkbcategory form is saved (answering JSON), and other postbacks or an
-/// unknown action produce an empty body.
+/// anything; a posted addkbcategory form and the posted category permissions (kbteampermissions)
+/// are saved (answering JSON), and other postbacks or an unknown action produce an empty body.
 /// </summary>
 public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
@@ -63,6 +63,10 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
         if (Request["action"] == "addkbcategory" && IsPostBack)
         {
             GARTATRO.CF.KnowledgebaseActions.AddCategory();
+        }
+        else if (Request["action"] == "kbteampermissions")
+        {
+            GARTATRO.CF.KnowledgebaseActions.SaveTeamPermissions();
         }
     }
 

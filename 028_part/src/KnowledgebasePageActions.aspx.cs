@@ -23,6 +23,8 @@ public class Knowledgebase_KnowledgebasePageActions : GARTATRO.NoViewStatePage, 
             GARTATRO.CF.KnowledgebaseActions.AddCategory();
         else if (action == "editkbcategory")
             GARTATRO.CF.KnowledgebaseActions.EditCategory();
+        else if (action == "delkbcategory")
+            GARTATRO.CF.KnowledgebaseActions.DeleteCategory();
         else
             GARTATRO.WS.KnowledgebasePageActions.Load(sender, e);
     }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Web;
 using GARTATRO.Controllers;
 using GARTATRO.Enums;
@@ -67,6 +69,48 @@ namespace GARTATRO.CF
             {
                 int id = CheckEditRights(context.Request["id"]);
                 Database.ExecuteNonQuery("UPDATE htblknowledgebasecategories SET name = @p1 WHERE categoryid = @p2", Database.NewDBParameter("@p1", context.Request["name"]), Database.NewDBParameter("@p2", id));
+                CacheController.UpdateCacheItem(CacheItem.KBCategory, id, true);
+            });
+        }
+
+        /// <summary>
+        /// The knowledgebase page's category delete (itemid): the category with its articles (their
+        /// translations, files and search entries), its teams and its translations.
+        /// </summary>
+        public static void DeleteCategory()
+        {
+            Save(context =>
+            {
+                int id = CheckEditRights(context.Request["itemid"]);
+                string kbfiles = context.Server.MapPath("~") + "/Knowledgebase/kbfiles/";
+                foreach (DataRow article in Database.ExecuteDataset("SELECT kbid FROM htblknowledgebase WHERE categoryid = @p1", Database.NewDBParameter("@p1", id)).Rows)
+                {
+                    if (Directory.Exists(kbfiles))
+                        foreach (FileInfo file in new DirectoryInfo(kbfiles).GetFiles(article["kbid"] + "_*"))
+                            file.Delete();
+                    ArticleIndexer.RemoveArticle(article["kbid"].ToString());
+                }
+                foreach (string sql in new[] { "DELETE FROM htblknowledgebaseLang WHERE kbid IN (SELECT kbid FROM htblknowledgebase WHERE categoryid = @p1)", "DELETE FROM htblknowledgebase WHERE categoryid = @p1",
+                    "DELETE FROM htblknowledgebasecategoryteams WHERE categoryid = @p1", "DELETE FROM htblknowledgebasecategoriesLang WHERE categoryid = @p1", "DELETE FROM htblknowledgebasecategories WHERE categoryid = @p1" })
+                    Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", id));
+                CacheController.UpdateCacheItem(CacheItem.KBCategory, id, true);
+            });
+        }
+
+        /// <summary>
+        /// The popups' "Manage category permissions" posted (?action=kbteampermissions): id, and teams
+        /// as a JSON array of the listed teams' boxes, [{"id": teamid, "view": bool, "edit": bool}];
+        /// each team that may view becomes one of the category's team rows.
+        /// </summary>
+        public static void SaveTeamPermissions()
+        {
+            Save(context =>
+            {
+                int id = int.Parse(context.Request["id"]);
+                Database.ExecuteNonQuery("DELETE FROM htblknowledgebasecategoryteams WHERE categoryid = @p1", Database.NewDBParameter("@p1", id));
+                foreach (Newtonsoft.Json.Linq.JToken team in Newtonsoft.Json.Linq.JArray.Parse(context.Request["teams"]))
+                    if ((bool)team["view"])
+                        Database.ExecuteNonQuery("INSERT INTO htblknowledgebasecategoryteams (canedit, categoryid, teamid) VALUES (@p1, @p2, @p3)", Database.NewDBParameter("@p1", (bool)team["edit"]), Database.NewDBParameter("@p2", id), Database.NewDBParameter("@p3", (int)team["id"]));
                 CacheController.UpdateCacheItem(CacheItem.KBCategory, id, true);
             });
         }

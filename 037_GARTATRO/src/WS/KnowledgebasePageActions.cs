@@ -33,6 +33,7 @@ namespace GARTATRO.WS
                     }
                     break;
                 case "delkbarticle":
+                case "delarticle":
                     User.Current().CheckRoleRedirect(Permission.AlterKnowledgebaseArticles);
                     KnowledgebasePageActions.deletekbarticle();
                     break;
@@ -255,7 +256,7 @@ namespace GARTATRO.WS
 
             try
             {
-                kbid = int.Parse(context.Request["kbid"]);
+                kbid = int.Parse(context.Request["kbid"] ?? context.Request["articleid"]);
                 string sql = "SELECT categoryid FROM htblknowledgebase WHERE kbid = @p1";
                 IDbDataParameter[] parameters = new IDbDataParameter[1];
                 parameters[0] = Database.NewDBParameter("@p1", kbid);
@@ -283,6 +284,7 @@ namespace GARTATRO.WS
                 //Remove the article from the search index
                 ArticleIndexer.RemoveArticle(kbid.ToString());
                 jro.AddedRows.Add(new string[1] { "ok" });
+                jro.CatID = kbkeyid;
                 Controllers.CacheController.DeleteCacheItem(CacheItem.KBArticle, kbid);
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBCategory , kbkeyid, true);
             }
