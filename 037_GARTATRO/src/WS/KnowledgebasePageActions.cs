@@ -33,10 +33,12 @@ namespace GARTATRO.WS
                     }
                     break;
                 case "delkbarticle":
+                case "delarticle":
                     User.Current().CheckRoleRedirect(Permission.AlterKnowledgebaseArticles);
                     KnowledgebasePageActions.deletekbarticle();
                     break;
                 case "editkbarticle":
+                case "editkb":
                     User.Current().CheckRoleRedirect(Permission.AlterKnowledgebaseArticles);
                     if (p.IsPostBack)
                     {
@@ -103,9 +105,10 @@ namespace GARTATRO.WS
 
             try
             {
-                name = context.Request["title"];
-                text = Vereyon.Web.HtmlSanitizer.SanitizeHtml(context.Request["text"]);
-                kbkeyid = int.Parse(context.Request["category"]);
+                // the names of the popups' article form (name, kbtext, catid) as well
+                name = context.Request["title"] ?? context.Request["name"];
+                text = Vereyon.Web.HtmlSanitizer.SanitizeHtml(context.Request["text"] ?? context.Request["kbtext"]);
+                kbkeyid = int.Parse(context.Request["category"] ?? context.Request["catid"]);
                 HttpFileCollection files = context.Request.Files;
                 
                 //Security
@@ -229,6 +232,7 @@ namespace GARTATRO.WS
 
                 //Return name and kbid
                 jro.AddedRows.Add(new string[2] { name, kbid.ToString() });
+                jro.ArticleID = kbid;
 
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBArticle, kbid, true);
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBCategory, kbkeyid, true);
@@ -252,7 +256,7 @@ namespace GARTATRO.WS
 
             try
             {
-                kbid = int.Parse(context.Request["kbid"]);
+                kbid = int.Parse(context.Request["kbid"] ?? context.Request["articleid"]);
                 string sql = "SELECT categoryid FROM htblknowledgebase WHERE kbid = @p1";
                 IDbDataParameter[] parameters = new IDbDataParameter[1];
                 parameters[0] = Database.NewDBParameter("@p1", kbid);
@@ -280,6 +284,7 @@ namespace GARTATRO.WS
                 //Remove the article from the search index
                 ArticleIndexer.RemoveArticle(kbid.ToString());
                 jro.AddedRows.Add(new string[1] { "ok" });
+                jro.CatID = kbkeyid;
                 Controllers.CacheController.DeleteCacheItem(CacheItem.KBArticle, kbid);
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBCategory , kbkeyid, true);
             }
@@ -298,9 +303,10 @@ namespace GARTATRO.WS
             Page p = (Page)HttpContext.Current.Handler;
             JsReturnObject jro = new JsReturnObject();
             HttpFileCollection files = context.Request.Files;
-            int kbid = int.Parse(context.Request["kbid"]);
+            // the popups' article form names the text kbtext; the dialog's URL holds the id
+            int kbid = int.Parse(context.Request["kbid"] ?? context.Request["id"]);
             string name = context.Request["name"];
-            string text = context.Request["text"];
+            string text = context.Request["text"] ?? context.Request["kbtext"];
             int kbno = int.Parse(context.Request["category"]);
             int i, j, filecount;
 
@@ -490,6 +496,7 @@ namespace GARTATRO.WS
                     }
                 }
                 jro.AddedRows.Add(new string[2] { name, kbno.ToString() });
+                jro.ArticleID = kbid;
 
                 Controllers.CacheController.UpdateCacheItem(CacheItem.KBArticle, kbid, true);
                 if (kbno != kbkeyid)
