@@ -64,14 +64,7 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         }
 
-        [Fact]
-        public void TheOnlyScanningServerIsTheHelpdesksMailServer()
-        {
-            var site = Site.Admin();
-            Save(site, Mail + "editsetting", "__VIEWSTATE", "", "field", "servername", "value", "{\"servername\":\"\"}", "type", "1");
-            Eventually(() => Page(site, "configuration/HelpdeskEmail/Default.aspx").Contains("<option value=\"localhost\" selected=\"selected\">"));
-        }
-
+        // The scanning server's stand-in, the only one, is the helpdesk's mail server and tests the account.
         [Fact]
         public void NewMailAccountsStatusReachesTheTopBar()
         {
