@@ -4,9 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Xunit;
 using static Console.Tests.HelpdeskTests;
+using static Console.Tests.HelpdeskListTests;
 
 namespace Console.Tests
 {
@@ -18,14 +18,6 @@ namespace Console.Tests
     {
         private const string Mail = "configuration/HelpdeskEmail/HelpdeskEmailActions.aspx?action=";
         private static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 6);
-
-        /// <summary>Asks again, for up to 30 seconds, until the check holds.</summary>
-        private static void Eventually(Func<bool> check)
-        {
-            for (int i = 0; i < 60 && !check(); i++)
-                Thread.Sleep(500);
-            Assert.True(check());
-        }
 
         [Fact]
         public void ListExportsTheChosenTicketsTheUserMaySeeAsCsv()

@@ -46,7 +46,7 @@ namespace Console.Tests
         }
 
         /// <summary>Waits (the index is brought up to date every 30 seconds) until the check holds.</summary>
-        private static void Eventually(Func<bool> check)
+        internal static void Eventually(Func<bool> check)
         {
             for (int i = 0; i < 40 && !check(); i++)
                 Thread.Sleep(3000);
