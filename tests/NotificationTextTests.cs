@@ -53,7 +53,7 @@ namespace Console.Tests
         {
             JsonElement n = JsonDocument.Parse(Page(agent, "helpdesk/RefreshCache.aspx")).RootElement.GetProperty("Notifications").EnumerateObject()
                 .Select(p => p.Value).First(v => v.GetProperty("TicketID").GetInt32().ToString() == tid);
-            return new[] { n.GetProperty("TypeID").GetInt32().ToString(), n.GetProperty("ActionName").GetString(), n.GetProperty("IconColor").GetString(), n.GetProperty("Action").GetString() };
+            return new[] { n.GetProperty("TypeID").GetInt32().ToString(), n.GetProperty("ActionName").GetString(), n.GetProperty("IconColor").GetString(), n.GetProperty("Action").GetString(), n.GetProperty("Type").ToString() };
         }
 
         [Fact]
@@ -65,26 +65,28 @@ namespace Console.Tests
             {
                 string tid = NewTicket(admin, "Bell text " + Run, "agentassign", id);
                 Save(admin, "helpdesk/HelpdeskActions2.aspx?action=changestates&ids=" + tid, "state", "3");
-                Assert.Equal(new[] { "1", "In Progress", "background-color: #ff9900; color: #ffffff;", "" }, Bell(agent, tid));
+                Assert.Equal(new[] { "1", "In Progress", "background-color: #ff9900; color: #ffffff;", "", "" }, Bell(agent, tid));
                 Popup(admin, HA + "changepriorities&id=" + tid, "priority", "3");
-                Assert.Equal(new[] { "3", "High", "#ff3333", "" }, Bell(agent, tid));
+                Assert.Equal(new[] { "3", "High", "#ff3333", "", "" }, Bell(agent, tid));
             }
             finally { Inactive(admin, user); }
         }
 
         [Fact]
-        public void ANewAndADuplicatedTicketShowTheirTexts()
+        public void ANewADuplicatedAndAMergedTicketShowTheirTexts()
         {
             var admin = Site.Admin();
             var agent = Agent(admin, out string user, out string id, out string name);
             try
             {
                 string tid = NewTicket(admin, "Bell new " + Run, "agentassign", id);
-                Assert.Equal(new[] { "31", name, "", "" }, Bell(agent, tid));
+                Assert.Equal(new[] { "31", name, "", "", "" }, Bell(agent, tid));
                 string copy = Popup(admin, HA + "duplicateticket&id=" + tid, "subject", "Bell copy " + Run, "duplicatedescription", "<p>Copy</p>", "clientforcopydata", "0",
                     "agentforcopy", id, "type", "1", "state", "2", "priority", "1", "team", "1").GetProperty("Emsg").GetString();
-                Assert.Equal(new[] { "38", "", "", copy }, Bell(agent, tid));
-                Assert.Equal(new[] { "39", "", "", tid }, Bell(agent, copy));
+                Assert.Equal(new[] { "38", "", "", copy, "" }, Bell(agent, tid));
+                Assert.Equal(new[] { "39", "", "", tid, "" }, Bell(agent, copy));
+                Popup(admin, "helpdesk/HelpdeskActions2.aspx?action=mergetickets&ids=" + tid + "-" + copy, "parentid", tid, "mergestatus", "-1");
+                Assert.Equal(new[] { "9", "", "", "", copy }, Bell(agent, tid));
             }
             finally { Inactive(admin, user); }
         }

@@ -165,7 +165,8 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
         int state;
         if (int.TryParse(Request["mergestatus"], out state) && state > 0)
             DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", state), DB.NewDBParameter("@p2", parent));
-        HelpdeskActions.AddHistory(parent, 9);
+        foreach (int child in tickets.Where(t => t != parent))
+            HelpdeskActions.AddHistory(parent, 9, null, null, null, child); // the merged ticket's number, as the bell shows it
         foreach (int schedule in DB.ExecuteDataset("SELECT scheduleid FROM htblschedule WHERE ticketid = @p1", DB.NewDBParameter("@p1", parent)).Rows.Cast<DataRow>().Select(r => (int)r["scheduleid"]))
             CacheController.UpdateCacheItem(CacheItem.Event, schedule);
         ret.Emsg = parent.ToString();
