@@ -90,7 +90,7 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             string page = Site.Text(response);
             Assert.Contains("id=\"webaccesseveryone\"", page);
-            Assert.Matches("\\\\helpdesk</a>\\s*</td>\\s*<td class=\"lock\">127.0.0.1</td>\\s*<td class=\"lock\"[^>]*title=\"Access Asset Management, Website Access\"", page);
+            Assert.Matches(">Helpdesk agent</a>\\s*</td>\\s*<td class=\"lock\">127.0.0.1</td>\\s*<td class=\"lock\"[^>]*title=\"Access Asset Management, Website Access\"", page);
         }
 
         [Fact]

@@ -42,7 +42,7 @@ namespace Console.Tests
             var response = site.SignIn("helpdesk", "Helpdesk-1");
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.Equal("/Default.aspx", response.Headers.Location.ToString());
-            Assert.Contains("\\helpdesk</strong>", Site.Text(site.Get("Default.aspx")));
+            Assert.Contains("<strong>Helpdesk agent</strong>", Site.Text(site.Get("Default.aspx"))); // the name the directory gives
             // Signed out, the login page fills in the name the custauth cookie remembers.
             site.Get("login.aspx?lo=1");
             Assert.Contains("value=\"helpdesk\" name=\"NameTextBox\"", Site.Text(site.Get("login.aspx")));

@@ -95,13 +95,18 @@ namespace GARTATRO.WS
 
         /// <summary>
         /// Makes the user with these credentials the session's user. A user who signs in for the first
-        /// time gets a row of their own among the helpdesk's users (the built-in admin has one already).
+        /// time gets a row of their own among the helpdesk's users (the built-in admin has one already), named
+        /// as the directory names them.
         /// </summary>
         public static void SignIn(string domain, string user, string password)
         {
             HttpContext context = HttpContext.Current;
             if (!(domain == "admin" && user == "admin") && Convert.ToInt32(Database.ExecuteScalar("SELECT COUNT(*) FROM htblusers WHERE username = @p1 AND userdomain = @p2", Database.NewDBParameter("@p1", user), Database.NewDBParameter("@p2", domain))) == 0)
-                Database.ExecuteNonQuery("INSERT INTO htblusers (username, userdomain) VALUES (@p1, @p2)", Database.NewDBParameter("@p1", user), Database.NewDBParameter("@p2", domain));
+            {
+                Dictionary<string, string> entry = CheckNTUser.GetUser(user, domain);
+                Database.ExecuteNonQuery("INSERT INTO htblusers (username, userdomain, name, email) VALUES (@p1, @p2, @p3, @p4)", Database.NewDBParameter("@p1", user), Database.NewDBParameter("@p2", domain),
+                    Database.NewDBParameter("@p3", entry == null || entry["displayname"] == "" ? user : entry["displayname"]), Database.NewDBParameter("@p4", entry == null ? "" : entry["email"]));
+            }
             WebUser webUser = new WebUser(domain, user, password);
             context.Session["Webuser"] = webUser;
             Dictionary<string, WebUser> users = (Dictionary<string, WebUser>)CacheController.GetFromCache(CacheItem.WebUsers);
