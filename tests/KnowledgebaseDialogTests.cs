@@ -31,7 +31,7 @@ namespace Console.Tests
             return Site.Text(site.Get(Actions + "?action=" + query));
         }
 
-        private static string TextArea(string html, string name)
+        internal static string TextArea(string html, string name)
         {
             return WebUtility.HtmlDecode(Regex.Match(html, "<textarea[^>]*name=\"" + name + "\"[^>]*>([^<]*)</textarea>").Groups[1].Value);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Web;
@@ -256,8 +257,9 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
             return;
         }
 
-        // New Article (addknowledge: the knowledgebase page's dialog, its category as catid)
-        if ((Request["action"] == "addkbarticle" || Request["action"] == "addknowledge") && !IsPostBack)
+        // New Article (addknowledge: the knowledgebase page's dialog, its category as catid;
+        // addknowledgebytick: from the ticket tick)
+        if ((Request["action"] == "addkbarticle" || Request["action"] == "addknowledge" || Request["action"] == "addknowledgebytick") && !IsPostBack)
         {
             addkbfrm.RenderControl(writer);
             writer.Write("\r\n");
@@ -279,8 +281,12 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
 
     private void RenderAddArticleForm(HtmlTextWriter writer, Control container)
     {
-        // The category select starts with a single disabled placeholder and no real options.
-        writer.Write("\r\n        <table>\r\n            <tbody>\r\n                <tr>\r\n                    <td><label for=\"name\">Title:</label></td>\r\n                    <td><input name=\"name\" class=\"required\" style=\"width: 260px;\"/></td>\r\n                </tr>\r\n                <tr>\r\n                    <td valign=\"top\"><label for=\"text\">Text:</label></td>\r\n                    <td><textarea id=\"kbtext\" name=\"kbtext\" style=\"width: 260px;\" rows=\"10\"></textarea></td>\r\n                </tr>\r\n                <tr>\r\n                    <td><label for=\"category\">Category:</label></td>\r\n                    <td>\r\n                        <select style=\"width: 260px;\" id=\"category\" name=\"category\">\r\n                            <option disabled=\"disabled\" selected=\"selected\">Choose category</option>\r\n                        </select>\r\n                    </td>\r\n                </tr>\r\n                <tr>\r\n                    <td valign=\"top\"><label for=\"dd\">");
+        // The category select starts with a single disabled placeholder and no real options. From
+        // a ticket (tick), the title and text are its subject and description, for a user who may see it.
+        int tick;
+        DataRow ticket = int.TryParse(Request["tick"], out tick) && TicketController.HasTicketAccess(tick, false) ? DB.ExecuteDataset("SELECT htblticket.subject, htblnotes.note FROM htblticket LEFT OUTER JOIN htblnotes ON htblnotes.ticketid = htblticket.ticketid AND htblnotes.notetype = 3 WHERE htblticket.ticketid = @p1",
+            DB.NewDBParameter("@p1", tick)).Rows.Cast<DataRow>().FirstOrDefault() : null;
+        writer.Write("\r\n        <table>\r\n            <tbody>\r\n                <tr>\r\n                    <td><label for=\"name\">Title:</label></td>\r\n                    <td><input name=\"name\" class=\"required\" value=\"" + HttpUtility.HtmlEncode(ticket == null ? "" : ticket["subject"].ToString()) + "\" style=\"width: 260px;\"/></td>\r\n                </tr>\r\n                <tr>\r\n                    <td valign=\"top\"><label for=\"text\">Text:</label></td>\r\n                    <td><textarea id=\"kbtext\" name=\"kbtext\" style=\"width: 260px;\" rows=\"10\">" + HttpUtility.HtmlEncode(ticket == null ? "" : ticket["note"].ToString()) + "</textarea></td>\r\n                </tr>\r\n                <tr>\r\n                    <td><label for=\"category\">Category:</label></td>\r\n                    <td>\r\n                        <select style=\"width: 260px;\" id=\"category\" name=\"category\">\r\n                            <option disabled=\"disabled\" selected=\"selected\">Choose category</option>\r\n                        </select>\r\n                    </td>\r\n                </tr>\r\n                <tr>\r\n                    <td valign=\"top\"><label for=\"dd\">");
         writer.Write(Tr.Do("Files"));
         writer.Write(":</label></td>\r\n                    <td>\r\n                        <div style=\"position: relative;\">\r\n                            <a id=\"ButtonBrowseOverlap\" title=\"");
         writer.Write(Tr.Do("Drag & drop documents on the text area above to add multiple attachments at once"));

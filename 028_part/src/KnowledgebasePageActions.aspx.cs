@@ -9,9 +9,10 @@ public class Knowledgebase_KnowledgebasePageActions : GARTATRO.NoViewStatePage, 
     protected void Page_Load(object sender, EventArgs e)
     {
         // The knowledgebase page's dialogs show the forms of the knowledgebase popups' page (the
-        // translations page's for an article's languages); posted, they are saved here.
+        // translations page's for an article's languages; the new article's, filled from the
+        // ticket, for an article from a ticket); posted, they are saved here.
         string action = Request["action"];
-        if (Request.HttpMethod == "GET" && (action == "addkbcategory" || action == "editkbcategory" || action == "addknowledge" || action == "editkb" || action == "editkblang"))
+        if (Request.HttpMethod == "GET" && (action == "addkbcategory" || action == "editkbcategory" || action == "addknowledge" || action == "addknowledgebytick" || action == "editkb" || action == "editkblang"))
         {
             GARTATRO.User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.AlterKnowledgebaseArticles);
             if (action == "editkblang")

@@ -704,11 +704,12 @@ namespace GARTATRO.WS
 
             try
             {
-                name = context.Request["title"];
-                text = Vereyon.Web.HtmlSanitizer.SanitizeHtml(context.Request["text"]);
-                kbkeyid = int.Parse(context.Request["category"]);
+                // the names of the popups' article form (name, kbtext, catid) as well; no filestodelete: none
+                name = context.Request["title"] ?? context.Request["name"];
+                text = Vereyon.Web.HtmlSanitizer.SanitizeHtml(context.Request["text"] ?? context.Request["kbtext"]);
+                kbkeyid = int.Parse(context.Request["category"] ?? context.Request["catid"]);
                 ticketid = int.Parse(context.Request["tick"]);
-                string[] filestoskip = context.Request["filestodelete"].Split(new string[] { "|||" }, StringSplitOptions.None);
+                string[] filestoskip = (context.Request["filestodelete"] ?? "").Split(new string[] { "|||" }, StringSplitOptions.None);
                 HttpFileCollection files = context.Request.Files;
 
                 //Security
@@ -858,6 +859,7 @@ namespace GARTATRO.WS
 
                 //Return name and kbid
                 jro.AddedRows.Add(new string[2] { name, kbid.ToString() });
+                jro.ArticleID = kbid;
 
                 //Save uploaded article files:
                 for (int i = 0; i < files.Count; i++)
