@@ -41,14 +41,17 @@ namespace Console.Tests
         {
             var site = Agent(out string category);
             string word = "w" + Guid.NewGuid().ToString("N");
-            var added = Json(site.Upload(Actions + "addknowledge", new Dictionary<string, string> { ["__VIEWSTATE"] = "", ["title"] = "Paper jam " + word, ["text"] = "<p>Open tray 2.</p>", ["category"] = category, ["inlineattachments"] = "0" }, "file1", "howto.txt", Encoding.UTF8.GetBytes("step one")));
+            string other = Json(site.Post(Actions + "addknowledge", new Dictionary<string, string> { ["__VIEWSTATE"] = "", ["title"] = "Other", ["text"] = "<p>Other</p>", ["category"] = category, ["inlineattachments"] = "0" })).GetProperty("AddedRows")[0][1].GetString();
+            string file = "howto" + other + ".txt"; // its name holds the other article's id, whose page lists only its own files
+            var added = Json(site.Upload(Actions + "addknowledge", new Dictionary<string, string> { ["__VIEWSTATE"] = "", ["title"] = "Paper jam " + word, ["text"] = "<p>Open tray 2.</p>", ["category"] = category, ["inlineattachments"] = "0" }, "file1", file, Encoding.UTF8.GetBytes("step one")));
             string kbid = added.GetProperty("AddedRows")[0][1].GetString();
             Assert.Equal(new[] { kbid }, Preview(site, word));
             Assert.Contains("kbid=" + kbid + "\" class=\"kblink\">Paper jam " + word + "</a>", Site.Text(site.Get("Knowledgebase/Default.aspx?srch=" + word)));
             var shown = site.Get("Knowledgebase/Default.aspx?kbid=" + kbid);
             Assert.Equal(HttpStatusCode.OK, shown.StatusCode);
-            Assert.Contains("action=getkbfile&file=" + kbid + "_howto.txt", Site.Text(shown));
-            Assert.Equal("step one", Site.Text(site.Get(Actions + "getkbfile&file=" + kbid + "_howto.txt")));
+            Assert.Contains("action=getkbfile&file=" + kbid + "_" + file, Site.Text(shown));
+            Assert.DoesNotContain("action=getkbfile", Site.Text(site.Get("Knowledgebase/Default.aspx?kbid=" + other)));
+            Assert.Equal("step one", Site.Text(site.Get(Actions + "getkbfile&file=" + kbid + "_" + file)));
             Json(site.Post(Actions + "editkbarticle", new Dictionary<string, string> { ["__VIEWSTATE"] = "", ["kbid"] = kbid, ["name"] = "Toner " + word, ["text"] = "<p>Replace it.</p>", ["category"] = category, ["inlineattachments"] = "0", ["filestodelete"] = "" }));
             Assert.Contains("Toner " + word, Site.Text(site.Get(Popups + "getkbcategory&id=" + category)));
             Assert.Equal("ok", Json(site.Post(Actions + "delkbarticle", new Dictionary<string, string> { ["kbid"] = kbid })).GetProperty("AddedRows")[0][0].GetString());

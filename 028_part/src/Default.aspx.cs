@@ -49,7 +49,7 @@ public partial class Knowledgebase : NoViewStatePage
                 {
                     
                     KBDefDirs = new DirectoryInfo(Server.MapPath("~/") + "Knowledgebase/kbfiles/");             
-                    FileInfo[] KBDefFiles = KBDefDirs.GetFiles("*" + Request["kbid"] + "*.*");                                
+                    FileInfo[] KBDefFiles = KBDefDirs.GetFiles(Request["kbid"] + "_*"); // the article's own files: {kbid}_{name}
                     return KBDefFiles;    
                     
                 }
