@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -40,6 +41,7 @@ namespace GARTATRO
         /// Writes the articles, replacing their earlier documents; overwrite starts the index anew.
         /// When there is no index yet it is built from all articles in the database first.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)] // one writer at a time (the daily merge runs beside the pages' writes)
         public static void arx(Dictionary<int, KBArticle> articles, bool overwrite)
         {
             if (!overwrite && !IndexReader.IndexExists(GetDirectory()))
@@ -82,6 +84,7 @@ namespace GARTATRO
         /// <summary>
         /// Merges the index into one segment (done once a day).
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)] // one writer at a time (the daily merge runs beside the pages' writes)
         public static void czt()
         {
             if (!IndexReader.IndexExists(GetDirectory())) { return; }
@@ -104,6 +107,7 @@ namespace GARTATRO
         /// <summary>
         /// Removes the article's document; an id that is not indexed changes nothing.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)] // one writer at a time (the daily merge runs beside the pages' writes)
         public static void RemoveArticle(string kbid)
         {
             if (!IndexReader.IndexExists(GetDirectory())) { return; }
