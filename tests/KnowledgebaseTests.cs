@@ -64,10 +64,12 @@ namespace Console.Tests
             var site = Agent(out string category);
             string name = Json(site.Get(Actions + "getkbcatamounts")).GetProperty("AddedRows")[0][1].GetString();
             string word = "w" + Guid.NewGuid().ToString("N");
-            string csv = "category,title,text,attachments\r\n" + name + ",Fuser " + word + ",Replace the fuser,\r\n";
+            // A thousand articles at once: the index's term dictionary must still find each of them.
+            string csv = "category,title,text,attachments\r\n" + string.Concat(Enumerable.Range(1, 1000).Select(i => name + ",Fuser " + word + "n" + i + ",Replace the fuser,\r\n"));
             var answer = Json(site.Upload(Actions + "importarticles", new Dictionary<string, string>(), "file", "kb.csv", Encoding.UTF8.GetBytes(csv)));
             Assert.False(answer.GetProperty("error").GetBoolean());
-            Assert.Single(Preview(site, word));
+            Assert.Single(Preview(site, word + "n1000"));
+            Assert.Single(Preview(site, word + "n555"));
         }
 
         [Fact]
