@@ -96,8 +96,7 @@ public class helpdesk_ticket : System.Web.UI.Page, System.Web.SessionState.IRequ
                 sendstatus = "2";
         }
         if (minutes > 0)
-            timeworkedon = (minutes / 1440 > 0 ? minutes / 1440 + "&nbsp;" + Tr.Do("days") + "&nbsp;" : "") + (minutes / 60 % 24 > 0 ? minutes / 60 % 24 + "&nbsp;" + Tr.Do("hours") + "&nbsp;" : "")
-                + (minutes % 60 > 0 ? minutes % 60 + "&nbsp;" + Tr.Do("minutes") : "");
+            timeworkedon = HelpdeskActions.TimeWorkedText(minutes);
         DataRow last = DB.ExecuteDataset(@"SELECT (SELECT MAX(noteid) FROM htblnotes WHERE ticketid = @p1) AS lastnote,
                 (SELECT MAX(htblattachements.attachmentid) FROM htblattachements INNER JOIN htblnotes ON htblnotes.noteid = htblattachements.noteid WHERE htblnotes.ticketid = @p1) AS lastfile,
                 (SELECT MAX(scheduleid) FROM htblschedule WHERE ticketid = @p1) AS lastschedule, (SELECT COUNT(*) FROM htblhistory WHERE ticketid = @p1) AS historycnt,

@@ -135,7 +135,7 @@ public class helpdesk_HelpdeskActions2 : System.Web.UI.Page, System.Web.SessionS
         int state;
         if (int.TryParse(Request["schedulestate"], out state) && state > 0)
             DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @p1 WHERE ticketid = @p2", DB.NewDBParameter("@p1", state), DB.NewDBParameter("@p2", tid));
-        HelpdeskActions.AddHistory(tid, 8);
+        HelpdeskActions.AddHistory(tid, 8, null, Request["title"], null, null, null, eventid);
         ret.AddedRows.Add(new[] { eventid.ToString(), Request["title"], start.ToString(user.DateFormatTime) });
     }
 

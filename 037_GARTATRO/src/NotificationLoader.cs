@@ -22,8 +22,9 @@ namespace GARTATRO
         {
             DateTime from = since > DateTime.Now.AddDays(-14) ? since : DateTime.Now.AddDays(-14);
             DataTable changes = Database.ExecuteDataset(@"SELECT htblhistory.histid, htblhistory.ticketid, htblhistory.typeid, htblhistory.userid, htblhistory.date, htblusers.name, htblticket.subject,
-                                    htblhistory.ticketstateid, htblhistory.tickettypeid, htblhistory.priority, htblhistory.teamid, htblhistory.agentid2, htblhistory.fieldid, htblhistory.action, htblhistory.[type]
+                                    htblhistory.ticketstateid, htblhistory.tickettypeid, htblhistory.priority, htblhistory.teamid, htblhistory.agentid2, htblhistory.fieldid, htblhistory.action, htblhistory.[type], tsysassettypes.AssetTypeIcon10
                                     FROM htblhistory INNER JOIN htblticket ON htblticket.ticketid = htblhistory.ticketid LEFT OUTER JOIN htblusers ON htblusers.userid = htblhistory.userid
+                                    LEFT OUTER JOIN tblassets ON htblhistory.typeid IN (7, 14) AND tblassets.AssetID = htblhistory.[type] LEFT OUTER JOIN tsysassettypes ON tsysassettypes.AssetType = tblassets.Assettype
                                     WHERE htblhistory.date > @p1 AND (htblticket.agentid = @p2 OR htblticket.ticketid IN (SELECT ticketid FROM htblticketsubscribers WHERE agentid = @p2))
                                     ORDER BY htblhistory.date", true, Database.NewDBParameter("@p1", from), Database.NewDBParameter("@p2", user.AgentID));
             Dictionary<int, Notification> notifications = new Dictionary<int, Notification>();
@@ -74,10 +75,21 @@ namespace GARTATRO
                         // the agent assigned, subscribed or taken off
                         notification.ActionName = cached(CacheItem.Agent, TranslationAttribute.Name, row["agentid2"]);
                         break;
+                    case 7:
+                    case 14:
+                        // the asset added or removed (its name in action, its id in type)
+                        notification.ActionName = notification.Action;
+                        notification.IconColor = row["AssetTypeIcon10"].ToString();
+                        break;
                     case 10:
                         // as the ticket list colours its follow up flags
                         int? days = notification.Type;
                         notification.IconColor = days == null ? "blue" : days < 3 ? "red" : days < 8 ? "orange" : days < 31 ? "yellow" : "purple";
+                        break;
+                    case 40:
+                    case 41:
+                        // the CC user removed or added (his name in action)
+                        notification.IconColor = notification.Action;
                         break;
                     case 16:
                     case 17:

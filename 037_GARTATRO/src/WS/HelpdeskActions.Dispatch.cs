@@ -140,18 +140,27 @@ namespace GARTATRO.WS
 
         /// <summary>
         /// Adds a line to a ticket's history with the ticket as it is now (typeid: what changed,
-        /// agentid2: the agent it concerns, noteid: the note added, type: the kind of subscription) and
-        /// marks the ticket updated.
+        /// agentid2: the agent it concerns, noteid: the note concerned, type: the kind of subscription,
+        /// fieldid: the custom field, scheduleid: the task) and marks the ticket updated.
         /// </summary>
-        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null, object noteid = null, object type = null)
+        internal static void AddHistory(int ticketid, int typeid, object agentid2 = null, string action = null, object noteid = null, object type = null, object fieldid = null, object scheduleid = null)
         {
             int histid;
-            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, noteid, [type], status)
-                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, @p6, @p7, 1
+            Database.ExecuteInsert(@"INSERT INTO htblhistory (userid, ticketid, typeid, ticketstateid, tickettypeid, priority, teamid, agentid, userid2, agentid2, action, noteid, [type], fieldid, scheduleid, status)
+                SELECT @p1, htblticket.ticketid, @p3, htblticket.ticketstateid, htblticket.tickettypeid, htblticket.priority, htblticketteam.teamid, htblticket.agentid, htblticket.fromuserid, @p4, @p5, @p6, @p7, @p8, @p9, 1
                 FROM htblticket LEFT OUTER JOIN htblticketteam ON htblticketteam.ticketid = htblticket.ticketid WHERE htblticket.ticketid = @p2", out histid,
-                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action), P("@p6", noteid), P("@p7", type));
+                P("@p1", User.Current().UserID), P("@p2", ticketid), P("@p3", typeid), P("@p4", agentid2), P("@p5", action), P("@p6", noteid), P("@p7", type), P("@p8", fieldid), P("@p9", scheduleid));
             Database.ExecuteNonQuery("UPDATE htblticket SET updated = GETDATE(), histid = @p1 WHERE ticketid = @p2", P("@p1", histid), P("@p2", ticketid));
             ClearTicketCache(ticketid, true);
+        }
+
+        /// <summary>
+        /// A time worked as the ticket page shows it (days, hours and minutes, with &amp;nbsp;).
+        /// </summary>
+        internal static string TimeWorkedText(int minutes)
+        {
+            return (minutes / 1440 > 0 ? minutes / 1440 + "&nbsp;" + Tr.Do("days") + "&nbsp;" : "") + (minutes / 60 % 24 > 0 ? minutes / 60 % 24 + "&nbsp;" + Tr.Do("hours") + "&nbsp;" : "")
+                + (minutes % 60 > 0 ? minutes % 60 + "&nbsp;" + Tr.Do("minutes") : "");
         }
 
         /// <summary>
@@ -327,6 +336,7 @@ namespace GARTATRO.WS
                 if (row.Rows.Count == 0)
                     continue;
                 Database.ExecuteNonQuery("INSERT INTO htblticketasset (ticketid, assetid) VALUES (@p1, @p2)", P("@p1", tid), P("@p2", asset));
+                AddHistory(tid, 7, null, row.Rows[0]["AssetName"].ToString(), null, asset);
                 ret.AddedRows.Add(row.Rows[0].ItemArray.Select(v => v.ToString()).ToArray());
             }
         }
@@ -345,7 +355,7 @@ namespace GARTATRO.WS
             string text = Vereyon.Web.HtmlSanitizer.SanitizeHtml(Req("text"));
             Database.ExecuteNonQuery("INSERT INTO htblnotehistory (noteid, userid, note, [date]) VALUES (@p1, @p2, @p3, GETDATE())", P("@p1", Req("id")), P("@p2", user.UserID), P("@p3", old["note"]));
             Database.ExecuteNonQuery("UPDATE htblnotes SET note = @p1 WHERE noteid = @p2", P("@p1", text), P("@p2", Req("id")));
-            Database.ExecuteNonQuery("UPDATE htblticket SET updated = GETDATE() WHERE ticketid = @p1", P("@p1", old["ticketid"]));
+            AddHistory((int)old["ticketid"], 22, null, null, Req("id"));
             ret.AddedRows.Add(new[] { text });
         }
 
@@ -383,8 +393,9 @@ namespace GARTATRO.WS
         private static void AddCustomField(JsReturnObject ret)
         {
             int tid = TicketIds().First();
-            Database.ExecuteNonQuery(@"INSERT INTO htblticketcustomfield (fieldid, ticketid, data) SELECT fieldid, @p2, '' FROM htblcustomfields WHERE fieldid = @p1
-                AND fieldid NOT IN (SELECT fieldid FROM htblticketcustomfield WHERE ticketid = @p2)", P("@p1", Req("fieldid")), P("@p2", tid));
+            if (Database.ExecuteNonQuery(@"INSERT INTO htblticketcustomfield (fieldid, ticketid, data) SELECT fieldid, @p2, '' FROM htblcustomfields WHERE fieldid = @p1
+                AND fieldid NOT IN (SELECT fieldid FROM htblticketcustomfield WHERE ticketid = @p2)", P("@p1", Req("fieldid")), P("@p2", tid)) > 0)
+                AddHistory(tid, 16, null, null, null, null, Req("fieldid"));
             ClearTicketCache(tid, false);
             ret.Emsg = Req("fieldid");
         }
@@ -429,11 +440,13 @@ namespace GARTATRO.WS
             int tid = TicketIds().First();
             foreach (int userid in Ids(Req("cctoadd") + "," + Req("clientid")))
             {
-                Database.ExecuteNonQuery(@"INSERT INTO htblticketuserrelation (ticketid, userid) SELECT @p1, userid FROM htblusers WHERE userid = @p2
+                int added = Database.ExecuteNonQuery(@"INSERT INTO htblticketuserrelation (ticketid, userid) SELECT @p1, userid FROM htblusers WHERE userid = @p2
                     AND userid NOT IN (SELECT userid FROM htblticketuserrelation WHERE ticketid = @p1)", P("@p1", tid), P("@p2", userid));
                 DataTable u = Database.ExecuteDataset("SELECT userid, name, email FROM htblusers WHERE userid = @p1", P("@p1", userid));
                 if (u.Rows.Count > 0)
                     ret.AddedRows.Add(u.Rows[0].ItemArray.Select(v => v.ToString()).ToArray());
+                if (added > 0)
+                    AddHistory(tid, 41, null, u.Rows[0]["name"].ToString(), null, userid);
             }
             ClearTicketCache(tid, false);
         }
@@ -450,7 +463,7 @@ namespace GARTATRO.WS
                 Need(User.Current().IsInRole(Permission.AllowToMoveTicket));
                 int tid = TicketIds().First();
                 Database.ExecuteNonQuery("UPDATE htblticket SET fromuserid = @p1 WHERE ticketid = @p2", P("@p1", u.Rows[0]["userid"]), P("@p2", tid));
-                AddHistory(tid, 24);
+                AddHistory(tid, 25);
             }
             ret.AddedRows.Add(u.Rows[0].ItemArray.Select(v => v.ToString()).ToArray());
         }
@@ -464,7 +477,8 @@ namespace GARTATRO.WS
             int tid = TicketIds().First();
             foreach (int userid in Ids(Req("clients") + "," + Req("uid")))
             {
-                Database.ExecuteNonQuery("DELETE FROM htblticketuserrelation WHERE ticketid = @p1 AND userid = @p2", P("@p1", tid), P("@p2", userid));
+                if (Database.ExecuteNonQuery("DELETE FROM htblticketuserrelation WHERE ticketid = @p1 AND userid = @p2", P("@p1", tid), P("@p2", userid)) > 0)
+                    AddHistory(tid, 40, null, Convert.ToString(Database.ExecuteScalar("SELECT name FROM htblusers WHERE userid = @p1", P("@p1", userid))), null, userid);
                 ret.AddedRows.Add(new[] { userid.ToString() });
             }
             ClearTicketCache(tid, false);
@@ -569,7 +583,7 @@ namespace GARTATRO.WS
             {
                 Database.ExecuteNonQuery("UPDATE htblticket SET flagged = @p1, flaggeddate = @p2 WHERE ticketid = @p3",
                     P("@p1", days != -3), P("@p2", days < 0 ? new DateTime(1900, 1, 1) : DateTime.Today.AddDays(days)), P("@p3", tid));
-                ClearTicketCache(tid, false);
+                AddHistory(tid, 10, null, days == -3 ? "0" : "1", null, days < 0 ? null : (object)days);
             }
         }
 
@@ -627,6 +641,7 @@ namespace GARTATRO.WS
             bool remove = Req("remove") == "on" || Req("remove") == "1" || minutes == 0;
             Database.ExecuteNonQuery("UPDATE htblnotes SET timeworked = @p1, timeworkeddate = GETDATE(), timeworkeduserid = @p2 WHERE noteid = @p3",
                 P("@p1", remove ? null : (object)minutes), P("@p2", User.Current().UserID), P("@p3", Req("nid")));
+            AddHistory((int)note.Rows[0]["ticketid"], remove ? 48 : 47, null, remove ? null : TimeWorkedText(minutes), Req("nid"));
             ret.AddedRows.Add(new[] { Req("nid"), remove ? "" : minutes.ToString() });
         }
 
@@ -703,8 +718,9 @@ namespace GARTATRO.WS
             Need(User.Current().IsInRole(Permission.AssignTicketsToOtherAgents));
             foreach (int tid in TicketIds())
             {
+                object agent = Database.ExecuteScalar("SELECT agentid FROM htblticket WHERE ticketid = @p1", P("@p1", tid));
                 Database.ExecuteNonQuery("UPDATE htblticket SET agentid = NULL WHERE ticketid = @p1", P("@p1", tid));
-                AddHistory(tid, 5);
+                AddHistory(tid, 35, agent);
             }
         }
 
@@ -713,8 +729,9 @@ namespace GARTATRO.WS
         /// </summary>
         private static void DeleteAsset(JsReturnObject ret)
         {
-            int tid = TicketIds().First();
-            Database.ExecuteNonQuery("DELETE FROM htblticketasset WHERE ticketid = @p1 AND assetid = @p2", P("@p1", tid), P("@p2", int.Parse(Req("assetid"))));
+            int tid = TicketIds().First(), asset = int.Parse(Req("assetid"));
+            if (Database.ExecuteNonQuery("DELETE FROM htblticketasset WHERE ticketid = @p1 AND assetid = @p2", P("@p1", tid), P("@p2", asset)) > 0)
+                AddHistory(tid, 14, null, Convert.ToString(Database.ExecuteScalar("SELECT AssetName FROM tblassets WHERE AssetID = @p1", P("@p1", asset))), null, asset);
         }
 
         /// <summary>
@@ -737,6 +754,9 @@ namespace GARTATRO.WS
             int eventid = int.Parse(Req("schedid"));
             Need(EventController.IsEventEditable(eventid));
             EventController.DeleteEvent(eventid);
+            DataTable task = Database.ExecuteDataset("SELECT ticketid, title FROM htblschedule WHERE scheduleid = @p1 AND ticketid IS NOT NULL", P("@p1", eventid));
+            if (task.Rows.Count > 0)
+                AddHistory((int)task.Rows[0]["ticketid"], 44, null, task.Rows[0]["title"].ToString(), null, null, null, eventid);
         }
 
         /// <summary>
