@@ -90,5 +90,37 @@ namespace Console.Tests
             }
             finally { Inactive(admin, user); }
         }
+
+        [Fact]
+        public void AnUnassignAndTheTicketsUserAndCcUsersShowTheirTexts()
+        {
+            var admin = Site.Admin();
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                new Site().SignIn("enduser", "Enduser-1");
+                JsonElement client = Save(admin, HA + "getclients&s=enduser").GetProperty("AddedRows").EnumerateArray().First(u => u[3].GetString() == "enduser");
+                string cid = client[0].GetString(), cname = client[1].GetString();
+                string tid = NewTicket(admin, "Bell users " + Run);
+                Popup(admin, HA + "addsubscription&id=" + tid, "agentid", id, "type", "1");
+                Assert.Equal("32", Bell(agent, tid)[0]);
+                Popup(admin, HA + "selectclient&tid=" + tid, "clientid", cid);
+                Assert.Equal(new[] { "25", "", "", "", "" }, Bell(agent, tid));
+                Popup(admin, HA + "addccclient&id=" + tid, "cctoadd", cid);
+                Assert.Equal(new[] { "41", "", cname, cname, cid }, Bell(agent, tid));
+                Save(admin, HA + "deleteccuser&tid=" + tid + "&uid=" + user); // not a CC user: nothing changes
+                Assert.Equal(new[] { "41", "", cname, cname, cid }, Bell(agent, tid));
+                Popup(admin, HA + "removeccclient&tid=" + tid, "clients", cid);
+                Assert.Equal(new[] { "40", "", cname, cname, cid }, Bell(agent, tid));
+                Save(admin, HA + "assignone&id=" + tid);
+                string admins = Bell(agent, tid)[1];
+                Assert.NotEqual("", admins);
+                Save(admin, HA + "unassign&id=" + tid);
+                Assert.Equal(new[] { "35", admins, "", "", "" }, Bell(agent, tid));
+                Save(admin, HA + "unassign&id=" + tid); // no agent left: nothing changes
+                Assert.Equal(new[] { "35", admins, "", "", "" }, Bell(agent, tid));
+            }
+            finally { Inactive(admin, user); }
+        }
     }
 }

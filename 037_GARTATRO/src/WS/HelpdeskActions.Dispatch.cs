@@ -720,7 +720,8 @@ namespace GARTATRO.WS
             {
                 object agent = Database.ExecuteScalar("SELECT agentid FROM htblticket WHERE ticketid = @p1", P("@p1", tid));
                 Database.ExecuteNonQuery("UPDATE htblticket SET agentid = NULL WHERE ticketid = @p1", P("@p1", tid));
-                AddHistory(tid, 35, agent);
+                if (agent != DBNull.Value)
+                    AddHistory(tid, 35, agent);
             }
         }
 
