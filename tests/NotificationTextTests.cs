@@ -90,5 +90,32 @@ namespace Console.Tests
             }
             finally { Inactive(admin, user); }
         }
+
+        [Fact]
+        public void ATaskAddedAndRemovedAndACustomFieldAddedShowTheirTexts()
+        {
+            var admin = Site.Admin();
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell task " + Run, "agentassign", id), day = DateTime.Today.ToString("dd/MM/yyyy");
+                string task = Popup(admin, "helpdesk/HelpdeskActions2.aspx?action=addtask&tid=" + tid, "title", "Visit " + Run, "description", "", "agents", "1", "date", day,
+                    "txtStart", "10:00", "enddate", day, "txtEnd", "11:00", "reminder", "15", "scheduletype", "1", "schedulestate", "-1").GetProperty("AddedRows")[0][0].GetString();
+                Assert.Equal(new[] { "8", "", "", "Visit " + Run, "" }, Bell(agent, tid));
+                Save(admin, HA + "removetask&schedid=" + task);
+                Assert.Equal(new[] { "44", "", "", "Visit " + Run, "" }, Bell(agent, tid));
+                string field = Save(admin, "configuration/TicketContent/TicketContentActions.aspx?action=addcustomfield", "name", "Field " + Run, "labeltext", "Where", "type", "0")
+                    .GetProperty("AddedRows")[0][0].GetString();
+                Popup(admin, HA + "addcustom&tid=" + tid, "fieldid", field);
+                Assert.Equal(new[] { "16", "Field " + Run, "", "", "" }, Bell(agent, tid));
+                // removing the task or adding the field again changes nothing, and leaves no history row
+                Func<int> history = () => int.Parse(System.Text.RegularExpressions.Regex.Match(Page(admin, "helpdesk/Ticket.aspx?tid=" + tid), "id=\"historycount\">(\\d+)<").Groups[1].Value);
+                int rows = history();
+                Save(admin, HA + "removetask&schedid=" + task);
+                Popup(admin, HA + "addcustom&tid=" + tid, "fieldid", field);
+                Assert.Equal(rows, history());
+            }
+            finally { Inactive(admin, user); }
+        }
     }
 }

@@ -753,8 +753,8 @@ namespace GARTATRO.WS
         {
             int eventid = int.Parse(Req("schedid"));
             Need(EventController.IsEventEditable(eventid));
+            DataTable task = Database.ExecuteDataset("SELECT ticketid, title FROM htblschedule WHERE scheduleid = @p1 AND ticketid IS NOT NULL AND ISNULL(deleted, 0) = 0", P("@p1", eventid));
             EventController.DeleteEvent(eventid);
-            DataTable task = Database.ExecuteDataset("SELECT ticketid, title FROM htblschedule WHERE scheduleid = @p1 AND ticketid IS NOT NULL", P("@p1", eventid));
             if (task.Rows.Count > 0)
                 AddHistory((int)task.Rows[0]["ticketid"], 44, null, task.Rows[0]["title"].ToString(), null, null, null, eventid);
         }
