@@ -122,5 +122,74 @@ namespace Console.Tests
             }
             finally { Inactive(admin, user); }
         }
+
+        [Fact]
+        public void ATaskAddedAndRemovedAndACustomFieldAddedShowTheirTexts()
+        {
+            var admin = Site.Admin();
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell task " + Run, "agentassign", id), day = DateTime.Today.ToString("dd/MM/yyyy");
+                string task = Popup(admin, "helpdesk/HelpdeskActions2.aspx?action=addtask&tid=" + tid, "title", "Visit " + Run, "description", "", "agents", "1", "date", day,
+                    "txtStart", "10:00", "enddate", day, "txtEnd", "11:00", "reminder", "15", "scheduletype", "1", "schedulestate", "-1").GetProperty("AddedRows")[0][0].GetString();
+                Assert.Equal(new[] { "8", "", "", "Visit " + Run, "" }, Bell(agent, tid));
+                Save(admin, HA + "removetask&schedid=" + task);
+                Assert.Equal(new[] { "44", "", "", "Visit " + Run, "" }, Bell(agent, tid));
+                string field = Save(admin, "configuration/TicketContent/TicketContentActions.aspx?action=addcustomfield", "name", "Field " + Run, "labeltext", "Where", "type", "0")
+                    .GetProperty("AddedRows")[0][0].GetString();
+                Popup(admin, HA + "addcustom&tid=" + tid, "fieldid", field);
+                Assert.Equal(new[] { "16", "Field " + Run, "", "", "" }, Bell(agent, tid));
+                // removing the task or adding the field again changes nothing, and leaves no history row
+                Func<int> history = () => int.Parse(System.Text.RegularExpressions.Regex.Match(Page(admin, "helpdesk/Ticket.aspx?tid=" + tid), "id=\"historycount\">(\\d+)<").Groups[1].Value);
+                int rows = history();
+                Save(admin, HA + "removetask&schedid=" + task);
+                Popup(admin, HA + "addcustom&tid=" + tid, "fieldid", field);
+                Assert.Equal(rows, history());
+            }
+            finally { Inactive(admin, user); }
+        }
+
+        [Fact]
+        public void AFollowUpAndAnAssetAddedAndRemovedShowTheirFlagAndIcon()
+        {
+            var admin = Site.Admin();
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell follow up " + Run, "agentassign", id);
+                Popup(admin, HA + "addcustomfollowup&id=" + tid, "custfol", "5");
+                Assert.Equal(new[] { "10", "", "orange", "1", "5" }, Bell(agent, tid));
+                Popup(admin, HA + "addcustomfollowup&id=" + tid, "custfol", "-3");
+                Assert.Equal(new[] { "10", "", "blue", "0", "" }, Bell(agent, tid));
+                string asset = AssetForm.Unique("PC"), assetid = AssetForm.Create(admin, asset);
+                Popup(admin, HA + "addasset&tid=" + tid + "&cid=0", "agentid", assetid);
+                Assert.Equal(new[] { "7", asset, "windows10.png", asset, assetid }, Bell(agent, tid));
+                Save(admin, HA + "delasset&tid=" + tid + "&assetid=" + assetid);
+                Assert.Equal(new[] { "14", asset, "windows10.png", asset, assetid }, Bell(agent, tid));
+            }
+            finally { Inactive(admin, user); }
+        }
+
+        [Fact]
+        public void ANoteEditAndItsTimeWorkedShowTheirTexts()
+        {
+            var admin = Site.Admin();
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell note " + Run, "agentassign", id);
+                string nid = Save(admin, "helpdesk/HelpdeskActions2.aspx?action=sendmessage&tid=" + tid, "note", "<p>Draft</p>", "notetype", "1").GetProperty("Emsg").GetString();
+                Bell(agent, tid);
+                Popup(admin, HA + "editnote&id=" + nid, "id", nid, "text", "<p>Final</p>");
+                Assert.Equal(new[] { "22", "", "", "", "" }, Bell(agent, tid));
+                Popup(admin, HA + "settimeworked&id=" + tid + "&nid=" + nid, "days", "1", "hours", "2", "minutes", "5");
+                Assert.Equal(new[] { "47", "", "", "1&nbsp;days&nbsp;2&nbsp;hours&nbsp;5&nbsp;minutes", "" }, Bell(agent, tid));
+                Assert.Contains("<span>1&nbsp;days&nbsp;2&nbsp;hours&nbsp;5&nbsp;minutes</span>", Page(admin, "helpdesk/ticket.aspx?tid=" + tid));
+                Popup(admin, HA + "settimeworked&id=" + tid + "&nid=" + nid, "remove", "on");
+                Assert.Equal(new[] { "48", "", "", "", "" }, Bell(agent, tid));
+            }
+            finally { Inactive(admin, user); }
+        }
     }
 }
