@@ -90,5 +90,26 @@ namespace Console.Tests
             }
             finally { Inactive(admin, user); }
         }
+
+        [Fact]
+        public void AFollowUpAndAnAssetAddedAndRemovedShowTheirFlagAndIcon()
+        {
+            var admin = Site.Admin();
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell follow up " + Run, "agentassign", id);
+                Popup(admin, HA + "addcustomfollowup&id=" + tid, "custfol", "5");
+                Assert.Equal(new[] { "10", "", "orange", "1", "5" }, Bell(agent, tid));
+                Popup(admin, HA + "addcustomfollowup&id=" + tid, "custfol", "-3");
+                Assert.Equal(new[] { "10", "", "blue", "0", "" }, Bell(agent, tid));
+                string asset = AssetForm.Unique("PC"), assetid = AssetForm.Create(admin, asset);
+                Popup(admin, HA + "addasset&tid=" + tid + "&cid=0", "agentid", assetid);
+                Assert.Equal(new[] { "7", asset, "windows10.png", asset, assetid }, Bell(agent, tid));
+                Save(admin, HA + "delasset&tid=" + tid + "&assetid=" + assetid);
+                Assert.Equal(new[] { "14", asset, "windows10.png", asset, assetid }, Bell(agent, tid));
+            }
+            finally { Inactive(admin, user); }
+        }
     }
 }

@@ -573,7 +573,8 @@ namespace GARTATRO.WS
         }
 
         /// <summary>
-        /// Flags the tickets for a follow up in custfol days (-1: without a date, -3: no follow up).
+        /// Flags the tickets for a follow up in custfol days (-1: without a date, -3: no follow up; a
+        /// ticket without one is left as it is).
         /// </summary>
         private static void SetFollowUp(JsReturnObject ret)
         {
@@ -581,9 +582,9 @@ namespace GARTATRO.WS
             int days = int.Parse(Req("custfol"));
             foreach (int tid in TicketIds())
             {
-                Database.ExecuteNonQuery("UPDATE htblticket SET flagged = @p1, flaggeddate = @p2 WHERE ticketid = @p3",
-                    P("@p1", days != -3), P("@p2", days < 0 ? new DateTime(1900, 1, 1) : DateTime.Today.AddDays(days)), P("@p3", tid));
-                AddHistory(tid, 10, null, days == -3 ? "0" : "1", null, days < 0 ? null : (object)days);
+                if (Database.ExecuteNonQuery("UPDATE htblticket SET flagged = @p1, flaggeddate = @p2 WHERE ticketid = @p3 AND (@p1 = 1 OR flagged = 1)",
+                    P("@p1", days != -3), P("@p2", days < 0 ? new DateTime(1900, 1, 1) : DateTime.Today.AddDays(days)), P("@p3", tid)) > 0)
+                    AddHistory(tid, 10, null, days == -3 ? "0" : "1", null, days < 0 ? null : (object)days);
             }
         }
 
