@@ -90,5 +90,26 @@ namespace Console.Tests
             }
             finally { Inactive(admin, user); }
         }
+
+        [Fact]
+        public void ANoteEditAndItsTimeWorkedShowTheirTexts()
+        {
+            var admin = Site.Admin();
+            var agent = Agent(admin, out string user, out string id, out string name);
+            try
+            {
+                string tid = NewTicket(admin, "Bell note " + Run, "agentassign", id);
+                string nid = Save(admin, "helpdesk/HelpdeskActions2.aspx?action=sendmessage&tid=" + tid, "note", "<p>Draft</p>", "notetype", "1").GetProperty("Emsg").GetString();
+                Bell(agent, tid);
+                Popup(admin, HA + "editnote&id=" + nid, "id", nid, "text", "<p>Final</p>");
+                Assert.Equal(new[] { "22", "", "", "", "" }, Bell(agent, tid));
+                Popup(admin, HA + "settimeworked&id=" + tid + "&nid=" + nid, "days", "1", "hours", "2", "minutes", "5");
+                Assert.Equal(new[] { "47", "", "", "1&nbsp;days&nbsp;2&nbsp;hours&nbsp;5&nbsp;minutes", "" }, Bell(agent, tid));
+                Assert.Contains("<span>1&nbsp;days&nbsp;2&nbsp;hours&nbsp;5&nbsp;minutes</span>", Page(admin, "helpdesk/ticket.aspx?tid=" + tid));
+                Popup(admin, HA + "settimeworked&id=" + tid + "&nid=" + nid, "remove", "on");
+                Assert.Equal(new[] { "48", "", "", "", "" }, Bell(agent, tid));
+            }
+            finally { Inactive(admin, user); }
+        }
     }
 }
