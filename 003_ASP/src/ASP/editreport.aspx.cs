@@ -199,9 +199,9 @@ namespace ASP
             __w.Write("\r\n          $(\"#QueryBuilder1_txtreptitle\").val(\"");
 
 #line 16 "editreport.aspx"
-                                            // The title is HTML-encoded before it is written into
+                                            // The title is JavaScript-string-encoded before it is written into
                                             // the quoted script string.
-                                            __w.Write(System.Web.HttpUtility.HtmlEncode(reporttitle));
+                                            __w.Write(System.Web.HttpUtility.JavaScriptStringEncode(reporttitle));
 
 #line default
 #line hidden
