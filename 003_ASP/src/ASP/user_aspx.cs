@@ -528,8 +528,8 @@ namespace ASP {
                 @__w.Write("\r\n                <tr>\r\n                <td align=\"right\" valign=\"top\"><strong>Home" +
                         "page:</strong>&nbsp;</td>\r\n                <td align=\"left\" class=\"stippel\">\r\n      " +
                         "              ");
-                if ((this.dsuser.Rows[0]["HomePage"].ToString().Contains("http://") 
-                            || this.dsuser.Rows[0]["HomePage"].ToString().Contains("https://"))) {
+                if ((this.dsuser.Rows[0]["HomePage"].ToString().StartsWith("http://", StringComparison.OrdinalIgnoreCase) 
+                            || this.dsuser.Rows[0]["HomePage"].ToString().StartsWith("https://", StringComparison.OrdinalIgnoreCase))) {
                     @__w.Write("\r\n                        <a href=\"");
                     @__w.Write(System.Web.HttpUtility.HtmlEncode(this.dsuser.Rows[0]["HomePage"]));
                     @__w.Write("\">");
