@@ -345,12 +345,15 @@ public partial class Scanning_ScanningMethods_ScanningServerActions : GARTATRO.J
         container.Controls[3].RenderControl(writer);
         writer.Write("</td>\r\n            </tr>\r\n            <tr class=\"Workgroup\">\r\n                <td><label >Workgroup: </label></td>\r\n                <td>");
         container.Controls[4].RenderControl(writer);
-        // These option lists are written straight after the workgroup textbox with no surrounding
-        // select element in this method.
+        // These option lists are written into select elements after the workgroup textbox, using
+        // the same names as the edit form.
+        writer.Write("\r\n                    <select id=\"assetGroupSelect\" name=\"assetGroupSelect\"  style=\"width: 235px;\">");
         WriteOptions(writer, assetGroups, "AssetGroupID", "AssetGroup", null);
+        writer.Write("\r\n                    </select>\r\n                    <select id=\"assetType\" name=\"assetType\"  style=\"width: 235px;\">");
         WriteOptions(writer, AssetTypes, "AssetType", "AssetTypename", null);
+        writer.Write("\r\n                    </select>\r\n                    <select id=\"report\" name=\"report\"  style=\"width: 235px;\">");
         WriteOptions(writer, Reports, "Reportquery", "ReportName", null);
-        writer.Write("\r\n            <tr class=\"IPAddress\">\r\n                <td><label>IP Start: </label></td>\r\n                <td>");
+        writer.Write("\r\n                    </select></td>\r\n            </tr>\r\n            <tr class=\"IPAddress\">\r\n                <td><label>IP Start: </label></td>\r\n                <td>");
         container.Controls[5].RenderControl(writer);
         writer.Write("</td>\r\n            </tr>    \r\n            <tr class=\"IPAddress\">\r\n                <td><label>IP End: </label></td>\r\n                <td>");
         container.Controls[6].RenderControl(writer);
@@ -370,15 +373,15 @@ public partial class Scanning_ScanningMethods_ScanningServerActions : GARTATRO.J
         writer.Write("</td>\r\n            </tr>\r\n            <tr class=\"IPAddress\">\r\n                <td><label style=\"width:90px;\">SIP port: </label></td>\r\n                <td>");
         container.Controls[14].RenderControl(writer);
         writer.Write("</td>\r\n            </tr>\r\n           </table>\r\n\r\n           <table style=\" margin-top: 5px;\">\r\n            <tr>\r\n                <td width=\"100\">");
-        // Only Monday..Saturday (indexes 15..20) get their time input inside the loop. Sunday at
-        // index 21 is rendered after it without a time input, because the loop runs day 0..5 only.
+        // Monday..Saturday (indexes 15..20) get their time input inside the loop. Sunday at
+        // index 21 is rendered after it with its own time input, because the loop runs day 0..5 only.
         for (int day = 0; day < 6; day++)
         {
             container.Controls[15 + day].RenderControl(writer);
             writer.Write("</td>\r\n                <td><input type=\"text\" id=\"txt" + DayShortNames[day] + "\" name=\"txt" + DayShortNames[day] + "\" class=\"time\" value=\"12:00\" style=\"width: 60px;\"/></td>\r\n            </tr>\r\n            <tr>\r\n                <td class=\"scheduleDay\">");
         }
         container.Controls[21].RenderControl(writer);
-        writer.Write("</td>\r\n            </tr>\r\n        </table>\r\n\r\n        <table style=\" margin-top: 5px;\" class=\"Recurring\">\r\n            <tr>\r\n                <td width=\"25%\">");
+        writer.Write("</td>\r\n                <td><input type=\"text\" id=\"txt" + DayShortNames[6] + "\" name=\"txt" + DayShortNames[6] + "\" class=\"time\" value=\"12:00\" style=\"width: 60px;\"/></td>\r\n            </tr>\r\n        </table>\r\n\r\n        <table style=\" margin-top: 5px;\" class=\"Recurring\">\r\n            <tr>\r\n                <td width=\"25%\">");
         container.Controls[22].RenderControl(writer);
         writer.Write("\r\n                    ");
         container.Controls[23].RenderControl(writer);
