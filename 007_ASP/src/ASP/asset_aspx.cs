@@ -2267,14 +2267,14 @@ namespace ASP
                 Tel = 1;
                 foreach (DataRow address in addresses.Rows)
                 {
-                    // Tel starts at 1 and goes up only for rows that are shown. It serves both as
-                    // the shading counter and as the position of the row compared with. Example:
-                    // when rows 0 and 1 are shown, Tel is 3, and the next row is compared with
-                    // Rows[2].
-                    if (Tel <= 1
+                    // Tel starts at 1 and goes up only for rows that are shown. It serves as the
+                    // shading counter. Each row is compared with the row just before it in the
+                    // table.
+                    int index = addresses.Rows.IndexOf(address);
+                    if (index <= 0
                         || address["LastSeen"].ToString() == ""
-                        || address["IfDescription"].ToString() != addresses.Rows[Tel - 1]["IfDescription"].ToString()
-                        || address["ipaddress"].ToString() != addresses.Rows[Tel - 1]["ipaddress"].ToString())
+                        || address["IfDescription"].ToString() != addresses.Rows[index - 1]["IfDescription"].ToString()
+                        || address["ipaddress"].ToString() != addresses.Rows[index - 1]["ipaddress"].ToString())
                     {
                         writer.Write("\r\n<tr ");
                         if (Tel % 2 == 0)
