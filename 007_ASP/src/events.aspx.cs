@@ -66,7 +66,8 @@ public partial class events : GARTATRO.NoViewStatePage
 
         // When recsource is "%", no list item has that value. Selecting a value that matches no
         // item can make the drop-down throw during data binding.
-        source.SelectedValue = recsource;
+        if (recsource != "%")
+            source.SelectedValue = recsource;
     }  
 }
 #pragma warning restore 109
