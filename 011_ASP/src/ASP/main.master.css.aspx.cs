@@ -69,7 +69,7 @@ namespace ASP
             @__w.Write("\uFEFF");
 
 			
-			 @__w.Write("\uFEFF\r\n");			
+			 @__w.Write("\r\n");			
 			
             System.Web.HttpContext.Current.Response.AddHeader("Content-Type", "text/css");
             // The Expires value is in minutes; 10080 is 7 days.
