@@ -165,7 +165,7 @@ namespace ASP
             this.SaveAs = @__ctrl;
             @__ctrl.ApplyStyleSheetSkin(this.Page);
             @__ctrl.ID = "SaveAs";
-            @__ctrl.Text = "Execute";
+            @__ctrl.Text = "Save As";
             @__ctrl.Click += new System.EventHandler(this.SaveQueryAs);
             return @__ctrl;
         }
