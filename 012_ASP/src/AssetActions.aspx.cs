@@ -213,7 +213,7 @@ public partial class AssetActions : System.Web.UI.Page
         writer.Write("\r\n        ");
         // The excluded groups never appear as choices. The list is sorted by name, so its order
         // matches the visible text.
-        DataTable groups = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups WHERE Builtin=0 AND Dynamic = 0 OR Dynamic IS NULL ORDER BY AssetGroup", new IDbDataParameter[0]);
+        DataTable groups = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups WHERE Builtin=0 AND (Dynamic = 0 OR Dynamic IS NULL) ORDER BY AssetGroup", new IDbDataParameter[0]);
         writer.Write("\r\n        <select class=\"required\" name=\"AddToGroupSelect\" id=\"AddToGroupSelect\" size=\"10\" multiple=\"multiple\" style=\"float: left; margin-right: 20px; max-height: 160px; margin-left: 10px;max-width: 340px;overflow: auto\">\r\n            ");
         foreach (DataRow group in groups.Rows)
         {
