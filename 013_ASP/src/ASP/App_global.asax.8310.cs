@@ -147,7 +147,7 @@ namespace ASP {
                         GARTATRO.Models.Agent curagent = (agents.ContainsKey(int.Parse(row["agentid"].ToString())) ? agents[int.Parse(row["agentid"].ToString())] : null);
                         // An agent counts as online when any entry in the application-wide session
                         // map carries that AgentID.
-                        bool online = lagents.Values.Any(z => z.AgentID == curagent.AgentID);
+                        bool online = curagent != null && lagents.Values.Any(z => z.AgentID == curagent.AgentID);
                         @__w.Write("\r\n" +
 "                <li data-aid=\"");
                         @__w.Write(System.Web.HttpUtility.HtmlEncode(row["agentid"]));
@@ -222,7 +222,7 @@ namespace ASP {
 "            ");
                 foreach (System.Data.DataRow row in allusers.Rows) {
                     GARTATRO.Models.Agent curagent = (agents.ContainsKey(int.Parse(row["agentid"].ToString())) ? agents[int.Parse(row["agentid"].ToString())] : null);
-                    bool online = lagents.Values.Any(z => z.AgentID == curagent.AgentID);
+                    bool online = curagent != null && lagents.Values.Any(z => z.AgentID == curagent.AgentID);
                     @__w.Write("\r\n" +
 "                <li data-aid=\"");
                     @__w.Write(System.Web.HttpUtility.HtmlEncode(row["agentid"]));
