@@ -595,7 +595,7 @@ namespace ASP {
             
             #line default
             #line hidden
-            __w.Write("&dt");
+            __w.Write("&dt=");
             
             #line 94 "..\..\helpdesk\Client.master"
             __w.Write(HttpUtility.UrlEncode(GARTATRO.User.Current().DateFormatTime));
@@ -2315,7 +2315,7 @@ namespace ASP {
                                 "p;Incoming mail error: ");
                         
                         #line 802 "..\..\helpdesk\Client.master"
-                        __w.Write(hdcache.Mailservers[i][4]);
+                        __w.Write(HttpUtility.HtmlEncode(hdcache.Mailservers[i][4]));
                         
                         #line default
                         #line hidden
@@ -2351,7 +2351,7 @@ namespace ASP {
                                 "p;Incoming mail error: ");
                         
                         #line 806 "..\..\helpdesk\Client.master"
-                        __w.Write(hdcache.Mailservers[i][5]);
+                        __w.Write(HttpUtility.HtmlEncode(hdcache.Mailservers[i][5]));
                         
                         #line default
                         #line hidden
