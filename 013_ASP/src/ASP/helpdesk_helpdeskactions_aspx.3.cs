@@ -54,36 +54,36 @@ namespace ASP
                     __w.Write("\r\n                ");
                     if (GARTATRO.User.Current().IsInRole((GARTATRO.Enums.Permission.Administrator)) && !(subjects.Rows[i]["userdomain"].ToString() == ".." && subjects.Rows[i]["username"].ToString() == "Unauthenticated")) { 
                             __w.Write("\r\n                <a style=\"color: #0084B4;\" class=\"popup\" rel=\"u||");
-                            __w.Write(subjects.Rows[i]["userdomain"]); 
+                            __w.Write(System.Web.HttpUtility.HtmlAttributeEncode(subjects.Rows[i]["userdomain"].ToString())); 
                             __w.Write("||");
-                            __w.Write(subjects.Rows[i]["username"]); 
+                            __w.Write(System.Web.HttpUtility.HtmlAttributeEncode(subjects.Rows[i]["username"].ToString())); 
                             __w.Write("\"\r\n                    href=\"");
                             __w.Write(GARTATRO.General.PathPrefix());
                             __w.Write("user.aspx?username=");
-                            __w.Write(subjects.Rows[i]["username"]); 
+                            __w.Write(System.Web.HttpUtility.UrlEncode(subjects.Rows[i]["username"].ToString())); 
                             __w.Write("&userdomain=");
-                            __w.Write(subjects.Rows[i]["userdomain"]); 
+                            __w.Write(System.Web.HttpUtility.UrlEncode(subjects.Rows[i]["userdomain"].ToString())); 
                             __w.Write("\">\r\n                    ");
-                            __w.Write(subjects.Rows[i]["name"]); 
+                            __w.Write(System.Web.HttpUtility.HtmlEncode(subjects.Rows[i]["name"])); 
                             __w.Write("</a>\r\n                ");
                     }else { 
                         __w.Write("\r\n                <span style=\"color: #0084B4;\" class=\"popup\" rel=\"hdu||");
                         __w.Write(subjects.Rows[i]["userid"]); 
                         __w.Write("\"\r\n                    href=\"#\">\r\n                    ");
-                        __w.Write(subjects.Rows[i]["name"]); 
+                        __w.Write(System.Web.HttpUtility.HtmlEncode(subjects.Rows[i]["name"])); 
                         __w.Write("</span>\r\n                ");
                 }
                     __w.Write(GARTATRO.Tr.Do("on"));
                     __w.Write("\r\n                ");
                     __w.Write(System.Web.HttpUtility.HtmlEncode(((System.DateTime)(subjects.Rows[i]["changed"])).ToString(GARTATRO.User.Current().DateFormatTime, System.Globalization.CultureInfo.InvariantCulture))); 
                     __w.Write(":</p>\r\n                <br />\r\n                <br class=\"clear\" />\r\n            </p>\r\n            <p style=\"float: left;\">\r\n                ");
-                    __w.Write(subjects.Rows[i]["subject"]); 
+                    __w.Write(System.Web.HttpUtility.HtmlEncode(subjects.Rows[i]["subject"])); 
                     __w.Write("\r\n                </div>\r\n                <br />\r\n                <span style=\"font-style: italic;color: gray;\">Changed</span>\r\n                <div style=\"padding: 3px; margin: 15px;overflow-x: auto;max-width: 900px\">\r\n            \r\n                    ");
                     if ((i == (subjects.Rows.Count - 1))) { 
-                        __w.Write(ticket.Rows[0]["subject"]); 
+                        __w.Write(System.Web.HttpUtility.HtmlEncode(ticket.Rows[0]["subject"])); 
                         __w.Write("\r\n                    ");
                     }else { 
-                        __w.Write(subjects.Rows[(i + 1)]["subject"]); 
+                        __w.Write(System.Web.HttpUtility.HtmlEncode(subjects.Rows[(i + 1)]["subject"])); 
                         __w.Write("\r\n                    ");
                 }
                     __w.Write("\r\n                </div>\r\n            </div>\r\n        </div>\r\n        <br />\r\n        <br class=\"clear\" />\r\n    ");
