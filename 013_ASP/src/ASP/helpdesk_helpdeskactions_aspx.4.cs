@@ -456,6 +456,7 @@ namespace ASP {
                 // when the user has mapped Windows groups, and then it becomes the whole WHERE
                 // clause.
                 string tsyspermissionsIn = ""; foreach (GARTATRO.Enums.Permission p in GARTATRO.User.Current().WebRoles) { if (tsyspermissionsIn != "") { tsyspermissionsIn += " OR"; } tsyspermissionsIn += " tsyspermissions.permissionid = " + (int)p; }
+                if (tsyspermissionsIn == "") { tsyspermissionsIn = " 1 = 0"; }
                 // There are three sources for permissions. The built-in unauthenticated admin
                 // (domain "..") sees every permission. A user with no mapped Windows groups gets
                 // the permissions of their role. Any other user is filtered by their web roles.
