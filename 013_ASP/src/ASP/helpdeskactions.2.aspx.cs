@@ -151,10 +151,10 @@ namespace ASP {
                     __w.Write(";\'>");
                     __w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlEncode(tea.GetNameTranslation(new System.Nullable<GARTATRO.Enums.Language>(GARTATRO.User.Current().Lang)))));
                     __w.Write("</div>\"\r\n                                ");
-                    // Casting ti["teamid"] to int throws when the ticket has no team (DBNull from
-                    // the outer join), so this loop expects every ticket reaching it to have a
-                    // team.
-                    if ((tea.TeamID == ((int)(ti["teamid"])))) {
+                    // ti["teamid"] is DBNull when the ticket has no team (from the outer join),
+                    // so both sides are compared as strings and a missing team matches no
+                    // option.
+                    if ((tea.TeamID.ToString() == ti["teamid"].ToString())) {
                         __w.Write(" selected=\"selected\"\r\n                                ");
                     }
                     __w.Write(" value=\"");
