@@ -203,7 +203,7 @@ namespace ASP
                                         {
                                             if (t.Name != "Filled In")
                                             {
-                                                var fvids = values.Select(x => t.CustomFieldValueID).ToList();
+                                                var fvids = values.Select(x => x.Value.CustomFieldValueID).ToList();
                                                 inputFieldId = string.Join(",", fvids);
                                                 // Color2 without '#' names the swatch image, so
                                                 // "#FF0000" gives FF0000.png. A blank Color2 falls
@@ -224,7 +224,7 @@ namespace ASP
                                         {
                                             if (t.Name != "Filled In")
                                             {
-                                                var selectedIds = string.Join(",", values.Select(x => t.CustomFieldValueID).ToList());
+                                                var selectedIds = string.Join(",", values.Select(x => x.Value.CustomFieldValueID).ToList());
                                                 var radio = "<div style='margin-bottom: 3px;display:table-row;'><label style=' margin-top: 3px; display:inline-block;'>";
                                                 radio = radio + "<label  style='float:none; color:black'><input data-fid='" + selectedIds + @"' style='vertical-align: sub;' class='radio editfield " + reqClass + @" " + requiredOnClosingClass + @"' data-type='5'  type='radio' name='c_" + customFieldId + @"' value='" + HttpUtility.HtmlEncode(t.Name) + "' filledInLinked='" + filledIn + @"' data-fvid='" + t.CustomFieldValueID + "' " + (data.ToLowerInvariant() == t.Name.ToLowerInvariant() ? "checked='checked'" : "") + @"/>" + HttpUtility.HtmlEncode(t.Name) + "</label>";
                                                 // The info and delete icons attach when i reaches
@@ -300,7 +300,7 @@ namespace ASP
 
                                     Response.Write("</table>");
 
-                                    var ms = (@"<input data-type='12' class='editfield" + reqClass + @" " + requiredOnClosingClass + @"' type='hidden'  id='" + inputFieldId + @"' name='c_" + customFieldId + @"' value='" + HttpUtility.HtmlEncode(data) + @"'  filledInLinked='" + filledIn + @"'>");
+                                    var ms = (@"<input data-type='12' class='editfield " + reqClass + @" " + requiredOnClosingClass + @"' type='hidden'  id='" + inputFieldId + @"' name='c_" + customFieldId + @"' value='" + HttpUtility.HtmlEncode(data) + @"'  filledInLinked='" + filledIn + @"'>");
 
                                     Response.Write(ms);
                                     break;
