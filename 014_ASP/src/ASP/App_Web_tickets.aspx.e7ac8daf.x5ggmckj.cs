@@ -78,7 +78,7 @@ namespace ASP {
             @__w.Write(GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.Helpdesk_assignAgentState) ? "1" : "0");
             @__w.Write("&editonfig=");
             @__w.Write(GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.Editonfly) ? "1" : "0");
-            @__w.Write("&dt");
+            @__w.Write("&dt=");
             @__w.Write(System.Web.HttpUtility.UrlEncode(GARTATRO.User.Current().DateFormatTime));
             @__w.Write("&langupdate=");
             @__w.Write(this.Application["LanguageUpdate"].ToString());
