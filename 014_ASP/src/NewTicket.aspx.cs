@@ -289,9 +289,9 @@ public partial class helpdesk_NewTicket : System.Web.UI.Page
             else
             {
                 writer.Write("\r\n            $('#selectclient').prev().find('tbody').append('<tr><td><span class=\"popup clientname\" rel=\"hdu||");
-                // This branch reads client.ClientID with no null check, so it depends on a client
-                // record existing for the current user.
-                writer.Write(HttpUtility.HtmlEncode(client.ClientID));
+                // This branch uses the login's user ID when no client record exists for the
+                // current user.
+                writer.Write(HttpUtility.HtmlEncode(client == null ? (object)GARTATRO.User.Current().UserID : client.ClientID));
                 writer.Write("\" href=\"#\">");
                 writer.Write(HttpUtility.HtmlEncode(displayname));
                 writer.Write("</span></td></tr>');\r\n        ");
@@ -389,28 +389,31 @@ public partial class helpdesk_NewTicket : System.Web.UI.Page
         writer.Write("' != '1') || !showExtraOptions) $('#addccclientrow').hide();\r\n        else $('#addccclientrow').show();\r\n    });\r\n     ");
         try
         {
-            // Assigns the ticket to the current agent and shows that agent's name. client is read
-            // with no null check, unlike "Set self" for the user concerning.
+            // Assigns the ticket to the current agent and shows that agent's name. The login's own
+            // fields are used when no cached client record exists.
             writer.Write("\r\n    $(document).on('click', '#assigntoself', function(e) {\r\n        e.preventDefault();\r\n        $('#agentassign').val('");
             writer.Write(GARTATRO.User.Current().AgentID);
             writer.Write("');\r\n        $('#agentselectdiv').hide();\r\n        ");
             Client client = ClientController.GetCachedClient(GARTATRO.User.Current().UserID);
+            var userdomain = client == null ? GARTATRO.User.Current().UserDomain : client.Userdomain;
+            var username = client == null ? GARTATRO.User.Current().UserName : client.Username;
+            var name = client == null ? GARTATRO.User.Current().Displayname : client.Name;
 
             if (GARTATRO.User.Current().IsInRole(Enums.Permission.CanEditHelpdeskClients))
             {
                 writer.Write("\r\n            $('#agentselecteddiv').html('<a class=\"delassigned\" href=\"#\">x</a><img alt=\"\" src=\"");
                 writer.Write(General.PathPrefix());
                 writer.Write("images/agent.png\" width=\"16\" height=\"16\" align=\"absbottom\" style=\"margin-left: 10px;\"/>&nbsp;<a class=\"popup\" rel=\"u||");
-                writer.Write(HttpUtility.HtmlEncode(client.Userdomain));
+                writer.Write(HttpUtility.HtmlEncode(userdomain));
                 writer.Write("||");
-                writer.Write(HttpUtility.HtmlEncode(client.Username));
+                writer.Write(HttpUtility.HtmlEncode(username));
                 // This href begins with "/" and skips PathPrefix, so it points at the site root.
                 writer.Write("\" href=\"/user.aspx?username=");
-                writer.Write(HttpUtility.HtmlEncode(client.Username));
+                writer.Write(HttpUtility.HtmlEncode(username));
                 writer.Write("&userdomain=");
-                writer.Write(HttpUtility.HtmlEncode(client.Userdomain));
+                writer.Write(HttpUtility.HtmlEncode(userdomain));
                 writer.Write("\" style=\"font-weight: bold;\">");
-                writer.Write(HttpUtility.HtmlEncode(client.Name.Replace("\\", "\\\\")));
+                writer.Write(HttpUtility.HtmlEncode(name.Replace("\\", "\\\\")));
                 writer.Write("</a>');\r\n        ");
             }
             else
@@ -418,9 +421,9 @@ public partial class helpdesk_NewTicket : System.Web.UI.Page
                 writer.Write("\r\n            $('#agentselecteddiv').html('<a class=\"delassigned\" href=\"#\">x</a><img alt=\"\" src=\"");
                 writer.Write(General.PathPrefix());
                 writer.Write("images/user--arrow.png\" width=\"16\" height=\"16\" align=\"absbottom\" style=\"margin-left: 10px;\"/>&nbsp;<span class=\"popup clientname\" rel=\"hdu||");
-                writer.Write(HttpUtility.HtmlEncode(client.ClientID));
+                writer.Write(HttpUtility.HtmlEncode(client == null ? (object)GARTATRO.User.Current().UserID : client.ClientID));
                 writer.Write("\" href=\"#\">");
-                writer.Write(HttpUtility.HtmlEncode(client.Name.Replace("\\", "\\\\")));
+                writer.Write(HttpUtility.HtmlEncode(name.Replace("\\", "\\\\")));
                 writer.Write("');\r\n        ");
             }
             writer.Write("\r\n    });\r\n\r\n    ");
