@@ -107,7 +107,7 @@ namespace ASP {
             this.WriteUTF8ResourceString(@__w, 7407, 577, true);
              foreach (System.Data.DataRow row in Pages.Rows) { 
             @__w.Write("\r\n    <tr>\r\n        <td valign=\"top\"><img src=\"../../images/");
-            @__w.Write(row["image"]);
+            @__w.Write(HttpUtility.HtmlEncode(row["image"]));
             @__w.Write("\"/></td>\r\n        <td valign=\"top\" class=\"dummy\" axis=\"PageID\">");
             @__w.Write(row["PageID"]);
             @__w.Write("</td>\r\n        <td valign=\"top\" class=\"");
