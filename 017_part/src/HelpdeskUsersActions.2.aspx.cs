@@ -1284,11 +1284,12 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
         else if (!IsPostBack && Request["action"] == "userinfo")
         {
             DataRow userinfo = GARTATRO.DB.ExecuteDataset(@"SELECT htblusers.email, htblusers.img, htblusers.name, htblusers.metrocolor, htblusers.description, htblusers.address, htblusers.telephone, htblusers.mobile, htblusers.fax, 
-                    htblusers.company, htblagents.active, htblagents.footer, tblADusers.Username AS ADusername, tblADusers.Userdomain AS ADuserdomain, htblcustomticketfilters.title,
+                    htblusers.company, htblagents.active, htblagents.footer, tblADusers.Username AS ADusername, tblADusers.Userdomain AS ADuserdomain,
                     htblusers.userdomain, htblusers.username
                     FROM         htblusers LEFT OUTER JOIN
                     htblagents ON htblusers.userid = htblagents.userid LEFT OUTER JOIN
-                    tblADusers ON htblusers.username = tblADusers.Username").Rows[0];
+                    tblADusers ON htblusers.username = tblADusers.Username
+                    WHERE htblusers.userid = @p1", GARTATRO.DB.NewDBParameter("@p1", Request["id"])).Rows[0];
             Response.Write(@"
     <h2>User data</h2>
     <table style=""font-family:Arial, Helvetica, sans-serif;font-size: 12px;"">
