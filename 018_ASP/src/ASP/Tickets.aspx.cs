@@ -110,7 +110,10 @@ namespace ASP
     {
         margin-right: 6px;
     }
-    tickettbl" + TabControlID + TabControlID + @"', window.top.document).text(""" + HttpUtility.JavaScriptStringEncode(title) + @""");
+</style>
+<script type=""text/javascript"">
+    $(function () {
+        $('#WTitle" + TabControlID + @"', window.top.document).text(""" + HttpUtility.JavaScriptStringEncode(title) + @""");
         $('#widgettable" + TabControlID + @" #type').val('" + HttpUtility.JavaScriptStringEncode(type) + @"');
         $('#widgettable" + TabControlID + @"').parent().find('input').attr('value', '" + Tr.Do("Save Settings", true) + @"');
     });
