@@ -70,7 +70,7 @@ namespace ASP
             $(this).html('Hide all');
         }
         else {
-            $('#userdepwidget" + this.TabControlID + @" .userdepwidgetexpander img').each(function () {
+            $('#userdepwidget" + this.TabControlID + @" .userdepwidgetexpander').each(function () {
                 if ($(this).attr('data-collapsed') != '1') $(this).trigger('click');
             });
             $(this).html('Show all');
