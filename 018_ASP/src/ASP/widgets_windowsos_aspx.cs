@@ -83,7 +83,7 @@ namespace ASP
     // unknown. Rows are ordered by Sortorder, and rows without one sort last at 9999.
     System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset(@"SELECT OSCount.OS, OSCount.Servicepack, OSCount.Total, COALESCE (tsysOS.OSname, 'Win ' + OSCount.OS) AS Osname, COALESCE (tsysOS.Image, 'seven10.png') AS image 
                                         FROM (SELECT COALESCE (tblAssets.SP, 0) AS Servicepack, MAX(COALESCE (tblAssets.OScode, '0')) AS OS, COUNT(tblAssets.AssetID) AS Total FROM tblAssets 
-                                        INNER JOIN tblAssetCustom ON tblAssets.AssetID = tblAssetCustom.AssetID INNER JOIN tsysOS ON tsysOS.OScode = tblassets.OScode WHERE (tblAssets.Assettype = - 1) 
+                                        INNER JOIN tblAssetCustom ON tblAssets.AssetID = tblAssetCustom.AssetID LEFT OUTER JOIN tsysOS ON tsysOS.OScode = tblassets.OScode WHERE (tblAssets.Assettype = - 1) 
                                         AND (tblAssetCustom.State = 1) GROUP BY COALESCE (tblAssets.SP, 0), COALESCE (tsysOS.OSname, '0')) OSCount 
                                         LEFT OUTER JOIN tsysOS ON OSCount.OS = tsysOS.OScode ORDER BY COALESCE (tsysOS.Sortorder, 9999)", new System.Data.IDbDataParameter[0]);
     // With no rows, nothing at all is written, so the widget stays empty.
@@ -118,9 +118,11 @@ __w.Write(@""" width=""10"" height=""10"" hspace=""2"" vspace=""2"" style=""floa
                                                       // query string.
                                                       if (r["OSName"].ToString().ToLowerInvariant() != "not scanned")
                                                       {
-          // This link is relative while the not-scanned link uses PathPrefix, so it resolves
-          // against the widget page's folder.
-          __w.Write("<a style=\"float: left;\" href=\"report.aspx?det=Web50GetOSSP&amp;title=Computers with operating system ");
+          // This link uses PathPrefix, like the not-scanned link, so it resolves
+          // against the site root.
+          __w.Write("<a style=\"float: left;\" href=\"");
+__w.Write(GARTATRO.General.PathPrefix());
+__w.Write("report.aspx?det=Web50GetOSSP&amp;title=Computers with operating system ");
 __w.Write(HttpUtility.UrlEncode(r["OSName"].ToString()));
 __w.Write("&amp;@OS=");
 __w.Write(HttpUtility.UrlEncode(r["OSName"].ToString()));
