@@ -61,8 +61,9 @@ namespace ASP {
 
         private void __Render__control1(System.Web.UI.HtmlTextWriter __w, System.Web.UI.Control parameterContainer) {
             // 0x2760 minutes is seven days. The output depends on the current user and on query
-            // values, yet it is cached for that whole period.
+            // values, so the no-cache policy set next takes precedence and it is not cached.
             base.Response.Expires = 0x2760;
+            base.Response.Cache.SetCacheability(HttpCacheability.NoCache);
             // The slices are contiguous: 534394 + 0x10d (269) = 534663, the start of the next
             // slice. The inserted writes must stay in exactly this order.
             this.WriteUTF8ResourceString(__w, 534394, 0x10d, true);
