@@ -68,7 +68,7 @@ namespace ASP {
             // begins.
             this.WriteUTF8ResourceString(__w, 674435, 0x209, true);
             __w.Write(GARTATRO.General.PathPrefix());
-            this.WriteUTF8ResourceString(__w, 674956, 0x17f8, true);
+            this.WriteUTF8ResourceString(__w, 674956, 0x17e8, true);
             __w.Write(GARTATRO.General.PathPrefix());
             this.WriteUTF8ResourceString(__w, 681076, 0x7ac, true);
             __w.Write(GARTATRO.General.PathPrefix());
