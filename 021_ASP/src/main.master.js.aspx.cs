@@ -120,9 +120,11 @@ namespace ASP
             
             #line 3 "~/js/main.master.js.aspx"
 
-// Expires is in minutes, so 10080 equals 7 days. Output differs by query string, so each distinct
-// query gets its own cached copy on the client.
+// Expires is in minutes, so 10080 equals 7 days. The output also holds the current user's values,
+// so the client is told not to cache or store it.
 Response.Expires = 10080;
+Response.Cache.SetCacheability(HttpCacheability.NoCache);
+Response.Cache.SetNoStore();
 
             
             #line default
