@@ -55,7 +55,7 @@ namespace ASP
             
             @__w.Write("Location - ");
             
-            @__w.Write(assetdata.Rows[0]["AssetName"]);
+            @__w.Write(HttpUtility.HtmlEncode(assetdata.Rows[0]["AssetName"]));
             
         }
 
