@@ -436,9 +436,9 @@ namespace ASP {
                 @__w.Write("\r\n                                <optgroup label=\"");
                 // Optgroup labels come from the cached translated team name, not from the team
                 // object itself.
-                @__w.Write(GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.Team, GARTATRO.Enums.TranslationAttribute.Name, team.TeamID.ToString()));
+                @__w.Write(HttpUtility.HtmlEncode(GARTATRO.Controllers.CacheController.GetItemFromCache(GARTATRO.Enums.CacheItem.Team, GARTATRO.Enums.TranslationAttribute.Name, team.TeamID.ToString())));
                 @__w.Write("\" style=\"color: ");
-                @__w.Write(team.Color);
+                @__w.Write(HttpUtility.HtmlEncode(team.Color));
                 @__w.Write("\">\r\n                                    ");
                 // Rows are matched to the team of the current optgroup by teamid. An agent with no
                 // team link never appears, because the query uses inner joins.
@@ -577,11 +577,11 @@ namespace ASP {
             foreach (var state in GARTATRO.Controllers.StateController.GetClonedCachedStates().Values)
             {
                 // data-content holds HTML for the styled select, so the colour and name are
-                // encoded once here. The browser decodes them before the widget inserts them.
+                // encoded twice here. The browser decodes them once before the widget inserts them.
                 @__w.Write("\r\n                    <option data-content=\"<div style=\'color: ");
-                @__w.Write(HttpUtility.HtmlEncode(state.Color));
+                @__w.Write(HttpUtility.HtmlEncode(HttpUtility.HtmlEncode(state.Color)));
                 @__w.Write("\'>");
-                @__w.Write(HttpUtility.HtmlEncode(state.GetNameTranslation(GARTATRO.User.Current().Lang)));
+                @__w.Write(HttpUtility.HtmlEncode(HttpUtility.HtmlEncode(state.GetNameTranslation(GARTATRO.User.Current().Lang))));
                 @__w.Write("</div>\"\r\n                        value=\"");
                 @__w.Write(HttpUtility.HtmlEncode(state.StateID));
                 @__w.Write("\" style=\"color: ");
