@@ -537,7 +537,7 @@ public partial class helpdesk_PrintPreview : System.Web.UI.Page, System.Web.Sess
             writer.Write(";\"></span>\r\n                                    </div>\r\n                                </td>\r\n                                <td align=\"left\" valign=\"top\"><div style=\"width: 100px;\">");
             try
             {
-                writer.Write(HttpUtility.HtmlEncode(((DateTime)ticketdetails.Rows[0]["date"]).ToString(DateTimeFormat())));
+                writer.Write(HttpUtility.HtmlEncode(GARTATRO.Controllers.EventController.GetCachedEvent((int)scheduleRow["scheduleid"]).Start.ToString(DateTimeFormat())));
             }
             catch
             {
