@@ -1528,16 +1528,12 @@ namespace ASP {
                 __w.Write("\">");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(dtTasks.Rows[j]["description"]));
                 this.WriteUTF8ResourceString(__w, 58832, 621, true);
-                __w.Write(System.Web.HttpUtility.HtmlEncode((j + 1)));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(taskNumber));
                 __w.Write("\" id=\"followuptypex");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(taskNumber));
                 __w.Write("\" ");
-                if (((dtActions.Rows.Count == 0) 
-                            || (dtActions.Rows[j]["type"].ToString() != "7") 
-                            || ((dtActions.Rows[j]["typeid"].ToString() == "-99999") 
-                            && (dtActions.Rows[j]["type"].ToString() == "7")))) {
-                    __w.Write("checked=\"checked\"");
-                }
+                // A task row is not a follow-up action, so it defaults to "immediate".
+                __w.Write("checked=\"checked\"");
                 __w.Write(" value=\"0\"/></td>\r\n                                                    <td><label class=\"followuptypexlabel\" for=\"followuptypex");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(taskNumber));
                 this.WriteUTF8ResourceString(__w, 59453, 346, true);
@@ -1545,11 +1541,7 @@ namespace ASP {
                 __w.Write("\" id=\"followuptypey");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(taskNumber));
                 __w.Write("\" ");
-                if (((dtActions.Rows.Count > 0) 
-                            && (dtActions.Rows[j]["typeid"].ToString() != "-99999") 
-                            && (dtActions.Rows[j]["type"].ToString() == "7"))) {
-                    __w.Write("checked=\"checked\"");
-                }
+
                 __w.Write(" value=\"1\"/></td>\r\n                                                    <td><label class=\"followuptypeylabel\" for=\"followuptypey");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(taskNumber));
                 __w.Write("\">Delayed</label></td>\r\n                                                    <td>\r\n                                                        <input disabled=\"disabled\"class=\"number followupdays\" id=\"followupdays");
