@@ -137,10 +137,14 @@ namespace ASP {
                 }
                     
                 else {
-                    if ((this.Request["tid"] != null)) {
-                        title = (("#" 
-                                        + (this.Request["tid"] + (": " 
-                                            + GARTATRO.Controllers.TicketController.GetTicket(int.Parse(this.Request["tid"])).Subject))));
+                    if ((this.Request["tid"] != null) 
+                                && (GARTATRO.Controllers.TicketController.HasTicketAccess(int.Parse(this.Request["tid"]), false, null, null, null) == true)) {
+                        var titleTicket = GARTATRO.Controllers.TicketController.GetTicket(int.Parse(this.Request["tid"]));
+                        if ((titleTicket != null)) {
+                            title = (("#" 
+                                            + (this.Request["tid"] + (": " 
+                                                + titleTicket.Subject))));
+                        }
                     }
                 }
                 @__w.Write("\r\n                <input id=\"title\" type=\"text\" name=\"title\" value=\"" +
@@ -894,7 +898,7 @@ namespace ASP {
                             @__w.Write("disabled");
                         }
                         @__w.Write("\">\r\n                            <td class=\"name\">");
-                        @__w.Write(agent["name"]);
+                        @__w.Write(System.Web.HttpUtility.HtmlEncode(agent["name"]));
                         @__w.Write("</td>\r\n                            </tr>\r\n                          ");
                     }
                 }
@@ -914,7 +918,7 @@ namespace ASP {
                             @__w.Write("disabled");
                         }
                         @__w.Write("\">\r\n                                <td class=\"name\">");
-                        @__w.Write(((GARTATRO.Models.Client)(agent)).Name);
+                        @__w.Write(System.Web.HttpUtility.HtmlEncode(((GARTATRO.Models.Client)(agent)).Name));
                         @__w.Write("</td>\r\n                                </tr>\r\n                              ");
                     }
                 }
@@ -947,7 +951,7 @@ namespace ASP {
                             @__w.Write("disabled");
                         }
                         @__w.Write("\">\r\n                            <td class=\"name\">");
-                        @__w.Write(agent["name"]);
+                        @__w.Write(System.Web.HttpUtility.HtmlEncode(agent["name"]));
                         @__w.Write("</td>\r\n                            <td><input type='checkbox' class='allowEdit' ");
                         if (((bool)(agent["editAllowed"]))) {
                             this.Response.Write("checked");
