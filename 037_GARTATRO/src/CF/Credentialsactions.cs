@@ -487,6 +487,7 @@ namespace GARTATRO.CF
                             {
                                 throw new CustomException("The ssh private key has the wrong format.");
                             }
+                            sshCredential = credentialEncryption.Encrypt(sshCredential);
                         }
                         else
                         {
@@ -634,6 +635,7 @@ namespace GARTATRO.CF
                     {
                         throw new CustomException("The ssh private key has the wrong format.");
                     }
+                    sshCredential = credentialEncryption.Encrypt(sshCredential);
                     sqlString += ", SSHKey=@SSHKey";
                 }
                 text6 = "SSHCertificate";
@@ -662,7 +664,7 @@ namespace GARTATRO.CF
                 {
                     text4 = credentialEncryption.Encrypt(text4);
                 }
-                num2 += int.Parse(current.Request["authtype"]) + int.Parse(current.Request["privacytype"]);
+                num2 += int.Parse(current.Request["authtype"]) + int.Parse(current.Request["privacytype"]) * 16;
                 text6 = "SNMP(v3)";
             }
             else if (text5 == "2")
