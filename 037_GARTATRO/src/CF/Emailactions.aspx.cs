@@ -476,12 +476,12 @@ namespace GARTATRO.CF
                                      Database.NewDBParameter("@p3", members) };
                 Database.ExecuteNonQuery(query3, parameters3);
                 string query4 = "UPDATE tsysreports SET Mailgroup = @mailgroup WHERE Mailgroup = @oldmailgroup";
-                IDbDataParameter[] parameters4 = { Database.NewDBParameter("@mailgroup", mailgroup),
+                IDbDataParameter[] parameters4 = { Database.NewDBParameter("@mailgroup", HttpUtility.HtmlDecode(mailgroup)),
                                               Database.NewDBParameter("@oldmailgroup", oldmailgroup)
                                             };
                 Database.ExecuteNonQuery(query4, parameters4);
                 string query5 = "UPDATE TsysEventAlerts SET Mailgroup = @mailgroup WHERE Mailgroup = @oldmailgroup";
-                IDbDataParameter[] parameters5 = { Database.NewDBParameter("@mailgroup", mailgroup),
+                IDbDataParameter[] parameters5 = { Database.NewDBParameter("@mailgroup", HttpUtility.HtmlDecode(mailgroup)),
                                               Database.NewDBParameter("@oldmailgroup", oldmailgroup)
                                             };
                 Database.ExecuteNonQuery(query5, parameters5);
@@ -749,7 +749,7 @@ namespace GARTATRO.CF
                 string Reportquery = context.Request["Reportquery"];
                 string Reporttitle = context.Request["Reporttitle"];
                 {
-                    const string query = "UPDATE tsysreports SET Sendmail=1, ExportType=1, AlertType=true, ExportType=1  WHERE Reportquery=@p1";
+                    const string query = "UPDATE tsysreports SET Sendmail=1, ExportType=1, AlertType=1  WHERE Reportquery=@p1";
                     IDbDataParameter[] parameter = { Database.NewDBParameter("@p1", Reportquery) };
                     Database.ExecuteNonQuery(query, parameter);
                 }
@@ -893,7 +893,7 @@ namespace GARTATRO.CF
 
             DataTable result1 = Database.ExecuteDataset("SELECT * from tsysAlertSchedule WHERE AlertId = @AlertID", Database.NewDBParameter("@AlertID", sAlertRow));
 
-            foreach (DataRow dr in dt.AsEnumerable().Skip(intStart - 1).Take(intDisplayLength))
+            foreach (DataRow dr in dt.AsEnumerable().Skip(intStart).Take(intDisplayLength))
             {
                 sb.Append('{');
                 sb.Append(String.Format("\"DT_RowId\":{0},", JSONHelper.ToJSON("timeschedule_" + dr["ScheduleID"].ToString())));
