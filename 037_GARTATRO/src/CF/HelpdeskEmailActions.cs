@@ -404,11 +404,11 @@ namespace GARTATRO.CF
                 int nooutgoingmail = (context.Request["nooutgoingmail"] ?? "") == "on" ? 1 : 0;
 
                 if (noincomingmail == 0)
-                    if (IncomingServer == "" || port == 0 || inboxfolders == "" || archivefolder == "" || ignoredfolder == "")
+                    if (IncomingServer == "" || incomingProtocol != 3 && port == 0 || inboxfolders == "" || archivefolder == "" || ignoredfolder == "")
                         throw new CustomException("Not all <u>incoming</u> mail fields are filled in.");
 
                 if (nooutgoingmail == 0)
-                    if (SMTPserver == "" || SMTPport == 0)
+                    if (SMTPserver == "" || outgoingProtocol != 2 && SMTPport == 0)
                         throw new CustomException("Not all <u>outgoing</u> mail fields are filled in.");
 
                 if ((IncomingServer == "" && SMTPserver == "") || (noincomingmail == 1 && nooutgoingmail == 1))
@@ -3558,7 +3558,7 @@ namespace GARTATRO.CF
                                                         WHERE     (tickettypeid NOT IN
                                                         (SELECT     htblautomaticclosetickettypes.tickettypeid
                                                         FROM          htblautomaticclosetickettypes INNER JOIN
-                                                                        htblautomaticclose ON htblautomaticclose.autocloseid = htblautomaticclose.autocloseid
+                                                                        htblautomaticclose ON htblautomaticclose.autocloseid = htblautomaticclosetickettypes.autocloseid
                                                                         INNER JOIN htblautomaticcloseticketstates ON htblautomaticcloseticketstates.autocloseid = htblautomaticclose.autocloseid
                                                         WHERE htblautomaticclosetickettypes.tickettypeid IS NOT NULL " + stateVal + (origTemplateId == "" ? "" : " AND htblautomaticclose.autocloseid <> @orig") + ")) ORDER BY typename";
 
