@@ -76,8 +76,8 @@ namespace GARTATRO.CF
                     // Each team shows as a small swatch in its own colour; leaders (WRI 2) get a
                     // crown image inside it, members get "..", which is hidden because the text
                     // colour equals the background.
-                    s_HTML += @"<li style=""float: left; font-size: 6px; width: 12px; height: 12px; border-radius: 1px; background-color: " + r["color"] + "; color: " + r["color"] + @"; margin-top: 1px;"">" + (r["WRI"].ToString() == "2" ? "<img style=\"float: left; margin-left: -1px;\" src=\"" + General.PathPrefix() + "images/crown.png\" alt=\"\" align=\"absbottom\"/>&nbsp;" : "..") + "</li>";
-                    s_HTML += "<li style=\"float: left; color: black; margin-left: 2px;\">" + r["teamname"] + "</li>";
+                    s_HTML += @"<li style=""float: left; font-size: 6px; width: 12px; height: 12px; border-radius: 1px; background-color: " + HttpUtility.HtmlEncode(r["color"].ToString()) + "; color: " + HttpUtility.HtmlEncode(r["color"].ToString()) + @"; margin-top: 1px;"">" + (r["WRI"].ToString() == "2" ? "<img style=\"float: left; margin-left: -1px;\" src=\"" + General.PathPrefix() + "images/crown.png\" alt=\"\" align=\"absbottom\"/>&nbsp;" : "..") + "</li>";
+                    s_HTML += "<li style=\"float: left; color: black; margin-left: 2px;\">" + HttpUtility.HtmlEncode(r["teamname"].ToString()) + "</li>";
                 }
                 // With no team rows the list is replaced by "None"; the break is appended in both
                 // cases.
