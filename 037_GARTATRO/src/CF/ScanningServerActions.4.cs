@@ -352,7 +352,7 @@ namespace GARTATRO.CF
                 // Remove OUS.
                 string removeOUQuery = "DELETE FROM tsysASOU WHERE OU like @p1 AND Servername=@p2";
                 var parameters = new System.Data.IDbDataParameter[] { 
-                    Database.NewDBParameter("@p1",  "%dc=" + originalDot.Split('.')[0] + ",dc=" + originalDot.Split('.')[1] + "%"), 
+                    Database.NewDBParameter("@p1",  "%,dc=" + string.Join(",dc=", originalDot.Split('.'))), 
                     Database.NewDBParameter("@p2", scanningServer) };
                 Database.ExecuteNonQuery(removeOUQuery, parameters);
                 Database.ExecuteDataset("UPDATE tsysupdate SET AsOU=getdate() WHERE Config=1");
