@@ -755,8 +755,8 @@ namespace GARTATRO.CF
 
 		/// <summary>
 		/// Serves two edit forms: with AssetID posted it edits the name and comment directly;
-		/// without it, inline editing posts "value" and "originalvalue". In the inline form the
-		/// same "value" is written to both AssetName and Comment.
+		/// without it, inline editing posts "value" and "originalvalue". In the inline form
+		/// "value" is written to AssetName and the stored Comment is kept.
 		/// </summary>
 		private static void EditDoNotScanExclusion()
 		{
@@ -766,7 +766,7 @@ namespace GARTATRO.CF
 			try
 			{
 				string computer = current.Request["AssetID"] == null ? current.Request["value"] : current.Request["AssetID"];
-				string comment = current.Request["Comment"] == null ? current.Request["value"] : current.Request["Comment"];
+				object comment = current.Request["Comment"] == null ? Database.ExecuteScalar("SELECT [Comment] FROM TsysDonotscan WHERE AssetName=@p1 AND Servername=@Servername", Database.NewDBParameter("@p1", current.Request["originalvalue"]), Database.NewDBParameter("@Servername", current.Request["ServerName"])) : current.Request["Comment"];
 				string originalvalue = current.Request["AssetID"] == null ? current.Request["originalvalue"] : current.Request["AssetID"];
 				string servername = current.Request["ServerName"];
 				string sql = "UPDATE TsysDonotscan SET AssetName=@p2, [Comment]=@p3 WHERE AssetName=@p1 AND Servername=@Servername";
