@@ -171,9 +171,9 @@ namespace GARTATRO.Controllers
         /// </summary>
         public static Dictionary<int, EventType> DeleteEventType(int id)
         {
-            // Only the cache is touched, not the database; a null cache makes ContainsKey throw.
+            // Only the cache is touched, not the database; a null cache is left as it is.
             Dictionary<int, EventType> types = (Dictionary<int, EventType>)CacheController.GetFromCache(CacheItem.EventType);
-            if (types.ContainsKey(id))
+            if (types != null && types.ContainsKey(id))
             {
                 types.Remove(id);
             }
