@@ -487,7 +487,7 @@ namespace GARTATRO.Models
 				{ // repeats ends on specific date
 					// Uses a date-only format for all-day events and a date-and-time format
 					// otherwise, both taken from the current user.
-					repeatNote = repeatNote + ", " + Tr.Do("until") + " " + End.ToString(IsAllDay ? User.Current().DateFormat : User.Current().DateFormatTime);
+					repeatNote = repeatNote + ", " + Tr.Do("until") + " " + RepeatEndDate.ToString(IsAllDay ? User.Current().DateFormat : User.Current().DateFormatTime);
 				}
 			}
 
