@@ -32,10 +32,13 @@ static class TicketSearchIndex
     private static FSDirectory GetDirectory()
     {
         // The FSDirectory is opened once and shared for the life of the AppDomain.
-        if ((object)dir == null) { dir = FSDirectory.Open(new DirectoryInfo(indexPath)); }
-        // Any leftover write lock is removed on every access, including by readers. This recovers
-        // after a crash, but two concurrent writers in one process would not be blocked.
-        if (IndexWriter.IsLocked(dir)) { IndexWriter.Unlock(dir); }
+        // A leftover write lock is removed only when the directory is first opened. This recovers
+        // after a crash, while a lock held by an active writer stays in place.
+        if ((object)dir == null)
+        {
+            dir = FSDirectory.Open(new DirectoryInfo(indexPath));
+            if (IndexWriter.IsLocked(dir)) { IndexWriter.Unlock(dir); }
+        }
         return dir;
     }
 
@@ -220,8 +223,8 @@ static class TicketSearchIndex
             if (searchNotes == false) { fieldsInIndex.Remove("note2"); fieldsInIndex.Remove("subscribersdata"); }
             Highlighter highlighter = null;
 
-            IndexSearcher indexSearcher = new IndexSearcher(IndexReader.Open(GetDirectory(), true));
             IndexReader indexReader = IndexReader.Open(GetDirectory(), true);
+            IndexSearcher indexSearcher = new IndexSearcher(indexReader);
 
             try
             {
@@ -535,7 +538,7 @@ static class TicketSearchIndex
         IndexReader indexReader = IndexReader.Open(GetDirectory(), false);
 
         List<Document> docs = new List<Document>();
-        TermDocs termDocs = indexReader.TermDocs();
+        TermDocs termDocs = indexReader.TermDocs(null);
         // TermDocs with no term enumerates every non-deleted document.
         while (termDocs.Next()) { docs.Add(indexSearcher.Doc(termDocs.Doc)); }
         termDocs.Dispose();
@@ -586,6 +589,6 @@ static class TicketSearchIndex
     {
         if (inputString == null) { return ""; }
         // Removes anything between '<' and the next '>'; text like "a < b > c" loses " b ".
-        return Regex.Replace(inputString, "<.*?>", String.Empty);
+        return Regex.Replace(inputString, "<.*?>", String.Empty, RegexOptions.Singleline);
     }
 }

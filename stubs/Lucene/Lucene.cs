@@ -320,9 +320,10 @@ namespace Lucene.Net.Index
         }
 
         /// <summary>
-        /// Steps through every document that is not deleted.
+        /// With a null term, steps through every document that is not deleted; the code passes no
+        /// other term.
         /// </summary>
-        public TermDocs TermDocs()
+        public TermDocs TermDocs(Term term)
         {
             return new TermDocs(inner);
         }
