@@ -239,7 +239,7 @@ namespace GARTATRO.WS
                             }
 
                             // always check if the tickettypeid has changed even if the value remained the same 
-                            if (tickettypefieldid != null && (customfieldValueDt.Rows[0]["tickettypefieldid"] == DBNull.Value || (int)customfieldValueDt.Rows[0]["tickettypefieldid"] != (int)tickettypefieldid))
+                            if (tickettypefieldid != DBNull.Value && (customfieldValueDt.Rows[0]["tickettypefieldid"] == DBNull.Value || (int)customfieldValueDt.Rows[0]["tickettypefieldid"] != (int)tickettypefieldid))
                                 Database.ExecuteNonQuery("UPDATE htblticketcustomfield SET tickettypefieldid = @tickettypefieldid WHERE ticketid = @p1 AND fieldid = @p2", new IDbDataParameter[3] { Database.NewDBParameter("@p1", ticketid), Database.NewDBParameter("@p2", cfid), Database.NewDBParameter("@tickettypefieldid", tickettypefieldid) });
                         }
                         else // customfield does not exist yet, create it now
