@@ -547,9 +547,9 @@ namespace GARTATRO.WS.Exclude
                                         if ((DateTime.Now - ev.Start).Days < 14)
                                         {
                                             // dismissReminderDate is MinValue on this branch, so
-                                            // the difference is far over 14 days and this path
-                                            // always dismisses.
-                                            if ((DateTime.Now - dismissReminderDate).Days < 14)
+                                            // no dismissal is stored and the reminder is shown
+                                            // from the start.
+                                            if (dismissReminderDate == DateTime.MinValue)
                                             {
                                                 reminderTime = ev.Start;
                                             }
