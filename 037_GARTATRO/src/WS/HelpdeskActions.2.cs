@@ -552,16 +552,16 @@ namespace GARTATRO.WS
                     if (t1.Hour < begintime.Hour)
                         t1 = new DateTime(t1.Year, t1.Month, t1.Day, begintime.Hour, begintime.Minute, 0);
                     else
-                        t1 = new DateTime(t1.Year, t1.Month, t1.Day, t1.Hour, t1.Minute < begintime.Minute ? begintime.Minute : t1.Minute, 0);
+                        t1 = new DateTime(t1.Year, t1.Month, t1.Day, t1.Hour, t1.Hour == begintime.Hour && t1.Minute < begintime.Minute ? begintime.Minute : t1.Minute, 0);
                     if (t1.Year == t2.Year && t1.Month == t2.Month && t1.Day == t2.Day)
                     {
                         if (t2.Hour < endtime.Hour)
                             endtime = new DateTime(endtime.Year, endtime.Month, endtime.Day, t2.Hour, t2.Minute, 0);
                         else
-                            endtime = new DateTime(endtime.Year, endtime.Month, endtime.Day, endtime.Hour, t2.Minute < endtime.Minute ? t2.Minute : endtime.Minute, 0);
+                            endtime = new DateTime(endtime.Year, endtime.Month, endtime.Day, endtime.Hour, t2.Hour == endtime.Hour && t2.Minute < endtime.Minute ? t2.Minute : endtime.Minute, 0);
                     }
                     TimeSpan dagTijd = new DateTime(t1.Year, t1.Month, t1.Day, endtime.Hour, endtime.Minute, 0) - t1;
-                    time += dagTijd.TotalMinutes;
+                    time += Math.Max(0, dagTijd.TotalMinutes);
                 }
                 t1 = t1.AddDays(1);
                 t1 = new DateTime(t1.Year, t1.Month, t1.Day, 0, 0, 0);
