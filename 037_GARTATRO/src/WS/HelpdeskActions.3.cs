@@ -77,7 +77,7 @@ namespace GARTATRO.WS
             // Opens a parenthesised OR group that the final subscriber clause closes. Every clause
             // appended in between must stay inside the group, or the AND no longer applies to all
             // of them.
-            string eTeamRights = " AND (htblticketteam.teamid = NULL OR htblticketteam.teamid = ''";
+            string eTeamRights = " AND (htblticketteam.teamid IS NULL OR htblticketteam.teamid = ''";
 
             // Check on tickettype, use a smart way of making sure there are never any duplicates
             var params2 = new List<IDbDataParameter>();
@@ -193,18 +193,23 @@ namespace GARTATRO.WS
 
             Dictionary<int, string> dict = new Dictionary<int, string>();
 
-            // The lock guards only the read of the shared dictionary reference. The later
-            // ContainsKey and index calls run outside the lock while other requests may be writing
-            // to it.
+            string cached = null;
+
+            // The lock guards both the read of the shared dictionary reference and the cache
+            // lookup, since other requests may be writing to it.
             lock (context.Application["lock_ticketdescriptions"])
             {
                 dict = (Dictionary<int, string>)context.Application["ticketdescriptions"];
+                // The update flag forces a database reload even when a cached entry exists.
+                if (!update)
+                {
+                    dict.TryGetValue(ticketID, out cached);
+                }
             }
 
-            // The update flag forces a database reload even when a cached entry exists.
-            if (dict.ContainsKey(ticketID) && !update)
+            if (cached != null)
             {
-                retStr = dict[ticketID].Trim();
+                retStr = cached.Trim();
             }
             else
             {
@@ -449,10 +454,11 @@ namespace GARTATRO.WS
                                         linkSubfieldValues = new Dictionary<int, HDCustomField>();
                                     }
 
+                                    var renderedSubfields = new HashSet<int>();
                                     foreach (var subfield in linkSubfieldValues.Values)
                                     {
                                         var children = subfield.Clone();
-                                        if (childLinks.ContainsKey(subfield.HDCustomFieldID))
+                                        if (childLinks.ContainsKey(subfield.HDCustomFieldID) && renderedSubfields.Add(subfield.HDCustomFieldID))
                                         {
                                             children.Data = childLinks[subfield.HDCustomFieldID].Data;
 
@@ -478,7 +484,7 @@ namespace GARTATRO.WS
                                                 foreach (var subfield in linkSubfieldValues.Values)
                                                 {
                                                     var children = subfield.Clone();
-                                                    if (childLinks.ContainsKey(subfield.HDCustomFieldID))
+                                                    if (childLinks.ContainsKey(subfield.HDCustomFieldID) && renderedSubfields.Add(subfield.HDCustomFieldID))
                                                     {
                                                         children.Data = childLinks[subfield.HDCustomFieldID].Data;
 
@@ -503,7 +509,7 @@ namespace GARTATRO.WS
                                             foreach (var subfield in linkSubfieldValues.Values)
                                             {
                                                 var children = subfield.Clone();
-                                                if (childLinks.ContainsKey(subfield.HDCustomFieldID))
+                                                if (childLinks.ContainsKey(subfield.HDCustomFieldID) && renderedSubfields.Add(subfield.HDCustomFieldID))
                                                 {
                                                     children.Data = childLinks[subfield.HDCustomFieldID].Data;
 
