@@ -82,7 +82,7 @@ namespace GARTATRO.WS
                 if (dtgivenfrommade)
                     strBuilderWhere.Append(" AND htblticket.[date] >= @datefrom");
                 if (dtgendtomade)
-                    strBuilderWhere.Append(" AND htblticket.[date] <= @dateto");
+                    strBuilderWhere.Append(" AND htblticket.[date] < @dateto");
                 // Clients (non-agents with a user id) only ever see tickets they raised
                 // themselves.
                 if (!user.IsAgent() && user.UserID != 0)
@@ -405,7 +405,7 @@ namespace GARTATRO.WS
                 // These parameters are always added, even when the query does not use them. When
                 // no date is given, the bounds are one year ahead and 200 years back, so any real
                 // ticket date falls inside them.
-                prms.Add(Database.NewDBParameter("@dateto", (dtgendtomade ? (DateTime)tDateto.Date.AddSeconds(0) : DateTime.Now.AddYears(1))));
+                prms.Add(Database.NewDBParameter("@dateto", (dtgendtomade ? (DateTime)tDateto.Date.AddDays(1) : DateTime.Now.AddYears(1))));
                 prms.Add(Database.NewDBParameter("@datefrom", (dtgivenfrommade ? (DateTime)tDatefrom.Date : DateTime.Now.AddYears(-200))));
                 prms.Add(Database.NewDBParameter("@agentid", user.AgentID));
                 prms.Add(Database.NewDBParameter("@userid", user.UserID));
