@@ -224,7 +224,7 @@ namespace GARTATRO.WS
                                 {
                                     dr[dc.ColumnName] = drx[dc.ColumnName];
                                 }
-                                dtx.ImportRow(dr);
+                                dtx.Rows.Add(dr);
 
                                 TicketSearchIndex.WriteTickets(BuildTicketDocuments(dtx), false);
                             }
@@ -232,12 +232,9 @@ namespace GARTATRO.WS
 
                         
 
-                        // Rows are marked indexed only when the main query returned something. A
-                        // window with only typeid 20 or 21 rows is left with luceneadded = 0.
-                        if (dt > 0)
-                        {
-                            Database.ExecuteDataset(@"UPDATE htblhistory SET luceneadded = 1 WHERE histid BETWEEN @p1 AND @p2", Database.NewDBParameter("@p1", b), Database.NewDBParameter("@p2", (r == 0 ? (b + e) : r)));
-                        }
+                        // Every row in the window has been handled by the queries above, so the
+                        // whole window is marked, whether or not the main query returned rows.
+                        Database.ExecuteDataset(@"UPDATE htblhistory SET luceneadded = 1 WHERE histid BETWEEN @p1 AND @p2", Database.NewDBParameter("@p1", b), Database.NewDBParameter("@p2", (b + e)));
                         d.Dispose();
                         f.Dispose();
                         i.Dispose();
@@ -525,13 +522,13 @@ namespace GARTATRO.WS
                                 {
                                     dr[dc.ColumnName] = drx[dc.ColumnName];
                                 }
-                                dtx.ImportRow(dr);
+                                dtx.Rows.Add(dr);
 
                                 TicketSearchIndex.WriteTickets(BuildTicketDocuments(dtx), false);
                             }
                         }
 
-                        // Unlike the incremental path, the whole window is marked, whether or not
+                        // As in the incremental path, the whole window is marked, whether or not
                         // any rows came back.
                         Database.ExecuteDataset(@"UPDATE htblhistory SET luceneadded = 1 WHERE histid BETWEEN @p1 AND @p2", Database.NewDBParameter("@p1", b), Database.NewDBParameter("@p2", (b + e)));
                         d.Dispose();
