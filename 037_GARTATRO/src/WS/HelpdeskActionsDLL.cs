@@ -372,7 +372,7 @@ namespace GARTATRO.WS
                                                                 // curfilter 2 and the first value give
                                                                 // "@pf<type>30". Every chosen value must occur in
                                                                 // data, because the terms are ANDed.
-                                                                sb.Append(" data LIKE @pf" + (int)curtype + "" + (curfilter + 1).ToString() + msCount.ToString() + " AND ");
+                                                                sb.Append(" data LIKE @pf" + (int)curtype + "" + (curfilter + 1).ToString() + msCount.ToString() + (!(bool)HttpContext.Current.Application["IsSqlServer"] ? " ESCAPE '\\'" : "") + " AND ");
                                                                 parameter.Add(Database.NewDBParameter("@pf" + (int)curtype + "" + (curfilter + 1).ToString() + msCount.ToString(), "%" + (curVal.Length > 0 ? ((bool)HttpContext.Current.Application["IsSqlServer"] ? sanitizeSQLSearch.Replace(curVal, "[$&]") : sanitizeSQLSearch.Replace(curVal, "\\$&")) : "") + "%"));
                                                                 msCount += 1;
                                                             }
@@ -388,7 +388,7 @@ namespace GARTATRO.WS
                                                                 sb.Append(')');
                                                             }
 
-                                                            wheretemp += "htblticket.ticketid IN (SELECT ticketid FROM htblticketcustomfield WHERE fieldid = @pfct" + (int)curtype + "" + curfilter + sb.ToString() + (!(bool)HttpContext.Current.Application["IsSqlServer"] ? " ESCAPE '\\'" : "") + ") ";
+                                                            wheretemp += "htblticket.ticketid IN (SELECT ticketid FROM htblticketcustomfield WHERE fieldid = @pfct" + (int)curtype + "" + curfilter + sb.ToString() + ") ";
                                                             parameter.Add(Database.NewDBParameter("@pfct" + (int)curtype + "" + curfilter, ciaID));
                                                         }
                                                     }
@@ -703,7 +703,7 @@ namespace GARTATRO.WS
 
                                                     foreach (string curVal in ms2)
                                                     {
-                                                        sb.Append(" data LIKE @pfd" + (int)ft + idp.ToString() + msCount.ToString() + " AND ");
+                                                        sb.Append(" data LIKE @pfd" + (int)ft + idp.ToString() + msCount.ToString() + (!(bool)HttpContext.Current.Application["IsSqlServer"] ? " ESCAPE '\\'" : "") + " AND ");
                                                         parameter.Add(Database.NewDBParameter("@pfd" + (int)ft + idp.ToString() + msCount.ToString(), "%" + (curVal.Length > 0 ? ((bool)HttpContext.Current.Application["IsSqlServer"] ? sanitizeSQLSearch.Replace(curVal, "[$&]") : sanitizeSQLSearch.Replace(curVal, "\\$&")) : "") + "%"));
                                                         msCount += 1;
                                                     }
@@ -719,7 +719,7 @@ namespace GARTATRO.WS
                                                         sb.Remove(sb.Length - 5, 4);
                                                     }
 
-                                                    orWhere += "htblticket.ticketid IN (SELECT ticketid FROM htblticketcustomfield WHERE fieldid = @pfct" + (int)ft + idp.ToString() + sb.ToString() + (!(bool)HttpContext.Current.Application["IsSqlServer"] ? " ESCAPE '\\'" : "") + ") ";
+                                                    orWhere += "htblticket.ticketid IN (SELECT ticketid FROM htblticketcustomfield WHERE fieldid = @pfct" + (int)ft + idp.ToString() + sb.ToString() + ") ";
                                                     parameter.Add(Database.NewDBParameter("@pfct" + (int)ft + idp.ToString(), curid));
                                                 }
                                             }
@@ -1010,7 +1010,7 @@ namespace GARTATRO.WS
 
                     // Only take from the correct amount, no amount = all!
                     if (filterCount > 0)
-                        dt = dt.AsEnumerable().Skip(offset).Take(top).CopyToDataTable();
+                        dt = dt.AsEnumerable().Skip(offset).Take(top).Any() ? dt.AsEnumerable().Skip(offset).Take(top).CopyToDataTable() : dt.Clone();
 
                     // Add columns for the search results
                     if (usesearch)
