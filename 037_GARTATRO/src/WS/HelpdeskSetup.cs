@@ -70,9 +70,9 @@ namespace GARTATRO.WS
             {
                 for (Int32 index = 0; index < cultureInfo.Length - 1; index++)
                 {
-                    // RegionInfo is built from each culture's LCID on every comparison, so every
+                    // RegionInfo is built from each culture's name on every comparison, so every
                     // specific culture must map to a region or this throws.
-                    if (new System.Globalization.RegionInfo(cultureInfo[index].LCID).NativeName.CompareTo(new System.Globalization.RegionInfo(cultureInfo[index + 1].LCID).NativeName) > 0)
+                    if (new System.Globalization.RegionInfo(cultureInfo[index].Name).NativeName.CompareTo(new System.Globalization.RegionInfo(cultureInfo[index + 1].Name).NativeName) > 0)
                     {
                         var swap = cultureInfo[index + 1];
                         cultureInfo[index + 1] = cultureInfo[index];
