@@ -87,6 +87,7 @@ namespace GARTATRO.WS
                     }
                     break;
                 case "importarticles":
+                    User.Current().CheckRoleRedirect(Permission.AlterKnowledgebaseArticles);
                     KnowledgebasePageActions.ImportArticles();
                     break;
                 case "kbsearchpreview":
@@ -535,10 +536,6 @@ namespace GARTATRO.WS
                 if (((Dictionary<int, bool>)context.Session["kbcategories"]).ContainsKey(kbkeyid) && ((Dictionary<int, bool>)context.Session["kbcategories"])[kbkeyid] == true) { }
                 else { throw new Exception("You do not have edit rights for this knowledgebase category."); }
 
-                parameters = new IDbDataParameter[1];
-                parameters[0] = Database.NewDBParameter("@p1", context.Request["id"]);
-                Database.ExecuteNonQuery(sql1, parameters);
-
                 int filecount;
                 string intext, tag, path;
                 string[] finaltext = new string[Enum.GetValues(typeof(Language)).Length];
@@ -602,6 +599,10 @@ namespace GARTATRO.WS
 
                     finaltext[(int)l - 1] = intext;
                 }
+                parameters = new IDbDataParameter[1];
+                parameters[0] = Database.NewDBParameter("@p1", context.Request["id"]);
+                Database.ExecuteNonQuery(sql1, parameters);
+
                 foreach (KeyValuePair<int, LanguageModel> la in ((Dictionary<int, LanguageModel>)Controllers.CacheController.GetFromCache(CacheItem.Languages)).Where(lm => lm.Value.Enabled))
                 {
                     if (la.Key != 1)
