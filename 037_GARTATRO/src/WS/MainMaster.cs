@@ -54,7 +54,8 @@ namespace GARTATRO.WS
         dsTabs = Database.ExecuteObject("web50getusertabs", true, new System.Data.IDbDataParameter[] { Database.NewDBParameter("@pageID", User.Current().PageID) });
       if (!User.Current().IsAgent())
       {
-        dsTabs = dsTabs.AsEnumerable().Where(row => row.Field<string>("hd") == "0").CopyToDataTable();
+        var nonHdRows = dsTabs.AsEnumerable().Where(row => row.Field<string>("hd") == "0").ToList();
+        dsTabs = nonHdRows.Count > 0 ? nonHdRows.CopyToDataTable() : dsTabs.Clone();
       }
 
       var dv = dsTabs.DefaultView;
