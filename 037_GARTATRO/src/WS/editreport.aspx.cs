@@ -79,15 +79,15 @@ namespace GARTATRO.WS
                 lastsavedby = "Unknown";
             }
 
-            prevlink = General.PathPrefix() + "report.aspx?det=" + context.Request["det"];
+            prevlink = General.PathPrefix() + "report.aspx?det=" + HttpUtility.UrlEncode(context.Request["det"]);
             // Only keys beginning with "@", raw or URL-encoded as "%40", are copied into the back
-            // link, so report parameters carry over and other query values are dropped. Only the
-            // values are encoded.
+            // link, so report parameters carry over and other query values are dropped. Both keys
+            // and values are encoded; a key's "%40" stays as it is.
             foreach (string key in context.Request.QueryString.Keys)
             {
                 if (Strings.Left(key, 1) == "@" || Strings.Left(key, 3) == "%40")
                 {
-                    prevlink += "&" + key + "=" + HttpUtility.UrlEncode(context.Request.QueryString[key]);
+                    prevlink += "&" + (Strings.Left(key, 1) == "@" ? HttpUtility.UrlEncode(key) : "%40" + HttpUtility.UrlEncode(key.Substring(3))) + "=" + HttpUtility.UrlEncode(context.Request.QueryString[key]);
                 }
             }
 
