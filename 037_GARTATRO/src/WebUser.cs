@@ -715,7 +715,7 @@ namespace GARTATRO
                 permissions.Add(GetPermissionDescription(webrole));
             }
 
-            if (!ok) HttpContext.Current.Response.Redirect(General.PathPrefix() + "noaccess.aspx?failed=1&permissions=" + String.Join(", ", permissions), false);
+            if (!ok) HttpContext.Current.Response.Redirect(General.PathPrefix() + "noaccess.aspx?failed=1&permissions=" + String.Join(", ", permissions));
         }
 
         public bool SortAscending
