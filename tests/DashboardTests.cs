@@ -128,5 +128,15 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.StartsWith("/noaccess.aspx", response.Headers.Location.ToString());
         }
+
+        [Fact]
+        public void AUserWhoDeletedAllTabsStillGetsThePages()
+        {
+            var user = new Site();
+            user.SignIn("workshop", "Workshop-1");
+            foreach (string tab in Regex.Matches(Site.Text(user.Get("Default.aspx")), "tabID=(\\d+)\"").Select(m => m.Groups[1].Value).Distinct())
+                Json(user, Handler + "DeleteTabs&tabID=" + tab);
+            Assert.Equal(HttpStatusCode.OK, user.Get("history.aspx").StatusCode);
+        }
     }
 }
