@@ -132,5 +132,22 @@ namespace Console.Tests
             Assert.Contains("left: 0px; top: 0px;", Site.Text(response));
             Assert.Contains("href=\"asset.aspx?AssetID=" + pc + "\"", Site.Text(response));
         }
+
+        [Fact]
+        public void AnAddressSeenOnTwoSwitchPortsShowsBoth()
+        {
+            var site = Site.Admin();
+            string mac = "00:54:" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string pc = AssetForm.Create(site, AssetForm.Unique("PC"), "-1", new Dictionary<string, string> { ["IPAddress"] = "10.54.0.1", ["Mac"] = mac });
+            string sw = AssetForm.Create(site, AssetForm.Unique("SW"), "6");
+            Assert.Contains("Command completed successfully", Site.Text(site.Post("Configuration/DatabaseOptions/Options.aspx?action=execsql", new Dictionary<string, string>
+            {
+                ["sqltext"] = "INSERT INTO tblSNMPInfo (AssetID, IfIndex, IfDescription) VALUES (" + sw + ", 1, 'Port " + mac + " A'), (" + sw + ", 2, 'Port " + mac + " B'); "
+                    + "INSERT INTO tblSNMPAssetMac (AssetID, AssetMacAddress, IfIndex, LastSeen) VALUES (" + sw + ", '" + mac + "', 1, '2024-01-02 10:00:00'), (" + sw + ", '" + mac + "', 2, '2024-01-01 10:00:00')"
+            })));
+            string page = Site.Text(site.Get("asset.aspx?AssetID=" + pc));
+            Assert.Contains("Port " + mac + " A", page);
+            Assert.Contains("Port " + mac + " B", page);
+        }
     }
 }
