@@ -121,5 +121,14 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.StartsWith("/noaccess.aspx", response.Headers.Location.ToString());
         }
+
+        [Fact]
+        public void EditorScriptFillsInTheTitleAsSaved()
+        {
+            var site = Site.Admin();
+            string word = "w" + Guid.NewGuid().ToString("N");
+            string name = Editor(site, "new", "SELECT 1 AS One", "R&D \"" + word + "\"", "SaveAs").Headers.Location.ToString().Split("templateid=")[1];
+            Assert.Contains("$(\"#QueryBuilder1_txtreptitle\").val(\"R&D \\\"" + word + "\\\"\");", Site.Text(site.Get("editreport.aspx?templateid=" + name)));
+        }
     }
 }
