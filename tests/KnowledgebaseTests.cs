@@ -106,5 +106,15 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.Found, refused.StatusCode);
             Assert.StartsWith("/noaccess.aspx", refused.Headers.Location.ToString());
         }
+
+        [Fact]
+        public void ImportIsRefusedToUsersWhoMayNotEditArticles()
+        {
+            var user = new Site();
+            user.SignIn("enduser", "Enduser-1");
+            var refused = user.Upload(Actions + "importarticles", new Dictionary<string, string>(), "file", "kb.csv", Encoding.UTF8.GetBytes("category,title,text,attachments\r\n"));
+            Assert.Equal(HttpStatusCode.Found, refused.StatusCode);
+            Assert.StartsWith("/noaccess.aspx", refused.Headers.Location.ToString());
+        }
     }
 }
