@@ -183,5 +183,23 @@ namespace Console.Tests
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.StartsWith("/noaccess.aspx", response.Headers.Location.ToString());
         }
+
+        [Fact]
+        public void NewEventFormForAMissingTicketOpens()
+        {
+            var response = Site.Admin().Get(Actions + "scheduleinfo&allday=0&date=2040-1-2&tid=" + int.MaxValue);
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("name=\"title\" value=\"\"", Site.Text(response));
+        }
+
+        [Fact]
+        public void TicketShowsTheDateARepeatingEventEndsOn()
+        {
+            var site = Site.Admin();
+            DateTime monday = NewMonday();
+            string tid = HelpdeskTests.NewTicket(site, "Service visit " + Guid.NewGuid().ToString("N"));
+            Save(site, "scheduleinfo", monday, new Dictionary<string, string> { ["title"] = "Visit " + Guid.NewGuid().ToString("N"), ["ticketid"] = tid, ["repeat"] = "on", ["repeattype"] = "1", ["amount"] = "1", ["ends"] = "3", ["repeatenddate"] = monday.AddDays(4).ToString("dd/MM/yyyy") });
+            Assert.Contains(", until " + monday.AddDays(4).ToString("dd/MM/yyyy"), HelpdeskTests.Page(site, "helpdesk/Ticket.aspx?tid=" + tid));
+        }
     }
 }
