@@ -138,5 +138,15 @@ namespace Console.Tests
                 Json(user, Handler + "DeleteTabs&tabID=" + tab);
             Assert.Equal(HttpStatusCode.OK, user.Get("history.aspx").StatusCode);
         }
+
+        [Fact]
+        public void WindowsVersionsWidgetCountsComputersOfAnUnlistedSystem()
+        {
+            var site = Site.Admin();
+            AssetForm.Create(site, AssetForm.Unique("PC"));
+            string page = Site.Text(site.Get("Widgets/WindowsOS.aspx"));
+            Assert.Contains("/images/seven10.png\"", page);
+            Assert.Contains("href=\"/report.aspx?det=Web50GetOSSP&amp;title=Computers with operating system Win+0&amp;@OS=Win+0", page);
+        }
     }
 }
