@@ -67,7 +67,6 @@ namespace ASP
         
         private void @__Render__control1(global::System.Web.UI.HtmlTextWriter @__w, global::System.Web.UI.Control parameterContainer) {
             @__w.Write("\uFEFF");
-            @__w.Write("\uFEFF");
 			
 			
             // The header goes on the current context's response, which for this page is the same
