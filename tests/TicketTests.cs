@@ -247,5 +247,16 @@ namespace Console.Tests
             Assert.True(Popup(site, HA + "renamefiler&fid=" + filter, "newtitle", " ").GetProperty("Error").GetBoolean());
             Assert.True(Popup(site, HA + "addclient", "name", " ", "email", "").GetProperty("Error").GetBoolean());
         }
+
+        [Fact]
+        public void PrintPreviewShowsTheDateOfEachEvent()
+        {
+            var site = Site.Admin();
+            string tid = NewTicket(site, "Planned " + Run);
+            DateTime day = CalendarTests.NewMonday();
+            Assert.False(CalendarTests.Save(site, "scheduleinfo", day, new Dictionary<string, string> { ["title"] = "Visit " + Run, ["ticketid"] = tid }).GetProperty("Error").GetBoolean());
+            string page = Page(site, "helpdesk/PrintPreview.aspx?tid=" + tid);
+            Assert.Contains(day.Year + " 09:30</div>", page);
+        }
     }
 }
