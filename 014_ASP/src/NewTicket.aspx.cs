@@ -409,9 +409,9 @@ public partial class helpdesk_NewTicket : System.Web.UI.Page
                 writer.Write(HttpUtility.HtmlEncode(username));
                 // This href begins with "/" and skips PathPrefix, so it points at the site root.
                 writer.Write("\" href=\"/user.aspx?username=");
-                writer.Write(HttpUtility.HtmlEncode(username));
+                writer.Write(HttpUtility.UrlEncode(username));
                 writer.Write("&userdomain=");
-                writer.Write(HttpUtility.HtmlEncode(userdomain));
+                writer.Write(HttpUtility.UrlEncode(userdomain));
                 writer.Write("\" style=\"font-weight: bold;\">");
                 writer.Write(HttpUtility.HtmlEncode(name.Replace("\\", "\\\\")));
                 writer.Write("</a>');\r\n        ");
