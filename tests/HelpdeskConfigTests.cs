@@ -184,5 +184,13 @@ namespace Console.Tests
                 Assert.Contains("noaccess.aspx", response.Headers.Location.ToString());
             }
         }
+
+        [Fact]
+        public void UserInfoDialogOpensForAUser()
+        {
+            var site = Site.Admin();
+            string user = Added(Save(site, Users + "addclient", "fullname", "Info " + Run, "username", "INFO" + Run, "email", "info" + Run + "@example.com"));
+            Assert.Contains("<h2>User data</h2>", Page(site, Users + "userinfo&id=" + user));
+        }
     }
 }
