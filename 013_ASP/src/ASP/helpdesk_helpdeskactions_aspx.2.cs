@@ -193,9 +193,9 @@ namespace ASP {
             foreach (GARTATRO.Models.State s in GARTATRO.Controllers.StateController.GetClonedCachedStates().Values)
             {
                 __w.Write("\r\n                <option data-content=\"<div style=\'color: ");
-                __w.Write(System.Web.HttpUtility.HtmlEncode(s.Color));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlEncode(s.Color)));
                 __w.Write(";\'>");
-                __w.Write(System.Web.HttpUtility.HtmlEncode(s.GetNameTranslation(GARTATRO.User.Current().Lang)));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlEncode(s.GetNameTranslation(GARTATRO.User.Current().Lang))));
                 __w.Write("</div>\"\r\n                    value=\"");
                 __w.Write(s.StateID);
                 __w.Write("\" ");
