@@ -72,7 +72,7 @@ namespace GARTATRO.CF
 
             Database.ExecuteNonQuery("DELETE FROM tsysASSites WHERE NetbiosName=@p1 AND Servername=@p2", Database.NewDBParameter("@p1", NetbiosName), Database.NewDBParameter("@p2", Servername));
             Database.ExecuteDataset("UPDATE tsysupdate SET ASSites=getdate() WHERE Config=1");
-            Database.ExecuteNonQuery("DELETE FROM tsysASOU WHERE OU like @p1 AND Servername=@p2", Database.NewDBParameter("@p1", "%" + ou + "%"), Database.NewDBParameter("@p2", Servername));
+            Database.ExecuteNonQuery("DELETE FROM tsysASOU WHERE OU like @p1 AND Servername=@p2", Database.NewDBParameter("@p1", "%," + ou), Database.NewDBParameter("@p2", Servername));
             Database.ExecuteDataset("UPDATE tsysupdate SET AsOU=getdate() WHERE Config=1");
             Database.ExecuteNonQuery("DELETE FROM tsysASDomains WHERE Domainname=@p1 AND Servername=@p2", Database.NewDBParameter("@p1", inf[0]), Database.NewDBParameter("@p2", Servername));
             Database.ExecuteDataset("UPDATE tsysupdate SET AsDomains=getdate() WHERE Config=1");                 
