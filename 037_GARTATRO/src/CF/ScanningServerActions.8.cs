@@ -314,16 +314,14 @@ namespace GARTATRO.CF
                                           Database.NewDBParameter("@p1", server),
                                           Database.NewDBParameter("@p2", C.Request["UniqueInfo"].Split(new string[] {"|||"}, StringSplitOptions.None)[0])).Rows[0]
                             ;
-                    // The OU filter is built from only the first two labels of the domain. For
-                    // "corp.example.com" the pattern is "%dc=corp,dc=example%", so the domain
-                    // needs at least one dot.
+                    // The OU filter matches the domain's whole dc suffix. For "corp.example.com"
+                    // the pattern is "%,dc=corp,dc=example,dc=com".
                     asous =
                         Database.ExecuteDataset(
                             "SELECT * FROM tsysASOU WHERE OU like @p1 AND Servername=@p2",
                             Database.NewDBParameter(
                                 "@p1",
-                                "%dc=" + domain.Split('.')[0] + ",dc=" +
-                                domain.Split('.')[1] + "%"), Database.NewDBParameter("@p2", server));
+                                "%,dc=" + string.Join(",dc=", domain.Split('.'))), Database.NewDBParameter("@p2", server));
                     assites =
                         Database.ExecuteDataset("SELECT * FROM tsysASSites WHERE NetbiosName=@p1 AND Servername=@p2",
                                           Database.NewDBParameter("@p1", netbios),
@@ -605,14 +603,13 @@ namespace GARTATRO.CF
                 {
                     string dmn = C.Request["Domain"];
                     // Domain uses the same "domainname|||netbiosname" format. The OU pattern is
-                    // built from its first two labels, as in LoadTargetEditData.
+                    // built from its whole dc suffix, as in LoadTargetEditData.
                     string[] arraydmn = dmn.Split(new string[] { "|||" }, StringSplitOptions.None);
                     string dmnName = arraydmn[0];
                     OptionInformations =
                         Database.ExecuteDataset("SELECT * FROM tsysASOU WHERE OU like @p1 AND Servername=@p2",
                                           Database.NewDBParameter("@p1",
-                                                          "%dc=" + dmnName.Split('.')[0] + ",dc=" +
-                                                          dmnName.Split('.')[1] + "%"), Database.NewDBParameter("@p2", C.Request["Servername"]));
+                                                          "%,dc=" + string.Join(",dc=", dmnName.Split('.'))), Database.NewDBParameter("@p2", C.Request["Servername"]));
                     SiteInformation =
                         Database.ExecuteDataset("SELECT * FROM tsysASSites WHERE Netbiosname=@p1 AND Servername=@p2", Database.NewDBParameter("@p1", C.Request["Domain"].Split(new string[] { "|||" }, StringSplitOptions.None)[1]), Database.NewDBParameter("@p2", C.Request["Servername"]));
 
