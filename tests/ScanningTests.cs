@@ -249,5 +249,45 @@ namespace Console.Tests
             Assert.Contains("\"serverdown\":false", data);
             Assert.Matches("\"queue\":\\d+", data);
         }
+
+        [Fact]
+        public void CsvImportStoresIgnoreWindowsAndDontPingApart()
+        {
+            var site = Site.Admin();
+            string[] range = NewRange();
+            string csv = "Start IP,End IP,Description,Ping timeout,Ignore windows,Dont ping,No SSH,Save pinged,Ignore known,SSH port,SIP port\r\n"
+                + range[0] + "," + range[1] + ",lan,2,1,0,0,0,0,22,5060\r\n";
+            site.Upload(Actions + "loadimportranges&servername=localhost", new Dictionary<string, string> { ["__EVENTTARGET"] = "" }, "FileUpload", "ranges.csv", Encoding.UTF8.GetBytes(csv));
+            string form = Site.Text(site.Get(Actions + "actEditScanTarget&type=3&Servername=localhost&UniqueInfo=" + range[0] + "-" + range[1]));
+            Assert.Matches("name=\"chWindows\"\\s+checked", form);
+            Assert.DoesNotMatch("name=\"chPing\"\\s+checked", form);
+        }
+
+        [Fact]
+        public void UpdatingADomainKeepsTheOuFiltersOfAnother()
+        {
+            var site = Site.Admin();
+            string name = AssetForm.Unique("ou").ToLowerInvariant();
+            foreach (string top in new[] { "com", "org" })
+                Act(site, "actaddscanningtarget", new Dictionary<string, string>
+                {
+                    ["ScanningTarget"] = "1", ["Servername"] = "localhost", ["DomDNS"] = name + ".example." + top, ["DomNetbios"] = "OU" + top, ["Description"] = "dom",
+                    ["enabledcheck"] = "on", ["ous"] = "ou=Sales" + top, ["sites"] = "", ["chksm"] = AssetForm.Checksum(name + ".example." + top + "OU" + top)
+                });
+            Act(site, "actEditScanTarget", new Dictionary<string, string>
+            {
+                ["ScanningTarget"] = "1", ["Servername"] = "localhost", ["DomDNS"] = name + ".example.com", ["Netbiosdomain"] = "OUcom", ["Description"] = "dom", ["enabled"] = "on",
+                ["ous"] = "ou=Salescom", ["sites"] = "", ["UniqueInformation"] = name + ".example.com(OUcom)", ["chksm"] = AssetForm.Checksum(name + ".example.comOUcom")
+            });
+            Assert.Contains("ou=Salesorg", Site.Text(site.Get(Actions + "actEditScanTarget&type=1&Servername=localhost&UniqueInfo=" + name + ".example.org|||OUorg")));
+        }
+
+        [Fact]
+        public void AddTargetFormListsGroupsAndHasASundayTime()
+        {
+            string form = Site.Text(Site.Admin().Get(Actions + "actaddscanningtarget"));
+            Assert.Contains("<select id=\"assetType\" name=\"assetType\"", form);
+            Assert.Contains("name=\"txtSun\"", form);
+        }
     }
 }
