@@ -179,5 +179,33 @@ namespace Console.Tests
             site.Get(Alerts + "Emailactions.aspx?action=deledittsysreports&Reportquery=" + report + "&Reporttitle=x");
             Assert.Contains("value=\"" + report + "\"", Page(site, Alerts + "Mailreports.aspx"));
         }
+
+        [Fact]
+        public void MailAccountWithoutPortsIsEdited()
+        {
+            var site = Site.Admin();
+            string id = Added(Save(site, Actions + "addemailaccount", "displayname", "Portless " + Run, "address", Run + "p@localhost", "mailserver", "127.0.0.1", "serverport", "0",
+                "ssl", "0", "authentication", "on", "username", "desk", "password", "secret", "inboxfolders", "INBOX", "archivefolder", "Archive", "ignoredfolder", "Trash",
+                "SMTPserver", "127.0.0.1", "SMTPport", "0", "ssl2", "0", "protocol", "3", "protocol2", "2"));
+            Save(site, Actions + "editemailaccount&id=" + id, "id", id, "displayname2", "Portless2 " + Run, "address2", Run + "p@localhost", "mailserver2", "127.0.0.1", "serverport2", "0",
+                "ssl3", "0", "authentication3", "on", "username3", "desk", "password3", "*****", "inboxfolders2", "INBOX", "archivefolder2", "Archive", "ignoredfolder2", "Trash",
+                "SMTPserver2", "127.0.0.1", "SMTPport2", "0", "ssl4", "0", "password4", "*****", "protocol3", "3", "protocol4", "2");
+            Assert.Contains("Portless2 " + Run, Page(site));
+            Save(site, Actions + "deleteemailaccount&accountid=" + id);
+        }
+
+        [Fact]
+        public void RuleWithMoreTasksThanActionsOpensForEditing()
+        {
+            var site = Site.Admin();
+            var rule = Rule("Tasks " + Run, "printer").ToList();
+            rule[rule.IndexOf("nrofactions") + 1] = "3";
+            foreach (string i in new[] { "2", "3" })
+                rule.AddRange(new[] { "actiontype" + i, "6", "tasktypeselect" + i, "1", "taskdelay" + i, "0", "taskrequired" + i, "30", "tasktitle" + i, "Task " + i,
+                    "taskdescription" + i, "x", "agents" + i, "1;1" });
+            string id = Added(Save(site, Actions + "addrule", rule.ToArray()));
+            Assert.Contains("id=\"followuptypex3\" checked=\"checked\"", Page(site, Actions + "editrule&id=" + id));
+            Save(site, Actions + "deleterule&ruleid=" + id);
+        }
     }
 }
