@@ -258,5 +258,20 @@ namespace Console.Tests
             string page = Page(site, "helpdesk/PrintPreview.aspx?tid=" + tid);
             Assert.Contains(day.Year + " 09:30</div>", page);
         }
+
+        [Fact]
+        public void SavingATicketRetypedAwayFromItsCustomFieldSucceeds()
+        {
+            var site = Site.Admin();
+            const string content = "configuration/TicketContent/TicketContentActions.aspx?action=";
+            string type = First(Save(site, content + "addtickettype", "typename", "Linked " + Run, "defagent", "0", "icon", "a.png", "defteam", "1"));
+            string field = First(Save(site, content + "addcustomfield", "name", "Room " + Run, "labeltext", "Where", "type", "0"));
+            Save(site, content + "altertypecustomfields", "id", type, "fieldsJSON", "{\"custom_" + field + "\":{\"id\":" + field + ",\"selected\":true,\"required\":false,\"order\":1}}");
+            string tid = NewTicket(site, "Retyped " + Run, "ttype", type, "customfields", field, "c_" + field, "Hall " + Run);
+
+            PopupSave(site, HA + "savefrmticket&id=" + tid, "tid", tid, "agent", "1", "priority", "1", "state", "3", "team", "1", "ttype", "1",
+                "editfrmsubscribers", "", "customfields", field, "c_" + field, "Hall " + Run, "customfieldsIndependant", "", "deletedCustomFields", "");
+            Assert.Matches("class=\"Cstate ticketstate\"[^>]*>In Progress", Page(site, "helpdesk/ticket.aspx?tid=" + tid));
+        }
     }
 }
