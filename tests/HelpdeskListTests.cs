@@ -37,12 +37,18 @@ namespace Console.Tests
         /// <summary>The ticket list's search (tab 0, every ticket): the numbers of the tickets found.</summary>
         private static string[] Search(Site site, string words)
         {
-            var form = new List<string> { "fid", "0", "search", words, "top", "50", "page", "1", "sort", "1", "order", "desc", "datefrom", "", "dateto", "", "customfieldsshown", "" };
+            return Rows(site, words, "1").EnumerateArray().Select(r => r[0].GetString()).ToArray();
+        }
+
+        /// <summary>The rows of one page of the ticket list's search (tab 0, every ticket).</summary>
+        private static JsonElement Rows(Site site, string words, string page)
+        {
+            var form = new List<string> { "fid", "0", "search", words, "top", "50", "page", page, "sort", "1", "order", "desc", "datefrom", "", "dateto", "", "customfieldsshown", "" };
             foreach (string flag in new[] { "related", "assigned", "unassigned", "subscribed", "slaovertime", "agentinit", "isspam", "unanswered", "flagged" })
                 form.AddRange(new[] { flag, "0" });
             foreach (string list in new[] { "statusfilters", "typefilters", "priorityfilters", "teamfilters", "agentfilters", "clientfilters", "sourcefilters", "customfields" })
                 form.AddRange(new[] { list, "{}" });
-            return Save(site, HA + "alltickets", form.ToArray()).GetProperty("AddedRows").EnumerateArray().Select(r => r[0].GetString()).ToArray();
+            return Save(site, HA + "alltickets", form.ToArray()).GetProperty("AddedRows");
         }
 
         /// <summary>Waits (the index is brought up to date every 30 seconds) until the check holds.</summary>
@@ -204,6 +210,27 @@ namespace Console.Tests
             Assert.NotEqual("0", tab);
             string widget = Save(site, "WidgetHandler.ashx?MethodName=GetWidgets&column=1&ID=1&tabID=" + tab).GetProperty("AddedRows")[0][0].GetString();
             Save(site, "WidgetHandler.ashx?MethodName=DeleteWidgets&ID=" + widget);
+        }
+
+        [Fact]
+        public void APageBeyondTheLastListsNoTickets()
+        {
+            var site = Site.Admin();
+            NewTicket(site, "Paged " + Run);
+            Page(site, "helpdesk/Tickets.aspx?fid=0");
+            Assert.Equal(0, Rows(site, "", "100000").GetArrayLength());
+        }
+
+        [Fact]
+        public void ATagOfADescriptionWrappedOverTwoLinesIsLeftOutOfTheSearchResult()
+        {
+            var site = Site.Admin();
+            string word = "wrapped" + Run;
+            NewTicket(site, "Titled " + Run, "tdescription", "<p title=\"one\r\ntwo\">" + word + " text</p>");
+            Page(site, "helpdesk/Tickets.aspx?fid=0");
+            string rows = "";
+            Eventually(() => (rows = Rows(site, word, "1").GetRawText()).Contains(word));
+            Assert.DoesNotContain("title=", rows);
         }
     }
 }
