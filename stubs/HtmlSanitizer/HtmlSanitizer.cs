@@ -1,6 +1,6 @@
 // Stand-in for the static Vereyon.Web.HtmlSanitizer.SanitizeHtml, which is not on NuGet: it hands
 // on to the NuGet package HtmlSanitizer (Ganss.Xss). Its enums HtmlSanitizerCheckType and
-// SanitizerOperation are in 037_GARTATRO/src/Enums/dx.cs.
+// SanitizerOperation are in 037_GARTATRO/src/Enums/Enums.cs.
 using System;
 
 namespace Vereyon.Web
