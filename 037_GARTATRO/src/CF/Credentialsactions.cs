@@ -159,23 +159,20 @@ namespace GARTATRO.CF
 
         private static void PostClearVmware()
         {
-            string text = "UPDATE TsysCredentials SET Password='', Username='' Where Credtype = 4 and GlobalKey = 1";
-            Database.ExecuteNonQuery(text);
+            Database.ExecuteNonQuery("UPDATE TsysCredentials SET Password='', Username='' Where Credtype = 4 and GlobalKey = 1");
         }
 
         private static void PostClearSsh()
         {
-            string text = "UPDATE TsysCredentials SET Password='', Username='' Where Credtype = 3 and GlobalKey = 1";
-            Database.ExecuteNonQuery(text);
+            Database.ExecuteNonQuery("UPDATE TsysCredentials SET Password='', Username='' Where Credtype = 3 and GlobalKey = 1");
         }
 
         public static DataTable Loadcreddetails(int id)
         {
-            int num = id;
             string text = "SELECT CredID,Credname,Username,Credtype,Blank,flags,SSHKey FROM tsysCredentials WHERE CredID=@id";
             var dbparameter = new IDbDataParameter[]
             {
-                Database.NewDBParameter("@id", num)
+                Database.NewDBParameter("@id", id)
             };
             return Database.ExecuteDataset(text, dbparameter);
         }
@@ -504,7 +501,6 @@ namespace GARTATRO.CF
                 {
                     text3 = credentialEncryption.Encrypt(text3);
                 }
-                string sqlString = text6;
                 var dbparameter = new[]
                 {
                     Database.NewDBParameter("@login", text),
@@ -517,7 +513,7 @@ namespace GARTATRO.CF
                     Database.NewDBParameter("@sshCredential", sshCredential),
                     Database.NewDBParameter("@hash", num.HasValue ? ((object)num) : DBNull.Value)
                 };
-                Database.ExecuteInsert(sqlString, out int num7, dbparameter);
+                Database.ExecuteInsert(text6, out int num7, dbparameter);
                 jsonreturnObject.AddedRows.Add(new[]
                 {
                     num7.ToString(),
@@ -719,7 +715,6 @@ namespace GARTATRO.CF
             {
                 text3 = credentialEncryption.Encrypt(text3);
             }
-            string sqlString2 = sqlString;
             var dbparameter = new[]
             {
                 Database.NewDBParameter("@id", num),
@@ -731,7 +726,7 @@ namespace GARTATRO.CF
                 Database.NewDBParameter("@SSHKey", sshCredential),
                 Database.NewDBParameter("@hash", num3.HasValue ? ((object)num3) : DBNull.Value)
             };
-            Database.ExecuteNonQuery(sqlString2, dbparameter);
+            Database.ExecuteNonQuery(sqlString, dbparameter);
             jsonReturnObject.AddedRows.Add(new[]
             {
                 text2,
@@ -824,7 +819,6 @@ namespace GARTATRO.CF
                 password = credentialEncryption.Encrypt(password);
             }
             sqlString += " WHERE CredType=@p3 and GlobalKey = 1";
-            string sqlString2 = sqlString;
             var dbparameter = new[]
             {
                 Database.NewDBParameter("@p1", login),
@@ -832,7 +826,7 @@ namespace GARTATRO.CF
                 Database.NewDBParameter("@p3", text),
                 Database.NewDBParameter("@hash", num.HasValue ? ((object)num) : DBNull.Value)
             };
-            Database.ExecuteNonQuery(sqlString2, dbparameter);
+            Database.ExecuteNonQuery(sqlString, dbparameter);
             jsonReturnObject.AddedRows.Add(new[]
             {
                 login,
@@ -845,8 +839,7 @@ namespace GARTATRO.CF
         {
             Page page = (Page)HttpContext.Current.Handler;
             HttpContext current = HttpContext.Current;
-            string text = current.Request.QueryString["logins"];
-            ((HtmlInputText)page.FindControl("login")).Value = current.Server.UrlDecode(text);
+            ((HtmlInputText)page.FindControl("login")).Value = current.Server.UrlDecode(current.Request.QueryString["logins"]);
             if (current.Request.QueryString["id"] == "SNMP")
             {
                 page.FindControl("lblLogin").Visible = false;
@@ -1193,7 +1186,6 @@ namespace GARTATRO.CF
                 {
                     text = credentialEncryption.Encrypt(text);
                 }
-                string sqlString = sqlInsertCommand;
                 var dbparameter = new[]
                 {
                     Database.NewDBParameter("@login", userName),
@@ -1203,7 +1195,7 @@ namespace GARTATRO.CF
                     Database.NewDBParameter("@type", num2),
                     Database.NewDBParameter("@hash", num.HasValue ? ((object)num) : DBNull.Value)
                 };
-                Database.ExecuteInsert(sqlString, out int num4, dbparameter);
+                Database.ExecuteInsert(sqlInsertCommand, out int num4, dbparameter);
 
                 password3 = "";
                 if (current.Request["type"] == "Windows")
@@ -1426,8 +1418,7 @@ namespace GARTATRO.CF
                                             flag = false;
                                             if (num3 == 5)
                                             {
-                                                string text6 = array[4].ToLower();
-                                                switch (text6)
+                                                switch (array[4].ToLower())
                                                 {
                                                     case "md5":
                                                         num4++;
