@@ -63,87 +63,87 @@ namespace GARTATRO.CF
                     }
                     page.Response.Write(jsReturnObject.GetJson());
                 }
-                catch (SqlCeException ex2)
+                catch (SqlCeException sqlCeEx)
                 {
                     jsReturnObject.AddedRows.Add(new string[] { " " });
                     jsReturnObject.Error = true;
-                    if (ex2.ErrorCode == -2147467259)
+                    if (sqlCeEx.ErrorCode == -2147467259)
                     {
                         jsReturnObject.Emsg = "This credential name already exists! \n Please enter a unique credential name.";
                     }
                     else
                     {
-                        jsReturnObject.Emsg = ex2.ErrorCode + ": " + ex2.Message;
+                        jsReturnObject.Emsg = sqlCeEx.ErrorCode + ": " + sqlCeEx.Message;
                     }
                     page.Response.Write(jsReturnObject.GetJson());
                 }
-                catch (Exception ex3)
+                catch (Exception ex)
                 {
-                    if (ex3.GetType() != typeof(CustomException))
+                    if (ex.GetType() != typeof(CustomException))
                     {
-                        ErrorLogging.LogToFile(ex3, "");
+                        ErrorLogging.LogToFile(ex, "");
                     }
                     jsReturnObject.Error = true;
-                    jsReturnObject.Emsg = ex3.Message;
+                    jsReturnObject.Emsg = ex.Message;
                     page.Response.Write(jsReturnObject.GetJson());
                 }
             }
             else
             {
-                string text2;
-                if ((text2 = current.Request["action"]) != null)
+                string action;
+                if ((action = current.Request["action"]) != null)
                 {
-                    if (text2 == "editglobal")
+                    if (action == "editglobal")
                     {
                         EditglobalJS();
                     }
-                    else if (text2 == "delcred")
+                    else if (action == "delcred")
                     {
                         DelCred();
                     }
-                    else if (text2 == "domaincredentials")
+                    else if (action == "domaincredentials")
                     {
                         PostCredDomain(ref jsReturnObject);
                     }
-                    else if (text2 == "delDomain")
+                    else if (action == "delDomain")
                     {
                         PostDelDomain();
                     }
-                    else if (text2 == "CredDomainPrior")
+                    else if (action == "CredDomainPrior")
                     {
                         PostCredDomainPriority();
                     }
-                    else if (text2 == "DeleteAssignedCred")
+                    else if (action == "DeleteAssignedCred")
                     {
                         PostDeleteAssignedCred();
                     }
-                    else if (text2 == "uniqueiptable")
+                    else if (action == "uniqueiptable")
                     {
                         PostCredUnique(ref jsReturnObject);
                     }
-                    else if (text2 == "delIP")
+                    else if (action == "delIP")
                     {
                         PostDeleteIP();
                     }
-                    else if (text2 == "deluniwindowscred")
+                    else if (action == "deluniwindowscred")
                     {
                         PostDelUniwindowsCred();
                     }
-                    else if (text2 == "clearsshcred")
+                    else if (action == "clearsshcred")
                     {
                         PostClearSsh();
                     }
-                    else if (text2 == "clearvmwarecred")
+                    else if (action == "clearvmwarecred")
                     {
                         PostClearVmware();
                     }
-                    else if (text2 == "delMapping")
+                    else if (action == "delMapping")
                     {
                         PostDelMapping();
                     }
                     else
                     {
-                        if (text2 != "editcred" && text2 != "addcred" && text2 != "loadimportcredentials")
+                        if (action != "editcred" && action != "addcred" && action != "loadimportcredentials")
                         {
                             throw new CustomException("Action not found");
                         }
@@ -169,96 +169,96 @@ namespace GARTATRO.CF
 
         public static DataTable Loadcreddetails(int id)
         {
-            string text = "SELECT CredID,Credname,Username,Credtype,Blank,flags,SSHKey FROM tsysCredentials WHERE CredID=@id";
+            string cmdText = "SELECT CredID,Credname,Username,Credtype,Blank,flags,SSHKey FROM tsysCredentials WHERE CredID=@id";
             var dbparameter = new IDbDataParameter[]
             {
                 Database.NewDBParameter("@id", id)
             };
-            return Database.ExecuteDataset(text, dbparameter);
+            return Database.ExecuteDataset(cmdText, dbparameter);
         }
 
         private static void PostDelUniwindowsCred()
         {
             HttpContext current = HttpContext.Current;
-            int num = int.Parse(current.Request["CredID"]);
-            string text = current.Request["AssetUnique"];
-            string text2 = "DELETE FROM tsysUniqueWindowsCredentials WHERE  AssetUnique=@asun AND CredID=@cid";
+            int credId = int.Parse(current.Request["CredID"]);
+            string assetUnique = current.Request["AssetUnique"];
+            string cmdText = "DELETE FROM tsysUniqueWindowsCredentials WHERE  AssetUnique=@asun AND CredID=@cid";
             var dbparameter = new IDbDataParameter[]
             {
-                Database.NewDBParameter("@asun", text),
-                Database.NewDBParameter("@cid", num)
+                Database.NewDBParameter("@asun", assetUnique),
+                Database.NewDBParameter("@cid", credId)
             };
-            Database.ExecuteNonQuery(text2, dbparameter);
+            Database.ExecuteNonQuery(cmdText, dbparameter);
         }
 
         private static void PostDeleteIP()
         {
             HttpContext current = HttpContext.Current;
-            string text = current.Request["DomainName"];
-            string text2 = "DELETE FROM tsysUniqueIPCredentials WHERE IPAddress=@id";
-            var jsreturnObject = new[]
+            string ipAddress = current.Request["DomainName"];
+            string cmdText = "DELETE FROM tsysUniqueIPCredentials WHERE IPAddress=@id";
+            var dbparameter = new[]
             {
-                Database.NewDBParameter("@id", text)
+                Database.NewDBParameter("@id", ipAddress)
             };
-            Database.ExecuteNonQuery(text2, jsreturnObject);
+            Database.ExecuteNonQuery(cmdText, dbparameter);
         }
 
         private static void PostCredUnique(ref JsReturnObject jsonReturnObject)
         {
             Page page = (Page)HttpContext.Current.Handler;
             HttpContext current = HttpContext.Current;
-            string text = current.Request["originalvalue"];
-            string text2 = current.Request["value"];
-            string text3 = "UPDATE tsysUniqueIPCredentials SET IPAddress=@newid WHERE IPAddress=@id";
+            string oldIpAddress = current.Request["originalvalue"];
+            string newIpAddress = current.Request["value"];
+            string cmdText = "UPDATE tsysUniqueIPCredentials SET IPAddress=@newid WHERE IPAddress=@id";
             var dbparameter = new IDbDataParameter[]
             {
-                Database.NewDBParameter("@id", text),
-                Database.NewDBParameter("@newid", text2)
+                Database.NewDBParameter("@id", oldIpAddress),
+                Database.NewDBParameter("@newid", newIpAddress)
             };
-            Database.ExecuteNonQuery(text3, dbparameter);
-            jsonReturnObject.AddedRows.Add(new string[] { text2 });
+            Database.ExecuteNonQuery(cmdText, dbparameter);
+            jsonReturnObject.AddedRows.Add(new string[] { newIpAddress });
             page.Response.Write(jsonReturnObject.GetJson());
         }
 
         private static void PostDeleteAssignedCred()
         {
             HttpContext current = HttpContext.Current;
-            int num = int.Parse(current.Request.QueryString["CredID"]);
-            string text = current.Request.QueryString["id"];
-            string text2 = current.Request.QueryString["type"].Replace(" ", "");
+            int credId = int.Parse(current.Request.QueryString["CredID"]);
+            string mappingId = current.Request.QueryString["id"];
+            string mappingType = current.Request.QueryString["type"].Replace(" ", "");
             try
             {
-                if (text2 == "dom")
+                if (mappingType == "dom")
                 {
-                    string text3 = "DELETE FROM tsysDomainCredentials WHERE DomainName=@p1 AND CredID=@p2";
+                    string cmdText = "DELETE FROM tsysDomainCredentials WHERE DomainName=@p1 AND CredID=@p2";
                     var dbparameter = new[]
                     {
-                        Database.NewDBParameter("@p1", text),
-                        Database.NewDBParameter("@p2", num)
+                        Database.NewDBParameter("@p1", mappingId),
+                        Database.NewDBParameter("@p2", credId)
                     };
-                    Database.ExecuteDataset(text3, dbparameter);
+                    Database.ExecuteDataset(cmdText, dbparameter);
                 }
-                else if (text2 == "ip")
+                else if (mappingType == "ip")
                 {
-                    string text4 = "DELETE FROM tsysUniqueIPCredentials WHERE IPAddress=@p1 AND CredID=@p2";
+                    string cmdText = "DELETE FROM tsysUniqueIPCredentials WHERE IPAddress=@p1 AND CredID=@p2";
                     var dbparameter2 = new[]
                     {
-                        Database.NewDBParameter("@p1", text),
-                        Database.NewDBParameter("@p2", num)
+                        Database.NewDBParameter("@p1", mappingId),
+                        Database.NewDBParameter("@p2", credId)
                     };
-                    Database.ExecuteDataset(text4, dbparameter2);
+                    Database.ExecuteDataset(cmdText, dbparameter2);
                 }
-                else if (text2 == "ipr" || text2 == "iprange")
+                else if (mappingType == "ipr" || mappingType == "iprange")
                 {
-                    string text5 = "DELETE FROM tsysIPRangeCredentials WHERE CredID=@p2 AND IPrangeID=@p1";
+                    string cmdText = "DELETE FROM tsysIPRangeCredentials WHERE CredID=@p2 AND IPrangeID=@p1";
                     var dbparameter3 = new[]
                     {
-                        Database.NewDBParameter("@p2", num),
-                        Database.NewDBParameter("@p1", text)
+                        Database.NewDBParameter("@p2", credId),
+                        Database.NewDBParameter("@p1", mappingId)
                     };
-                    Database.ExecuteNonQuery(text5, dbparameter3);
+                    Database.ExecuteNonQuery(cmdText, dbparameter3);
                 }
-                AuditLog.Add(3, "Deleted assigned credential '" + text + "'. (Credential mapping)", User.Current());
+                AuditLog.Add(3, "Deleted assigned credential '" + mappingId + "'. (Credential mapping)", User.Current());
             }
             catch (Exception)
             {
@@ -270,49 +270,49 @@ namespace GARTATRO.CF
         {
             HttpContext current = HttpContext.Current;
             Page page = (Page)HttpContext.Current.Handler;
-            string text = current.Request.QueryString["type"];
-            int num = 1;
-            foreach (string text2 in current.Request.Form)
+            string mappingType = current.Request.QueryString["type"];
+            int priority = 1;
+            foreach (string formKey in current.Request.Form)
             {
-                page.Response.Write(num);
-                int num2 = int.Parse(current.Request.Form.GetValues(text2)[0]);
+                page.Response.Write(priority);
+                int credId = int.Parse(current.Request.Form.GetValues(formKey)[0]);
                 try
                 {
-                    IDbDataParameter[] array;
-                    IDbDataParameter[] array2;
-                    IDbDataParameter[] array3;
-                    if (text == "domain")
+                    IDbDataParameter[] domainParameters;
+                    IDbDataParameter[] ipParameters;
+                    IDbDataParameter[] ipRangeParameters;
+                    if (mappingType == "domain")
                     {
-                        string text3 = "UPDATE tsysDomainCredentials SET Priority=@p1 WHERE DomainName=@p2 AND CredID=@p3";
-                        array = new IDbDataParameter[]
+                        string cmdText = "UPDATE tsysDomainCredentials SET Priority=@p1 WHERE DomainName=@p2 AND CredID=@p3";
+                        domainParameters = new IDbDataParameter[]
                         {
-                            Database.NewDBParameter("@p1", num++),
+                            Database.NewDBParameter("@p1", priority++),
                             Database.NewDBParameter("@p2", current.Request.QueryString["domain"]),
-                            Database.NewDBParameter("@p3", num2)
+                            Database.NewDBParameter("@p3", credId)
                         };
-                        Database.ExecuteDataset(text3, array);
+                        Database.ExecuteDataset(cmdText, domainParameters);
                     }
-                    else if (text == "All")
+                    else if (mappingType == "All")
                     {
-                        string text4 = "UPDATE tsysUniqueIPCredentials SET Priority=@p1 WHERE IpAddress=@p2 AND CredID=@p3";
-                        array2 = new IDbDataParameter[]
+                        string cmdText = "UPDATE tsysUniqueIPCredentials SET Priority=@p1 WHERE IpAddress=@p2 AND CredID=@p3";
+                        ipParameters = new IDbDataParameter[]
                         {
-                            Database.NewDBParameter("@p1", num++),
+                            Database.NewDBParameter("@p1", priority++),
                             Database.NewDBParameter("@p2", current.Request.QueryString["domain"]),
-                            Database.NewDBParameter("@p3", num2)
+                            Database.NewDBParameter("@p3", credId)
                         };
-                        Database.ExecuteDataset(text4, array2);
+                        Database.ExecuteDataset(cmdText, ipParameters);
                     }
-                    else if (text == "iprange")
+                    else if (mappingType == "iprange")
                     {
-                        string text5 = "UPDATE tsysIPRangeCredentials SET Priority=@p1 WHERE IPrangeID=@p2 AND CredID=@p3";
-                        array3 = new IDbDataParameter[]
+                        string cmdText = "UPDATE tsysIPRangeCredentials SET Priority=@p1 WHERE IPrangeID=@p2 AND CredID=@p3";
+                        ipRangeParameters = new IDbDataParameter[]
                         {
-                            Database.NewDBParameter("@p1", num++),
+                            Database.NewDBParameter("@p1", priority++),
                             Database.NewDBParameter("@p2", current.Request.QueryString["domain"]),
-                            Database.NewDBParameter("@p3", num2)
+                            Database.NewDBParameter("@p3", credId)
                         };
-                        Database.ExecuteDataset(text5, array3);
+                        Database.ExecuteDataset(cmdText, ipRangeParameters);
                     }
                 }
                 catch (Exception)
@@ -326,13 +326,13 @@ namespace GARTATRO.CF
         private static void PostDelDomain()
         {
             HttpContext current = HttpContext.Current;
-            string text = current.Request["DomainName"];
-            string text2 = "DELETE FROM tsysDomainCredentials WHERE DomainName=@p1";
+            string domainName = current.Request["DomainName"];
+            string cmdText = "DELETE FROM tsysDomainCredentials WHERE DomainName=@p1";
             var dbparameter = new[]
             {
-                Database.NewDBParameter("@p1", text)
+                Database.NewDBParameter("@p1", domainName)
             };
-            Database.ExecuteNonQuery(text2, dbparameter);
+            Database.ExecuteNonQuery(cmdText, dbparameter);
         }
 
         private static void PostCredDomain(ref JsReturnObject jsonReturnObject)
@@ -341,16 +341,16 @@ namespace GARTATRO.CF
             HttpContext current = HttpContext.Current;
             try
             {
-                string text = current.Request["value"];
-                string text2 = current.Request["originalvalue"];
-                string text3 = "UPDATE tsysDomainCredentials SET DomainName=@p2 WHERE DomainName=@p1";
+                string newDomainName = current.Request["value"];
+                string oldDomainName = current.Request["originalvalue"];
+                string cmdText = "UPDATE tsysDomainCredentials SET DomainName=@p2 WHERE DomainName=@p1";
                 var dbparameter = new[]
                 {
-                    Database.NewDBParameter("@p1", text2),
-                    Database.NewDBParameter("@p2", text)
+                    Database.NewDBParameter("@p1", oldDomainName),
+                    Database.NewDBParameter("@p2", newDomainName)
                 };
-                Database.ExecuteNonQuery(text3, dbparameter);
-                jsonReturnObject.AddedRows.Add(new string[] { text });
+                Database.ExecuteNonQuery(cmdText, dbparameter);
+                jsonReturnObject.AddedRows.Add(new string[] { newDomainName });
                 page.Response.Write(jsonReturnObject.GetJson());
             }
             catch (Exception ex)
@@ -371,108 +371,108 @@ namespace GARTATRO.CF
             try
             {
                 CredentialCipher credentialEncryption = ((CredentialEncryption)current.Application["CredentialEncryption"]).GetCredentialEncryption();
-                int? num = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
-                string text = current.Request["login"] ?? "SNMP Community String";
-                text = text.Trim();
-                string text2 = current.Request["name"];
-                string text3 = current.Request["password"];
-                object obj = DBNull.Value;
-                int num2 = int.Parse(current.Request["type"]);
-                int num3 = 0;
-                if (text3 == "")
+                int? keyHash = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
+                string login = current.Request["login"] ?? "SNMP Community String";
+                login = login.Trim();
+                string credName = current.Request["name"];
+                string password = current.Request["password"];
+                object privacyKey = DBNull.Value;
+                int credType = int.Parse(current.Request["type"]);
+                int blank = 0;
+                if (password == "")
                 {
-                    num3 = 1;
+                    blank = 1;
                 }
-                int num4 = 0;
+                int flags = 0;
                 string sshCredential = "";
-                string text4 = "SNMP(v1/v2)";
-                if (num2 == 5)
+                string typeName = "SNMP(v1/v2)";
+                if (credType == 5)
                 {
                     switch (current.Request["authtype"])
                     {
                         case "1":
-                            num4++;
+                            flags++;
                             break;
                         case "2":
-                            num4 += 2;
+                            flags += 2;
                             break;
                     }
                     switch (current.Request["privacytype"])
                     {
                         case "1":
-                            num4 += 16;
+                            flags += 16;
                             break;
                         case "2":
-                            num4 += 32;
+                            flags += 32;
                             break;
                         case "3":
-                            num4 += 48;
+                            flags += 48;
                             break;
                         case "4":
-                            num4 += 64;
+                            flags += 64;
                             break;
                         case "5":
-                            num4 += 80;
+                            flags += 80;
                             break;
                         case "6":
-                            num4 += 96;
+                            flags += 96;
                             break;
                     }
-                    text4 = "SNMP(v3)";
+                    typeName = "SNMP(v3)";
                 }
-                if (num2 == 2)
+                if (credType == 2)
                 {
-                    int num5 = (current.Request["usesnmp1"] == null) ? 0 : ((current.Request["usesnmp1"] == "on") ? 1 : 0);
-                    int num6 = (current.Request["usesnmp2"] == null) ? 0 : ((current.Request["usesnmp2"] == "on") ? 1 : 0);
-                    if (num5 == 1 && num6 == 0)
+                    int useSnmp1 = (current.Request["usesnmp1"] == null) ? 0 : ((current.Request["usesnmp1"] == "on") ? 1 : 0);
+                    int useSnmp2 = (current.Request["usesnmp2"] == null) ? 0 : ((current.Request["usesnmp2"] == "on") ? 1 : 0);
+                    if (useSnmp1 == 1 && useSnmp2 == 0)
                     {
-                        num4 = 1;
-                        text4 = "SNMP(v1)";
+                        flags = 1;
+                        typeName = "SNMP(v1)";
                     }
-                    else if (num5 == 0 && num6 == 1)
+                    else if (useSnmp1 == 0 && useSnmp2 == 1)
                     {
-                        num4 = 2;
-                        text4 = "SNMP(v2)";
+                        flags = 2;
+                        typeName = "SNMP(v2)";
                     }
                 }
-                if (num2 == 1 && text3 != "*****")
+                if (credType == 1 && password != "*****")
                 {
-                    text4 = "Windows";
-                    string text5 = "";
-                    UserValidator.CredentialStatus credentialStatus = UserValidator.ValidateCredentials(text, text3, ref text5);
-                    text = text5;
+                    typeName = "Windows";
+                    string validatedLogin = "";
+                    UserValidator.CredentialStatus credentialStatus = UserValidator.ValidateCredentials(login, password, ref validatedLogin);
+                    login = validatedLogin;
                     if (credentialStatus == UserValidator.CredentialStatus.LoginFailure)
                     {
                         throw new CustomException("Password or username are incorrect...");
                     }
                 }
-                if (num2 == 5)
+                if (credType == 5)
                 {
-                    obj = current.Request["password2"];
-                    if (current.Request["authtype"] != "0" && Encoding.UTF8.GetBytes(text3).Length < 8)
+                    privacyKey = current.Request["password2"];
+                    if (current.Request["authtype"] != "0" && Encoding.UTF8.GetBytes(password).Length < 8)
                     {
                         throw new CustomException("Password must be at least 8 bytes");
                     }
-                    if (current.Request["privacytype"] != "0" && Encoding.UTF8.GetBytes((string)obj).Length < 8)
+                    if (current.Request["privacytype"] != "0" && Encoding.UTF8.GetBytes((string)privacyKey).Length < 8)
                     {
                         throw new CustomException("Encryption key must be at least 8 bytes");
                     }
-                    if (obj.ToString() != "")
+                    if (privacyKey.ToString() != "")
                     {
-                        obj = credentialEncryption.Encrypt(obj.ToString());
+                        privacyKey = credentialEncryption.Encrypt(privacyKey.ToString());
                     }
                 }
-                if (num2 == 3)
+                if (credType == 3)
                 {
-                    text4 = "SSH";
+                    typeName = "SSH";
                 }
-                if (num2 == 4)
+                if (credType == 4)
                 {
-                    text4 = "VMware";
+                    typeName = "VMware";
                 }
-                if (num2 == 6)
+                if (credType == 6)
                 {
-                    text4 = "SSHCertificate";
+                    typeName = "SSHCertificate";
                     sshCredential = current.Request["sshKey"].Trim();
                     if (sshCredential != "")
                     {
@@ -492,36 +492,36 @@ namespace GARTATRO.CF
                         }
                     }
                 }
-                string text6 = "INSERT INTO tsyscredentials(Username, Credname, Blank,CredType,Flags,Password2,SSHKey,KeyHash) VALUES(@login,@name,@blank,@type,@flags,@pw2,@sshCredential,@hash) ";
-                if (text3 != "*****")
+                string sqlString = "INSERT INTO tsyscredentials(Username, Credname, Blank,CredType,Flags,Password2,SSHKey,KeyHash) VALUES(@login,@name,@blank,@type,@flags,@pw2,@sshCredential,@hash) ";
+                if (password != "*****")
                 {
-                    text6 = "INSERT INTO tsyscredentials(Username, Credname, Blank, Password,CredType,Flags,Password2,SSHKey,KeyHash) VALUES(@login,@name,@blank, @password,@type,@flags,@pw2,@sshCredential,@hash) ";
+                    sqlString = "INSERT INTO tsyscredentials(Username, Credname, Blank, Password,CredType,Flags,Password2,SSHKey,KeyHash) VALUES(@login,@name,@blank, @password,@type,@flags,@pw2,@sshCredential,@hash) ";
                 }
-                if (text3 != "")
+                if (password != "")
                 {
-                    text3 = credentialEncryption.Encrypt(text3);
+                    password = credentialEncryption.Encrypt(password);
                 }
                 var dbparameter = new[]
                 {
-                    Database.NewDBParameter("@login", text),
-                    Database.NewDBParameter("@name", text2),
-                    Database.NewDBParameter("@password", text3),
-                    Database.NewDBParameter("@blank", num3),
-                    Database.NewDBParameter("@type", num2),
-                    Database.NewDBParameter("@flags", num4),
-                    Database.NewDBParameter("@pw2", obj),
+                    Database.NewDBParameter("@login", login),
+                    Database.NewDBParameter("@name", credName),
+                    Database.NewDBParameter("@password", password),
+                    Database.NewDBParameter("@blank", blank),
+                    Database.NewDBParameter("@type", credType),
+                    Database.NewDBParameter("@flags", flags),
+                    Database.NewDBParameter("@pw2", privacyKey),
                     Database.NewDBParameter("@sshCredential", sshCredential),
-                    Database.NewDBParameter("@hash", num.HasValue ? ((object)num) : DBNull.Value)
+                    Database.NewDBParameter("@hash", keyHash.HasValue ? ((object)keyHash) : DBNull.Value)
                 };
-                Database.ExecuteInsert(text6, out int num7, dbparameter);
+                Database.ExecuteInsert(sqlString, out int credId, dbparameter);
                 jsonreturnObject.AddedRows.Add(new[]
                 {
-                    num7.ToString(),
-                    text4,
-                    text2,
-                    text
+                    credId.ToString(),
+                    typeName,
+                    credName,
+                    login
                 });
-                AuditLog.Add(2, "Added credential: '" + text2 + "'(Credentials)", User.Current());
+                AuditLog.Add(2, "Added credential: '" + credName + "'(Credentials)", User.Current());
             }
             catch (SqlException ex)
             {
@@ -535,26 +535,26 @@ namespace GARTATRO.CF
                     jsonreturnObject.Emsg = ex.ErrorCode + ": " + ex.Message;
                 }
             }
-            catch (SqlCeException ex2)
+            catch (SqlCeException sqlCeEx)
             {
                 jsonreturnObject.Error = true;
-                if (ex2.Errors[0].NativeError == 25016)
+                if (sqlCeEx.Errors[0].NativeError == 25016)
                 {
                     jsonreturnObject.Emsg = "This Credential name already exists! \n Please enter a unique credential name.";
                 }
                 else
                 {
-                    jsonreturnObject.Emsg = ex2.ErrorCode + ": " + ex2.Message;
+                    jsonreturnObject.Emsg = sqlCeEx.ErrorCode + ": " + sqlCeEx.Message;
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                if (ex3.GetType() != typeof(CustomException))
+                if (ex.GetType() != typeof(CustomException))
                 {
-                    ErrorLogging.LogToFile(ex3, "");
+                    ErrorLogging.LogToFile(ex, "");
                 }
                 jsonreturnObject.Error = true;
-                jsonreturnObject.Emsg = ex3.Message;
+                jsonreturnObject.Emsg = ex.Message;
             }
         }
 
@@ -565,20 +565,20 @@ namespace GARTATRO.CF
             var jsreturnObject = new JsReturnObject();
             try
             {
-                int num = int.Parse(current.Request["id"]);
+                int credId = int.Parse(current.Request["id"]);
                 string cmdText = "Select credname from tsyscredentials WHERE CredID=@id";
                 var dbparameter = new[]
                 {
-                    Database.NewDBParameter("@id", num)
+                    Database.NewDBParameter("@id", credId)
                 };
-                var text = (string)Database.ExecuteScalar(cmdText, dbparameter);
+                var credName = (string)Database.ExecuteScalar(cmdText, dbparameter);
                 string cmdText2 = "DELETE FROM tsyscredentials WHERE CredID=@id";
                 var dbparameter2 = new[]
                 {
-                    Database.NewDBParameter("@id", num)
+                    Database.NewDBParameter("@id", credId)
                 };
                 Database.ExecuteNonQuery(cmdText2, dbparameter2);
-                AuditLog.Add(3, "Deleted credential: '" + text + "'(Credentials)", User.Current());
+                AuditLog.Add(3, "Deleted credential: '" + credName + "'(Credentials)", User.Current());
             }
             catch (Exception ex)
             {
@@ -595,34 +595,34 @@ namespace GARTATRO.CF
         private static void AlterCred(ref JsReturnObject jsonReturnObject)
         {
             HttpContext current = HttpContext.Current;
-            int num = int.Parse(current.Request.QueryString["id"]);
-            string text = current.Request["login"] ?? "SNMP Community String";
-            text = text.Trim();
-            string text2 = current.Request["name"];
-            string text3 = current.Request["password"];
-            string text4 = "";
-            string text5 = current.Request["credtype"];
+            int credId = int.Parse(current.Request.QueryString["id"]);
+            string login = current.Request["login"] ?? "SNMP Community String";
+            login = login.Trim();
+            string credName = current.Request["name"];
+            string password = current.Request["password"];
+            string privacyKey = "";
+            string credType = current.Request["credtype"];
             string sshCredential = "";
-            int num2 = 0;
-            string text6 = "SNMP(v1/v2)";
-            bool flag = false;
-            bool flag2 = false;
+            int flags = 0;
+            string typeName = "SNMP(v1/v2)";
+            bool passwordChanged = false;
+            bool privacyKeyChanged = false;
             CredentialCipher credentialEncryption = ((CredentialEncryption)current.Application["CredentialEncryption"]).GetCredentialEncryption();
-            int? num3 = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
+            int? keyHash = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
             string sqlString = "UPDATE tsyscredentials SET Username=@login, Credname=@name, KeyHash=@hash ";
-            if (text3 != "*****")
+            if (password != "*****")
             {
                 sqlString += ", Password=@password ";
             }
-            if (text3 == "")
+            if (password == "")
             {
                 sqlString += ", Blank=1 ";
             }
-            if (text3 != "*****")
+            if (password != "*****")
             {
-                flag = true;
+                passwordChanged = true;
             }
-            if (text5 == "6")
+            if (credType == "6")
             {
                 sshCredential = current.Request["SSHKey"].Trim();
                 if (sshCredential != "*****")
@@ -634,58 +634,58 @@ namespace GARTATRO.CF
                     sshCredential = credentialEncryption.Encrypt(sshCredential);
                     sqlString += ", SSHKey=@SSHKey";
                 }
-                text6 = "SSHCertificate";
+                typeName = "SSHCertificate";
             }
-            if (text4 != "*****" || text5 != "5")
+            if (privacyKey != "*****" || credType != "5")
             {
-                flag2 = true;
+                privacyKeyChanged = true;
             }
-            if (text5 == "5")
+            if (credType == "5")
             {
                 sqlString += ", Flags=@flags ";
-                text4 = current.Request["password2"];
-                if (current.Request["authtype"] != "0" && Encoding.UTF8.GetBytes(text3).Length < 8 && text3 != "*****")
+                privacyKey = current.Request["password2"];
+                if (current.Request["authtype"] != "0" && Encoding.UTF8.GetBytes(password).Length < 8 && password != "*****")
                 {
                     throw new CustomException("Password must be at least 8 bytes");
                 }
-                if (current.Request["privacytype"] != "0" && Encoding.UTF8.GetBytes(text4).Length < 8 && text4 != "*****")
+                if (current.Request["privacytype"] != "0" && Encoding.UTF8.GetBytes(privacyKey).Length < 8 && privacyKey != "*****")
                 {
                     throw new CustomException("Encryption key must be at least 8 bytes");
                 }
-                if (text4 != "*****")
+                if (privacyKey != "*****")
                 {
                     sqlString += ", Password2=@pw2 ";
                 }
-                if (text4 != "")
+                if (privacyKey != "")
                 {
-                    text4 = credentialEncryption.Encrypt(text4);
+                    privacyKey = credentialEncryption.Encrypt(privacyKey);
                 }
-                num2 += int.Parse(current.Request["authtype"]) + int.Parse(current.Request["privacytype"]) * 16;
-                text6 = "SNMP(v3)";
+                flags += int.Parse(current.Request["authtype"]) + int.Parse(current.Request["privacytype"]) * 16;
+                typeName = "SNMP(v3)";
             }
-            else if (text5 == "2")
+            else if (credType == "2")
             {
                 sqlString += ", Flags=@flags ";
-                int num4 = (current.Request["usesnmp1"] == null) ? 0 : ((current.Request["usesnmp1"] == "on") ? 1 : 0);
-                int num5 = (current.Request["usesnmp2"] == null) ? 0 : ((current.Request["usesnmp2"] == "on") ? 1 : 0);
-                if (num4 == 1 && num5 == 0)
+                int useSnmp1 = (current.Request["usesnmp1"] == null) ? 0 : ((current.Request["usesnmp1"] == "on") ? 1 : 0);
+                int useSnmp2 = (current.Request["usesnmp2"] == null) ? 0 : ((current.Request["usesnmp2"] == "on") ? 1 : 0);
+                if (useSnmp1 == 1 && useSnmp2 == 0)
                 {
-                    num2 = 1;
-                    text6 = "SNMP(v1)";
+                    flags = 1;
+                    typeName = "SNMP(v1)";
                 }
-                else if (num4 == 0 && num5 == 1)
+                else if (useSnmp1 == 0 && useSnmp2 == 1)
                 {
-                    num2 = 2;
-                    text6 = "SNMP(v2)";
+                    flags = 2;
+                    typeName = "SNMP(v2)";
                 }
             }
-            else if (text5 == "1")
+            else if (credType == "1")
             {
-                if (text3 != "*****")
+                if (password != "*****")
                 {
-                    string text7 = "";
-                    UserValidator.CredentialStatus credentialStatus = UserValidator.ValidateCredentials(text, text3, ref text7);
-                    text = text7;
+                    string validatedLogin = "";
+                    UserValidator.CredentialStatus credentialStatus = UserValidator.ValidateCredentials(login, password, ref validatedLogin);
+                    login = validatedLogin;
                     if (credentialStatus == UserValidator.CredentialStatus.LoginFailure)
                     {
                         throw new CustomException("Password is not correct for this username.");
@@ -693,48 +693,48 @@ namespace GARTATRO.CF
                 }
                 else
                 {
-                    string[] array = text.Split("@".ToCharArray());
-                    string[] array2 = text.Split("\\".ToCharArray());
-                    if (array2.Length < 2 && array.Length < 2)
+                    string[] atParts = login.Split("@".ToCharArray());
+                    string[] backslashParts = login.Split("\\".ToCharArray());
+                    if (backslashParts.Length < 2 && atParts.Length < 2)
                     {
-                        text = ".\\" + text;
+                        login = ".\\" + login;
                     }
                 }
-                text6 = "Windows";
+                typeName = "Windows";
             }
-            if (text5 == "3")
+            if (credType == "3")
             {
-                text6 = "SSH";
+                typeName = "SSH";
             }
-            if (text5 == "4")
+            if (credType == "4")
             {
-                text6 = "VMware";
+                typeName = "VMware";
             }
             sqlString += " WHERE CredID=@id";
-            if (text3 != "")
+            if (password != "")
             {
-                text3 = credentialEncryption.Encrypt(text3);
+                password = credentialEncryption.Encrypt(password);
             }
             var dbparameter = new[]
             {
-                Database.NewDBParameter("@id", num),
-                Database.NewDBParameter("@login", text),
-                Database.NewDBParameter("@name", text2),
-                Database.NewDBParameter("@password", text3),
-                Database.NewDBParameter("@flags", num2),
-                Database.NewDBParameter("@pw2", text4),
+                Database.NewDBParameter("@id", credId),
+                Database.NewDBParameter("@login", login),
+                Database.NewDBParameter("@name", credName),
+                Database.NewDBParameter("@password", password),
+                Database.NewDBParameter("@flags", flags),
+                Database.NewDBParameter("@pw2", privacyKey),
                 Database.NewDBParameter("@SSHKey", sshCredential),
-                Database.NewDBParameter("@hash", num3.HasValue ? ((object)num3) : DBNull.Value)
+                Database.NewDBParameter("@hash", keyHash.HasValue ? ((object)keyHash) : DBNull.Value)
             };
             Database.ExecuteNonQuery(sqlString, dbparameter);
             jsonReturnObject.AddedRows.Add(new[]
             {
-                text2,
-                text,
-                (flag && flag2) ? "1" : "0",
-                text6
+                credName,
+                login,
+                (passwordChanged && privacyKeyChanged) ? "1" : "0",
+                typeName
             });
-            AuditLog.Add(1, "Altered credential: '" + text2 + "'. (Credentials)", User.Current());
+            AuditLog.Add(1, "Altered credential: '" + credName + "'. (Credentials)", User.Current());
         }
 
         private static void AlterGlobal(ref JsReturnObject jsonReturnObject)
@@ -743,22 +743,22 @@ namespace GARTATRO.CF
             string login = current.Request.Form["login"];
             string validatedLogin = login;
             string password = current.Request.Form["password1"];
-            bool flag = false;
+            bool passwordChanged = false;
             CredentialCipher credentialEncryption = ((CredentialEncryption)current.Application["CredentialEncryption"]).GetCredentialEncryption();
-            int? num = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
+            int? keyHash = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
             string sqlString = "";
-            string text = "";
-            string text2;
-            if ((text2 = current.Request.QueryString["id"].ToLower()) != null)
+            string credType = "";
+            string credTypeName;
+            if ((credTypeName = current.Request.QueryString["id"].ToLower()) != null)
             {
-                switch (text2)
+                switch (credTypeName)
                 {
                     case "windows":
                         sqlString = "UPDATE TsysCredentials SET Username = @p1";
                         if (password != "*****")
                         {
                             sqlString += ", Password = @p2, KeyHash=@hash";
-                            flag = true;
+                            passwordChanged = true;
                             UserValidator.CredentialStatus credentialStatus = UserValidator.ValidateCredentials(login, current.Request.Form["password1"], ref validatedLogin);
                             login = validatedLogin;
                             if (credentialStatus == UserValidator.CredentialStatus.LoginFailure)
@@ -768,48 +768,48 @@ namespace GARTATRO.CF
                         }
                         else
                         {
-                            string[] array = login.Split("@".ToCharArray());
-                            string[] array2 = login.Split("\\".ToCharArray());
-                            if (array2.Length < 2 && array.Length < 2)
+                            string[] enteredAtParts = login.Split("@".ToCharArray());
+                            string[] enteredBackslashParts = login.Split("\\".ToCharArray());
+                            if (enteredBackslashParts.Length < 2 && enteredAtParts.Length < 2)
                             {
                                 DataRow dataRow = Database.ExecuteDataset("select username from tsyscredentials where globalkey=1 and credtype=1", new IDbDataParameter[0]).Rows[0];
                                 login = dataRow["username"].ToString();
                             }
                         }
-                        string[] array3 = login.Split("@".ToCharArray());
-                        string[] array4 = login.Split("\\".ToCharArray());
-                        if (array4.Length < 2 && array3.Length < 2)
+                        string[] atParts = login.Split("@".ToCharArray());
+                        string[] backslashParts = login.Split("\\".ToCharArray());
+                        if (backslashParts.Length < 2 && atParts.Length < 2)
                         {
-                            DataRow dataRow2 = Database.ExecuteDataset("select username from tsyscredentials where globalkey=1 and credtype=1", new IDbDataParameter[0]).Rows[0];
-                            login = dataRow2["username"].ToString();
+                            DataRow dataRow = Database.ExecuteDataset("select username from tsyscredentials where globalkey=1 and credtype=1", new IDbDataParameter[0]).Rows[0];
+                            login = dataRow["username"].ToString();
                         }
-                        text = "1";
+                        credType = "1";
                         break;
                     case "snmp":
                         sqlString = "select * from TsysConfig";
-                        text = "2";
+                        credType = "2";
                         if (password != "*****")
                         {
                             sqlString = "UPDATE TsysCredentials SET Password=@p2, KeyHash=@hash ";
-                            flag = true;
+                            passwordChanged = true;
                         }
                         break;
                     case "ssh":
                         sqlString = "UPDATE TsysCredentials SET Username=@p1, KeyHash=@hash ";
-                        text = "3";
+                        credType = "3";
                         if (password != "*****")
                         {
                             sqlString += ", Password = @p2 ";
-                            flag = true;
+                            passwordChanged = true;
                         }
                         break;
                     case "vmware":
                         sqlString = "UPDATE TsysCredentials SET Username = @p1, KeyHash=@hash";
-                        text = "4";
+                        credType = "4";
                         if (password != "*****")
                         {
                             sqlString += ", Password = @p2 ";
-                            flag = true;
+                            passwordChanged = true;
                         }
                         break;
                 }
@@ -823,14 +823,14 @@ namespace GARTATRO.CF
             {
                 Database.NewDBParameter("@p1", login),
                 Database.NewDBParameter("@p2", password),
-                Database.NewDBParameter("@p3", text),
-                Database.NewDBParameter("@hash", num.HasValue ? ((object)num) : DBNull.Value)
+                Database.NewDBParameter("@p3", credType),
+                Database.NewDBParameter("@hash", keyHash.HasValue ? ((object)keyHash) : DBNull.Value)
             };
             Database.ExecuteNonQuery(sqlString, dbparameter);
             jsonReturnObject.AddedRows.Add(new[]
             {
                 login,
-                flag ? "1" : "0"
+                passwordChanged ? "1" : "0"
             });
             AuditLog.Add(1, "Altered global credential. (Credentials)", User.Current());
         }
@@ -851,30 +851,30 @@ namespace GARTATRO.CF
 
         public static string GetType(object type)
         {
-            string text = type.ToString();
-            if (text != null)
+            string credType = type.ToString();
+            if (credType != null)
             {
-                if (text == "1")
+                if (credType == "1")
                 {
                     return "Windows";
                 }
-                if (text == "2")
+                if (credType == "2")
                 {
                     return "SNMP(v1/v2)";
                 }
-                if (text == "3")
+                if (credType == "3")
                 {
                     return "SSH";
                 }
-                if (text == "4")
+                if (credType == "4")
                 {
                     return "VMware";
                 }
-                if (text == "5")
+                if (credType == "5")
                 {
                     return "SNMP(v3)";
                 }
-                if (text == "6")
+                if (credType == "6")
                 {
                     return "SSH  Certificate";
                 }
@@ -886,24 +886,24 @@ namespace GARTATRO.CF
         {
             Page page = (Page)HttpContext.Current.Handler;
             HttpContext current = HttpContext.Current;
-            string text = current.Request.QueryString["type"];
-            string text2 = current.Request["mtype"];
+            string listType = current.Request.QueryString["type"];
+            string mappingType = current.Request["mtype"];
             var jsreturnObject = new JsReturnObject();
             var dataTable = new DataTable();
             if (!page.IsPostBack)
             {
-                if (text == "uniquewin" || (text == "mapping" && text2 == "windows"))
+                if (listType == "uniquewin" || (listType == "mapping" && mappingType == "windows"))
                 {
                     dataTable = Database.ExecuteDataset("SELECT Username,CredID,Credname,Credtype FROM tsysCredentials WHERE Credtype=1 AND GlobalKey = 0");
                 }
-                else if (current.Request.QueryString["new"] != "1" && (text == "Windows" || (text == "mapping" && text2 == "dom")))
+                else if (current.Request.QueryString["new"] != "1" && (listType == "Windows" || (listType == "mapping" && mappingType == "dom")))
                 {
                     dataTable = Database.ExecuteDataset("SELECT Username,CredID,Credname,Credtype FROM tsysCredentials WHERE Credtype=1 AND CredID NOT IN (SELECT CredID FROM tsysDomainCredentials WHERE DomainName=@p1) AND GlobalKey = 0", new IDbDataParameter[]
                     {
                         Database.NewDBParameter("@p1", current.Request.QueryString["id"])
                     });
                 }
-                else if (current.Request.QueryString["new"] != "1" && (text == "iprange" || (text == "mapping" && text2.Replace(" ", "") == "ipr")))
+                else if (current.Request.QueryString["new"] != "1" && (listType == "iprange" || (listType == "mapping" && mappingType.Replace(" ", "") == "ipr")))
                 {
                     dataTable = Database.ExecuteDataset("SELECT Username,CredID,Credname,Credtype FROM tsysCredentials WHERE CredID NOT IN (SELECT CredID FROM tsysIPRangeCredentials WHERE IPrangeID = @id) AND GlobalKey = 0", new IDbDataParameter[]
                     {
@@ -936,77 +936,77 @@ namespace GARTATRO.CF
             {
                 try
                 {
-                    var jvaremSerializer = new JavaScriptSerializer();
-                    var array = (Array)jvaremSerializer.Deserialize(current.Request["selected"], typeof(object[]));
-                    string text3 = current.Request.QueryString["id"];
-                    int num = 500;
+                    var serializer = new JavaScriptSerializer();
+                    var selectedIds = (Array)serializer.Deserialize(current.Request["selected"], typeof(object[]));
+                    string mappingId = current.Request.QueryString["id"];
+                    int priority = 500;
                     if (current.Request["new"] == "1")
                     {
-                        text3 = current.Request["newID"];
+                        mappingId = current.Request["newID"];
                     }
-                    int num2 = (current.Request["isworkgroup"] == "False") ? 0 : 1;
-                    if (text == "uniquewin" || (text == "mapping" && text2 == "windows"))
+                    int isWorkgroup = (current.Request["isworkgroup"] == "False") ? 0 : 1;
+                    if (listType == "uniquewin" || (listType == "mapping" && mappingType == "windows"))
                     {
                         string cmdText = "DELETE FROM tsysUniqueWindowsCredentials WHERE LOWER(AssetUnique)=LOWER(@p1)";
                         var dbparameter = new[]
                         {
-                            Database.NewDBParameter("@p1", text3)
+                            Database.NewDBParameter("@p1", mappingId)
                         };
                         Database.ExecuteNonQuery(cmdText, dbparameter);
                     }
                     else
                     {
-                        if (text == "Windows" || (text == "mapping" && text2 == "dom"))
+                        if (listType == "Windows" || (listType == "mapping" && mappingType == "dom"))
                         {
                             string cmdText2 = "SELECT DomainName FROM tsysDomainCredentials WHERE LOWER(DomainName) = LOWER(@p1)";
                             var dbparameter2 = new[]
                             {
-                                Database.NewDBParameter("@p1", text3)
+                                Database.NewDBParameter("@p1", mappingId)
                             };
-                            var dataTable2 = Database.ExecuteDataset(cmdText2, dbparameter2);
-                            if (dataTable2.Rows.Count > 0)
+                            var domainTable = Database.ExecuteDataset(cmdText2, dbparameter2);
+                            if (domainTable.Rows.Count > 0)
                             {
-                                text3 = dataTable2.Rows[0][0].ToString();
+                                mappingId = domainTable.Rows[0][0].ToString();
                             }
                         }
                     }
-                    foreach (string text4 in array)
+                    foreach (string selectedId in selectedIds)
                     {
-                        int num3 = int.Parse(text4);
-                        if (text == "Windows" || (text == "mapping" && text2 == "dom"))
+                        int credId = int.Parse(selectedId);
+                        if (listType == "Windows" || (listType == "mapping" && mappingType == "dom"))
                         {
                             string cmdText3 = "INSERT INTO tsysDomainCredentials(DomainName, CredID, Priority, IsWorkgroup) values(@p1,@p2,@p3,@p4)";
                             var dbparameter3 = new[]
                             {
-                                Database.NewDBParameter("@p1", text3),
-                                Database.NewDBParameter("@p2", num3),
-                                Database.NewDBParameter("@p3", num++),
-                                Database.NewDBParameter("@p4", num2)
+                                Database.NewDBParameter("@p1", mappingId),
+                                Database.NewDBParameter("@p2", credId),
+                                Database.NewDBParameter("@p3", priority++),
+                                Database.NewDBParameter("@p4", isWorkgroup)
                             };
                             Database.ExecuteNonQuery(cmdText3, dbparameter3);
                         }
                         else
                         {
-                            if (text == "iprange" || (text == "mapping" && text2 == "ipr"))
+                            if (listType == "iprange" || (listType == "mapping" && mappingType == "ipr"))
                             {
                                 string cmdText4 = "INSERT INTO tsysIPRangeCredentials(IprangeID, CredID, Priority) values(@p1,@p2,@p3)";
                                 var dbparameter4 = new[]
                                 {
-                                    Database.NewDBParameter("@p1", current.Request["iprangeselect"] ?? text3),
-                                    Database.NewDBParameter("@p2", num3),
-                                    Database.NewDBParameter("@p3", num++)
+                                    Database.NewDBParameter("@p1", current.Request["iprangeselect"] ?? mappingId),
+                                    Database.NewDBParameter("@p2", credId),
+                                    Database.NewDBParameter("@p3", priority++)
                                 };
                                 Database.ExecuteNonQuery(cmdText4, dbparameter4);
                             }
                             else
                             {
-                                if (text == "uniquewin" || (text == "mapping" && text2 == "windows"))
+                                if (listType == "uniquewin" || (listType == "mapping" && mappingType == "windows"))
                                 {
                                     string cmdText5 = "INSERT INTO tsysUniqueWindowsCredentials(AssetUnique, CredID) values(@p1,@p2)";
                                     var dbparameter5 = new[]
                                     {
-                                        Database.NewDBParameter("@p1", text3),
-                                        Database.NewDBParameter("@p2", num3)
+                                        Database.NewDBParameter("@p1", mappingId),
+                                        Database.NewDBParameter("@p2", credId)
                                     };
                                     Database.ExecuteNonQuery(cmdText5, dbparameter5);
                                 }
@@ -1015,9 +1015,9 @@ namespace GARTATRO.CF
                                     string cmdText6 = "INSERT INTO tsysUniqueIPCredentials(IpAddress, CredID, Priority) values(@p1,@p2,@p3)";
                                     var dbparameter6 = new[]
                                     {
-                                        Database.NewDBParameter("@p1", text3),
-                                        Database.NewDBParameter("@p2", num3),
-                                        Database.NewDBParameter("@p3", num++)
+                                        Database.NewDBParameter("@p1", mappingId),
+                                        Database.NewDBParameter("@p2", credId),
+                                        Database.NewDBParameter("@p3", priority++)
                                     };
                                     Database.ExecuteNonQuery(cmdText6, dbparameter6);
                                 }
@@ -1026,32 +1026,32 @@ namespace GARTATRO.CF
                         string cmdText7 = "SELECT Credname,CredType FROM tsysCredentials WHERE CredID=@p1";
                         var dbparameter7 = new[]
                         {
-                            Database.NewDBParameter("@p1", num3)
+                            Database.NewDBParameter("@p1", credId)
                         };
-                        var dataTable3 = Database.ExecuteDataset(cmdText7, dbparameter7);
-                        if (text == "mapping")
+                        var credTable = Database.ExecuteDataset(cmdText7, dbparameter7);
+                        if (listType == "mapping")
                         {
-                            string text5 = "IP Address";
-                            switch (text2)
+                            string mappingTypeName = "IP Address";
+                            switch (mappingType)
                             {
                                 case "windows":
-                                    text5 = "Windows Computer";
+                                    mappingTypeName = "Windows Computer";
                                     break;
                                 case "ipr":
-                                    text5 = "IP Range";
+                                    mappingTypeName = "IP Range";
                                     break;
                                 case "dom":
-                                    text5 = "Workgroup or Domain";
+                                    mappingTypeName = "Workgroup or Domain";
                                     break;
                             }
                             jsreturnObject.AddedRows.Add(new[]
                             {
-                                num3.ToString(),
-                                GetType(dataTable3.Rows[0]["CredType"].ToString()),
-                                dataTable3.Rows[0]["Credname"].ToString(),
-                                text3,
-                                text5,
-                                (text2 == "ipr") ? current.Request["iprangetext"] : text3
+                                credId.ToString(),
+                                GetType(credTable.Rows[0]["CredType"].ToString()),
+                                credTable.Rows[0]["Credname"].ToString(),
+                                mappingId,
+                                mappingTypeName,
+                                (mappingType == "ipr") ? current.Request["iprangetext"] : mappingId
                             });
                             AuditLog.Add(2, "Added new mapping with name '" + current.Request["newid"] + "'. (Credential mapping)", User.Current());
                         }
@@ -1059,10 +1059,10 @@ namespace GARTATRO.CF
                         {
                             jsreturnObject.AddedRows.Add(new[]
                             {
-                                num3.ToString(),
-                                GetType(dataTable3.Rows[0]["CredType"].ToString()),
-                                dataTable3.Rows[0]["Credname"].ToString(),
-                                text3
+                                credId.ToString(),
+                                GetType(credTable.Rows[0]["CredType"].ToString()),
+                                credTable.Rows[0]["Credname"].ToString(),
+                                mappingId
                             });
                         }
                     }
@@ -1071,33 +1071,33 @@ namespace GARTATRO.CF
                 }
                 catch (SqlException ex)
                 {
-                    string text6 = "";
-                    if (current.Request["type"] == "uniquewin" || (text == "mapping" && text2 == "windows"))
+                    string keyName = "";
+                    if (current.Request["type"] == "uniquewin" || (listType == "mapping" && mappingType == "windows"))
                     {
-                        text6 = "Computer netbios name";
+                        keyName = "Computer netbios name";
                     }
                     else
                     {
-                        if (current.Request["type"] == "Windows" || (text == "mapping" && text2.Replace("\\", "") == "dom"))
+                        if (current.Request["type"] == "Windows" || (listType == "mapping" && mappingType.Replace("\\", "") == "dom"))
                         {
-                            text6 = "Domain/Workgroup";
+                            keyName = "Domain/Workgroup";
                         }
                         else
                         {
-                            if (text == "iprange" || (text == "mapping" && text2.Replace(" ", "") == "ipr"))
+                            if (listType == "iprange" || (listType == "mapping" && mappingType.Replace(" ", "") == "ipr"))
                             {
-                                text6 = "IP range + credential";
+                                keyName = "IP range + credential";
                             }
                             else
                             {
-                                text6 = "IP address + credential";
+                                keyName = "IP address + credential";
                             }
                         }
                     }
                     jsreturnObject.Error = true;
                     if (ex.ErrorCode == -2146232060)
                     {
-                        jsreturnObject.Emsg = "This " + text6 + " already exists! \n Please enter a unique " + text6 + ".";
+                        jsreturnObject.Emsg = "This " + keyName + " already exists! \n Please enter a unique " + keyName + ".";
                     }
                     else
                     {
@@ -1105,50 +1105,50 @@ namespace GARTATRO.CF
                     }
                     page.Response.Write(jsreturnObject.GetJson());
                 }
-                catch (SqlCeException ex2)
+                catch (SqlCeException sqlCeEx)
                 {
-                    string text7 = "";
-                    if (current.Request["type"] == "uniquewin" || (text == "mapping" && text2 == "windows"))
+                    string keyName = "";
+                    if (current.Request["type"] == "uniquewin" || (listType == "mapping" && mappingType == "windows"))
                     {
-                        text7 = "Computer netbios name";
+                        keyName = "Computer netbios name";
                     }
                     else
                     {
-                        if (current.Request["type"] == "Windows" || (text == "mapping" && text2.Replace("\\", "") == "dom"))
+                        if (current.Request["type"] == "Windows" || (listType == "mapping" && mappingType.Replace("\\", "") == "dom"))
                         {
-                            text7 = "Domain/Workgroup";
+                            keyName = "Domain/Workgroup";
                         }
                         else
                         {
-                            if (text == "iprange" || (text == "mapping" && text2.Replace(" ", "") == "ipr"))
+                            if (listType == "iprange" || (listType == "mapping" && mappingType.Replace(" ", "") == "ipr"))
                             {
-                                text7 = "IP range + credential";
+                                keyName = "IP range + credential";
                             }
                             else
                             {
-                                text7 = "IP address + credential";
+                                keyName = "IP address + credential";
                             }
                         }
                     }
                     jsreturnObject.Error = true;
-                    if (ex2.ErrorCode == -2147467259)
+                    if (sqlCeEx.ErrorCode == -2147467259)
                     {
-                        jsreturnObject.Emsg = "This " + text7 + " already exists! \n Please enter a unique " + text7 + ".";
+                        jsreturnObject.Emsg = "This " + keyName + " already exists! \n Please enter a unique " + keyName + ".";
                     }
                     else
                     {
-                        jsreturnObject.Emsg = ex2.ErrorCode + ": " + ex2.Message;
+                        jsreturnObject.Emsg = sqlCeEx.ErrorCode + ": " + sqlCeEx.Message;
                     }
                     page.Response.Write(jsreturnObject.GetJson());
                 }
-                catch (Exception ex3)
+                catch (Exception ex)
                 {
-                    if (ex3.GetType() != typeof(CustomException))
+                    if (ex.GetType() != typeof(CustomException))
                     {
-                        ErrorLogging.LogToFile(ex3, "");
+                        ErrorLogging.LogToFile(ex, "");
                     }
                     jsreturnObject.Error = true;
-                    jsreturnObject.Emsg = ex3.Message;
+                    jsreturnObject.Emsg = ex.Message;
                     page.Response.Write(jsreturnObject.GetJson());
                 }
             }
@@ -1161,51 +1161,51 @@ namespace GARTATRO.CF
             try
             {
                 CredentialCipher credentialEncryption = ((CredentialEncryption)current.Application["CredentialEncryption"]).GetCredentialEncryption();
-                int? num = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
+                int? keyHash = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
                 string userName = current.Request["login"] ?? "SNMP Community String";
                 string cName = current.Request["name"];
-                string text = current.Request["password"];
-                string password3 = "";
-                int num2 = 1;
+                string password = current.Request["password"];
+                string mappingId = "";
+                int credType = 1;
                 if (current.Request.Form["type"] != null)
                 {
-                    num2 = int.Parse(current.Request.Form["type"]);
+                    credType = int.Parse(current.Request.Form["type"]);
                 }
-                int num3 = 0;
-                if (text == "")
+                int blank = 0;
+                if (password == "")
                 {
-                    num3 = 1;
+                    blank = 1;
                 }
 
                 string sqlInsertCommand = "INSERT INTO tsyscredentials(Username, Credname, Blank,CredType) VALUES(@login,@name,@blank,@type) ";
-                if (text != "*****")
+                if (password != "*****")
                 {
                     sqlInsertCommand = "INSERT INTO tsyscredentials(Username, Credname, Blank, Password,CredType,KeyHash) VALUES(@login,@name,@blank, @password,@type,@hash) ";
                 }
-                if (text != "")
+                if (password != "")
                 {
-                    text = credentialEncryption.Encrypt(text);
+                    password = credentialEncryption.Encrypt(password);
                 }
                 var dbparameter = new[]
                 {
                     Database.NewDBParameter("@login", userName),
                     Database.NewDBParameter("@name", cName),
-                    Database.NewDBParameter("@password", text),
-                    Database.NewDBParameter("@blank", num3),
-                    Database.NewDBParameter("@type", num2),
-                    Database.NewDBParameter("@hash", num.HasValue ? ((object)num) : DBNull.Value)
+                    Database.NewDBParameter("@password", password),
+                    Database.NewDBParameter("@blank", blank),
+                    Database.NewDBParameter("@type", credType),
+                    Database.NewDBParameter("@hash", keyHash.HasValue ? ((object)keyHash) : DBNull.Value)
                 };
-                Database.ExecuteInsert(sqlInsertCommand, out int num4, dbparameter);
+                Database.ExecuteInsert(sqlInsertCommand, out int credId, dbparameter);
 
-                password3 = "";
+                mappingId = "";
                 if (current.Request["type"] == "Windows")
                 {
-                    password3 = (current.Request["id"] ?? current.Request["newID"]);
+                    mappingId = (current.Request["id"] ?? current.Request["newID"]);
                     string cmdText = "INSERT INTO tsysDomainCredentials(DomainName, CredID, Priority, IsWorkgroup) values(@p1,@p2,@p3,@p4)";
                     var dbparameter2 = new[]
                     {
-                        Database.NewDBParameter("@p1", password3),
-                        Database.NewDBParameter("@p2", num4),
+                        Database.NewDBParameter("@p1", mappingId),
+                        Database.NewDBParameter("@p2", credId),
                         Database.NewDBParameter("@p3", 500),
                         Database.NewDBParameter("@p4", 0)
                     };
@@ -1213,87 +1213,87 @@ namespace GARTATRO.CF
                 }
                 else if (current.Request["type"] == "All")
                 {
-                    password3 = (current.Request["id"] ?? current.Request["newID"]);
+                    mappingId = (current.Request["id"] ?? current.Request["newID"]);
                     string cmdText2 = "INSERT INTO tsysuniqueipcredentials(IPAddress, CredID, Priority) values(@p1,@p2,@p3)";
                     var dbparameter3 = new[]
                     {
-                        Database.NewDBParameter("@p1", password3),
-                        Database.NewDBParameter("@p2", num4),
+                        Database.NewDBParameter("@p1", mappingId),
+                        Database.NewDBParameter("@p2", credId),
                         Database.NewDBParameter("@p3", 500)
                     };
                     Database.ExecuteNonQuery(cmdText2, dbparameter3);
                 }
                 else if (current.Request["type"] == "uniquewin")
                 {
-                    password3 = (current.Request["id"] ?? current.Request["newID"]);
+                    mappingId = (current.Request["id"] ?? current.Request["newID"]);
                     string cmdText3 = "INSERT INTO tsysUniqueWindowsCredentials(AssetUnique, CredID) values(@p1,@p2)";
                     var dbparameter4 = new[]
                     {
-                        Database.NewDBParameter("@p1", password3),
-                        Database.NewDBParameter("@p2", num4)
+                        Database.NewDBParameter("@p1", mappingId),
+                        Database.NewDBParameter("@p2", credId)
                     };
                     Database.ExecuteNonQuery(cmdText3, dbparameter4);
                 }
                 jsonReturnObject.Emsg = "new credential";
                 jsonReturnObject.AddedRows.Add(new[]
                 {
-                    num4.ToString(),
-                    GetType(num2),
+                    credId.ToString(),
+                    GetType(credType),
                     cName,
                     userName,
-                    password3
+                    mappingId
                 });
             }
             catch (SqlException ex)
             {
-                string text2 = "";
+                string keyName = "";
                 if (current.Request["type"] == "Windows")
                 {
-                    text2 = "Domain/Workgroup";
+                    keyName = "Domain/Workgroup";
                 }
                 else
                 {
-                    text2 = "IP address";
+                    keyName = "IP address";
                 }
                 jsonReturnObject.Error = true;
                 if (ex.Errors[0].Number == 2601 || ex.Errors[0].Number == 2627)
                 {
-                    jsonReturnObject.Emsg = "This " + text2 + " already exists! \n Please enter a unique " + text2 + ".";
+                    jsonReturnObject.Emsg = "This " + keyName + " already exists! \n Please enter a unique " + keyName + ".";
                 }
                 else
                 {
                     jsonReturnObject.Emsg = ex.ErrorCode + ": " + ex.Message;
                 }
             }
-            catch (SqlCeException ex2)
+            catch (SqlCeException sqlCeEx)
             {
-                string text3 = "";
+                string keyName = "";
                 if (current.Request["type"] == "Windows")
                 {
-                    text3 = "Domain/Workgroup";
+                    keyName = "Domain/Workgroup";
                 }
                 else
                 {
-                    text3 = "IP address";
+                    keyName = "IP address";
                 }
                 jsonReturnObject.Error = true;
-                if (ex2.Errors[0].NativeError == 25016)
+                if (sqlCeEx.Errors[0].NativeError == 25016)
                 {
-                    jsonReturnObject.Emsg = "This " + text3 + " already exists! \n Please enter a unique " + text3 + ".";
+                    jsonReturnObject.Emsg = "This " + keyName + " already exists! \n Please enter a unique " + keyName + ".";
                 }
                 else
                 {
-                    jsonReturnObject.Emsg = ex2.ErrorCode + ": " + ex2.Message;
+                    jsonReturnObject.Emsg = sqlCeEx.ErrorCode + ": " + sqlCeEx.Message;
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                if (ex3.GetType() != typeof(CustomException))
+                if (ex.GetType() != typeof(CustomException))
                 {
-                    ErrorLogging.LogToFile(ex3, "");
+                    ErrorLogging.LogToFile(ex, "");
                 }
                 jsonReturnObject.Error = true;
-                jsonReturnObject.Emsg = ex3.Message;
+                jsonReturnObject.Emsg = ex.Message;
             }
             Database.ExecuteDataset("UPDATE tsysupdate SET Credentials=getdate() WHERE Config=1");
         }
@@ -1301,52 +1301,52 @@ namespace GARTATRO.CF
         private static void PostDelMapping()
         {
             HttpContext current = HttpContext.Current;
-            string text = current.Request["id"];
-            string text2 = current.Request["DomainName"];
-            string text3;
-            if ((text3 = current.Request["type"]) != null)
+            string mappingId = current.Request["id"];
+            string mappingName = current.Request["DomainName"];
+            string mappingTypeName;
+            if ((mappingTypeName = current.Request["type"]) != null)
             {
-                IDbDataParameter[] array;
-                IDbDataParameter[] array2;
-                IDbDataParameter[] array3;
-                if (text3 == "Workgroup or Domain")
+                IDbDataParameter[] domainParameters;
+                IDbDataParameter[] ipParameters;
+                IDbDataParameter[] ipRangeParameters;
+                if (mappingTypeName == "Workgroup or Domain")
                 {
-                    string text4 = "DELETE FROM tsysDomainCredentials WHERE DomainName=@p1";
-                    array = new[]
+                    string cmdText = "DELETE FROM tsysDomainCredentials WHERE DomainName=@p1";
+                    domainParameters = new[]
                     {
-                        Database.NewDBParameter("@p1", text2)
+                        Database.NewDBParameter("@p1", mappingName)
                     };
-                    Database.ExecuteNonQuery(text4, array);
+                    Database.ExecuteNonQuery(cmdText, domainParameters);
                 }
-                else if (text3 == "IP Address")
+                else if (mappingTypeName == "IP Address")
                 {
-                    string text5 = "DELETE FROM tsysUniqueIPCredentials WHERE IPAddress=@id";
-                    array2 = new[]
+                    string cmdText = "DELETE FROM tsysUniqueIPCredentials WHERE IPAddress=@id";
+                    ipParameters = new[]
                     {
-                        Database.NewDBParameter("@id", text2)
+                        Database.NewDBParameter("@id", mappingName)
                     };
-                    Database.ExecuteNonQuery(text5, array2);
+                    Database.ExecuteNonQuery(cmdText, ipParameters);
                 }
-                else if (text3 == "IP Range")
+                else if (mappingTypeName == "IP Range")
                 {
-                    string text6 = "DELETE FROM tsysIPRangeCredentials WHERE IPrangeID = @id";
-                    array3 = new[]
+                    string cmdText = "DELETE FROM tsysIPRangeCredentials WHERE IPrangeID = @id";
+                    ipRangeParameters = new[]
                     {
-                        Database.NewDBParameter("@id", text)
+                        Database.NewDBParameter("@id", mappingId)
                     };
-                    Database.ExecuteNonQuery(text6, array3);
+                    Database.ExecuteNonQuery(cmdText, ipRangeParameters);
                 }
-                else if (text3 == "Windows Computer")
+                else if (mappingTypeName == "Windows Computer")
                 {
-                    string text7 = "DELETE FROM tsysUniqueWindowsCredentials WHERE  AssetUnique=@asun";
+                    string cmdText = "DELETE FROM tsysUniqueWindowsCredentials WHERE  AssetUnique=@asun";
                     var dbparameter = new[]
                     {
-                        Database.NewDBParameter("@asun", text2)
+                        Database.NewDBParameter("@asun", mappingName)
                     };
-                    Database.ExecuteNonQuery(text7, dbparameter);
+                    Database.ExecuteNonQuery(cmdText, dbparameter);
                 }
             }
-            AuditLog.Add(3, "Deleted mapping: '" + text + "'. (Credential mapping)", User.Current());
+            AuditLog.Add(3, "Deleted mapping: '" + mappingId + "'. (Credential mapping)", User.Current());
         }
 
         private static void ImportCredentials()
@@ -1354,12 +1354,12 @@ namespace GARTATRO.CF
             Page page = (Page)HttpContext.Current.Handler;
             FileUpload fileUpload = (FileUpload)page.FindControl("FileText");
             HttpContext current = HttpContext.Current;
-            string text = "";
+            string errorMessage = "";
             var jsonReturnObject = new JsReturnObject();
             current.Response.Clear();
             CredentialCipher credentialEncryption = ((CredentialEncryption)current.Application["CredentialEncryption"]).GetCredentialEncryption();
-            int? num = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
-            bool flag = false;
+            int? keyHash = ((CredentialEncryption)current.Application["CredentialEncryption"]).credentialEncryptionHash;
+            bool rowFailed = false;
             if (fileUpload.PostedFile != null && fileUpload.PostedFile.ContentLength > 0)
             {
                 string extension = Path.GetExtension(fileUpload.FileName).ToLower();
@@ -1367,105 +1367,105 @@ namespace GARTATRO.CF
                 {
                     if (extension != ".csv")
                     {
-                        text += "Only file extensions .csv are allowed.";
-                        throw new CustomException(text);
+                        errorMessage += "Only file extensions .csv are allowed.";
+                        throw new CustomException(errorMessage);
                     }
                     using (Stream inputStream = fileUpload.PostedFile.InputStream)
                     {
-                        int num2 = 0;
-                        List<string[]> list = General.ParseCSV(inputStream, -1);
-                        if (list.Count > 0)
+                        int importedCount = 0;
+                        List<string[]> rows = General.ParseCSV(inputStream, -1);
+                        if (rows.Count > 0)
                         {
-                            foreach (string[] array in list)
+                            foreach (string[] row in rows)
                             {
-                                var array2 = new string[6];
-                                string text2 = "";
-                                string text3 = "";
+                                var addedRow = new string[6];
+                                string username = "";
+                                string credName = "";
                                 string password = "";
-                                int num3 = 0;
-                                int num4 = 0;
-                                string text4 = "";
+                                int credType = 0;
+                                int flags = 0;
+                                string privacyKey = "";
                                 string sshCredential = "";
                                 bool blank = false;
-                                if ((array[0].ToLower() != "credential name" && array[1].ToLower() != "username" && array[2].ToLower() != "password") || (array[0].ToLower() != "" && array[1].ToLower() != "" && array[2].ToLower() != ""))
+                                if ((row[0].ToLower() != "credential name" && row[1].ToLower() != "username" && row[2].ToLower() != "password") || (row[0].ToLower() != "" && row[1].ToLower() != "" && row[2].ToLower() != ""))
                                 {
-                                    if (array.Length > 3)
+                                    if (row.Length > 3)
                                     {
                                         try
                                         {
-                                            switch (array[3].ToLower())
+                                            switch (row[3].ToLower())
                                             {
                                                 case "windows":
-                                                    num3 = 1;
+                                                    credType = 1;
                                                     break;
                                                 case "snmp":
-                                                    num3 = 2;
+                                                    credType = 2;
                                                     break;
                                                 case "ssh":
-                                                    num3 = 3;
+                                                    credType = 3;
                                                     break;
                                                 case "vmware":
-                                                    num3 = 4;
+                                                    credType = 4;
                                                     break;
                                                 case "snmp(v3)":
-                                                    num3 = 5;
+                                                    credType = 5;
                                                     break;
                                                 case "ssh certificate":
-                                                    num3 = 6;
+                                                    credType = 6;
                                                     break;
                                             }
 
-                                            flag = false;
-                                            if (num3 == 5)
+                                            rowFailed = false;
+                                            if (credType == 5)
                                             {
-                                                switch (array[4].ToLower())
+                                                switch (row[4].ToLower())
                                                 {
                                                     case "md5":
-                                                        num4++;
+                                                        flags++;
                                                         break;
                                                     case "sha1":
-                                                        num4 += 2;
+                                                        flags += 2;
                                                         break;
                                                 }
 
-                                                switch (array[5].ToLower())
+                                                switch (row[5].ToLower())
                                                 {
                                                     case "none":
-                                                        num4 += 16;
+                                                        flags += 16;
                                                         break;
                                                     case "des":
-                                                        num4 += 32;
+                                                        flags += 32;
                                                         break;
                                                     case "aes128":
-                                                        num4 += 48;
+                                                        flags += 48;
                                                         break;
                                                     case "aes192":
-                                                        num4 += 64;
+                                                        flags += 64;
                                                         break;
                                                     case "aes256":
-                                                        num4 += 80;
+                                                        flags += 80;
                                                         break;
                                                     case "tripledes":
-                                                        num4 += 96;
+                                                        flags += 96;
                                                         break;
                                                 }
 
-                                                text4 = credentialEncryption.Encrypt(array[6]);
-                                                if (num4 == 0)
+                                                privacyKey = credentialEncryption.Encrypt(row[6]);
+                                                if (flags == 0)
                                                 {
                                                     throw new CustomException("No flags, or an incorrect number of flags have been set");
                                                 }
                                             }
                                             else
                                             {
-                                                num4 = 0;
-                                                text4 = "";
+                                                flags = 0;
+                                                privacyKey = "";
                                             }
-                                            if (num3 == 6)
+                                            if (credType == 6)
                                             {
-                                                if (array[7] != "")
+                                                if (row[7] != "")
                                                 {
-                                                    sshCredential = credentialEncryption.Encrypt(array[7]);
+                                                    sshCredential = credentialEncryption.Encrypt(row[7]);
                                                 }
                                                 else
                                                 {
@@ -1474,18 +1474,18 @@ namespace GARTATRO.CF
                                             }
                                             else
                                             {
-                                                if (array[2] == "")
+                                                if (row[2] == "")
                                                 {
                                                     throw new CustomException("Password is missing");
                                                 }
                                                 blank = false;
                                                 sshCredential = "";
                                             }
-                                            text3 = array[0];
-                                            text2 = array[1];
-                                            if (array[2] != "")
+                                            credName = row[0];
+                                            username = row[1];
+                                            if (row[2] != "")
                                             {
-                                                password = credentialEncryption.Encrypt(array[2]);
+                                                password = credentialEncryption.Encrypt(row[2]);
                                                 blank = false;
                                             }
                                             else
@@ -1493,73 +1493,73 @@ namespace GARTATRO.CF
                                                 password = "";
                                                 blank = true;
                                             }
-                                            if (num3 == 0 || text3 == "" || (text2 == "" && num3 != 2))
+                                            if (credType == 0 || credName == "" || (username == "" && credType != 2))
                                             {
                                                 throw new CustomException("Information is missing");
                                             }
-                                            array2[0] = GetType(num3);
-                                            array2[1] = text3;
-                                            array2[2] = text2;
+                                            addedRow[0] = GetType(credType);
+                                            addedRow[1] = credName;
+                                            addedRow[2] = username;
                                         }
-                                        catch (Exception ex2)
+                                        catch (Exception ex)
                                         {
-                                            flag = true;
-                                            if (array[0].ToLower() != "credential name")
+                                            rowFailed = true;
+                                            if (row[0].ToLower() != "credential name")
                                             {
-                                                if (text == "")
+                                                if (errorMessage == "")
                                                 {
-                                                    text += " Some of the rows in the csv could not be imported! Could be that the key has already been imported, or some information is missing.<br><br> Not Imported Credentials";
+                                                    errorMessage += " Some of the rows in the csv could not be imported! Could be that the key has already been imported, or some information is missing.<br><br> Not Imported Credentials";
                                                 }
-                                                if (array[0] == "")
+                                                if (row[0] == "")
                                                 {
-                                                    text += "<br> Missing Name";
+                                                    errorMessage += "<br> Missing Name";
                                                 }
                                                 else
                                                 {
-                                                    text = text + "<br>" + HttpUtility.HtmlEncode(array[0]) + "    -     " + HttpUtility.HtmlEncode(ex2.Message);
+                                                    errorMessage = errorMessage + "<br>" + HttpUtility.HtmlEncode(row[0]) + "    -     " + HttpUtility.HtmlEncode(ex.Message);
                                                 }
-                                                jsonReturnObject.Emsg = text;
+                                                jsonReturnObject.Emsg = errorMessage;
                                             }
                                         }
-                                        if (!flag)
+                                        if (!rowFailed)
                                         {
                                             try
                                             {
                                                 string cmdText = "INSERT INTO tsysCredentials(Credname,Username,Password,Credtype,Blank, Flags, Password2, SSHKey, KeyHash) VALUES(@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@hash)";
                                                 var dbparameter = new[]
                                                 {
-                                                    Database.NewDBParameter("@p1", text3),
-                                                    Database.NewDBParameter("@p2", text2),
+                                                    Database.NewDBParameter("@p1", credName),
+                                                    Database.NewDBParameter("@p2", username),
                                                     Database.NewDBParameter("@p3", password),
-                                                    Database.NewDBParameter("@p4", num3),
+                                                    Database.NewDBParameter("@p4", credType),
                                                     Database.NewDBParameter("@p5", blank),
-                                                    Database.NewDBParameter("@p6", num4),
-                                                    Database.NewDBParameter("@p7", text4),
+                                                    Database.NewDBParameter("@p6", flags),
+                                                    Database.NewDBParameter("@p7", privacyKey),
                                                     Database.NewDBParameter("@p8", sshCredential),
-                                                    Database.NewDBParameter("@hash", num.HasValue ? ((object)num) : DBNull.Value)
+                                                    Database.NewDBParameter("@hash", keyHash.HasValue ? ((object)keyHash) : DBNull.Value)
                                                 };
                                                 Database.ExecuteInsert(cmdText, out int lastId, dbparameter);
-                                                array2[4] = lastId.ToString();
-                                                jsonReturnObject.AddedRows.Add(array2);
-                                                num2++;
+                                                addedRow[4] = lastId.ToString();
+                                                jsonReturnObject.AddedRows.Add(addedRow);
+                                                importedCount++;
                                             }
-                                            catch (Exception ex3)
+                                            catch (Exception ex)
                                             {
-                                                if (array[0].ToLower() != "credential name")
+                                                if (row[0].ToLower() != "credential name")
                                                 {
-                                                    if (text == "")
+                                                    if (errorMessage == "")
                                                     {
-                                                        text += " Some of the rows in the csv could not be imported! Could be that the key has already been imported, or some information is missing.<br><br> Not Imported Credentials";
+                                                        errorMessage += " Some of the rows in the csv could not be imported! Could be that the key has already been imported, or some information is missing.<br><br> Not Imported Credentials";
                                                     }
-                                                    text = text + "<br>" + HttpUtility.HtmlEncode(array[0]) + "      " + HttpUtility.HtmlEncode(ex3.Message);
-                                                    jsonReturnObject.Emsg = text;
+                                                    errorMessage = errorMessage + "<br>" + HttpUtility.HtmlEncode(row[0]) + "      " + HttpUtility.HtmlEncode(ex.Message);
+                                                    jsonReturnObject.Emsg = errorMessage;
                                                 }
                                             }
                                         }
                                     }
                                 }
                             }
-                            if (num2 == 0)
+                            if (importedCount == 0)
                             {
                                 throw new Exception("There are no valid entries in this file, or the file does not have the correct format");
                             }
