@@ -972,8 +972,8 @@ namespace GARTATRO.WS
                 System.Data.DataTable dt = new System.Data.DataTable();
 
                 // Only a path that opens with a bare " WHERE " and then appends an " AND ..."
-                // clause produces this 12-character prefix. The prefix is rewritten with the
-                // 1-based VB string functions, so Left and Mid count from 1, not 0.
+                // clause produces this 12-character prefix. Strings here is GARTATRO.Strings, which
+                // counts from 0, so Mid(where, 11) keeps the text from the space after "AND" on.
                 if (Strings.Left(where, 12) == " WHERE  AND ")
                     where = @" WHERE " + Strings.Mid(where, 11);
 
