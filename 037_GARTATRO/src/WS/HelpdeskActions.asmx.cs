@@ -405,8 +405,8 @@ namespace GARTATRO.WS
                 // These parameters are always added, even when the query does not use them. When
                 // no date is given, the bounds are one year ahead and 200 years back, so any real
                 // ticket date falls inside them.
-                prms.Add(Database.NewDBParameter("@dateto", (dtgendtomade ? (DateTime)tDateto.Date.AddDays(1) : DateTime.Now.AddYears(1))));
-                prms.Add(Database.NewDBParameter("@datefrom", (dtgivenfrommade ? (DateTime)tDatefrom.Date : DateTime.Now.AddYears(-200))));
+                prms.Add(Database.NewDBParameter("@dateto", (dtgendtomade ? tDateto.Date.AddDays(1) : DateTime.Now.AddYears(1))));
+                prms.Add(Database.NewDBParameter("@datefrom", (dtgivenfrommade ? tDatefrom.Date : DateTime.Now.AddYears(-200))));
                 prms.Add(Database.NewDBParameter("@agentid", user.AgentID));
                 prms.Add(Database.NewDBParameter("@userid", user.UserID));
                 prms.Add(Database.NewDBParameter("@lastupdated", new DateTime(1900, 1, 1)));
