@@ -34,7 +34,7 @@ static class TicketSearchIndex
         // The FSDirectory is opened once and shared for the life of the AppDomain.
         // A leftover write lock is removed only when the directory is first opened. This recovers
         // after a crash, while a lock held by an active writer stays in place.
-        if ((object)dir == null)
+        if (dir == null)
         {
             dir = FSDirectory.Open(new DirectoryInfo(indexPath));
             if (IndexWriter.IsLocked(dir)) { IndexWriter.Unlock(dir); }
@@ -51,7 +51,7 @@ static class TicketSearchIndex
     {
         int i;
         IndexWriter indexWriter;
-        int num;
+        int row;
 
         Analyzer analyzer = new StandardAnalyzer(Lucene.Net.Util.Version.LUCENE_29);
         indexWriter = new IndexWriter(GetDirectory(), analyzer, overwrite, IndexWriter.MaxFieldLength.UNLIMITED);
@@ -60,11 +60,11 @@ static class TicketSearchIndex
         {
             // All deletes come before any adds. Doing both in one loop could remove a document
             // added earlier for a duplicate ticketid in the same table.
-            for (num = 0; num < dataTable.Rows.Count; num++)
+            for (row = 0; row < dataTable.Rows.Count; row++)
             {
                 Lucene.Net.Search.TermQuery q;
 
-                q = new TermQuery(new Term("ticketid", dataTable.Rows[num]["ticketid"].ToString()));
+                q = new TermQuery(new Term("ticketid", dataTable.Rows[row]["ticketid"].ToString()));
                 indexWriter.DeleteDocuments(q);
             }
 
