@@ -270,7 +270,7 @@ namespace GARTATRO.CF
                     Database.ExecuteNonQuery("UPDATE htblemailaccounts SET [default] = 0 WHERE accountid <> @p1", Database.NewDBParameter("@p1", accountId));
                 }
 
-                AuditLog.Log(2, "Added new 'E-mail account' with displayname '" + displayname + "'. (E-mail account)", (object)displayname, User.Current());
+                AuditLog.Log(2, "Added new 'E-mail account' with displayname '" + displayname + "'. (E-mail account)", displayname, User.Current());
 
                 // Stamping tsysUpdate marks the mail configuration as changed.
                 Database.ExecuteNonQuery("UPDATE tsysUpdate SET HelpDeskMailConfig = getDate()");
@@ -328,7 +328,7 @@ namespace GARTATRO.CF
                 const string sql = "DELETE FROM htblemailaccounts WHERE accountid=@p1";
                 Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", accountId));
 
-                AuditLog.Log(3, "Deleted E-mail account with display name: '" + username + "'.(E-mail account)", (object)username, User.Current());
+                AuditLog.Log(3, "Deleted E-mail account with display name: '" + username + "'.(E-mail account)", username, User.Current());
 
                 // When the deleted account was the default, the first remaining account becomes
                 // default. With no accounts left nothing is set.
@@ -507,7 +507,7 @@ namespace GARTATRO.CF
                 Database.ExecuteNonQuery("UPDATE tsysUpdate SET HelpDeskMailConfig = getDate()");
 
                 returnObject.AddedRows.Add(new[] { context.Request["value"] });
-                AuditLog.Log(1, "Altered 'e-mail accounts' table row: '" + context.Request["originalvalue"] + "'. (E-mail account)", (object)context.Request["originalvalue"], (object)value, User.Current());
+                AuditLog.Log(1, "Altered 'e-mail accounts' table row: '" + context.Request["originalvalue"] + "'. (E-mail account)", context.Request["originalvalue"], value, User.Current());
             }
             catch (Exception ex)
             {
@@ -1020,16 +1020,16 @@ namespace GARTATRO.CF
                         switch (context.Request["field"])
                         {
                             case "rejectunknownid":
-                                AuditLog.Log(1, "Altered 'When the ID in the subject is not recognized' radiobutton. (Incoming mail)", (object)prevBouncePost, (object)prevReplyAddrName, User.Current(), "radiobutton");
+                                AuditLog.Log(1, "Altered 'When the ID in the subject is not recognized' radiobutton. (Incoming mail)", prevBouncePost, prevReplyAddrName, User.Current(), "radiobutton");
                                 break;
                             case "addnewclient":
-                                AuditLog.Log(1, "Altered 'Allow user when E-mail address not found' radiobutton. (Incoming mail)", (object)prevBouncePost, (object)prevReplyAddrName, User.Current(), "radiobutton");
+                                AuditLog.Log(1, "Altered 'Allow user when E-mail address not found' radiobutton. (Incoming mail)", prevBouncePost, prevReplyAddrName, User.Current(), "radiobutton");
                                 break;
                             case "footertype":
-                                AuditLog.Log(1, "Altered 'Signature to show' radiobutton. (Outgoing mail)", (object)prevBouncePost, (object)prevReplyAddrName, User.Current(), "radiobutton");
+                                AuditLog.Log(1, "Altered 'Signature to show' radiobutton. (Outgoing mail)", prevBouncePost, prevReplyAddrName, User.Current(), "radiobutton");
                                 break;
                             case "timeout":
-                                AuditLog.Log(1, "Altered 'Connection timeout: x seconds' textbox. (E-mail settings)", (object)(int)prevValue, value, User.Current());
+                                AuditLog.Log(1, "Altered 'Connection timeout: x seconds' textbox. (E-mail settings)", (int)prevValue, value, User.Current());
                                 break;
                             case "emailprefix":
                                 AuditLog.Log(1, "Altered 'E-mail prefix' textbox. (E-mail settings)", prevValue, value, User.Current());
@@ -1046,7 +1046,7 @@ namespace GARTATRO.CF
                         }
                     }
                     else if (context.Request["type"] == "2" && context.Request["field"] == "cannotaddclient")
-                        AuditLog.Log(1, "Altered 'Send reply e-mail' checkbox. (Incoming mail)", (object)prevCanAddClient, (object)bCanAddClient, User.Current(), "checkbox");
+                        AuditLog.Log(1, "Altered 'Send reply e-mail' checkbox. (Incoming mail)", prevCanAddClient, bCanAddClient, User.Current(), "checkbox");
                 }
 
                 // Reloads the cached setup so the change is visible at once.
@@ -1225,7 +1225,7 @@ namespace GARTATRO.CF
                 Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", filterid));
 
                 returnObject.AddedRows.Add(new[] { "ok" });
-                AuditLog.Log(3, "Deleted Filter '" + filter + "'. (Incoming mail)", (object)filter, User.Current());
+                AuditLog.Log(3, "Deleted Filter '" + filter + "'. (Incoming mail)", filter, User.Current());
             }
             catch (Exception ex)
             {
@@ -1237,7 +1237,7 @@ namespace GARTATRO.CF
                     Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", int.Parse(context.Request["id"])));
 
                     returnObject.AddedRows.Add(new[] { "ok" });
-                    AuditLog.Log(3, "Deleted Filter '" + filter + "'. (Incoming mail)", (object)filter, User.Current());
+                    AuditLog.Log(3, "Deleted Filter '" + filter + "'. (Incoming mail)", filter, User.Current());
                 }
 
                 if (ex.GetType() != typeof(CustomException))
@@ -1275,7 +1275,7 @@ namespace GARTATRO.CF
                 Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", val), Database.NewDBParameter("@p2", id));
 
                 returnObject.AddedRows.Add(new[] { context.Request["filter"] });
-                AuditLog.Log(1, "Altered 'Filters' : " + names + ". (Incoming mail)", (object)names, (object)val, User.Current());
+                AuditLog.Log(1, "Altered 'Filters' : " + names + ". (Incoming mail)", names, val, User.Current());
             }
             catch (Exception ex)
             {
@@ -1287,7 +1287,7 @@ namespace GARTATRO.CF
                     Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", val), Database.NewDBParameter("@p2", id));
 
                     returnObject.AddedRows.Add(new[] {context.Request["filter"]});
-                    AuditLog.Log(1, "Altered 'Filters'. (Incoming mail)", (object)names, (object)val, User.Current());
+                    AuditLog.Log(1, "Altered 'Filters'. (Incoming mail)", names, val, User.Current());
                 }
 
                 if (ex.GetType() != typeof(CustomException))
@@ -1318,7 +1318,7 @@ namespace GARTATRO.CF
                 Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", value), Database.NewDBParameter("@p2", templateId));
 
                 returnObject.AddedRows.Add(new[] { context.Request["value"] });
-                AuditLog.Log(1, "Altered 'Outgoing e-mail' template: '" + name + "'. (Outgoing e-mail templates)", (object)name, (object)value, User.Current());
+                AuditLog.Log(1, "Altered 'Outgoing e-mail' template: '" + name + "'. (Outgoing e-mail templates)", name, value, User.Current());
             }
             catch (Exception ex)
             {
@@ -2104,7 +2104,7 @@ namespace GARTATRO.CF
                                       };
                     returnObject.AddedRows.Add(returnRow);
 
-                    AuditLog.Log(2, "Added 'Outgoing e-mail' template: '" + templateName + "'. (Outgoing e-mail templates)", (object)templateName, User.Current());
+                    AuditLog.Log(2, "Added 'Outgoing e-mail' template: '" + templateName + "'. (Outgoing e-mail templates)", templateName, User.Current());
                 }
 
 
@@ -2136,7 +2136,7 @@ namespace GARTATRO.CF
                 Database.ExecuteDataset(query, Database.NewDBParameter("@p1", templateId));
 
                 page.Response.Write("ok");
-                AuditLog.Log(3, "Deleted 'Outgoing e-mail' template: '" + context.Request["name"] + "'. (Outgoing e-mail templates)", (object)context.Request["name"], User.Current());
+                AuditLog.Log(3, "Deleted 'Outgoing e-mail' template: '" + context.Request["name"] + "'. (Outgoing e-mail templates)", context.Request["name"], User.Current());
             }
             catch (Exception ex)
             {
@@ -2681,7 +2681,7 @@ namespace GARTATRO.CF
                     int insertedIndex;
                     Database.ExecuteInsert(query, out insertedIndex, Database.NewDBParameter("@p1", name), Database.NewDBParameter("@p2", desc), Database.NewDBParameter("@p3", ++sortOrder), Database.NewDBParameter("@p4", stopDisp ? 1 : 0));
 
-                    AuditLog.Log(2, "Added new ticket dispatching rule: '" + name + "'. (Ticket dispatching)", (object)name, User.Current());
+                    AuditLog.Log(2, "Added new ticket dispatching rule: '" + name + "'. (Ticket dispatching)", name, User.Current());
 
 
                     // Condition and action fields are numbered 1..n. Gaps from removed rows in the
@@ -2867,7 +2867,7 @@ namespace GARTATRO.CF
                 const string sql = "DELETE FROM htblspecialrules WHERE ruleid=@p1";
                 Database.ExecuteNonQuery(sql, Database.NewDBParameter("@p1", ruleid));
 
-                AuditLog.Log(3, "Deleted ticket dispatching rule: '" + name + "'. (E-mail account)", (object)name, User.Current());
+                AuditLog.Log(3, "Deleted ticket dispatching rule: '" + name + "'. (E-mail account)", name, User.Current());
             }
             catch (Exception ex)
             {
@@ -3083,7 +3083,7 @@ namespace GARTATRO.CF
                     const string query = "UPDATE htblspecialrules SET enabled = @p1 WHERE ruleid = @p2";
                     Database.ExecuteNonQuery(query, Database.NewDBParameter("@p1", context.Request["enabled"] == "1"), Database.NewDBParameter("@p2", context.Request["ruleid"]));
 
-                    AuditLog.Log(1, "Altered 'Enabled' checkbox in rules table, row '" + name + "'.", (object)prev, (object)Convert.ToBoolean(int.Parse(context.Request["enabled"])), User.Current(), "checkbox");
+                    AuditLog.Log(1, "Altered 'Enabled' checkbox in rules table, row '" + name + "'.", prev, Convert.ToBoolean(int.Parse(context.Request["enabled"])), User.Current(), "checkbox");
                 }
                 else
                 {
@@ -3095,7 +3095,7 @@ namespace GARTATRO.CF
                     const string query = "UPDATE htblspecialrules SET stopdispatching = @p1 WHERE ruleid = @p2";
                     Database.ExecuteNonQuery(query, Database.NewDBParameter("@p1", context.Request["stopdispatching"] == "1"), Database.NewDBParameter("@p2", context.Request["ruleid"]));
 
-                    AuditLog.Log(1, "Altered 'Stop processing' checkbox in rules table, row '" + name + "'.", (object)prev, (object)Convert.ToBoolean(int.Parse(context.Request["stopdispatching"])), User.Current(), "checkbox");
+                    AuditLog.Log(1, "Altered 'Stop processing' checkbox in rules table, row '" + name + "'.", prev, Convert.ToBoolean(int.Parse(context.Request["stopdispatching"])), User.Current(), "checkbox");
                 }
             }
             catch (Exception ex)
@@ -3347,12 +3347,12 @@ namespace GARTATRO.CF
                 bool fail = false;
                 if (Convert.ToBoolean(m1) != bo1)
                 {
-                    AuditLog.Log(1, "Altered 'Send mail' checkbox in Rules table. (Automatic ticket closing)", (object)bo1, (object)Convert.ToBoolean(m1), User.Current(), "checkbox");
+                    AuditLog.Log(1, "Altered 'Send mail' checkbox in Rules table. (Automatic ticket closing)", bo1, Convert.ToBoolean(m1), User.Current(), "checkbox");
                     fail = true;
                 }
                 if (Convert.ToBoolean(m2) != bo2)
                 {
-                    AuditLog.Log(1, "Altered 'Send close pending mail' checkbox in Rules table. (Automatic ticket closing)", (object)bo2, (object)Convert.ToBoolean(m2), User.Current(), "checkbox");
+                    AuditLog.Log(1, "Altered 'Send close pending mail' checkbox in Rules table. (Automatic ticket closing)", bo2, Convert.ToBoolean(m2), User.Current(), "checkbox");
                     fail = true;
                 }
 
@@ -3697,7 +3697,7 @@ namespace GARTATRO.CF
                     bool prevEnabled = (bool) Database.ExecuteScalar("Select enabled from htblemailtemplates where templateid = @templateid", Database.NewDBParameter("@templateid", context.Request["templateid"]));
 
                     Database.ExecuteNonQuery("UPDATE htblemailtemplates SET enabled = @p1 WHERE templateid = @p2", Database.NewDBParameter("@p1", int.Parse(context.Request["enabled"])), Database.NewDBParameter("@p2", context.Request["templateid"]));
-                    AuditLog.Log(1, "Altered 'Enabled' checkbox in Templates table, row '" + name + "'. (Outgoing e-mail templates)", (object)prevEnabled, (object)Convert.ToBoolean(int.Parse(context.Request["enabled"])), User.Current(), "checkbox");
+                    AuditLog.Log(1, "Altered 'Enabled' checkbox in Templates table, row '" + name + "'. (Outgoing e-mail templates)", prevEnabled, Convert.ToBoolean(int.Parse(context.Request["enabled"])), User.Current(), "checkbox");
                 }
             }
             catch (Exception ex)
