@@ -117,13 +117,11 @@ namespace GARTATRO.CF
                 string netbiosDomain = context.Request["DomNetbios"];
                 string description = context.Request["Description"];
                 int enabled = (context.Request["enabledcheck"] == "on" ? 1 : 0);
-                string OUListTemp = context.Request["ous"];
                 // The OU list arrives as one string separated by '$'; empty entries, including one
                 // from a trailing '$', are skipped when inserting below. A missing "ous" field
                 // throws here, before anything is written.
-                string[] OUList = OUListTemp.Split('$');
-                string dot = domainDns;
-                string[] sepName = dot.Split('.');
+                string[] OUList = context.Request["ous"].Split('$');
+                string[] domainLabels = domainDns.Split('.');
                 string netbios = context.Request["DomNetbios"];
                 for (int i = 0; i < OUList.Length; i++)
                 {
@@ -137,12 +135,12 @@ namespace GARTATRO.CF
                     if (OU != "")
                     {
                         string tempOU = OU;
-                        foreach (string str in sepName)
+                        foreach (string label in domainLabels)
                         {
                             // Each DNS label is appended as a dc component. With domainDns
                             // "corp.example.com", "ou=Sales" becomes
                             // "ou=Sales,dc=corp,dc=example,dc=com".
-                            tempOU = tempOU + ",dc=" + str;
+                            tempOU = tempOU + ",dc=" + label;
                         }
 
                         string insertQuery = "INSERT INTO tsysASOU(OU, Servername) VALUES(@p1,@p2)";
@@ -340,8 +338,7 @@ namespace GARTATRO.CF
                 {
                     OUList[i] = OUList[i].Split(new string[] { ",dc" }, StringSplitOptions.None)[0];
                 }
-                string dot = domainDns;
-                string[] sepName = dot.Split('.');
+                string[] domainLabels = domainDns.Split('.');
 
                 //The OUs, sites and domain of the original target are removed before the new ones are inserted.
                 string originalDot = context.Request["UniqueInformation"].Split('(')[0];
@@ -364,9 +361,9 @@ namespace GARTATRO.CF
                     if (OU != "")
                     {
                         string tempOU = OU;
-                        foreach (string str in sepName)
+                        foreach (string label in domainLabels)
                         {
-                            tempOU = tempOU + ",dc=" + str;
+                            tempOU = tempOU + ",dc=" + label;
                         }
                         string insertOUQuery = "INSERT INTO tsysASOU(OU, Servername) VALUES(@p1,@p2)";
                         var insertOUParameters = new System.Data.IDbDataParameter[]{
