@@ -92,9 +92,9 @@ namespace GARTATRO.CF
 
                         if (csvValues.Count > 0)
                         {
-                            foreach (string[] dataRow in csvValues)
+                            foreach (string[] csvFields in csvValues)
                             {
-                                if ((dataRow[0].ToLower() != "start ip" && dataRow[1].ToLower() != "end ip") && dataRow.Length > 9)
+                                if ((csvFields[0].ToLower() != "start ip" && csvFields[1].ToLower() != "end ip") && csvFields.Length > 9)
                                 {
                                     const string sqlQuery = "INSERT INTO tsysIPScanRanges(Servername,Ipstart, Ipend, Enabled, PingTimeout, IPIgnoreWindows, DontPing, Day1, Day2, Day3, Day4, Day5, Day6, Day7, Day1time, Day2time, Day3time, Day4time, Day5time, Day6time, Day7time, NoSSH, Recurring, Minutes, Waittime, SSHport, SIPport, SavePingedIP, Description, IPIgnoreKnownWindows) "
                                     + "VALUES(@p1,@p2,@p3,@p4,@p5,@p6,@p7,1,1,1,1,1,1,1,@p9, @p9, @p9, @p9, @p9, @p9, @p9,@p8,0,1,1,@p10,@p14,@p11, @p12,@p13)";
@@ -103,19 +103,19 @@ namespace GARTATRO.CF
                                     try
                                     {
                                         //Strips off the leading zero's
-                                        var startIp = Regex.Replace(dataRow[0], "0*([0-9]+)", "${1}").Trim();
-                                        var endIp = Regex.Replace(dataRow[1], "0*([0-9]+)", "${1}").Trim();
+                                        var startIp = Regex.Replace(csvFields[0], "0*([0-9]+)", "${1}").Trim();
+                                        var endIp = Regex.Replace(csvFields[1], "0*([0-9]+)", "${1}").Trim();
                                         
-                                        var description = dataRow[2];
+                                        var description = csvFields[2];
                                         var enabled = 1;
-                                        var pingtimeout = int.Parse(dataRow[3]);
-                                        var ignoreKnownWindows = int.Parse(dataRow[8]);
-                                        var donotping = int.Parse(dataRow[5]);
-                                        var noSSH = int.Parse(dataRow[6]);
-                                        var savepingedip = int.Parse(dataRow[7]);
-                                        var ignoredWindows = int.Parse(dataRow[4]);
-                                        var sshPort = int.Parse(dataRow[9]);
-                                        var sipPort = int.Parse(dataRow[10]);
+                                        var pingtimeout = int.Parse(csvFields[3]);
+                                        var ignoreKnownWindows = int.Parse(csvFields[8]);
+                                        var donotping = int.Parse(csvFields[5]);
+                                        var noSSH = int.Parse(csvFields[6]);
+                                        var savepingedip = int.Parse(csvFields[7]);
+                                        var ignoredWindows = int.Parse(csvFields[4]);
+                                        var sshPort = int.Parse(csvFields[9]);
+                                        var sipPort = int.Parse(csvFields[10]);
                                         const string sshTime = "12:00";
 
                                         if (startIp == "" || endIp == "")
@@ -148,15 +148,15 @@ namespace GARTATRO.CF
                                     }
                                     catch (Exception ee)
                                     {
-                                        if (dataRow[0].ToLower() != "start ip")
+                                        if (csvFields[0].ToLower() != "start ip")
                                         {
                                             if (ErrorText == "")
                                             {
                                                 ErrorText += " Some of the rows in the csv could not be imported! Could be that the key has already been imported, or some information is missing. <br><br> Not imported Ranges";
                                             }
-                                            if (dataRow[0] != "" || dataRow[1] != "")
+                                            if (csvFields[0] != "" || csvFields[1] != "")
                                             {
-                                                ErrorText = ErrorText + "<br>" + HttpUtility.HtmlEncode(dataRow[0]) + "-" + HttpUtility.HtmlEncode(dataRow[1]) + "      " + HttpUtility.HtmlEncode(ee.Message);
+                                                ErrorText = ErrorText + "<br>" + HttpUtility.HtmlEncode(csvFields[0]) + "-" + HttpUtility.HtmlEncode(csvFields[1]) + "      " + HttpUtility.HtmlEncode(ee.Message);
                                             }
                                             else
                                             {
@@ -226,9 +226,9 @@ namespace GARTATRO.CF
                         if (isGlobal)
                         {
 
-                            var sr = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
+                            var scanServers = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
                             var countDuplicates = 0;
-                            foreach (DataRow dataRow in sr.Rows)
+                            foreach (DataRow dataRow in scanServers.Rows)
                             {
                                 const string chkforduplicates = "SELECT AssetName FROM TsysDonotscan WHERE Servername = @ServerName AND Assetname=@Assetname";
                                 IDbDataParameter[] windCompParametersInGlobal =
@@ -258,11 +258,11 @@ namespace GARTATRO.CF
                             }
                             if (countDuplicates > 0)
                             {
-                                if (sr.Rows.Count == 1)
+                                if (scanServers.Rows.Count == 1)
                                 {
                                     errorText = "This computer is already excluded.";
                                 }
-                                else if (sr.Rows.Count > 1 && sr.Rows.Count == countDuplicates)
+                                else if (scanServers.Rows.Count > 1 && scanServers.Rows.Count == countDuplicates)
                                 {
                                     errorText = "This computer is already exluded in all scanservers.";
                                 }
@@ -332,9 +332,9 @@ namespace GARTATRO.CF
 
                         if (isGlobal)
                         {
-                            var ss = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
+                            var scanServers = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
                             var countDuplicates = 0;
-                            foreach (DataRow dataRow in ss.Rows)
+                            foreach (DataRow dataRow in scanServers.Rows)
                             {
                                 const string chkforduplicates2 = "SELECT DomainName FROM tsysDomainExclude WHERE Servername = @ServerName AND DomainName = @DomainName";
                                 IDbDataParameter[] windowsDomainParametersGlobal2 = 
@@ -364,11 +364,11 @@ namespace GARTATRO.CF
                             }
                             if (countDuplicates > 0)
                             {
-                                if (ss.Rows.Count == 1)
+                                if (scanServers.Rows.Count == 1)
                                 {
                                     errorText = "This domain is already excluded.";
                                 }
-                                else if (ss.Rows.Count > 1 && ss.Rows.Count == countDuplicates)
+                                else if (scanServers.Rows.Count > 1 && scanServers.Rows.Count == countDuplicates)
                                 {
                                     errorText = "This domain is already exluded in all scanservers.";
                                 }
@@ -424,7 +424,7 @@ namespace GARTATRO.CF
                 else if (context.Request["exclusions"] == "3")
                 {
                     //assettypes
-                    var s0 = "";
+                    var iconPath = "";
                     var countadded = 0;
                     for (var i = 0; i < split.Length; i++)
                     {
@@ -432,8 +432,8 @@ namespace GARTATRO.CF
                         {
                             if (isGlobal)
                             {
-                                var ss = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
-                                foreach (DataRow dataRow in ss.Rows)
+                                var scanServers = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
+                                foreach (DataRow dataRow in scanServers.Rows)
                                 {
                                     const string sqlQuery = "insert into tsysAssetTypeExclude(AssetType, ServerName, Comment) VALUES(@assettype,@ScanServer, @Comment)";
                                     IDbDataParameter[] assetTypeParameters =
@@ -467,14 +467,14 @@ namespace GARTATRO.CF
                                 Database.NewDBParameter("@assettype", split[i])
                             };
 
-                            var sr2 = Database.ExecuteDataset(getAssetType, assetTypeGetnameParameters);
+                            var assetTypeRows = Database.ExecuteDataset(getAssetType, assetTypeGetnameParameters);
 
-                            foreach (DataRow row in sr2.Rows)
+                            foreach (DataRow row in assetTypeRows.Rows)
                             {
-                                s0 = "../../images/" + HttpUtility.UrlEncode(row["AssetTypeIcon16"].ToString());
+                                iconPath = "../../images/" + HttpUtility.UrlEncode(row["AssetTypeIcon16"].ToString());
                                 returnObject.AddedRows.Add(new[]
                                 {
-                                    "<img src='" + s0 + "' width='16' height='16' />",
+                                    "<img src='" + iconPath + "' width='16' height='16' />",
                                     "Assettype",
                                     HttpUtility.HtmlEncode(row["AssetTypename"].ToString()),
                                     HttpUtility.HtmlEncode(comment),
@@ -632,8 +632,8 @@ namespace GARTATRO.CF
 
                         if (isGlobal)
                         {
-                            var ss = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
-                            foreach (DataRow dataRow in ss.Rows)
+                            var scanServers = Database.ExecuteDataset("SELECT ServerName FROM tsysASServers", new IDbDataParameter[0]);
+                            foreach (DataRow dataRow in scanServers.Rows)
                             {
                                 sqlQuery = "INSERT INTO tsysIPExclude(Servername, IPaddress, Comment) VALUES(@p1,@p2,@p3)";
                                 IDbDataParameter[] paramsA =
