@@ -61,8 +61,8 @@ namespace GARTATRO.WS
       var dv = dsTabs.DefaultView;
       dv.Sort = "Sortorder ASC";
       dsTabs = dv.ToTable();
-      var tmptabel = dsTabs.Copy();
-      foreach (System.Data.DataRow row in tmptabel.Rows)
+      var tabsCopy = dsTabs.Copy();
+      foreach (System.Data.DataRow row in tabsCopy.Rows)
       {
         dsTabs = dsTabs.RemoveDuplicateRows("TabName");
       }
