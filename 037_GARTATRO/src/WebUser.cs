@@ -673,9 +673,9 @@ namespace GARTATRO
         }
 
         // Methods
-        public bool IsInRole(GARTATRO.Enums.Permission rolename)
+        public bool IsInRole(GARTATRO.Enums.Permission permission)
         {
-            return WebRoles_Renamed.Contains(rolename);
+            return WebRoles_Renamed.Contains(permission);
         }
 
         public void CheckUserWebsiteAccess()
@@ -686,12 +686,12 @@ namespace GARTATRO
             }
         }
 
-        public void CheckRoleRedirect(GARTATRO.Enums.Permission rolename)
+        public void CheckRoleRedirect(GARTATRO.Enums.Permission permission)
         {
             CheckUserWebsiteAccess();
-            if (!IsInRole(rolename))
+            if (!IsInRole(permission))
             {
-                HttpContext.Current.Response.Redirect(General.PathPrefix() + "noaccess.aspx?failed=1&permission=" + GetPermissionDescription(rolename));
+                HttpContext.Current.Response.Redirect(General.PathPrefix() + "noaccess.aspx?failed=1&permission=" + GetPermissionDescription(permission));
             }
         }
 
