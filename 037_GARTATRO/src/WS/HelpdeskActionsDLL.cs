@@ -359,13 +359,13 @@ namespace GARTATRO.WS
                                                             // Multi-select values arrive comma separated.
                                                             // Splitting always yields at least one entry, so the
                                                             // " AND (" group is always opened.
-                                                            List<string> ms2 = value.Split(',').ToList<string>();
+                                                            List<string> chosenValues = value.Split(',').ToList<string>();
                                                             int msCount = 0;
 
-                                                            if (ms2.Count > 0)
+                                                            if (chosenValues.Count > 0)
                                                                 sb.Append(" AND (");
 
-                                                            foreach (string curVal in ms2)
+                                                            foreach (string curVal in chosenValues)
                                                             {
                                                                 // Multi-select terms are named from curfilter + 1
                                                                 // followed by the value index. For example,
@@ -377,7 +377,7 @@ namespace GARTATRO.WS
                                                                 msCount += 1;
                                                             }
 
-                                                            if (ms2.Count > 0)
+                                                            if (chosenValues.Count > 0)
                                                             {
                                                                 // Each term ends in " AND " (5 characters). Removing
                                                                 // 4 characters from Length-5 drops " AND" and keeps
@@ -695,20 +695,20 @@ namespace GARTATRO.WS
                                                 else
                                                 {
                                                     StringBuilder sb = new StringBuilder();
-                                                    List<string> ms2 = value.Split(',').ToList<string>();
+                                                    List<string> chosenValues = value.Split(',').ToList<string>();
                                                     int msCount = 0;
 
-                                                    if (ms2.Count > 0)
+                                                    if (chosenValues.Count > 0)
                                                         sb.Append(" AND (");
 
-                                                    foreach (string curVal in ms2)
+                                                    foreach (string curVal in chosenValues)
                                                     {
                                                         sb.Append(" data LIKE @pfd" + (int)ft + idp.ToString() + msCount.ToString() + (!(bool)HttpContext.Current.Application["IsSqlServer"] ? " ESCAPE '\\'" : "") + " AND ");
                                                         parameter.Add(Database.NewDBParameter("@pfd" + (int)ft + idp.ToString() + msCount.ToString(), "%" + (curVal.Length > 0 ? ((bool)HttpContext.Current.Application["IsSqlServer"] ? sanitizeSQLSearch.Replace(curVal, "[$&]") : sanitizeSQLSearch.Replace(curVal, "\\$&")) : "") + "%"));
                                                         msCount += 1;
                                                     }
 
-                                                    if (ms2.Count > 0)
+                                                    if (chosenValues.Count > 0)
                                                     {
                                                         // Here the bracket goes on first, so the last five
                                                         // characters are "AND )". Removing 4 from Length-5
@@ -1147,23 +1147,23 @@ namespace GARTATRO.WS
                                 // SLA timer
                                 bool addTimer = true; ;
                                 TimeSpan ts = new TimeSpan();
-                                int t2 = 1;
-                                string cololor = "";
+                                int slaSign = 1;
+                                string timerColor = "";
                                 try
                                 {
                                     if (rr["slatime"] != DBNull.Value)
                                     {
                                         // slatime is a datetime relative to the 1900-01-01 base,
                                         // so subtracting the base gives the signed time left. For
-                                        // example, 1899-12-31 23:30 gives minus 30 minutes and t2
+                                        // example, 1899-12-31 23:30 gives minus 30 minutes and slaSign
                                         // = -1.
                                         ts = (DateTime)rr["slatime"] - DateTime.Parse("1900-01-01 00:00:00.000");
-                                        t2 = ts.Ticks < 0 ? -1 : 1;
+                                        slaSign = ts.Ticks < 0 ? -1 : 1;
 
-                                        // Multiplying by t2 makes the parts positive. The timer is
+                                        // Multiplying by slaSign makes the parts positive. The timer is
                                         // red when it is overdue, or when less than 31 minutes are
                                         // left and no whole hour or day remains.
-                                        cololor = ts.Days * t2 == 0 && ts.Hours * t2 == 0 && ts.Minutes * t2 < 31 || t2 == -1 ? "#ff0000" : "#000000";
+                                        timerColor = ts.Days * slaSign == 0 && ts.Hours * slaSign == 0 && ts.Minutes * slaSign < 31 || slaSign == -1 ? "#ff0000" : "#000000";
                                     }
                                     else
                                         addTimer = false;
@@ -1274,7 +1274,7 @@ namespace GARTATRO.WS
                                     HttpUtility.HtmlEncode(rr["resolved_hist"]), // 47
                                     HttpUtility.HtmlEncode(customfieldtext), // 48
                                     HttpUtility.HtmlEncode(tempClient != null ? tempClient.ClientID + "" : ""), // 49
-                                    (rr["ticketstateid"].ToString() == "1" ) ? "" : (!addTimer || rr["slaname"].ToString() == "" ? "" : "<span style=\"white-space: nowrap;\" title=\"" + (!bool.Parse(rr["slatype"].ToString())? Tr.Do("Initial response time") : Tr.Do("Resolve time")) + " (" + HttpUtility.HtmlEncode(rr["slaname"]) +")\"><img style=\"margin-right: 5px;\" align=\"absbottom\" alt=\"\" src=\"" + General.PathPrefix() + "images/" + (!bool.Parse(rr["slatype"].ToString()) ? "clock_green" : "alarm-clock-select-remain") + ".png\"/><b class=\"sladate\" style=\"margin-right: 2px; color: " + cololor + ";\">" + (t2 < 0 ? "- " : "") + ts.Days * t2 + "d " + ts.Hours * t2 + "h " + ts.Minutes * t2 + "m" + "</b></span>"), // 50
+                                    (rr["ticketstateid"].ToString() == "1" ) ? "" : (!addTimer || rr["slaname"].ToString() == "" ? "" : "<span style=\"white-space: nowrap;\" title=\"" + (!bool.Parse(rr["slatype"].ToString())? Tr.Do("Initial response time") : Tr.Do("Resolve time")) + " (" + HttpUtility.HtmlEncode(rr["slaname"]) +")\"><img style=\"margin-right: 5px;\" align=\"absbottom\" alt=\"\" src=\"" + General.PathPrefix() + "images/" + (!bool.Parse(rr["slatype"].ToString()) ? "clock_green" : "alarm-clock-select-remain") + ".png\"/><b class=\"sladate\" style=\"margin-right: 2px; color: " + timerColor + ";\">" + (slaSign < 0 ? "- " : "") + ts.Days * slaSign + "d " + ts.Hours * slaSign + "h " + ts.Minutes * slaSign + "m" + "</b></span>"), // 50
                                     bool.Parse(rr["flagged"].ToString()) ? rr["fld"].ToString() : "", // 51
                                     rr["flagcolor"].ToString(), // 52
                                     sladateduration, // 53
