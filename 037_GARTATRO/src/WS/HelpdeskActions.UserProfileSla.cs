@@ -560,8 +560,8 @@ namespace GARTATRO.WS
                         else
                             endtime = new DateTime(endtime.Year, endtime.Month, endtime.Day, endtime.Hour, t2.Hour == endtime.Hour && t2.Minute < endtime.Minute ? t2.Minute : endtime.Minute, 0);
                     }
-                    TimeSpan dagTijd = new DateTime(t1.Year, t1.Month, t1.Day, endtime.Hour, endtime.Minute, 0) - t1;
-                    time += Math.Max(0, dagTijd.TotalMinutes);
+                    TimeSpan dayBusinessTime = new DateTime(t1.Year, t1.Month, t1.Day, endtime.Hour, endtime.Minute, 0) - t1;
+                    time += Math.Max(0, dayBusinessTime.TotalMinutes);
                 }
                 t1 = t1.AddDays(1);
                 t1 = new DateTime(t1.Year, t1.Month, t1.Day, 0, 0, 0);
