@@ -378,7 +378,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             // The left join lists every team, with the agent columns filled only where this agent
             // belongs. MAX(webroleid) folds several memberships of one agent in one team into a
             // single row, and the highest role id wins.
-            DataTable dt1 = GARTATRO.DB.ExecuteDataset(@"SELECT htblteams.teamid, htblteams.teamname, htblteams.color, AT.agentid, MAX(AT.webroleid) AS webroleid
+            DataTable teams = GARTATRO.DB.ExecuteDataset(@"SELECT htblteams.teamid, htblteams.teamname, htblteams.color, AT.agentid, MAX(AT.webroleid) AS webroleid
                                                             FROM htblteams LEFT OUTER JOIN (SELECT htblagentteam.agentid, htblagentteam.teamid, htblagentteam.webroleid
                                                             FROM htblagentteam INNER JOIN htblagents ON htblagentteam.agentid = htblagents.agentid
                                                             WHERE (htblagentteam.agentid = @p1)) AS AT ON htblteams.teamid = AT.teamid
@@ -391,7 +391,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             // 2). It stays false only when the agent is leader of every team, and only then do
             // both buttons offer "Deselect all". With no teams at all it also stays false.
             bool unlockall = false;
-            foreach (DataRow row in dt1.Rows)
+            foreach (DataRow row in teams.Rows)
             {
                 // Compares on the text form, so a DBNull webroleid (an unassigned team) counts as
                 // not 2.
@@ -443,7 +443,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             if (Request["type"] != null && Request["type"].ToString() == "promote" && Request["uid"] != null)
             {
                 // Rows[0] requires a user row for uid. An unknown uid throws here.
-                DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT Roleid, email, username, userdomain FROM htblusers WHERE userid = @p1", GARTATRO.DB.NewDBParameter("@p1", Request["uid"]));
+                DataTable userData = GARTATRO.DB.ExecuteDataset("SELECT Roleid, email, username, userdomain FROM htblusers WHERE userid = @p1", GARTATRO.DB.NewDBParameter("@p1", Request["uid"]));
                 // Lists every cached web role and preselects the one stored on the user. Comparing
                 // as strings keeps the check independent of the column's type.
                 Dictionary<int, GARTATRO.Models.WebRole> webroles = GARTATRO.Controllers.WebroleController.GetCachedWebRoles();
@@ -458,7 +458,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 foreach (KeyValuePair<int, GARTATRO.Models.WebRole> kpair in webroles)
                 {
                     Response.Write(@"
-                                <option value=""" + kpair.Value.RoleID + "\" " + (dt.Rows[0]["RoleID"].ToString() == kpair.Value.RoleID.ToString() ? "selected=\"selected\"" : "") + ">" + HttpUtility.HtmlEncode(kpair.Value.Name) + @"</option>   
+                                <option value=""" + kpair.Value.RoleID + "\" " + (userData.Rows[0]["RoleID"].ToString() == kpair.Value.RoleID.ToString() ? "selected=\"selected\"" : "") + ">" + HttpUtility.HtmlEncode(kpair.Value.Name) + @"</option>   
                             ");
                 }
                 Response.Write(@"
@@ -470,16 +470,16 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 // An email is asked for only when the user has none. The field is prefilled from
                 // the directory row with the same username and domain, or left empty when there is
                 // no such row.
-                if (dt.Rows[0]["email"].ToString() == "")
+                if (userData.Rows[0]["email"].ToString() == "")
                 {
                     Response.Write(@"
                     <tr>
                         <td style=""vertical-align: text-top;"">E-mail:</td>
                         <td>
                             ");
-                    DataTable dt2 = GARTATRO.DB.ExecuteDataset("SELECT Email FROM tblAdusers WHERE Username = @p1 AND Userdomain = @p2", GARTATRO.DB.NewDBParameter("@p1", dt.Rows[0]["username"]), GARTATRO.DB.NewDBParameter("@p2", dt.Rows[0]["userdomain"]));
+                    DataTable directoryUser = GARTATRO.DB.ExecuteDataset("SELECT Email FROM tblAdusers WHERE Username = @p1 AND Userdomain = @p2", GARTATRO.DB.NewDBParameter("@p1", userData.Rows[0]["username"]), GARTATRO.DB.NewDBParameter("@p2", userData.Rows[0]["userdomain"]));
                     Response.Write(@"
-                            <input id=""email"" name=""email"" class=""required stylish email"" value=""" + HttpUtility.HtmlEncode(dt2.Rows.Count > 0 ? dt2.Rows[0]["Email"].ToString() : "") + @""" style=""width: 250px;""/>
+                            <input id=""email"" name=""email"" class=""required stylish email"" value=""" + HttpUtility.HtmlEncode(directoryUser.Rows.Count > 0 ? directoryUser.Rows[0]["Email"].ToString() : "") + @""" style=""width: 250px;""/>
                         </td>
                     </tr>
                 ");
@@ -692,13 +692,13 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
     <form method=""post"" class=""frmConfigPopup"" id=""frmchangepermission"" name=""frmchangepermission"" enctype=""multipart/form-data"" style=""width: 400px;"">
     ");
             // Rows[0] throws if no role has this id.
-            DataRow dr = GARTATRO.DB.ExecuteDataset("SELECT * FROM tsysroles WHERE roleid = @roleid", GARTATRO.DB.NewDBParameter("@roleid", Request["id"])).Rows[0];
+            DataRow role = GARTATRO.DB.ExecuteDataset("SELECT * FROM tsysroles WHERE roleid = @roleid", GARTATRO.DB.NewDBParameter("@roleid", Request["id"])).Rows[0];
             // Holds one row per permission granted to the role.
-            DataTable dt1 = GARTATRO.DB.ExecuteDataset("SELECT * FROM tsysRolePermissions WHERE roleid = @roleid", GARTATRO.DB.NewDBParameter("@roleid", Request["id"]));
+            DataTable grantedPermissions = GARTATRO.DB.ExecuteDataset("SELECT * FROM tsysRolePermissions WHERE roleid = @roleid", GARTATRO.DB.NewDBParameter("@roleid", Request["id"]));
 
             // has() scans the permission rows linearly on every call. That is cheap at this size,
             // but it runs once per box.
-            Func<int, bool> has = id => dt1.AsEnumerable().Any((DataRow row) => (int)row["permissionID"] == id);
+            Func<int, bool> has = id => grantedPermissions.AsEnumerable().Any((DataRow row) => (int)row["permissionID"] == id);
             // A box is checked when the role holds the permission, and disabled when its parent
             // permission is missing. A disabled box is not posted, so it reads as not granted
             // unless script re-enables it.
@@ -717,7 +717,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
         <table width=""100%"" style='font-family:Arial, Helvetica, sans-serif;font-size:12px;' id=""permissionsTable"">
                 <tr>
                     <td width=""35%"">Permission/role name:</td>
-                    <td><input name=""permissionname"" id=""permissionname"" class=""required stylish"" value=""" + HttpUtility.HtmlEncode(dr["name"]) + @""" style=""width: 250px;""/></td>
+                    <td><input name=""permissionname"" id=""permissionname"" class=""required stylish"" value=""" + HttpUtility.HtmlEncode(role["name"]) + @""" style=""width: 250px;""/></td>
                     <td width=""1%""></td>
                 </tr>
                 <tr>
@@ -838,7 +838,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             // Returns ticket types linked to no team (unchecked) together with the types linked to
             // this team (checked). Types linked only to other teams are left out, so they cannot
             // be claimed here. UNION also drops duplicate rows.
-            DataTable dt1 = GARTATRO.DB.ExecuteDataset("SELECT tickettypeid, typename, icon, checked FROM " +
+            DataTable ticketTypes = GARTATRO.DB.ExecuteDataset("SELECT tickettypeid, typename, icon, checked FROM " +
                                                 @"(SELECT tickettypeid, typename, icon, 0 AS checked
                                                 FROM htbltickettypes WHERE (tickettypeid NOT IN (SELECT tickettypeid FROM htbltickettypeteams))
                                                 UNION
@@ -851,15 +851,15 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
         <p>Select ticket types:</p>
         <table id=""ttypes"" style=""display: block; margin-left: 120px; max-height: 250px; overflow-y: auto; margin-top: -32px;"">
             ");
-            foreach (DataRow dr in dt1.Rows)
+            foreach (DataRow ticketType in ticketTypes.Rows)
             {
                 // Each checkbox carries its type id in data-tid, which the script above collects.
                 Response.Write(@"
                 <tr>
-                    <td><input type=""checkbox"" " + (dr["checked"].ToString() == "1" ? "checked=\"checked\"" : "") + " id=\"type" + HttpUtility.HtmlEncode(dr["tickettypeid"]) + "\" data-tid=\"" + HttpUtility.HtmlEncode(dr["tickettypeid"]) + @"""/></td>
-                    <td><label for=""type" + HttpUtility.HtmlEncode(dr["tickettypeid"]) + "\"><img alt=\"\" src=\""
-                        + GARTATRO.General.PathPrefix() + "helpdesk/icons/" + HttpUtility.HtmlEncode(dr["icon"])
-                        + @""" align=""absbottom"" width=""16"" height=""16""/>&nbsp;<span>" + HttpUtility.HtmlEncode(dr["typename"]) + @"</span></label></td>
+                    <td><input type=""checkbox"" " + (ticketType["checked"].ToString() == "1" ? "checked=\"checked\"" : "") + " id=\"type" + HttpUtility.HtmlEncode(ticketType["tickettypeid"]) + "\" data-tid=\"" + HttpUtility.HtmlEncode(ticketType["tickettypeid"]) + @"""/></td>
+                    <td><label for=""type" + HttpUtility.HtmlEncode(ticketType["tickettypeid"]) + "\"><img alt=\"\" src=\""
+                        + GARTATRO.General.PathPrefix() + "helpdesk/icons/" + HttpUtility.HtmlEncode(ticketType["icon"])
+                        + @""" align=""absbottom"" width=""16"" height=""16""/>&nbsp;<span>" + HttpUtility.HtmlEncode(ticketType["typename"]) + @"</span></label></td>
                 </tr>  
             ");
             }
@@ -885,17 +885,17 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
         ");
             // Lists every agent except the current one. When no id is given, "-1" is used, which
             // excludes nobody because only userids greater than 0 are listed.
-            DataTable dt1 = GARTATRO.DB.ExecuteDataset("SELECT htblagents.agentid, htblusers.name FROM htblagents INNER JOIN " +
+            DataTable agents = GARTATRO.DB.ExecuteDataset("SELECT htblagents.agentid, htblusers.name FROM htblagents INNER JOIN " +
                                                 @"htblusers ON htblagents.userid = htblusers.userid " +
                                                 @"WHERE htblusers.userid <> @p1 AND htblusers.userid > 0 ORDER BY name", GARTATRO.DB.NewDBParameter("@p1", Request["id"] == null ? "-1" : Request["id"].ToString()));
             Response.Write(@"
         <select class=""required"" name=""agentselect"" id=""agentselect"" size=""15"" style=""float: left; margin-right: 20px; max-height: 160px; margin-left: 35px; width: 230px; position: relative; margin-bottom: 5px;"">
             ");
-            foreach (DataRow dr in dt1.Rows)
+            foreach (DataRow agent in agents.Rows)
             {
                 Response.Write(@"
-                <option value=""" + dr["agentid"] + @""">
-                    " + HttpUtility.HtmlEncode(dr["name"]) + @"
+                <option value=""" + agent["agentid"] + @""">
+                    " + HttpUtility.HtmlEncode(agent["name"]) + @"
                 </option>
             ");
             }
@@ -919,17 +919,17 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             </div>
         ");
             // Lists every other agent as a possible target for the transfer.
-            DataTable dt1 = GARTATRO.DB.ExecuteDataset("SELECT htblagents.agentid, htblusers.name FROM htblagents INNER JOIN " +
+            DataTable agents = GARTATRO.DB.ExecuteDataset("SELECT htblagents.agentid, htblusers.name FROM htblagents INNER JOIN " +
                                                 @"htblusers ON htblagents.userid = htblusers.userid  " +
                                                 @"WHERE htblusers.userid <> @p1 AND htblusers.userid > 0 ORDER BY name", GARTATRO.DB.NewDBParameter("@p1", Request["id"]));
             Response.Write(@"
         <select class=""required"" name=""agentselect"" id=""agentselect"" size=""15"" style=""float: left; margin-right: 20px; max-height: 225px; margin-left: 35px; width: 230px; position: relative; margin-bottom: 5px;"">
             ");
-            foreach (DataRow dr in dt1.Rows)
+            foreach (DataRow agent in agents.Rows)
             {
                 Response.Write(@"
-                <option value=""" + dr["agentid"] + @""">
-                    " + HttpUtility.HtmlEncode(dr["name"]) + @"
+                <option value=""" + agent["agentid"] + @""">
+                    " + HttpUtility.HtmlEncode(agent["name"]) + @"
                 </option>
             ");
             }
@@ -947,11 +947,11 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
         ");
             // isagent is 1 for an active agent, 0 for an inactive agent, and -1 when the user has
             // no agent row at all.
-            DataTable dt1 = GARTATRO.DB.ExecuteDataset("SELECT htblusers.*, CASE WHEN htblagents.active = 1 THEN 1 WHEN htblagents.active IS NULL THEN -1 ELSE 0 END AS isagent FROM htblusers LEFT OUTER JOIN htblagents " +
+            DataTable userData = GARTATRO.DB.ExecuteDataset("SELECT htblusers.*, CASE WHEN htblagents.active = 1 THEN 1 WHEN htblagents.active IS NULL THEN -1 ELSE 0 END AS isagent FROM htblusers LEFT OUTER JOIN htblagents " +
                                                 @"ON htblagents.userid = htblusers.userid WHERE htblusers.userid = @p1", GARTATRO.DB.NewDBParameter("@p1", Request["id"]));
-            // Rows[0] requires the user to exist. dt2 holds the directory record with the same
+            // Rows[0] requires the user to exist. directoryUser holds the directory record with the same
             // username and domain, and it may be empty.
-            DataTable dt2 = GARTATRO.DB.ExecuteDataset("SELECT * FROM tblADusers WHERE Username=@p1 AND Userdomain=@p2", GARTATRO.DB.NewDBParameter("@p1", dt1.Rows[0]["username"]), GARTATRO.DB.NewDBParameter("@p2", dt1.Rows[0]["userdomain"]));
+            DataTable directoryUser = GARTATRO.DB.ExecuteDataset("SELECT * FROM tblADusers WHERE Username=@p1 AND Userdomain=@p2", GARTATRO.DB.NewDBParameter("@p1", userData.Rows[0]["username"]), GARTATRO.DB.NewDBParameter("@p2", userData.Rows[0]["userdomain"]));
             // Deletes the current staff member's temporary picture, so an upload left over from an
             // earlier dialog is not shown or saved with this one.
             string path = Server.MapPath("~/helpdesk/pictures/" + GARTATRO.User.Current().UserID + "(temp).jpg");
@@ -960,7 +960,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 File.Delete(path);
             }
 
-            DataRow user = dt1.Rows[0];
+            DataRow user = userData.Rows[0];
             string prefix = GARTATRO.General.PathPrefix();
 
             // Picks the icon from isagent: 1 gives agent, -1 gives user, and anything else gives
@@ -974,7 +974,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             <table cellpadding=""2"" style='font-family:Arial, Helvetica, sans-serif;font-size:12px' width=""450"" id=""clientdatatable"">
                 <tr>
                     <td valign=""top"">Displayname:</td>
-                    <td width=""280""><input style=""width: 280px;"" value=""" + HttpUtility.HtmlEncode(user["name"]) + @""" " + (dt2.Rows.Count == 0 ? "class=\"required\"" : "") + @" id=""displayname"" name=""displayname""/></td>
+                    <td width=""280""><input style=""width: 280px;"" value=""" + HttpUtility.HtmlEncode(user["name"]) + @""" " + (directoryUser.Rows.Count == 0 ? "class=\"required\"" : "") + @" id=""displayname"" name=""displayname""/></td>
                     <td valign=""top"">
                         <div style=""width: 50px;"">
                             <input name=""namelock"" id=""namelock"" type=""checkbox"" style=""float: left;"" " + LockChecked(user, "nameLock") + @"  />
@@ -984,7 +984,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 </tr>
                 <tr>
                     <td valign=""top"">E-mail:</td>
-                    <td><input style=""width: 280px;"" value=""" + HttpUtility.HtmlEncode(user["email"]) + @""" class=""" + (dt2.Rows.Count == 0 ? "required " : "") + @"email"" id=""email"" name=""email""/></td>
+                    <td><input style=""width: 280px;"" value=""" + HttpUtility.HtmlEncode(user["email"]) + @""" class=""" + (directoryUser.Rows.Count == 0 ? "required " : "") + @"email"" id=""email"" name=""email""/></td>
                     <td valign=""top"">
                         <div style=""width: 50px;"">
                             <input name=""emaillock"" id=""emaillock"" type=""checkbox"" style=""float: left;"" " + LockChecked(user, "emailLock") + @"  />
@@ -1004,7 +1004,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             // A directory user's thumbnail is looked up by username and domain only. data-oldsrc
             // keeps the directory image (adforce=1) so client script can restore it after a local
             // picture is removed.
-            if (dt2.Rows.Count > 0)
+            if (directoryUser.Rows.Count > 0)
             {
                 Response.Write(@"
                                 <img id=""clientdatapic"" style=""float: left;"" width=""100"" height=""100"" data-oldsrc=""" + prefix + "Thumbnail.aspx?adforce=1&user=" + HttpUtility.HtmlEncode(user["username"]) + "&amp;domain=" + HttpUtility.HtmlEncode(user["userdomain"]) + "&amp;size=100" + ThumbnailVersion(user)
@@ -1031,7 +1031,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             // The picture path depends on where the user comes from. For a directory user it is,
             // for example, "userpictures\CORP\jdoe.jpg". For a local user with userid 42 it is
             // "helpdesk\pictures\42.jpg".
-            string picpath = (dt2.Rows.Count > 0 ? "userpictures\\" + dt2.Rows[0]["userdomain"] + "\\" + dt2.Rows[0]["username"] : "helpdesk\\pictures\\" + user["userid"]) + ".jpg";
+            string picpath = (directoryUser.Rows.Count > 0 ? "userpictures\\" + directoryUser.Rows[0]["userdomain"] + "\\" + directoryUser.Rows[0]["username"] : "helpdesk\\pictures\\" + user["userid"]) + ".jpg";
             Response.Write(@"
                                 <tr>
                                     <td align=""top""><img alt="""" src=""" + prefix + @"images/evwarning.png""/>&nbsp;</td>
@@ -1134,7 +1134,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 // Same lookup as the team selector above: int.Parse throws when no agent row
                 // exists. The isagent check makes such a row present here.
                 int agentid = Request["id"] == null ? 0 : int.Parse(GARTATRO.DB.ExecuteScalar("SELECT agentid FROM htblagents WHERE userid = @p1", GARTATRO.DB.NewDBParameter("@p1", Request["id"])).ToString());
-                DataTable dt3 = GARTATRO.DB.ExecuteDataset(@"SELECT htblteams.teamid, htblteams.teamname, htblteams.color, AT.agentid, MAX(AT.webroleid) AS webroleid
+                DataTable teams = GARTATRO.DB.ExecuteDataset(@"SELECT htblteams.teamid, htblteams.teamname, htblteams.color, AT.agentid, MAX(AT.webroleid) AS webroleid
                                                                     FROM htblteams LEFT OUTER JOIN (SELECT htblagentteam.agentid, htblagentteam.teamid, htblagentteam.webroleid
                                                                     FROM htblagentteam INNER JOIN htblagents ON htblagentteam.agentid = htblagents.agentid
                                                                     WHERE (htblagentteam.agentid = @p1)) AS AT ON htblteams.teamid = AT.teamid
@@ -1146,27 +1146,27 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 // Same rule as the team selector: unlockall stays false only when the agent leads
                 // every team.
                 bool unlockall = false;
-                foreach (DataRow dr in dt3.Rows)
+                foreach (DataRow team in teams.Rows)
                 {
-                    if (dr["webroleid"].ToString() != "2" || dr["agentid"].ToString() == "")
+                    if (team["webroleid"].ToString() != "2" || team["agentid"].ToString() == "")
                         unlockall = true;
 
                     Response.Write(@"
                                     <tr>
                                         <td>
-                                            <label><input type=""checkbox"" value=""" + HttpUtility.HtmlEncode(dr["teamid"]) + @""" class=""team"" style=""margin-top: 1px;"" "
-                           + (dr["agentid"].ToString() != "" ? "checked=\"checked\"" : "")
+                                            <label><input type=""checkbox"" value=""" + HttpUtility.HtmlEncode(team["teamid"]) + @""" class=""team"" style=""margin-top: 1px;"" "
+                           + (team["agentid"].ToString() != "" ? "checked=\"checked\"" : "")
                            + @" /><span style=""float: left; font-size: 6px; width: 12px; height: 12px; border-radius: 1px; background-color: "
-                           + HttpUtility.HtmlEncode(dr["color"])
+                           + HttpUtility.HtmlEncode(team["color"])
                            + "; color:  "
-                           + HttpUtility.HtmlEncode(dr["color"])
-                           + @"; margin-top: 1px;"">..</span>&nbsp;" + HttpUtility.HtmlEncode(dr["teamname"]) + @"</label>
+                           + HttpUtility.HtmlEncode(team["color"])
+                           + @"; margin-top: 1px;"">..</span>&nbsp;" + HttpUtility.HtmlEncode(team["teamname"]) + @"</label>
                                         </td>
                                         <td>
-                                            <label style=""margin-left: 7px; " + (dr["agentid"].ToString() == "" ? "color: #aaa;" : "")
-                                   + @"""><input type=""checkbox"" class=""leader"" value=""" + HttpUtility.HtmlEncode(dr["teamid"]) + "\" "
-                                       + (dr["webroleid"].ToString() == "2" ? "checked=\"checked\"" : "")
-                                    + HttpUtility.HtmlEncode(dr["agentid"].ToString() != "" ? "" : "disabled=\"disabled\"") + @" style=""margin-top: 1px;""/>Is a teamleader</label>
+                                            <label style=""margin-left: 7px; " + (team["agentid"].ToString() == "" ? "color: #aaa;" : "")
+                                   + @"""><input type=""checkbox"" class=""leader"" value=""" + HttpUtility.HtmlEncode(team["teamid"]) + "\" "
+                                       + (team["webroleid"].ToString() == "2" ? "checked=\"checked\"" : "")
+                                    + HttpUtility.HtmlEncode(team["agentid"].ToString() != "" ? "" : "disabled=\"disabled\"") + @" style=""margin-top: 1px;""/>Is a teamleader</label>
                                         </td>
                                     </tr>
                                 ");
@@ -1187,9 +1187,9 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
             </table>
         </div>
         ");
-            // The directory column is filled from dt2 for display only. Its inputs have no name,
+            // The directory column is filled from directoryUser for display only. Its inputs have no name,
             // so nothing in them is posted.
-            if (dt2.Rows.Count > 0)
+            if (directoryUser.Rows.Count > 0)
             {
                 Response.Write(@"
             <div style=""float: left; margin-left: 20px; margin-top: 25px; width: 300px;"">
@@ -1199,11 +1199,11 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 <table cellpadding=""2"" style='font-family:Arial, Helvetica, sans-serif;font-size:12px' width=""300"">
                     <tr>
                         <td valign=""top"">Displayname:</td>
-                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(dt2.Rows[0]["Displayname"]) + @"""/></td>
+                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Displayname"]) + @"""/></td>
                     </tr>
                     <tr>
                         <td valign=""top"">E-mail:</td>
-                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(dt2.Rows[0]["email"]) + @"""/></td>
+                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["email"]) + @"""/></td>
                     </tr>
                     <tr>
                         <td valign=""top"">Username:</td>
@@ -1215,7 +1215,7 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                             ");
                 // The directory thumbnail is shown only when the directory record holds a picture
                 // value.
-                if (dt2.Rows[0]["picture"].ToString() != "")
+                if (directoryUser.Rows[0]["picture"].ToString() != "")
                 {
                     Response.Write(@"
                                 <img width=""100"" height=""100"" class=""picbox"" alt="""" src=""" + prefix + "Thumbnail.aspx?adforce=1&amp;user=" + HttpUtility.HtmlEncode(user["username"]) + "&amp;domain=" + HttpUtility.HtmlEncode(user["userdomain"]) + "&amp;size=100" + ThumbnailVersion(user) + @"""/>
@@ -1233,31 +1233,31 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                     </tr>
                     <tr>
                         <td valign=""top"">Description:</td>
-                        <td><textarea rows=""3"" cols=""40"">" + HttpUtility.HtmlEncode(dt2.Rows[0]["Description"]) + @"</textarea></td>
+                        <td><textarea rows=""3"" cols=""40"">" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Description"]) + @"</textarea></td>
                     </tr>
                     <tr>
                         <td valign=""top"">Address:</td>
-                        <td><textarea rows=""3"" cols=""40"">" + HttpUtility.HtmlEncode(dt2.Rows[0]["Street"] + " " + dt2.Rows[0]["Zip"] + " " + dt2.Rows[0]["City"]) + @"</textarea></td>
+                        <td><textarea rows=""3"" cols=""40"">" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Street"] + " " + directoryUser.Rows[0]["Zip"] + " " + directoryUser.Rows[0]["City"]) + @"</textarea></td>
                     </tr>
                     <tr>
                         <td>Telephone:</td>
-                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(dt2.Rows[0]["Telephone"]) + @"""/></td>
+                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Telephone"]) + @"""/></td>
                     </tr>
                     <tr>
                         <td>Mobile:</td>
-                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(dt2.Rows[0]["Mobile"]) + @"""/></td>
+                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Mobile"]) + @"""/></td>
                     </tr>
                     <tr>
                         <td>Fax:</td>
-                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(dt2.Rows[0]["Fax"]) + @"""/></td>
+                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Fax"]) + @"""/></td>
                     </tr>
                     <tr>
                         <td>Company:</td>
-                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(dt2.Rows[0]["Company"]) + @"""/></td>
+                        <td><input type=""text"" value=""" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Company"]) + @"""/></td>
                     </tr>
                     <tr>
                         <td valign=""top"">Department:</td>
-                        <td><textarea rows=""2"" cols=""40"">" + HttpUtility.HtmlEncode(dt2.Rows[0]["Department"]) + @"</textarea></td>
+                        <td><textarea rows=""2"" cols=""40"">" + HttpUtility.HtmlEncode(directoryUser.Rows[0]["Department"]) + @"</textarea></td>
                     </tr>
                 </table>
             </div>
@@ -1323,12 +1323,12 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
                 <a href=""#"" id=""selectnone"">none</a>
             </div>
             <select alt=""select"" name=""added"" id=""added"" multiple=""multiple"" size=""15"" style=""float: left; margin-right: 20px; max-height: 200px;  margin-bottom: 5px; width: 234px;"">");
-            foreach (DataRow dr in data.Rows)
+            foreach (DataRow user in data.Rows)
             {
                 // Uses the same "|||" value format as the directory import list, so one handler
                 // can split both.
                 Response.Write(@"
-                        <option value=""" + HttpUtility.HtmlEncode(dr["Username"].ToString()) + "|||" + HttpUtility.HtmlEncode(dr["Userdomain"].ToString()) + "\" title=\"" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + "\">" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + @"</option>
+                        <option value=""" + HttpUtility.HtmlEncode(user["Username"].ToString()) + "|||" + HttpUtility.HtmlEncode(user["Userdomain"].ToString()) + "\" title=\"" + HttpUtility.HtmlEncode(user["Name"].ToString()) + "\">" + HttpUtility.HtmlEncode(user["Name"].ToString()) + @"</option>
                 ");
             }
             Response.Write(@"
@@ -1346,16 +1346,16 @@ public partial class configuration_HelpdeskUsers_HelpdeskUsersActions : GARTATRO
         <table cellspacing=""0"" cellpadding=""0"" width=""100%"" style=""margin-top: 5px;"">
             <tbody>");
             // Each cell's axis attribute names the field that client script reads from the row.
-            foreach (DataRow dr in data.Rows)
+            foreach (DataRow webrole in data.Rows)
             {
                 Response.Write(@"
               <tr>
-                <td axis=""AuthID"" class=""dummy"">" + HttpUtility.HtmlEncode(dr["AuthID"].ToString()) + @"</td>
+                <td axis=""AuthID"" class=""dummy"">" + HttpUtility.HtmlEncode(webrole["AuthID"].ToString()) + @"</td>
                 <td class=""lock"" axis=""AuthDescription""><img src=""../../images/page_white_world.png"" width=""16"" height=""16"" /></td>
-                <td class=""lock"" axis=""AuthDescription"">" + HttpUtility.HtmlEncode(dr["AuthDescription"].ToString()) + @"</td>
-                <td style=""width:400px;"" class=""webrol"">" + HttpUtility.HtmlEncode(dr["AuthMembers"].ToString())
-                    + (dr["AuthMembers"].ToString() == "" ? "<span style='color:grey;'>Access to everyone</span>" : "") + @"</td>
-                <td class=""lock""><img align=""absmiddle"" class=""infoImageBalloon"" style=""cursor: help;"" src=""" + GARTATRO.General.PathPrefix() + @"images/unknown16.png"" width=""16"" height=""16"" rel=""1" + HttpUtility.HtmlEncode(dr["Info"].ToString()) + @"""/></td>
+                <td class=""lock"" axis=""AuthDescription"">" + HttpUtility.HtmlEncode(webrole["AuthDescription"].ToString()) + @"</td>
+                <td style=""width:400px;"" class=""webrol"">" + HttpUtility.HtmlEncode(webrole["AuthMembers"].ToString())
+                    + (webrole["AuthMembers"].ToString() == "" ? "<span style='color:grey;'>Access to everyone</span>" : "") + @"</td>
+                <td class=""lock""><img align=""absmiddle"" class=""infoImageBalloon"" style=""cursor: help;"" src=""" + GARTATRO.General.PathPrefix() + @"images/unknown16.png"" width=""16"" height=""16"" rel=""1" + HttpUtility.HtmlEncode(webrole["Info"].ToString()) + @"""/></td>
               </tr>
               ");
             }
