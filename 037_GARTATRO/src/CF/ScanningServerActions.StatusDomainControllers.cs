@@ -24,8 +24,8 @@ namespace GARTATRO.CF
 			string servername = HttpContext.Current.Request["server"];
 			try
 			{
-				DataTable dt = Database.ExecuteDataset("Select Servername, Domainname, Netbiosname, Scannow, LastScanned, Enabled, ErrorText FROM tsysASDomains WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
-				foreach (DataRow dr in dt.Rows)
+				DataTable domains = Database.ExecuteDataset("Select Servername, Domainname, Netbiosname, Scannow, LastScanned, Enabled, ErrorText FROM tsysASDomains WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
+				foreach (DataRow dr in domains.Rows)
 				{
 					string lastScan = "";
 					// The last scan time is shown in the user's date format plus a 24-hour time,
@@ -63,8 +63,8 @@ namespace GARTATRO.CF
 									"0"
 								});
 				}
-				DataTable dt1 = Database.ExecuteDataset("SELECT Workgroup,Servername,ScanNow,LastScanned, Enabled, ErrorText from TsysASWorkgroups WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
-				foreach (DataRow dr in dt1.Rows)
+				DataTable workgroups = Database.ExecuteDataset("SELECT Workgroup,Servername,ScanNow,LastScanned, Enabled, ErrorText from TsysASWorkgroups WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
+				foreach (DataRow dr in workgroups.Rows)
 				{
 					string lastScan = "";
 					if (dr["LastScanned"] != DBNull.Value)
@@ -91,8 +91,8 @@ namespace GARTATRO.CF
 									"1"
 								});
 				}
-				DataTable dt2 = Database.ExecuteDataset("SELECT Ipstart, Ipend, ScanNow, LastIPscan, Servername, Enabled FROM tsysIPScanRanges WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
-				foreach (DataRow dr in dt2.Rows)
+				DataTable ipRanges = Database.ExecuteDataset("SELECT Ipstart, Ipend, ScanNow, LastIPscan, Servername, Enabled FROM tsysIPScanRanges WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
+				foreach (DataRow dr in ipRanges.Rows)
 				{
 					string lastScan = "";
 					if (dr["LastIPscan"] != DBNull.Value)
@@ -116,8 +116,8 @@ namespace GARTATRO.CF
 									"2"
 								});
 				}
-				DataTable dt3 = Database.ExecuteDataset("SELECT Servername, Type, AssetGroupScanID, ScanNow, LastAssetTypescan, Enabled, Servername FROM tsysAssetGroupScan WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
-				foreach (DataRow dr in dt3.Rows)
+				DataTable assetGroupScans = Database.ExecuteDataset("SELECT Servername, Type, AssetGroupScanID, ScanNow, LastAssetTypescan, Enabled, Servername FROM tsysAssetGroupScan WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
+				foreach (DataRow dr in assetGroupScans.Rows)
 				{
 					string lastScan = "";
 					if (dr["LastAssetTypescan"] != DBNull.Value)
@@ -145,8 +145,8 @@ namespace GARTATRO.CF
 									(2 + int.Parse(dr["Type"].ToString())).ToString()
 								});
 				}
-				DataTable dt4 = Database.ExecuteDataset("SELECT ScheduleID, Scantype, Enabled, LastScanned, ScanNow, Servername, ErrorText FROM tsysAdsischedule WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
-				foreach (DataRow dr in dt4.Rows)
+				DataTable adsiSchedules = Database.ExecuteDataset("SELECT ScheduleID, Scantype, Enabled, LastScanned, ScanNow, Servername, ErrorText FROM tsysAdsischedule WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
+				foreach (DataRow dr in adsiSchedules.Rows)
 				{
 					string lastScan = "";
 					if (dr["LastScanned"] != DBNull.Value)
@@ -177,8 +177,8 @@ namespace GARTATRO.CF
 									(5 + int.Parse(dr["ScanType"].ToString())).ToString()
 								});
 				}
-				DataTable dt5 = Database.ExecuteDataset("SELECT ScheduleID, Enabled, LastScanned, ScanNow, Servername, ErrorText FROM tsysUserSchedule WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
-				foreach (DataRow dr in dt5.Rows)
+				DataTable userSchedules = Database.ExecuteDataset("SELECT ScheduleID, Enabled, LastScanned, ScanNow, Servername, ErrorText FROM tsysUserSchedule WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
+				foreach (DataRow dr in userSchedules.Rows)
 				{
 					string lastScan = "";
 					if (dr["LastScanned"] != DBNull.Value)
@@ -209,8 +209,8 @@ namespace GARTATRO.CF
 									"8"
 								});
 				}
-				DataTable dt6 = Database.ExecuteDataset("SELECT ScheduleID, Scantype, Enabled, LastScanned, ScanNow, Servername FROM tsyslogschedule WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
-				foreach (DataRow dr in dt6.Rows)
+				DataTable logSchedules = Database.ExecuteDataset("SELECT ScheduleID, Scantype, Enabled, LastScanned, ScanNow, Servername FROM tsyslogschedule WHERE Servername = @p1", Database.NewDBParameter("@p1", servername));
+				foreach (DataRow dr in logSchedules.Rows)
 				{
 					string lastScan = "";
 					if (dr["LastScanned"] != DBNull.Value)
@@ -269,8 +269,8 @@ namespace GARTATRO.CF
 			// The row being edited is excluded so that it can keep its own netbios name. A missing
 			// or non-numeric id makes int.Parse throw before this query runs, and nothing here
 			// catches it.
-			bool DoesIdAlreadyExist = Database.ExecuteDataset("SELECT * FROM tsysDomainControllers WHERE DomainNetbios = @netbios AND DomainControllerID <> @id", Database.NewDBParameter("@netbios", netbios), Database.NewDBParameter("@id", id)).Rows.Count > 0;
-			if (!DoesIdAlreadyExist)
+			bool netbiosInUse = Database.ExecuteDataset("SELECT * FROM tsysDomainControllers WHERE DomainNetbios = @netbios AND DomainControllerID <> @id", Database.NewDBParameter("@netbios", netbios), Database.NewDBParameter("@id", id)).Rows.Count > 0;
+			if (!netbiosInUse)
 			{
 				if (page.Request["action"] == "AddPreferredDomainController")
 				{
