@@ -60,17 +60,17 @@ namespace ASP {
             // Lists active agents whose user id is above zero. Agents that already have an
             // exclusion row of type 1, whose typeid holds the agent id, are left out, so an agent
             // cannot be excluded twice from this list.
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT htblagents.agentid,htblusers.name FROM htblagents INNER JOIN htblusers ON htblagents.userid = htblusers.userid \r\n                                    WHERE htblagents.active = 1 AND htblusers.userid > 0 AND htblagents.agentid NOT IN (SELECT htblassignexclusions.typeid FROM htblassignexclusions WHERE htblassignexclusions.type = 1) \r\n                                    ORDER BY htblusers.name");
+            System.Data.DataTable agents = GARTATRO.DB.ExecuteDataset("SELECT htblagents.agentid,htblusers.name FROM htblagents INNER JOIN htblusers ON htblagents.userid = htblusers.userid \r\n                                    WHERE htblagents.active = 1 AND htblusers.userid > 0 AND htblagents.agentid NOT IN (SELECT htblassignexclusions.typeid FROM htblassignexclusions WHERE htblassignexclusions.type = 1) \r\n                                    ORDER BY htblusers.name");
             __w.Write("\r\n        <input id=\"usertxt\" type=\"text\" style=\"width: 322px;\"/>\r\n       ");
             // With no eligible agents, a message replaces the list. The text box and the hidden
             // agentid and agentname fields are still written, so the posted form keeps the same
             // field names.
-            if (dt.Rows.Count == 0) {
+            if (agents.Rows.Count == 0) {
                 __w.Write("\r\n            <div style=\"display: inline-block\">There are no agents to exclude </div>\r\n        ");
             }
             else {
                 __w.Write("\r\n        <dl id=\"selectagent\">\r\n            ");
-                foreach (System.Data.DataRow item in dt.Rows) {
+                foreach (System.Data.DataRow item in agents.Rows) {
                     __w.Write("\r\n                <dd data-aid=\"");
                     // The agent id goes into data-aid for client script to copy into the hidden
                     // agentid field. The name goes into the span and later into agentname.
@@ -100,12 +100,12 @@ namespace ASP {
             // All four lookup lists are loaded before anything is written. Teams are shown first,
             // and types, states and priorities start with the hidden class, so only one list is
             // visible at a time.
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT * FROM htblteams ORDER BY teamname");
-            System.Data.DataTable dt2 = GARTATRO.DB.ExecuteDataset("SELECT * FROM htbltickettypes ORDER BY typename");
-            System.Data.DataTable dt3 = GARTATRO.DB.ExecuteDataset("SELECT * FROM htblticketstates ORDER BY statename");
-            System.Data.DataTable dt4 = GARTATRO.DB.ExecuteDataset("SELECT * FROM htblpriorities ORDER BY name");
+            System.Data.DataTable teams = GARTATRO.DB.ExecuteDataset("SELECT * FROM htblteams ORDER BY teamname");
+            System.Data.DataTable ticketTypes = GARTATRO.DB.ExecuteDataset("SELECT * FROM htbltickettypes ORDER BY typename");
+            System.Data.DataTable states = GARTATRO.DB.ExecuteDataset("SELECT * FROM htblticketstates ORDER BY statename");
+            System.Data.DataTable priorities = GARTATRO.DB.ExecuteDataset("SELECT * FROM htblpriorities ORDER BY name");
             this.WriteUTF8ResourceString(__w, 0, 813, true);
-            foreach (System.Data.DataRow item in dt.Rows) {
+            foreach (System.Data.DataRow item in teams.Rows) {
                 __w.Write("\r\n               <li style=\"color: ");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(item["color"]));
                 __w.Write("\" data-id=\"");
@@ -115,7 +115,7 @@ namespace ASP {
                 __w.Write("</span></li>    \r\n            ");
             }
             __w.Write("\r\n        </ul>\r\n\r\n        <ul id=\"types\" class=\"hidden\">\r\n            ");
-            foreach (System.Data.DataRow item in dt2.Rows) {
+            foreach (System.Data.DataRow item in ticketTypes.Rows) {
                 __w.Write("\r\n               <li data-id=\"");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(item["tickettypeid"]));
                 __w.Write("\"><img alt=\"\" src=\"");
@@ -127,7 +127,7 @@ namespace ASP {
                 __w.Write("</span></li>    \r\n            ");
             }
             __w.Write("\r\n        </ul>\r\n\r\n        <ul id=\"states\" class=\"hidden\">\r\n            ");
-            foreach (System.Data.DataRow item in dt3.Rows) {
+            foreach (System.Data.DataRow item in states.Rows) {
                 __w.Write("\r\n               <li style=\"color: ");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(item["color"]));
                 __w.Write("\" data-id=\"");
@@ -137,7 +137,7 @@ namespace ASP {
                 __w.Write("</span></li>    \r\n            ");
             }
             __w.Write("\r\n        </ul>\r\n\r\n        <ul id=\"priorities\" class=\"hidden\">\r\n            ");
-            foreach (System.Data.DataRow item in dt4.Rows) {
+            foreach (System.Data.DataRow item in priorities.Rows) {
                 __w.Write("\r\n               <li style=\"color: ");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(item["color"]));
                 __w.Write("\" data-id=\"");
@@ -625,9 +625,9 @@ namespace ASP {
             __w.Write(" \r\n    ");
             // Offers only relation types not yet in htblshownclientrelations. DISTINCT removes
             // duplicate rows that differ in no selected column.
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT distinct RelationTypeID, RelationTypeIcon16 AS icon, Name FROM tsysAssetRelationTypes\r\n                                        WHERE (RelationTypeID NOT IN (SELECT RelationTypeID FROM htblshownclientrelations))");
+            System.Data.DataTable relationTypes = GARTATRO.DB.ExecuteDataset("SELECT distinct RelationTypeID, RelationTypeIcon16 AS icon, Name FROM tsysAssetRelationTypes\r\n                                        WHERE (RelationTypeID NOT IN (SELECT RelationTypeID FROM htblshownclientrelations))");
             __w.Write("\r\n    <p id=\"selectallrelations\">Select all</p>\r\n    <ul id=\"shownrelationsul\">\r\n        ");
-            foreach (System.Data.DataRow item in dt.Rows) {
+            foreach (System.Data.DataRow item in relationTypes.Rows) {
                 __w.Write("\r\n           <li data-id=\"");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(item["RelationTypeID"]));
                 __w.Write("\"><img alt=\"\" src=\"");
@@ -641,7 +641,7 @@ namespace ASP {
             __w.Write("\r\n    </ul>\r\n    ");
             // When every relation type is already shown, the empty list stays and a message
             // follows it. The hidden showthese field is still written.
-            if (dt.Rows.Count == 0) {
+            if (relationTypes.Rows.Count == 0) {
                 __w.Write("\r\n        <p>All relations have been added.</p>       \r\n    ");
             }
             __w.Write("\r\n    <input type=\"hidden\" id=\"showthese\" name=\"showthese\"/>\r\n");
@@ -754,9 +754,9 @@ namespace ASP {
                 __w.Write("</option>\r\n                    ");
             }
             this.WriteUTF8ResourceString(__w, 5194, 460, true);
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT tickettypeid, typename, icon FROM htbltickettypes ORDER BY typename");
+            System.Data.DataTable ticketTypes = GARTATRO.DB.ExecuteDataset("SELECT tickettypeid, typename, icon FROM htbltickettypes ORDER BY typename");
             this.WriteUTF8ResourceString(__w, 5654, 518, true);
-            foreach (System.Data.DataRow type in dt.Rows) {
+            foreach (System.Data.DataRow type in ticketTypes.Rows) {
                 __w.Write("\r\n                                <tr>\r\n                                    <td><input type=\"checkbox\" id=\"slatype");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(type["tickettypeid"]));
                 __w.Write("\" class=\"slatype\" data-id=\"");
@@ -963,7 +963,7 @@ namespace ASP {
                 System.Data.DataTable companies = GARTATRO.DB.ExecuteDataset("SELECT company FROM htblslacompanies WHERE slaid = @slaid", GARTATRO.DB.NewDBParameter("@slaid",Request["id"]));
                 System.Data.DataTable departments = GARTATRO.DB.ExecuteDataset("SELECT department FROM htblsladepartments WHERE slaid = @slaid", GARTATRO.DB.NewDBParameter("@slaid",Request["id"]));
                 __w.Write("\r\n        <dl>\r\n            ");
-                System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT tickettypeid, typename, icon FROM htbltickettypes ORDER BY typename");
+                System.Data.DataTable ticketTypes = GARTATRO.DB.ExecuteDataset("SELECT tickettypeid, typename, icon FROM htbltickettypes ORDER BY typename");
                 this.WriteUTF8ResourceString(__w, 26747, 311, true);
                 __w.Write(System.Web.HttpUtility.HtmlEncode(Request["id"]));
                 __w.Write("\" ");
@@ -976,7 +976,7 @@ namespace ASP {
                 __w.Write("/></td>\r\n                        <td><label for=\"allslatypes");
                 __w.Write(System.Web.HttpUtility.HtmlEncode(Request["id"]));
                 __w.Write("\" style=\"margin-bottom: 10px; margin-top: 2px;\">All ticket types</label></td>\r\n                    </tr>\r\n                    ");
-                foreach (System.Data.DataRow type in dt.Rows) {
+                foreach (System.Data.DataRow type in ticketTypes.Rows) {
                     __w.Write("\r\n                        <tr>\r\n                            <td class=\"lock\"><input type=\"checkbox\" id=\"slatype");
                     // The checkbox id joins the type id and the SLA id so several SLA forms on one
                     // page keep distinct ids. Type 3 on SLA 12 gives "slatype312". The label's for
@@ -1072,13 +1072,13 @@ namespace ASP {
                 __w.Write("images/plus.png\" align=\"absbottom\" width=\"10\" height=\"10\"/>&nbsp;Add user</a>\r\n                <table class=\"slaclientstbl\" style=\"min-width: 160px;\">\r\n                    ");
                 // Existing SLA users are listed with their user id in data-id. Companies and
                 // departments below have no id attribute; their text value alone identifies them.
-                foreach (DataRow dr in users.Rows) {
+                foreach (DataRow user in users.Rows) {
                     __w.Write("\r\n                        <tr data-id=\"");
-                    __w.Write(System.Web.HttpUtility.HtmlEncode(dr["userid"]));
+                    __w.Write(System.Web.HttpUtility.HtmlEncode(user["userid"]));
                     __w.Write("\"><td><img alt=\"\" src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/user.png\" width=\"16\" height=\"16\"/></td><td>");
-                    __w.Write(System.Web.HttpUtility.HtmlEncode(dr["name"]));
+                    __w.Write(System.Web.HttpUtility.HtmlEncode(user["name"]));
                     __w.Write("</td><td><a href=\"#\" class=\"delslaclient\"><img alt=\"\" src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/delete16.png\" width=\"16\" height=\"16\"/></a></td></tr> \r\n                    ");
@@ -1086,11 +1086,11 @@ namespace ASP {
                 this.WriteUTF8ResourceString(__w, 28015, 330, true);
                 __w.Write(GARTATRO.General.PathPrefix());
                 __w.Write("images/plus.png\" align=\"absbottom\" width=\"10\" height=\"10\"/>&nbsp;Add company</a>\r\n                <table id=\"slacompaniestbl\" style=\"min-width: 160px;\">\r\n                    ");
-                foreach (DataRow dr4 in companies.Rows) {
+                foreach (DataRow company in companies.Rows) {
                     __w.Write("\r\n                        <tr><td><img alt=\"\" src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/domain.gif\" width=\"16\" height=\"16\"/></td><td class=\"lock\"><input style=\"border: 1px solid #CCCCCC; margin: 0px;\" type=\"text\" class=\"required slacompany\" value=\"");
-                    __w.Write(System.Web.HttpUtility.HtmlEncode(dr4[0]));
+                    __w.Write(System.Web.HttpUtility.HtmlEncode(company[0]));
                     __w.Write("\"/></td><td><a href=\"#\" class=\"delslacompany\"><img alt=\"\" src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/delete16.png\" width=\"16\" height=\"16\"/></a></td></tr> \r\n                    ");
@@ -1098,11 +1098,11 @@ namespace ASP {
                 this.WriteUTF8ResourceString(__w, 28345, 324, true);
                 __w.Write(GARTATRO.General.PathPrefix());
                 __w.Write("images/plus.png\" align=\"absbottom\" width=\"10\" height=\"10\"/>&nbsp;Add department</a>\r\n                <table id=\"sladepstbl\" style=\"min-width: 160px;\">\r\n                    ");
-                foreach (DataRow dr5 in departments.Rows) {
+                foreach (DataRow department in departments.Rows) {
                     __w.Write("\r\n                        <tr><td><img alt=\"\" src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/company.png\" width=\"16\" height=\"16\"/></td><td class=\"lock\"><input style=\"border: 1px solid #CCCCCC; margin: 0px;\" type=\"text\" class=\"required sladepartment\" value=\"");
-                    __w.Write(System.Web.HttpUtility.HtmlEncode(dr5[0]));
+                    __w.Write(System.Web.HttpUtility.HtmlEncode(department[0]));
                     __w.Write("\"/></td><td><a href=\"#\" class=\"delsladepartment\"><img alt=\"\" src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/delete16.png\" width=\"16\" height=\"16\"/></a></td></tr> \r\n                    ");
