@@ -835,7 +835,7 @@ namespace ASP {
             // The left outer joins give one row per linked ticket type, and a single row with null
             // type columns when the template has none. Rows[0] below throws only when the template
             // id does not exist.
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT htblemailtemplates.templateid, htblemailtemplates.name, htblemailtemplates.text, htblemailtemplates.replytype,\r" +
+            System.Data.DataTable templateRows = GARTATRO.DB.ExecuteDataset("SELECT htblemailtemplates.templateid, htblemailtemplates.name, htblemailtemplates.text, htblemailtemplates.replytype,\r" +
                         "\n                                                htbltickettypes.tickettypeid, htbltickettypes.typename, htblemailtemplates.addnotehistory, htblemailtemplates.addnotehistory,\r" +
                         "\n                                                htbltickettypes.icon, htblemailtemplates.enabled FROM htblemailtemplates LEFT OUTER JOIN\r" +
                         "\n                                                htblemailtemplatestickettypes ON htblemailtemplates.templateid = htblemailtemplatestickettypes.templateid LEFT OUTER JOIN\r" +
@@ -843,18 +843,18 @@ namespace ASP {
                         "\n                                                WHERE htblemailtemplates.templateid=@p1", GARTATRO.DB.NewDBParameter("@p1", this.Request["id"]));
             System.Data.DataTable dtState = GARTATRO.DB.ExecuteDataset("SELECT ticketstateid FROM htblemailtemplatesticketstates WHERE templateid = @p1", GARTATRO.DB.NewDBParameter("@p1", this.Request["id"]));
             System.Data.DataTable dtPriorities = GARTATRO.DB.ExecuteDataset("SELECT priority FROM htblemailtemplatespriorities WHERE templateid = @p1", GARTATRO.DB.NewDBParameter("@p1", this.Request["id"]));
-            string str = dt.Rows[0]["text"].ToString();
-            string newstr = "";
+            string templateText = templateRows.Rows[0]["text"].ToString();
+            string editorText = "";
             string fileUID = "";
             int posstart = 0;
             int posend;
             // Each pass finds the next src="cid: after posstart. posend is made absolute, and
-            // posend2 is the index of the closing quote of the content id. Example: in `<img
-            // src="cid:ab">` posend is 5, the id starts at 14 (posend + 9), and posend2 is 16,
+            // quoteEnd is the index of the closing quote of the content id. Example: in `<img
+            // src="cid:ab">` posend is 5, the id starts at 14 (posend + 9), and quoteEnd is 16,
             // giving the id "ab".
-            while ((posend = str.Substring(posstart, (str.Length - posstart)).IndexOf("src=\"cid:")) > -1) {
+            while ((posend = templateText.Substring(posstart, (templateText.Length - posstart)).IndexOf("src=\"cid:")) > -1) {
                 posend = (posend + posstart);
-                int posend2 = (str.Substring((posend + 9)).IndexOf('"') 
+                int quoteEnd = (templateText.Substring((posend + 9)).IndexOf('"') 
                             + (posend + 9));
                 fileUID = "";
                 try {
@@ -862,7 +862,7 @@ namespace ASP {
                     // matches, Rows[0] throws and the empty catch leaves fileUID as "", so the
                     // link is still written with an empty fileuid.
                     fileUID = GARTATRO.DB.ExecuteDataset("select uid from htblfiles inner join htblemailtemplatesattachements on htblemailtemplatesattachements.fileid = htblfiles.fileid where htblemailtemplatesattachements.contentid = @p1 AND htblemailtemplatesattachements.templateid = @p2",
-                        GARTATRO.DB.NewDBParameter("@p1", str.Substring((posend + 9), (posend2 - posend - 9))),
+                        GARTATRO.DB.NewDBParameter("@p1", templateText.Substring((posend + 9), (quoteEnd - posend - 9))),
                         GARTATRO.DB.NewDBParameter("@p2", this.Request["id"])).Rows[0][0].ToString();
                 }
                 catch {
@@ -870,57 +870,57 @@ namespace ASP {
                 // Copies the text up to and including `src="` (posend + 5), then writes the
                 // attachment URL and a closing quote. posstart then skips past the original
                 // closing quote, so the "cid:..." text is dropped.
-                newstr = (newstr + (str.Substring(posstart, ((posend + 5) 
+                editorText = (editorText + (templateText.Substring(posstart, ((posend + 5) 
                                 - posstart)) + ("HelpdeskEmailActions.aspx?action=getemailtemplateattachment&fileuid=" + (fileUID + ("&templateid=" + (this.Request["id"] + "\""))))));
-                posstart = (posend2 + 1);
+                posstart = (quoteEnd + 1);
             }
-            // Appends whatever follows the last rewritten image. With no cid references, newstr
+            // Appends whatever follows the last rewritten image. With no cid references, editorText
             // equals the original text.
-            newstr = (newstr + str.Substring(posstart, (str.Length - posstart)));
+            editorText = (editorText + templateText.Substring(posstart, (templateText.Length - posstart)));
             __w.Write("\r\n        <table cellpadding=\"2\" style=\"font-family:Arial, Helvetica, sans-serif;font-size:12px\">\r\n            <tr>\r\n                <td>Name:</td>\r\n                <td><input type=\"text\" id=\"name\" name=\"name\" value=\"");
-            __w.Write(System.Web.HttpUtility.HtmlEncode(dt.Rows[0]["name"]));
+            __w.Write(System.Web.HttpUtility.HtmlEncode(templateRows.Rows[0]["name"]));
             this.WriteUTF8ResourceString(__w, 29139, 319, true);
             // bool.Parse needs "True" or "False" (case-insensitive). A null enabled or
             // addnotehistory value gives "" and throws.
-            if ((bool.Parse(dt.Rows[0]["enabled"].ToString()) == true)) {
+            if ((bool.Parse(templateRows.Rows[0]["enabled"].ToString()) == true)) {
                 __w.Write("checked=\"checked\"");
             }
             this.WriteUTF8ResourceString(__w, 29458, 443, true);
-            if ((bool.Parse(dt.Rows[0]["addnotehistory"].ToString()) == true)) {
+            if ((bool.Parse(templateRows.Rows[0]["addnotehistory"].ToString()) == true)) {
                 __w.Write("checked=\"checked\"");
             }
             this.WriteUTF8ResourceString(__w, 29901, 455, true);
             // Reply types run 1 to 8. Their labels follow the options in this list, and the option
             // for 8 has its label in the resource markup.
-            if ((dt.Rows[0]["replytype"].ToString() == "1")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "1")) {
                 __w.Write("selected=\"selected\"");
             }
             __w.Write(">Ticket creation (sent to user)</option>\r\n                        <option value=\"7\" ");
-            if ((dt.Rows[0]["replytype"].ToString() == "7")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "7")) {
                 __w.Write("selected=\"selected\"");
             }
             __w.Write(">Ticket creation (sent to all agents of team, if unassigned)</option>\r\n                        <option value=\"2\" ");
-            if ((dt.Rows[0]["replytype"].ToString() == "2")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "2")) {
                 __w.Write("selected=\"selected\"");
             }
             __w.Write(">Agent assigned (sent to user)</option>\r\n                        <option value=\"3\" ");
-            if ((dt.Rows[0]["replytype"].ToString() == "3")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "3")) {
                 __w.Write("selected=\"selected\"");
             }
             __w.Write(">Agent assigned / subscribed (sent to agent)</option>\r\n                        <option value=\"4\" ");
-            if ((dt.Rows[0]["replytype"].ToString() == "4")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "4")) {
                 __w.Write("selected=\"selected\"");
             }
             __w.Write(">User update (sent to agent and user)</option>\r\n                        <option value=\"5\" ");
-            if ((dt.Rows[0]["replytype"].ToString() == "5")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "5")) {
                 __w.Write("selected=\"selected\"");
             }
             __w.Write(">Agent update (sent to agent and user)</option>\r\n                        <option value=\"6\" ");
-            if ((dt.Rows[0]["replytype"].ToString() == "6")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "6")) {
                 __w.Write("selected=\"selected\"");
             }
             __w.Write(">State change (sent to agent and user)</option>\r\n                        <option value=\"8\" ");
-            if ((dt.Rows[0]["replytype"].ToString() == "8")) {
+            if ((templateRows.Rows[0]["replytype"].ToString() == "8")) {
                 __w.Write("selected=\"selected\"");
             }
             this.WriteUTF8ResourceString(__w, 30356, 261, true);
@@ -928,41 +928,41 @@ namespace ASP {
             this.WriteUTF8ResourceString(__w, 30617, 2157, true);
             // The rewritten body is HTML-encoded into the editor field, and the editor gets back
             // the original markup.
-            __w.Write(System.Web.HttpUtility.HtmlEncode(newstr));
+            __w.Write(System.Web.HttpUtility.HtmlEncode(editorText));
             this.WriteUTF8ResourceString(__w, 32774, 1607, true);
             // The raw reply type is written into a span, where client script reads it.
-            __w.Write(dt.Rows[0]["replytype"]);
+            __w.Write(templateRows.Rows[0]["replytype"]);
             __w.Write("</span>\r\n        ");
             string showntypes = "";
             // Builds comma-separated id lists for the hidden showntypes, shownstates and
             // shownpriorities fields, for example "3,7". Null ids from the outer join give "" and
             // are skipped, so a template with no types gets an empty string, not a stray comma.
-            foreach (System.Data.DataRow dr in dt.Rows) {
-                if ((dr["tickettypeid"].ToString() != "")) {
+            foreach (System.Data.DataRow typeRow in templateRows.Rows) {
+                if ((typeRow["tickettypeid"].ToString() != "")) {
                     if ((showntypes != "")) {
                         showntypes = (showntypes + ",");
                     }
-                    showntypes = (showntypes + dr["tickettypeid"]);
+                    showntypes = (showntypes + typeRow["tickettypeid"]);
                 }
             }
             {
                 string shownstates = "";
-                foreach (System.Data.DataRow dr1 in dtState.Rows) {
-                    if ((dr1["ticketstateid"].ToString() != "")) {
+                foreach (System.Data.DataRow stateRow in dtState.Rows) {
+                    if ((stateRow["ticketstateid"].ToString() != "")) {
                         if ((shownstates != "")) {
                             shownstates = (shownstates + ",");
                         }
-                        shownstates = (shownstates + dr1["ticketstateid"]);
+                        shownstates = (shownstates + stateRow["ticketstateid"]);
                     }
                 }
                 {
                     string shownpriorities = "";
-                    foreach (System.Data.DataRow dr2 in dtPriorities.Rows) {
-                        if ((dr2["priority"].ToString() != "")) {
+                    foreach (System.Data.DataRow priorityRow in dtPriorities.Rows) {
+                        if ((priorityRow["priority"].ToString() != "")) {
                             if ((shownpriorities != "")) {
                                 shownpriorities = (shownpriorities + ",");
                             }
-                            shownpriorities = (shownpriorities + dr2["priority"]);
+                            shownpriorities = (shownpriorities + priorityRow["priority"]);
                         }
                     }
                     __w.Write("\r\n        <input type=\"hidden\" id=\"showntypes\" name=\"showntypes\" value=\"");
@@ -999,15 +999,15 @@ namespace ASP {
         /// </summary>
         private void __Renderfrmchangetemptt(System.Web.UI.HtmlTextWriter __w, System.Web.UI.Control parameterContainer) {
             __w.Write(" \r\n        ");
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT name, subject, text FROM htblemailtemplates WHERE templateid=@p1", GARTATRO.DB.NewDBParameter("@p1", this.Request["id"]));
+            System.Data.DataTable template = GARTATRO.DB.ExecuteDataset("SELECT name, subject, text FROM htblemailtemplates WHERE templateid=@p1", GARTATRO.DB.NewDBParameter("@p1", this.Request["id"]));
             __w.Write("\r\n        <table cellpadding=\"2\" style=\"font-family:Arial, Helvetica, sans-serif;font-size:12px\">\r" +
                     "\n            <tr>\r\n                <td style=\"vertical-align: top;\">Subject:</td>\r\n    " +
                     "            <td><input type=\"text\" id=\"subject\" name=\"subject\" value=\"");
-            __w.Write(System.Web.HttpUtility.HtmlEncode(dt.Rows[0]["subject"].ToString()));
+            __w.Write(System.Web.HttpUtility.HtmlEncode(template.Rows[0]["subject"].ToString()));
             __w.Write("\"/></td>\r\n            </tr>\r\n            <tr>\r\n                <td style=\"verti" +
                     "cal-align: top;\">Text:</td>\r\n                <td><textarea rows=\"30\" cols=\"50\" s" +
                     "tyle=\"height: 100px; resize: none;\" id=\"text\" name=\"text\">");
-            __w.Write(System.Web.HttpUtility.HtmlEncode(dt.Rows[0]["text"].ToString()));
+            __w.Write(System.Web.HttpUtility.HtmlEncode(template.Rows[0]["text"].ToString()));
             __w.Write("</textarea></td>\r\n            </tr>\r\n        </table>\r\n    ");
         }
         
@@ -1609,29 +1609,29 @@ namespace ASP {
             __w.Write("\r\n        ");
             // The inner join lists only types that still exist and are linked to this rule. A rule
             // with no types gives an empty string.
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT htbltickettypes.tickettypeid, htbltickettypes.typename,\r\n" +
+            System.Data.DataTable ticketTypes = GARTATRO.DB.ExecuteDataset("SELECT htbltickettypes.tickettypeid, htbltickettypes.typename,\r\n" +
                         "                                                htbltickettypes.icon FROM htbltickettypes INNER JOIN htblautomaticclosetickettypes ON \r\n" +
                         "                                                htbltickettypes.tickettypeid = htblautomaticclosetickettypes.tickettypeid\r\n" +
                         "                                                WHERE htblautomaticclosetickettypes.autocloseid=@p1", GARTATRO.DB.NewDBParameter("@p1", this.Request["id"]));
             System.Data.DataTable dtState = GARTATRO.DB.ExecuteDataset("SELECT ticketstateid FROM htblautomaticcloseticketstates WHERE autocloseid = @p1", GARTATRO.DB.NewDBParameter("@p1", this.Request["id"]));
             this.WriteUTF8ResourceString(__w, 65299, 1338, true);
             string showntypes = "";
-            foreach (System.Data.DataRow dr in dt.Rows) {
-                if ((dr["tickettypeid"].ToString() != "")) {
+            foreach (System.Data.DataRow typeRow in ticketTypes.Rows) {
+                if ((typeRow["tickettypeid"].ToString() != "")) {
                     if ((showntypes != "")) {
                         showntypes = (showntypes + ",");
                     }
-                    showntypes = (showntypes + dr["tickettypeid"]);
+                    showntypes = (showntypes + typeRow["tickettypeid"]);
                 }
             }
             {
                 string shownstates = "";
-                foreach (System.Data.DataRow dr1 in dtState.Rows) {
-                    if ((dr1["ticketstateid"].ToString() != "")) {
+                foreach (System.Data.DataRow stateRow in dtState.Rows) {
+                    if ((stateRow["ticketstateid"].ToString() != "")) {
                         if ((shownstates != "")) {
                             shownstates = (shownstates + ",");
                         }
-                        shownstates = (shownstates + dr1["ticketstateid"]);
+                        shownstates = (shownstates + stateRow["ticketstateid"]);
                     }
                 }
                 __w.Write("\r\n        <input type=\"hidden\" id=\"showntypes\" name=\"showntypes\" value=\"");
