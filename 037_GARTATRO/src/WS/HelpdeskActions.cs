@@ -162,10 +162,10 @@ namespace GARTATRO.WS
                         // drops rows that are identical in every column.
                         d = d.DefaultView.ToTable(true);
 
-                        int dt = d.Rows.Count;
-                        Int32 r = 0;
+                        int rowCount = d.Rows.Count;
+                        Int32 maxHistId = 0;
 
-                        if (dt > 0)
+                        if (rowCount > 0)
                         {
                             // Incremental write. false means the existing index is kept rather
                             // than recreated.
@@ -175,7 +175,7 @@ namespace GARTATRO.WS
                                 // Highest histid actually returned in this window. It stays 0 if
                                 // Compute fails, and then the full window bound is used when
                                 // marking.
-                                r = Convert.ToInt32(d.Compute("max(histid)", string.Empty));
+                                maxHistId = Convert.ToInt32(d.Compute("max(histid)", string.Empty));
                             }
                             catch
                             {
@@ -206,27 +206,27 @@ namespace GARTATRO.WS
                                                   htblusers ON htblusers.userid = htblticket.fromuserid 
                                                     WHERE  (htblhistory.histid BETWEEN @p1 AND @p2) AND (htblhistory.luceneadded = 0) AND htblhistory.ticketid IS NOT NULL AND 
                                                     (htblhistory.typeid = 20 OR htblhistory.typeid = 21) ORDER BY htblhistory.date", Database.NewDBParameter("@p1", b), Database.NewDBParameter("@p2", (b + e)));
-                        foreach (DataRow drx in d.Rows)
+                        foreach (DataRow historyRow in d.Rows)
                         {
                             // typeid 20 removes the ticket from the index. Any other row here,
                             // which can only be 21, rewrites it.
-                            if (drx["typeid"].ToString() == "20")
+                            if (historyRow["typeid"].ToString() == "20")
                             {
-                                TicketSearchIndex.DeleteTicket(drx["ticketid"].ToString());
+                                TicketSearchIndex.DeleteTicket(historyRow["ticketid"].ToString());
                             }
                             else
                             {
                                 // BuildTicketDocuments takes a table, so this single row is copied
                                 // into an empty clone with the same columns.
-                                DataTable dtx = d.Clone();
-                                DataRow dr = dtx.NewRow();
-                                foreach (DataColumn dc in dtx.Columns)
+                                DataTable singleRowTable = d.Clone();
+                                DataRow copy = singleRowTable.NewRow();
+                                foreach (DataColumn dc in singleRowTable.Columns)
                                 {
-                                    dr[dc.ColumnName] = drx[dc.ColumnName];
+                                    copy[dc.ColumnName] = historyRow[dc.ColumnName];
                                 }
-                                dtx.Rows.Add(dr);
+                                singleRowTable.Rows.Add(copy);
 
-                                TicketSearchIndex.WriteTickets(BuildTicketDocuments(dtx), false);
+                                TicketSearchIndex.WriteTickets(BuildTicketDocuments(singleRowTable), false);
                             }
                         }
 
@@ -273,12 +273,12 @@ namespace GARTATRO.WS
             string n2 = "";
             string n3 = "";
 
-            DataRow dr = result.NewRow();
+            DataRow ticketRow = result.NewRow();
             for (int j = 0; j < b.Rows.Count; j++)
             {
                 if (cid != (Int32)b.Rows[j]["ticketid"])
                 {
-                    dr = result.NewRow();
+                    ticketRow = result.NewRow();
                     n1 = "";
                     n2 = "";
                     n3 = "";
@@ -290,25 +290,25 @@ namespace GARTATRO.WS
                             && dc.ColumnName != "customfields" && dc.ColumnName != "slaticks" && dc.ColumnName != "slatype" && dc.ColumnName != "ccusers" && dc.ColumnName != "subscribersdata" && dc.ColumnName != "userrelations"
                             && dc.ColumnName != "updatedticks" && dc.ColumnName != "flagorder")
                         {
-                            dr[dc.ColumnName] = b.Rows[j][dc.ColumnName];
+                            ticketRow[dc.ColumnName] = b.Rows[j][dc.ColumnName];
                         }
                         else if (dc.ColumnName == "followupticks" || dc.ColumnName == "slaticks" || dc.ColumnName == "updatedticks" || dc.ColumnName == "flagorder")
                         {
-                            dr[dc.ColumnName] = 0;
+                            ticketRow[dc.ColumnName] = 0;
                         }
                         else if (dc.ColumnName == "dateticks")
                         {
                             // Stored in units of 1000 ticks, which is 100 microseconds. For
                             // example, 10,000,000 ticks (one second) becomes 10,000.
-                            dr[dc.ColumnName] = ((DateTime)b.Rows[j]["date"]).Ticks / 1000;
+                            ticketRow[dc.ColumnName] = ((DateTime)b.Rows[j]["date"]).Ticks / 1000;
                         }
                         else if (dc.ColumnName == "slatype")
                         {
-                            dr[dc.ColumnName] = "0";
+                            ticketRow[dc.ColumnName] = "0";
                         }
                         else
                         {
-                            dr[dc.ColumnName] = "";
+                            ticketRow[dc.ColumnName] = "";
                         }
                     }
                     cid = (Int32)b.Rows[j]["ticketid"];
@@ -334,10 +334,10 @@ namespace GARTATRO.WS
                 // every note for that ticket.
                 if (j == b.Rows.Count - 1 || cid != (Int32)b.Rows[j + 1]["ticketid"])
                 {
-                    dr["note1"] = n1;
-                    dr["note2"] = n2;
-                    dr["note3"] = n3;
-                    result.Rows.Add(dr);
+                    ticketRow["note1"] = n1;
+                    ticketRow["note2"] = n2;
+                    ticketRow["note3"] = n3;
+                    result.Rows.Add(ticketRow);
                 }
             }
             result.Columns.Remove("notetype");
@@ -345,65 +345,65 @@ namespace GARTATRO.WS
 
             // Second pass. Each ticket row needs three extra queries here, plus the custom field
             // and flag calls.
-            foreach (DataRow drz in result.Rows)
+            foreach (DataRow ticket in result.Rows)
             {
-                DataTable dt = Database.ExecuteDataset(@"SELECT DISTINCT htblticketsubscribers.agentid, htblusers.name, htblusers.email FROM htblticketsubscribers INNER JOIN
+                DataTable subscribers = Database.ExecuteDataset(@"SELECT DISTINCT htblticketsubscribers.agentid, htblusers.name, htblusers.email FROM htblticketsubscribers INNER JOIN
                                                           htblagents ON htblticketsubscribers.agentid = htblagents.agentid INNER JOIN
-                                                          htblusers ON htblagents.userid = htblusers.userid WHERE htblticketsubscribers.ticketid = @p1", Database.NewDBParameter("@p1", drz["ticketid"]));
+                                                          htblusers ON htblagents.userid = htblusers.userid WHERE htblticketsubscribers.ticketid = @p1", Database.NewDBParameter("@p1", ticket["ticketid"]));
                 // Ids are wrapped as "x12x34x" so a search for "x12x" matches 12 exactly and not
                 // 112. With no subscribers the value is "x".
                 string agentids = "x";
                 string namesemails = "";
-                foreach (DataRow dra in dt.Rows)
+                foreach (DataRow subscriber in subscribers.Rows)
                 {
-                    agentids = agentids + dra[0] + "x";
-                    namesemails = namesemails + dra["name"] + dra["email"];
+                    agentids = agentids + subscriber[0] + "x";
+                    namesemails = namesemails + subscriber["name"] + subscriber["email"];
                 }
-                drz["subscribers"] = agentids;
-                drz["subscribersdata"] = namesemails;
+                ticket["subscribers"] = agentids;
+                ticket["subscribersdata"] = namesemails;
 
                 // agentid can be empty when the input row came from a DBNull, and 0 keeps it
                 // numeric.
-                if (drz["agentid"].ToString() == "")
+                if (ticket["agentid"].ToString() == "")
                 {
-                    drz["agentid"] = 0;
+                    ticket["agentid"] = 0;
                 }
 
-                DataTable dt1 = Database.ExecuteDataset(@"SELECT DISTINCT userid FROM htblnotes WHERE ticketid = @p1", Database.NewDBParameter("@p1", drz["ticketid"]));
+                DataTable noteMakers = Database.ExecuteDataset(@"SELECT DISTINCT userid FROM htblnotes WHERE ticketid = @p1", Database.NewDBParameter("@p1", ticket["ticketid"]));
                 
                 // Same "x"-delimited format, covering every user who wrote a note, clients
                 // included.
                 agentids = "x";
-                foreach (DataRow dra in dt1.Rows)
+                foreach (DataRow noteMaker in noteMakers.Rows)
                 {
-                    agentids = agentids + dra[0] + "x";
+                    agentids = agentids + noteMaker[0] + "x";
                 }
-                drz["notemakers"] = agentids;
+                ticket["notemakers"] = agentids;
 
                 
 
-                AddCustomFields(int.Parse(drz["ticketid"].ToString()), true);
-                AddTicketFlags(int.Parse(drz["ticketid"].ToString()), true);
+                AddCustomFields(int.Parse(ticket["ticketid"].ToString()), true);
+                AddTicketFlags(int.Parse(ticket["ticketid"].ToString()), true);
 
-                DataTable dt2 = Database.ExecuteDataset(@"SELECT DISTINCT htblusers.userid, htblusers.name, htblusers.email FROM htblticketuserrelation INNER JOIN 
-                                                        htblusers ON htblticketuserrelation.userid = htblusers.userid WHERE htblticketuserrelation.ticketid = @p1", Database.NewDBParameter("@p1", drz["ticketid"]));
+                DataTable relatedUsers = Database.ExecuteDataset(@"SELECT DISTINCT htblusers.userid, htblusers.name, htblusers.email FROM htblticketuserrelation INNER JOIN 
+                                                        htblusers ON htblticketuserrelation.userid = htblusers.userid WHERE htblticketuserrelation.ticketid = @p1", Database.NewDBParameter("@p1", ticket["ticketid"]));
 
                 // CC user names and emails run together with no separator, for free-text matching.
                 agentids = "";
-                foreach (DataRow dra in dt2.Rows)
+                foreach (DataRow relatedUser in relatedUsers.Rows)
                 {
-                    agentids = agentids + dra["name"] + dra["email"];
+                    agentids = agentids + relatedUser["name"] + relatedUser["email"];
                 }
-                drz["ccusers"] = agentids;
+                ticket["ccusers"] = agentids;
 
                 // Each userid is wrapped on both sides, giving "x5xx9x", and this is empty when
                 // there are no relations. So it differs from the subscribers format.
                 agentids = "";
-                foreach (DataRow dra in dt2.Rows)
+                foreach (DataRow relatedUser in relatedUsers.Rows)
                 {
-                    agentids = agentids + "x" + dra["userid"] + "x";
+                    agentids = agentids + "x" + relatedUser["userid"] + "x";
                 }
-                drz["userrelations"] = agentids;
+                ticket["userrelations"] = agentids;
             }
 
             return result;
@@ -508,23 +508,23 @@ namespace GARTATRO.WS
                                                   htblusers ON htblusers.userid = htblticket.fromuserid 
                                                     WHERE  (htblhistory.histid BETWEEN @p1 AND @p2) AND (htblhistory.luceneadded = 0) AND htblhistory.ticketid IS NOT NULL AND 
                                                     (htblhistory.typeid = 20 OR htblhistory.typeid = 21) ORDER BY htblhistory.date", Database.NewDBParameter("@p1", b), Database.NewDBParameter("@p2", (b + e)));
-                        foreach (DataRow drx in d.Rows)
+                        foreach (DataRow historyRow in d.Rows)
                         {
-                            if (drx["typeid"].ToString() == "20")
+                            if (historyRow["typeid"].ToString() == "20")
                             {
-                                TicketSearchIndex.DeleteTicket(drx["ticketid"].ToString());
+                                TicketSearchIndex.DeleteTicket(historyRow["ticketid"].ToString());
                             }
                             else
                             {
-                                DataTable dtx = d.Clone();
-                                DataRow dr = dtx.NewRow();
-                                foreach (DataColumn dc in dtx.Columns)
+                                DataTable singleRowTable = d.Clone();
+                                DataRow copy = singleRowTable.NewRow();
+                                foreach (DataColumn dc in singleRowTable.Columns)
                                 {
-                                    dr[dc.ColumnName] = drx[dc.ColumnName];
+                                    copy[dc.ColumnName] = historyRow[dc.ColumnName];
                                 }
-                                dtx.Rows.Add(dr);
+                                singleRowTable.Rows.Add(copy);
 
-                                TicketSearchIndex.WriteTickets(BuildTicketDocuments(dtx), false);
+                                TicketSearchIndex.WriteTickets(BuildTicketDocuments(singleRowTable), false);
                             }
                         }
 
@@ -542,10 +542,10 @@ namespace GARTATRO.WS
                 }
                 else
                 {
-                    DataTable dt1 = new DataTable();
+                    DataTable emptyTable = new DataTable();
                     // Writing an empty table with true creates an empty ticket index.
-                    TicketSearchIndex.WriteTickets(dt1, true);
-                    dt1.Dispose();
+                    TicketSearchIndex.WriteTickets(emptyTable, true);
+                    emptyTable.Dispose();
                 }
 
             }
