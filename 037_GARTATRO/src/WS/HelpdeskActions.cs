@@ -172,9 +172,8 @@ namespace GARTATRO.WS
                             TicketSearchIndex.WriteTickets(BuildTicketDocuments(d), false);
                             try
                             {
-                                // Highest histid actually returned in this window. It stays 0 if
-                                // Compute fails, and then the full window bound is used when
-                                // marking.
+                                // Highest histid actually returned in this window. Nothing reads
+                                // it afterwards: marking below always uses the full window bound.
                                 maxHistId = Convert.ToInt32(d.Compute("max(histid)", string.Empty));
                             }
                             catch
