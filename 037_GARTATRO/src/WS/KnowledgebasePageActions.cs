@@ -137,8 +137,8 @@ namespace GARTATRO.WS
                     }
                 }
 
-                DataTable dt1 = Database.ExecuteDataset("SELECT TOP 1 sortorder FROM htblknowledgebase ORDER BY sortorder DESC");
-                int curSortOrder = dt1.Rows.Count > 0 ? int.Parse(dt1.Rows[0][0].ToString()) + 1 : 1;
+                DataTable lastSortOrder = Database.ExecuteDataset("SELECT TOP 1 sortorder FROM htblknowledgebase ORDER BY sortorder DESC");
+                int curSortOrder = lastSortOrder.Rows.Count > 0 ? int.Parse(lastSortOrder.Rows[0][0].ToString()) + 1 : 1;
 
                 string sql = "INSERT htblknowledgebase (name, message, categoryid, sortorder, createdby) VALUES (@p1, @p2, @p3, @p4, @p5)";
                 IDbDataParameter[] parameters = new IDbDataParameter[5];
@@ -738,8 +738,8 @@ namespace GARTATRO.WS
                     }
                 }
 
-                DataTable dt1 = Database.ExecuteDataset("SELECT TOP 1 sortorder FROM htblknowledgebase ORDER BY sortorder DESC");
-                int curSortOrder = dt1.Rows.Count > 0 ? int.Parse(dt1.Rows[0][0].ToString()) + 1 : 1;
+                DataTable lastSortOrder = Database.ExecuteDataset("SELECT TOP 1 sortorder FROM htblknowledgebase ORDER BY sortorder DESC");
+                int curSortOrder = lastSortOrder.Rows.Count > 0 ? int.Parse(lastSortOrder.Rows[0][0].ToString()) + 1 : 1;
 
                 string sql = "INSERT htblknowledgebase (name, message, categoryid, sortorder) VALUES (@p1, @p2, @p3, @p4)";
                 IDbDataParameter[] parameters = new IDbDataParameter[4];
@@ -941,8 +941,8 @@ namespace GARTATRO.WS
         {
             HttpContext context = HttpContext.Current;
             int kbid = 0;
-            Boolean flag = false;
-            string allowedExtensions, message;
+            Boolean failed = false;
+            string attachmentExtension, message;
 
             HttpPostedFile file = context.Request.Files[0];
             string fileName = "";
@@ -983,7 +983,7 @@ namespace GARTATRO.WS
                         {
                             try
                             {
-                                if (!flag)
+                                if (!failed)
                                 {
                                     category = importedCsvFile[lineNumber][0];
                                     title = importedCsvFile[lineNumber][1];
@@ -992,8 +992,8 @@ namespace GARTATRO.WS
                                     string sql = "SELECT categoryid from htblknowledgebasecategories where name like @category";
                                     IDbDataParameter[] parameters = new IDbDataParameter[1];
                                     parameters[0] = Database.NewDBParameter("@category", category.Trim());
-                                    int kbno = Convert.ToInt32(Database.ExecuteScalar(sql, parameters));
-                                    if (kbno == 0)
+                                    int categoryId = Convert.ToInt32(Database.ExecuteScalar(sql, parameters));
+                                    if (categoryId == 0)
                                     {
                                         throw new CustomException("Category '" + category + "' does not exist.");
                                     }
@@ -1014,21 +1014,21 @@ namespace GARTATRO.WS
                                             throw new CustomException("File '" + a + "' does not exist.");
                                         }
 
-                                        allowedExtensions = System.IO.Path.GetExtension(a).ToLower();
-                                        if (!General.AllowedExtensions.Contains(allowedExtensions))
+                                        attachmentExtension = System.IO.Path.GetExtension(a).ToLower();
+                                        if (!General.AllowedExtensions.Contains(attachmentExtension))
                                         {
-                                            throw new CustomException("Extension '" + allowedExtensions + "' is not allowed as attachment.");
+                                            throw new CustomException("Extension '" + attachmentExtension + "' is not allowed as attachment.");
                                         }
                                     }
 
-                                    DataTable dt1 = Database.ExecuteDataset("SELECT TOP 1 sortorder FROM htblknowledgebase ORDER BY sortorder DESC");
-                                    int curSortOrder = dt1.Rows.Count > 0 ? int.Parse(dt1.Rows[0][0].ToString()) + 1 : 1;
+                                    DataTable lastSortOrder = Database.ExecuteDataset("SELECT TOP 1 sortorder FROM htblknowledgebase ORDER BY sortorder DESC");
+                                    int curSortOrder = lastSortOrder.Rows.Count > 0 ? int.Parse(lastSortOrder.Rows[0][0].ToString()) + 1 : 1;
 
                                     sql = "INSERT into htblknowledgebase (name, message, categoryid, sortorder) VALUES (@p1, @p2, @p3, @p4)";
                                     IDbDataParameter[] ps = new IDbDataParameter[4];
                                     ps[0] = Database.NewDBParameter("@p1", title);
                                     ps[1] = Database.NewDBParameter("@p2", articlebody);
-                                    ps[2] = Database.NewDBParameter("@p3", kbno);
+                                    ps[2] = Database.NewDBParameter("@p3", categoryId);
                                     ps[3] = Database.NewDBParameter("@p4", curSortOrder);
 
                                     Database.ExecuteInsert(sql, out kbid, ps);
@@ -1045,7 +1045,7 @@ namespace GARTATRO.WS
                                 failureCount += 1;
                                 failedRows.Add(lineNumber, ex.Message);
                                 fileName = ex.Message;
-                                flag = true;
+                                failed = true;
                             }
                         }
 
@@ -1059,18 +1059,18 @@ namespace GARTATRO.WS
                 catch (Exception ex)
                 {
                     ErrorLogging.LogToFile(ex, "");
-                    flag = true;
+                    failed = true;
                     fileName = ex.Message;
                 }
             }
             else
             {
                 fileName = " Filesize has to be between 0Mb and 50MB.";
-                flag = true;
+                failed = true;
             }
 
             //failure -> remove every article, which has been inserted
-            if (flag)
+            if (failed)
             {
                 foreach (int id in kbIdsThatCanBeRevertedSafely)
                 {
@@ -1108,8 +1108,8 @@ namespace GARTATRO.WS
             fileName = fileName.Replace(@"\", @"\\");
             fileName = Regex.Replace(fileName, @"\r\n", "");
 
-            context.Response.Write(("{ \"error\":" + (flag.ToString().ToLower()) + ", \"rowerrors\" : [" + rowErrors +
-                "] , \"message\":\"" + fileName + "\", \"success\":" + (flag ? 0 : kbIdsThatCanBeRevertedSafely.Count) +
+            context.Response.Write(("{ \"error\":" + (failed.ToString().ToLower()) + ", \"rowerrors\" : [" + rowErrors +
+                "] , \"message\":\"" + fileName + "\", \"success\":" + (failed ? 0 : kbIdsThatCanBeRevertedSafely.Count) +
                 ", \"failure\":" + failureCount + ", \"failedRows\":\"" + string.Join(",", kbnumbers.ToArray()) + "\"}")
                 .Replace("\r", "").Replace("\n", ""));
         }
@@ -1150,7 +1150,7 @@ namespace GARTATRO.WS
             {
                 var accesibleKbCategories = new Dictionary<int, KBCategory>();
                 Dictionary<int, KBCategory> kbcategories = KBCategoryController.GetClonedCachedKbCategories();
-                DataTable dt;
+                DataTable searchResults;
                 Dictionary<int, KBArticle> highlightedKbCollection = new Dictionary<int, KBArticle>();
 
                 foreach (KeyValuePair<int, KBCategory> k in kbcategories)
@@ -1163,18 +1163,18 @@ namespace GARTATRO.WS
 
                 string searchString = HttpContext.Current.Request["search"];
 
-                dt = ArticleIndexer.Search(searchString);
+                searchResults = ArticleIndexer.Search(searchString);
 
                 kbdic = new Dictionary<int, KBArticle>();
-                int c;
-                foreach (DataRow kbRow in dt.Rows)
+                int categoryId;
+                foreach (DataRow kbRow in searchResults.Rows)
                 {
-                    c = int.Parse(kbRow["categoryid"].ToString());
+                    categoryId = int.Parse(kbRow["categoryid"].ToString());
                     KBCategory kbCategory;
-                    if (accesibleKbCategories.TryGetValue(c, out kbCategory))
+                    if (accesibleKbCategories.TryGetValue(categoryId, out kbCategory))
                     {
 
-                        DataTable kbCategoryLanguageTable = KBArticleController.GetCategoryLanguageTable(c);
+                        DataTable kbCategoryLanguageTable = KBArticleController.GetCategoryLanguageTable(categoryId);
 
                         KBArticle o = KBArticleController.CreateArticleFromRow(kbRow, kbCategoryLanguageTable);
                         kbdic.Add(o.KBArticleID, o);
