@@ -90,82 +90,82 @@ namespace ASP
                 @__w.Write("\r\n                        var temp = $('#map').clone();\r\n                        $('body').html(temp);\r\n                    ");
             }
             this.WriteUTF8ResourceString(@__w, 3483, 618, true);
-            foreach (DataRow dr in childassets.Rows)
+            foreach (DataRow childAsset in childassets.Rows)
             {
                 int tmp;
                 // Both positions must parse as integers, and a negative X means the asset has not
                 // been placed; those rows are left off the map.
-                if (int.TryParse(dr["posX"].ToString(), out tmp) && int.TryParse(dr["posY"].ToString(), out tmp) && int.Parse(dr["posX"].ToString()) > -1)
+                if (int.TryParse(childAsset["posX"].ToString(), out tmp) && int.TryParse(childAsset["posY"].ToString(), out tmp) && int.Parse(childAsset["posX"].ToString()) > -1)
                 {
                     @__w.Write("\r\n                                var selectedclass = '");
                     // The comparison is wrapped in try/catch so a failure here only drops the
                     // class name and does not stop the page from rendering.
-                    try { @__w.Write(dr["AssetID"].ToString() == Request["AssetID"] ? "positionedasset" : ""); } catch { }
+                    try { @__w.Write(childAsset["AssetID"].ToString() == Request["AssetID"] ? "positionedasset" : ""); } catch { }
                     @__w.Write("';\r\n                                selectedclass = '");
-                    try { @__w.Write(dr["RelationID"].ToString() == Request["rid"] ? "positionedasset" : ""); } catch { }
+                    try { @__w.Write(childAsset["RelationID"].ToString() == Request["rid"] ? "positionedasset" : ""); } catch { }
                     @__w.Write("';\r\n                                var childhtml = '<div data-left=\"");
                     // Each value is HTML-encoded before it goes into the attribute string that the
                     // script appends to the map.
-                    @__w.Write(HttpUtility.HtmlEncode(dr["posX"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["posX"]));
                     @__w.Write("\" data-top=\"");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["posY"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["posY"]));
                     @__w.Write("\" style=\"position: absolute; left: ");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["posX"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["posX"]));
                     @__w.Write("px; top: ");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["posY"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["posY"]));
                     @__w.Write("px;\" class=\"ui-draggable ui-widget-content draggable stippel assetpin ' + selectedclass + '\" data-relation=\"");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["RelationID"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["RelationID"]));
                     @__w.Write("\" title=\"");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["AssetName"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["AssetName"]));
                     @__w.Write("\"><img src=\"");
                     @__w.Write(GARTATRO.General.PathPrefix());
                     @__w.Write("images/");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["Icon"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["Icon"]));
                     @__w.Write("\" width=\"16\" height=\"16\"/><span><a class=\"popup\" href=\"asset.aspx?AssetID=");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["AssetID"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["AssetID"]));
                     @__w.Write("\" rel=\"");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["AssetID"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["AssetID"]));
                     @__w.Write("\">");
-                    @__w.Write(HttpUtility.HtmlEncode(dr["AssetName"]));
+                    @__w.Write(HttpUtility.HtmlEncode(childAsset["AssetName"]));
                     @__w.Write("</a></span>';\r\n                                ");
                     // basic=1 leaves out all user lines and shows only the asset pins.
                     if (Request["basic"] == null || Request["basic"] != "1")
                     {
                         // The last user line appears only when both domain and name are non-empty.
-                        if (dr["userdomain"].ToString() != "" && dr["username"].ToString() != "")
+                        if (childAsset["userdomain"].ToString() != "" && childAsset["username"].ToString() != "")
                         {
                             @__w.Write("\r\n                                        childhtml += '<br class=\"clear\"/><div class=\"lastlogon\" style=\"margin-top: 2px;\"><img src=\"");
                             @__w.Write(GARTATRO.General.PathPrefix());
                             @__w.Write("thumbnail.aspx?user=");
                             // "#" and ":" are removed from the user name in the thumbnail query
                             // string, so "a#b:c" is sent as "abc".
-                            @__w.Write(HttpUtility.HtmlEncode(dr["username"].ToString().Replace("#", "").Replace(":", "")));
+                            @__w.Write(HttpUtility.HtmlEncode(childAsset["username"].ToString().Replace("#", "").Replace(":", "")));
                             @__w.Write("&domain=");
-                            @__w.Write(HttpUtility.HtmlEncode(dr["userdomain"]));
+                            @__w.Write(HttpUtility.HtmlEncode(childAsset["userdomain"]));
                             @__w.Write("&size=16\" alt=\"\" width=\"16\" height=\"16\" style=\"float: left; border-radius: 2px;\"/>';\r\n                                        childhtml += '<a style=\"float: left;\" href=\"#\" class=\"popup\" rel=\"u||");
-                            @__w.Write(HttpUtility.HtmlEncode(dr["userdomain"].ToString()));
+                            @__w.Write(HttpUtility.HtmlEncode(childAsset["userdomain"].ToString()));
                             @__w.Write("||");
-                            @__w.Write(HttpUtility.HtmlEncode(dr["username"].ToString()));
+                            @__w.Write(HttpUtility.HtmlEncode(childAsset["username"].ToString()));
                             @__w.Write("\">");
-                            @__w.Write(HttpUtility.HtmlEncode(dr["Displayname"]));
+                            @__w.Write(HttpUtility.HtmlEncode(childAsset["Displayname"]));
                             @__w.Write("</a></div>';\r\n                                    ");
                         }
                         // The cast holds because Page_Load put a DataTable into every row's
                         // "relations" column.
-                        foreach (DataRow dr2 in ((DataTable)dr["relations"]).Rows)
+                        foreach (DataRow relation in ((DataTable)childAsset["relations"]).Rows)
                         {
                             @__w.Write("\r\n                                        childhtml += '<br class=\"clear\"/><div class=\"locrelation\" style=\"margin-top: 2px;\"><img src=\"");
                             @__w.Write(GARTATRO.General.PathPrefix());
                             @__w.Write("thumbnail.aspx?user=");
-                            @__w.Write(HttpUtility.HtmlEncode(dr2["username"].ToString().Replace("#", "").Replace(":", "")));
+                            @__w.Write(HttpUtility.HtmlEncode(relation["username"].ToString().Replace("#", "").Replace(":", "")));
                             @__w.Write("&domain=");
-                            @__w.Write(HttpUtility.HtmlEncode(dr2["userdomain"]));
+                            @__w.Write(HttpUtility.HtmlEncode(relation["userdomain"]));
                             @__w.Write("&size=16\" alt=\"\" width=\"16\" height=\"16\" style=\"float: left; border-radius: 2px;\"/>';\r\n                                        childhtml += '<a style=\"float: left;\" href=\"#\" class=\"popup\" rel=\"u||");
-                            @__w.Write(HttpUtility.HtmlEncode(dr2["userdomain"].ToString()));
+                            @__w.Write(HttpUtility.HtmlEncode(relation["userdomain"].ToString()));
                             @__w.Write("||");
-                            @__w.Write(HttpUtility.HtmlEncode(dr2["username"].ToString()));
+                            @__w.Write(HttpUtility.HtmlEncode(relation["username"].ToString()));
                             @__w.Write("\">");
-                            @__w.Write(HttpUtility.HtmlEncode(dr2["Displayname"]));
+                            @__w.Write(HttpUtility.HtmlEncode(relation["Displayname"]));
                             @__w.Write("</a></div>';  \r\n                                    ");
                         }
                     }
