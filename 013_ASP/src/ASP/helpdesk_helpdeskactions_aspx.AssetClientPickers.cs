@@ -21,7 +21,7 @@ using GARTATRO;
             // the "selectunrelated" setup flag is false, the extra join keeps only relation types
             // listed in htblshownclientrelations. The setup is read from row 0 of
             // Application["hdsetup"], so that table must hold at least one row.
-            System.Data.DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT DISTINCT TOP 200 tblAssets.AssetID, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon, tblAssets.Domain,\r\n                                                    tsysAssetRelationTypes.ReverseName, tsysAssetRelationTypes.RelationTypeIcon10 AS ricon FROM tblAssetUserRelations INNER JOIN\r\n                                                    tsysAssetRelationTypes ON tblAssetUserRelations.Type = tsysAssetRelationTypes.RelationTypeID INNER JOIN\r\n                                                    tblAssets ON tblAssetUserRelations.AssetID = tblAssets.AssetID INNER JOIN\r\n                                                    htblusers ON tblAssetUserRelations.Username = htblusers.username AND tblAssetUserRelations.Userdomain = htblusers.userdomain INNER JOIN\r\n                                                    tsysAssetTypes ON tblAssets.Assettype = tsysAssetTypes.AssetType" +
+            System.Data.DataTable relatedAssets = GARTATRO.DB.ExecuteDataset("SELECT DISTINCT TOP 200 tblAssets.AssetID, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon, tblAssets.Domain,\r\n                                                    tsysAssetRelationTypes.ReverseName, tsysAssetRelationTypes.RelationTypeIcon10 AS ricon FROM tblAssetUserRelations INNER JOIN\r\n                                                    tsysAssetRelationTypes ON tblAssetUserRelations.Type = tsysAssetRelationTypes.RelationTypeID INNER JOIN\r\n                                                    tblAssets ON tblAssetUserRelations.AssetID = tblAssets.AssetID INNER JOIN\r\n                                                    htblusers ON tblAssetUserRelations.Username = htblusers.username AND tblAssetUserRelations.Userdomain = htblusers.userdomain INNER JOIN\r\n                                                    tsysAssetTypes ON tblAssets.Assettype = tsysAssetTypes.AssetType" +
                 ((bool)((DataTable)Application["hdsetup"]).Rows[0]["selectunrelated"] ? "" : " INNER JOIN htblshownclientrelations ON tsysAssetRelationTypes.RelationTypeID = htblshownclientrelations.RelationTypeID") +
                 " WHERE htblusers.userid = @p1 ", DB.NewDBParameter("@p1", Request["cid"]));
 
@@ -41,18 +41,18 @@ using GARTATRO;
                 // Matches "uc" as domain\name, e.g. Domain "CORP" and AssetName "PC01" give
                 // "CORP\PC01". The column order (AssetID, Domain, AssetName, icon) must stay the
                 // same as in the logged-on query, because the row is copied by position below.
-                DataTable dt2 = DB.ExecuteDataset("SELECT tblAssets.AssetID, tblAssets.Domain, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon FROM tblAssets \r\n                                                INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.AssetType\r\n                                                WHERE tblAssets.Domain + '\\' + tblAssets.AssetName = @p1", DB.NewDBParameter("@p1", HttpUtility.UrlDecode(Request["uc"])));
+                DataTable ucAsset = DB.ExecuteDataset("SELECT tblAssets.AssetID, tblAssets.Domain, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon FROM tblAssets \r\n                                                INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.AssetType\r\n                                                WHERE tblAssets.Domain + '\\' + tblAssets.AssetName = @p1", DB.NewDBParameter("@p1", HttpUtility.UrlDecode(Request["uc"])));
 
-                if (dt2.Rows.Count > 0)
+                if (ucAsset.Rows.Count > 0)
                 {
                     if (GARTATRO.User.Current().IsAgent())
                     {
-                        DataRow dr2 = dtassets.NewRow();
+                        DataRow insertedRow = dtassets.NewRow();
                         // ItemArray assigns values by column position, not by name, so both SELECT
                         // lists must keep the same column order and types.
-                        dr2.ItemArray = (object[])dt2.Rows[0].ItemArray.Clone();
+                        insertedRow.ItemArray = (object[])ucAsset.Rows[0].ItemArray.Clone();
                         // Inserted at index 0 so this asset comes first in the logged-on list.
-                        dtassets.Rows.InsertAt(dr2, 0);
+                        dtassets.Rows.InsertAt(insertedRow, 0);
 
                         // Removes duplicates by AssetID and keeps the first row of each group.
                         // Groups come out in order of first appearance, so the inserted row wins
@@ -69,17 +69,17 @@ using GARTATRO;
                     {
                         // For non-agents dtassets was an empty table without columns, so it is
                         // replaced outright and holds just this one asset.
-                        dtassets = dt2;
+                        dtassets = ucAsset;
                     }
                 }
             }
 
             // The tabs and both lists are written only when at least one list has rows. Otherwise
             // only the "allpossibleassets" panel below is visible.
-            if (dt.Rows.Count > 0 || dtassets.Rows.Count > 0)
+            if (relatedAssets.Rows.Count > 0 || dtassets.Rows.Count > 0)
             {
                 WriteUTF8ResourceString(__w, 33803, 546, true);
-                if (dt.Rows.Count > 0)
+                if (relatedAssets.Rows.Count > 0)
                 {
                     WriteUTF8ResourceString(__w, 34349, 257, true);
                     __w.Write(GARTATRO.General.PathPrefix());
@@ -103,7 +103,7 @@ using GARTATRO;
                     // With no related assets, the logged-on tab is drawn as the selected first tab
                     // (white-bordered images). Otherwise it is drawn as a second, unselected tab
                     // with grey borders.
-                    if (dt.Rows.Count == 0)
+                    if (relatedAssets.Rows.Count == 0)
                     {
                         WriteUTF8ResourceString(__w, 34606, 266, true);
                         __w.Write(GARTATRO.General.PathPrefix());
@@ -158,7 +158,7 @@ using GARTATRO;
                 WriteUTF8ResourceString(__w, 41245, 386, true);
                 // The logged-on list starts hidden unless it is the only non-empty list. Related
                 // assets take precedence when both have rows.
-                if (dtassets.Rows.Count == 0 || dt.Rows.Count > 0)
+                if (dtassets.Rows.Count == 0 || relatedAssets.Rows.Count > 0)
                 {
                     __w.Write("display: none;");
                 }
@@ -166,7 +166,7 @@ using GARTATRO;
                         "edonassetfilter\" type=\"text\" style=\"width: 430px\" />\r\n        </div>\r\n        <dl id=\"selectloggedon\"" +
                         ">\r\n            ");
 
-                foreach (DataRow dr in dtassets.Rows)
+                foreach (DataRow asset in dtassets.Rows)
                 {
                     __w.Write("\r\n                <dd ");
                     // The popup class and rel are added only for users with the ViewAsset
@@ -174,28 +174,28 @@ using GARTATRO;
                     if (GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.ViewAsset))
                     {
                         __w.Write("class=\"popup\" rel=\"");
-                        __w.Write(dr["AssetID"]);
+                        __w.Write(asset["AssetID"]);
                         __w.Write("\"");
                     }
                     __w.Write(" data-aid=\"");
-                    __w.Write(dr["AssetID"]);
+                    __w.Write(asset["AssetID"]);
                     __w.Write("\"><img src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/");
                     // Icon file names come from the database and are HTML-encoded into the image
                     // path.
-                    __w.Write(HttpUtility.HtmlEncode(dr["icon"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["icon"]));
                     __w.Write("\" alt=\"\" class=\"picbox\" width=\"10\" height=\"10\"/>&nbsp;\r\n                    <span style=\"margin" +
                             "-top: 15px;\">");
-                    __w.Write(HttpUtility.HtmlEncode(dr["AssetName"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["AssetName"]));
                     __w.Write("</span><span style=\"margin-top: 15px; color: grey;\">(");
-                    __w.Write(HttpUtility.HtmlEncode(dr["Domain"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["Domain"]));
                     __w.Write(")</span>\r\n                </dd>\r\n            ");
                 }
                 __w.Write("\r\n        </dl>\r\n    </div>\r\n    <div id=\"alluserassets\" style=\"width: 440px; float: left;");
                 // The related-assets list is visible whenever it has rows, matching its tab being
                 // the selected one.
-                if (dt.Rows.Count == 0)
+                if (relatedAssets.Rows.Count == 0)
                 {
                     __w.Write("display: none;");
                 }
@@ -203,36 +203,36 @@ using GARTATRO;
                         "d=\"userassetfilter\" type=\"text\" style=\"width: 430px\" />\r\n        </div>\r\n        <dl id=\"selectuserass" +
                         "et\">\r\n            ");
 
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow asset in relatedAssets.Rows)
                 {
                     __w.Write("\r\n                <dd ");
                     if (GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.ViewAsset))
                     {
                         __w.Write("class=\"popup\" rel=\"");
-                        __w.Write(dr["AssetID"]);
+                        __w.Write(asset["AssetID"]);
                         __w.Write("\"");
                     }
                     __w.Write(" data-aid=\"");
-                    __w.Write(dr["AssetID"]);
+                    __w.Write(asset["AssetID"]);
                     __w.Write("\">\r\n                    \r\n                    <img src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/");
                     // ricon and ReverseName describe the relation type from the user's side, shown
                     // before the asset itself.
-                    __w.Write(HttpUtility.HtmlEncode(dr["ricon"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["ricon"]));
                     __w.Write("\" alt=\"\" width=\"10\" height=\"10\"/>&nbsp;\r\n                    <span style=\"margin-top: 1" +
                             "5px;\">");
-                    __w.Write(HttpUtility.HtmlEncode(dr["ReverseName"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["ReverseName"]));
                     __w.Write("</span>\r\n                    <span style=\"margin-left: 5px;\">&nbsp;</span>\r\n            " +
                             "        <img src=\"");
                     __w.Write(GARTATRO.General.PathPrefix());
                     __w.Write("images/");
-                    __w.Write(HttpUtility.HtmlEncode(dr["icon"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["icon"]));
                     __w.Write("\" alt=\"\" class=\"picbox\" width=\"10\" height=\"10\"/>&nbsp;\r\n                    <span sty" +
                             "le=\"margin-top: 15px;\">");
-                    __w.Write(HttpUtility.HtmlEncode(dr["AssetName"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["AssetName"]));
                     __w.Write("</span><span style=\"margin-top: 15px; color: grey;\">(");
-                    __w.Write(HttpUtility.HtmlEncode(dr["Domain"]));
+                    __w.Write(HttpUtility.HtmlEncode(asset["Domain"]));
                     __w.Write(")</span>\r\n                </dd>\r\n            ");
                 }
                 __w.Write("\r\n        </dl>\r\n    </div>\r\n");
@@ -240,7 +240,7 @@ using GARTATRO;
             __w.Write("\r\n<div id=\"allpossibleassets\" style=\"width: 440px; float: left;");
             // The fallback panel is hidden whenever either list has rows. Its "selectagent" list
             // is written empty here.
-            if (dt.Rows.Count > 0 || dtassets.Rows.Count > 0)
+            if (relatedAssets.Rows.Count > 0 || dtassets.Rows.Count > 0)
             {
                 __w.Write("display: none;");
             }
@@ -337,38 +337,38 @@ using GARTATRO;
                 // takes the name "userid" from the first SELECT, which the LINQ query below reads.
                 DataTable dtccrem = GARTATRO.DB.ExecuteDataset("SELECT userid FROM htblticketuserrelation WHERE ticketid = @p1 UNION SELECT fromuserid FROM htblticket WHERE ticketid = @p1 UNION SELECT userid FROM htblagents", DB.NewDBParameter("@p1", Request["tid"]));
                 Dictionary<int, DataRow> dicotheremails = new Dictionary<int, DataRow>();
-                foreach (DataRow dr in dtother.Rows)
+                foreach (DataRow noteWriter in dtother.Rows)
                 {
                     // Dictionary.Add throws on a repeated key, so this relies on the query above
                     // returning each userid once.
-                    dicotheremails.Add(int.Parse(dr["userid"].ToString()), dr);
+                    dicotheremails.Add(int.Parse(noteWriter["userid"].ToString()), noteWriter);
                 }
 
-                var q1 = from c in dtother.AsEnumerable() select c.Field<int>("userid");
-                var q2 = from c in dtccrem.AsEnumerable() select c.Field<int>("userid");
+                var noteWriterIds = from c in dtother.AsEnumerable() select c.Field<int>("userid");
+                var excludedIds = from c in dtccrem.AsEnumerable() select c.Field<int>("userid");
                 // Except yields distinct ids in order of first appearance in dtother. For example,
                 // note writers 5, 7, 9 where 7 is an agent give 5, 9. The query is deferred, so
                 // Count() and the foreach each run it.
-                var list2 = q1.Except(q2);
-                if (list2.Count() > 0)
+                var suggestedIds = noteWriterIds.Except(excludedIds);
+                if (suggestedIds.Count() > 0)
                 {
                     WriteUTF8ResourceString(__w, 43235, 1580, true);
                     __w.Write(GARTATRO.Tr.Do("Suggested"));
                     __w.Write(":</b></p>\r\n            <ul style=\"list-style: none; width: 400px; padding-left: 10px;\" id=" +
                             "\"selectulclient\">\r\n                ");
-                    foreach (int ip in list2)
+                    foreach (int userId in suggestedIds)
                     {
                         __w.Write("\r\n                <li data-cid=\"");
-                        // This lookup cannot miss, because every id in list2 came from dtother.
-                        __w.Write(dicotheremails[ip]["userid"]);
+                        // This lookup cannot miss, because every id in suggestedIds came from dtother.
+                        __w.Write(dicotheremails[userId]["userid"]);
                         __w.Write("\" class=\"popup\" rel=\"hdu||");
-                        __w.Write(dicotheremails[ip]["userid"]);
+                        __w.Write(dicotheremails[userId]["userid"]);
                         __w.Write("\" style=\"width: 400px;\">\r\n                    <span style=\"margin-top: 15px;\">\r\n         " +
                                 "               ");
-                        __w.Write(HttpUtility.HtmlEncode(dicotheremails[ip]["uname"]));
+                        __w.Write(HttpUtility.HtmlEncode(dicotheremails[userId]["uname"]));
                         __w.Write("</span> \r\n                    <br />\r\n                    <span class=\"selectcli" +
                                 "entemail\">\r\n                        ");
-                        __w.Write(HttpUtility.HtmlEncode(dicotheremails[ip]["uemail"]));
+                        __w.Write(HttpUtility.HtmlEncode(dicotheremails[userId]["uemail"]));
                         __w.Write("</span> </li>\r\n                ");
                     }
                     __w.Write("\r\n            </ul>\r\n        </div>\r\n    ");
@@ -403,22 +403,22 @@ using GARTATRO;
         /// </summary>
         private void __Renderremoveccclientfrm(System.Web.UI.HtmlTextWriter __w, System.Web.UI.Control parameterContainer) {
             __w.Write("\r\n");
-            DataTable dt = GARTATRO.DB.ExecuteDataset("SELECT htblusers.userid, htblusers.email, htblusers.name, htblusers.userdomain FROM htblticketuserrelation INNER JOIN \r\n                                                htblusers ON htblticketuserrelation.userid = htblusers.userid WHERE htblticketuserrelation.ticketid = @p1", DB.NewDBParameter("@p1", Request["tid"]));
+            DataTable relatedUsers = GARTATRO.DB.ExecuteDataset("SELECT htblusers.userid, htblusers.email, htblusers.name, htblusers.userdomain FROM htblticketuserrelation INNER JOIN \r\n                                                htblusers ON htblticketuserrelation.userid = htblusers.userid WHERE htblticketuserrelation.ticketid = @p1", DB.NewDBParameter("@p1", Request["tid"]));
             __w.Write("\r\n<ul>\r\n    ");
-            foreach (DataRow dr in dt.Rows)
+            foreach (DataRow user in relatedUsers.Rows)
             {
                 __w.Write("\r\n    <li class=\"popup\" rel=\"hdu||");
-                __w.Write(HttpUtility.HtmlEncode(dr["userid"]));
+                __w.Write(HttpUtility.HtmlEncode(user["userid"]));
                 __w.Write("\" data-id=\"");
-                __w.Write(HttpUtility.HtmlEncode(dr["userid"]));
+                __w.Write(HttpUtility.HtmlEncode(user["userid"]));
                 __w.Write("\"><span\r\n        style=\"margin-top: 15px;\">\r\n        ");
-                __w.Write(HttpUtility.HtmlEncode(dr["name"]));
+                __w.Write(HttpUtility.HtmlEncode(user["name"]));
                 __w.Write("&nbsp;");
                 // The domain span is left out when userdomain is empty. DBNull.ToString() also
                 // returns an empty string, so null domains are left out too.
-                __w.Write(dr["userdomain"].ToString() == "" ? "" : "<span style=\"font-size: 11px;\">(" + HttpUtility.HtmlEncode(dr["userdomain"]) + ")</span>");
+                __w.Write(user["userdomain"].ToString() == "" ? "" : "<span style=\"font-size: 11px;\">(" + HttpUtility.HtmlEncode(user["userdomain"]) + ")</span>");
                 __w.Write("</span><br />\r\n        <span class=\"clientemail\">\r\n            ");
-                __w.Write(HttpUtility.HtmlEncode(dr["email"]));
+                __w.Write(HttpUtility.HtmlEncode(user["email"]));
                 __w.Write("</span> </li>\r\n    ");
             }
             __w.Write("\r\n</ul>\r\n<input type=\"hidden\" id=\"clients\" name=\"clients\" />\r\n");
