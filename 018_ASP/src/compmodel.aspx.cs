@@ -25,11 +25,11 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
         Response.Expires = -1;
         GARTATRO.User.Current().CheckRoleRedirect(GARTATRO.Enums.Permission.Reports);
 
-        // Counts vendors written so far; j % 3 decides where each row of three starts and ends.
-        int j = 0;
-        DataTable dt = DB.ExecuteObject("web50computervendortotal", true);
+        // Counts vendors written so far; vendorIndex % 3 decides where each row of three starts and ends.
+        int vendorIndex = 0;
+        DataTable vendors = DB.ExecuteObject("web50computervendortotal", true);
         // Reused for every vendor's model list, so it is reset before each query.
-        DataTable dt1 = new DataTable();
+        DataTable models = new DataTable();
         // The script and table opening are written once, ahead of the vendor loop. Every selector
         // carries TabControlID so two copies of this widget on one page toggle only their own
         // lists.
@@ -90,10 +90,10 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
     <table width=""100%"" border=""0"" cellpadding=""1"" cellspacing=""1"" id=""compmodelwidget" + TabControlID + @""" style=""margin-top: 5px;"">
       
         ");
-        foreach (DataRow rw in dt.Rows)
+        foreach (DataRow vendor in vendors.Rows)
         {
             // Opens a new row before the first, fourth, seventh vendor and so on.
-            if (j % 3 == 0)
+            if (vendorIndex % 3 == 0)
             {
                 Response.Write(@"
             <tr class=""compmodelwidgetrow"">
@@ -106,10 +106,10 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
                         <img src=""" + GARTATRO.General.PathPrefix() + @"images/vendor.png"" width=""16"" height=""16"" />
                     </div> 
                 </td>
-                <td align=""left"" valign=""top""><span class=""bigt""><a href=""report.aspx?det=Web50findbyvendor&amp;title=Computer Manufacturer  " + Server.UrlEncode(rw["Vendor"].ToString()) + @"&amp;@vendor=" + Server.UrlEncode(rw["Vendor"].ToString()) + @"""" + @">
+                <td align=""left"" valign=""top""><span class=""bigt""><a href=""report.aspx?det=Web50findbyvendor&amp;title=Computer Manufacturer  " + Server.UrlEncode(vendor["Vendor"].ToString()) + @"&amp;@vendor=" + Server.UrlEncode(vendor["Vendor"].ToString()) + @"""" + @">
                                                                      ");
             // An empty vendor name still gets a visible label so the link is clickable.
-            if (rw["Vendor"].ToString() == "")
+            if (vendor["Vendor"].ToString() == "")
             {
                 Response.Write(@"
                                                                          Blank vendor
@@ -117,22 +117,22 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
             }
             else
             {
-                Response.Write(HttpUtility.HtmlEncode(rw["Vendor"]));
+                Response.Write(HttpUtility.HtmlEncode(vendor["Vendor"]));
                 Response.Write(@"
                                                                      ");
             }
             Response.Write(@"
-                                                                 </a> <span class=""lg"">(" + HttpUtility.HtmlEncode(rw["Total"]) + @")</span></span><br />
+                                                                 </a> <span class=""lg"">(" + HttpUtility.HtmlEncode(vendor["Total"]) + @")</span></span><br />
                     ");
             // Clears columns and rows from the previous vendor; if the query below fails, the
             // table stays empty and the vendor shows with no models.
-            dt1.Reset();
+            models.Reset();
             try
             {
                 string verdorId = "web50Getmodels";
                 // An exception is swallowed on purpose so one failing model lookup does not stop
                 // the rest of the widget from rendering.
-                dt1 = DB.ExecuteObject(verdorId, true, DB.NewDBParameter("@manufacturer", rw["Vendor"]));
+                models = DB.ExecuteObject(verdorId, true, DB.NewDBParameter("@manufacturer", vendor["Vendor"]));
             }
             catch
             {
@@ -147,15 +147,15 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
             Response.Write(@"
                     <table border=""0"" cellspacing=""0"" cellpadding=""1"" style=""display: none;"">
                         ");
-            foreach (DataRow modelrw in dt1.Rows)
+            foreach (DataRow model in models.Rows)
             {
                 Response.Write(@"
                             <tr>
                                 <td><img src=""" + GARTATRO.General.PathPrefix() + @"images/modelsm.png"" width=""10"" height=""10"" /></td>
-                                <td><a href=""report.aspx?det=web50findbyvendorandmodel&amp;title=Computer model " + Server.UrlEncode(rw["Vendor"].ToString()) + @" " + Server.UrlEncode(modelrw["themodel"].ToString()) + @"&amp;@vendor=" + Server.UrlEncode(rw["Vendor"].ToString()) + @"&amp;@model=" + Server.UrlEncode(modelrw["themodel"].ToString()) + @""">
+                                <td><a href=""report.aspx?det=web50findbyvendorandmodel&amp;title=Computer model " + Server.UrlEncode(vendor["Vendor"].ToString()) + @" " + Server.UrlEncode(model["themodel"].ToString()) + @"&amp;@vendor=" + Server.UrlEncode(vendor["Vendor"].ToString()) + @"&amp;@model=" + Server.UrlEncode(model["themodel"].ToString()) + @""">
                                         ");
                 // An empty model name gets a fixed label, as with vendors.
-                if (modelrw["themodel"].ToString() == "")
+                if (model["themodel"].ToString() == "")
                 {
                     Response.Write(@"
                                             Blank model
@@ -163,12 +163,12 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
                 }
                 else
                 {
-                    Response.Write(HttpUtility.HtmlEncode(modelrw["themodel"]));
+                    Response.Write(HttpUtility.HtmlEncode(model["themodel"]));
                     Response.Write(@"
                                         ");
                 }
                 Response.Write(@"
-                                    </a> <span class=""lg"">(" + HttpUtility.HtmlEncode(modelrw["total"]) + @")</span></td>
+                                    </a> <span class=""lg"">(" + HttpUtility.HtmlEncode(model["total"]) + @")</span></td>
                             </tr>
                         ");
             }
@@ -179,19 +179,19 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
             // Closes the row after every third vendor. With a vendor count that is not a multiple
             // of three, for example 7, the last row (vendor 7 alone) is left without a closing tag
             // before the table ends.
-            if (j % 3 == 2)
+            if (vendorIndex % 3 == 2)
             {
                 Response.Write(@"
                     </tr>
                 ");
             }
-            j++;
+            vendorIndex++;
         }
         Response.Write(@"
     </table>
 </div>
 ");
         // Drops the last model table once all rows are written.
-        dt1 = null;
+        models = null;
     }
 }
