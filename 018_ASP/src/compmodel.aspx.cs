@@ -129,10 +129,9 @@ public partial class Widgets_compmodel : GARTATRO.BaseControl
             models.Reset();
             try
             {
-                string verdorId = "web50Getmodels";
                 // An exception is swallowed on purpose so one failing model lookup does not stop
                 // the rest of the widget from rendering.
-                models = DB.ExecuteObject(verdorId, true, DB.NewDBParameter("@manufacturer", vendor["Vendor"]));
+                models = DB.ExecuteObject("web50Getmodels", true, DB.NewDBParameter("@manufacturer", vendor["Vendor"]));
             }
             catch
             {
