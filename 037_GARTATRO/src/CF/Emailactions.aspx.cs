@@ -878,8 +878,8 @@ namespace GARTATRO.CF
 
             string sAlertRow = context.Request["reportquery"];
 
-            DataTable dt = Database.ExecuteDataset("SELECT * FROM tsysSchedule");
-            totalRecordCount = dt.Rows.Count;
+            DataTable schedules = Database.ExecuteDataset("SELECT * FROM tsysSchedule");
+            totalRecordCount = schedules.Rows.Count;
 
             jsonString = String.Empty;
 
@@ -891,17 +891,17 @@ namespace GARTATRO.CF
 
             sb.Clear();
 
-            DataTable result1 = Database.ExecuteDataset("SELECT * from tsysAlertSchedule WHERE AlertId = @AlertID", Database.NewDBParameter("@AlertID", sAlertRow));
+            DataTable alertSchedules = Database.ExecuteDataset("SELECT * from tsysAlertSchedule WHERE AlertId = @AlertID", Database.NewDBParameter("@AlertID", sAlertRow));
 
-            foreach (DataRow dr in dt.AsEnumerable().Skip(intStart).Take(intDisplayLength))
+            foreach (DataRow schedule in schedules.AsEnumerable().Skip(intStart).Take(intDisplayLength))
             {
                 sb.Append('{');
-                sb.Append(String.Format("\"DT_RowId\":{0},", JSONHelper.ToJSON("timeschedule_" + dr["ScheduleID"].ToString())));
+                sb.Append(String.Format("\"DT_RowId\":{0},", JSONHelper.ToJSON("timeschedule_" + schedule["ScheduleID"].ToString())));
                 int state = 0;
 
-                foreach (DataRow dr2 in result1.Rows)
+                foreach (DataRow alertSchedule in alertSchedules.Rows)
                 {
-                    if (Int32.Parse(dr2["ScheduleId"].ToString()) == Int32.Parse(dr["ScheduleId"].ToString()))
+                    if (Int32.Parse(alertSchedule["ScheduleId"].ToString()) == Int32.Parse(schedule["ScheduleId"].ToString()))
                     {
                         state++;
                         sb.Append(String.Format("\"0\":{0},", JSONHelper.ToJSON("<input type=\"checkbox\" checked class=\"chksoft \"/>")));
@@ -911,7 +911,7 @@ namespace GARTATRO.CF
                 {
                     sb.Append(String.Format("\"0\":{0},", JSONHelper.ToJSON("<input type=\"checkbox\" class=\"chksoft\"/>")));
                 }
-                sb.Append(String.Format("\"1\":{0}", JSONHelper.ToJSON(HttpUtility.HtmlEncode(dr["ScheduleName"].ToString()))));
+                sb.Append(String.Format("\"1\":{0}", JSONHelper.ToJSON(HttpUtility.HtmlEncode(schedule["ScheduleName"].ToString()))));
                 sb.Append("},");
             }
 
@@ -1265,16 +1265,16 @@ namespace GARTATRO.CF
             string servername = context.Request["servername"];
             const string query = "SELECT * FROM tsysMailConfig WHERE Servername=@p1";
             IDbDataParameter[] parameter = { Database.NewDBParameter("@p1", servername) };
-            DataTable dt = Database.ExecuteDataset(query, parameter);
-            ((TextBox)page.FindControl("SMTPserver")).Text = dt.Rows[0]["SMTPserver"].ToString();
-            ((TextBox)page.FindControl("SMTPport")).Text = dt.Rows[0]["SMTPport"].ToString();
-            ((TextBox)page.FindControl("SMTPFROM")).Text = dt.Rows[0]["SMTPFROM"].ToString();
-            ((TextBox)page.FindControl("SMTPFROMDISPLAY")).Text = dt.Rows[0]["SMTPFROMDISPLAY"].ToString();
-            ((TextBox)page.FindControl("SMTPUsername")).Text = dt.Rows[0]["SMTPUsername"].ToString();
+            DataTable mailConfig = Database.ExecuteDataset(query, parameter);
+            ((TextBox)page.FindControl("SMTPserver")).Text = mailConfig.Rows[0]["SMTPserver"].ToString();
+            ((TextBox)page.FindControl("SMTPport")).Text = mailConfig.Rows[0]["SMTPport"].ToString();
+            ((TextBox)page.FindControl("SMTPFROM")).Text = mailConfig.Rows[0]["SMTPFROM"].ToString();
+            ((TextBox)page.FindControl("SMTPFROMDISPLAY")).Text = mailConfig.Rows[0]["SMTPFROMDISPLAY"].ToString();
+            ((TextBox)page.FindControl("SMTPUsername")).Text = mailConfig.Rows[0]["SMTPUsername"].ToString();
             ((TextBox)page.FindControl("SMTPPassword")).Attributes.Add("value", "*****");
             try
             {
-                ((CheckBox)page.FindControl("SMTPAuthenticate")).Checked = bool.Parse(dt.Rows[0]["SMTPAuthenticate"].ToString());
+                ((CheckBox)page.FindControl("SMTPAuthenticate")).Checked = bool.Parse(mailConfig.Rows[0]["SMTPAuthenticate"].ToString());
                 if (((CheckBox)page.FindControl("SMTPAuthenticate")).Checked == false)
                 {
                     ((TextBox)page.FindControl("SMTPUsername")).Enabled = false;
@@ -1287,7 +1287,7 @@ namespace GARTATRO.CF
                 ((TextBox)page.FindControl("SMTPUsername")).Enabled = false;
                 ((TextBox)page.FindControl("SMTPPassword")).Enabled = false;
             }
-            ((HtmlSelect)page.FindControl("SMTPSSL")).Value = dt.Rows[0]["SMTPSSL"].ToString();
+            ((HtmlSelect)page.FindControl("SMTPSSL")).Value = mailConfig.Rows[0]["SMTPSSL"].ToString();
         }
         private static void AddAlertTimeSchedules()
         {
@@ -1387,7 +1387,7 @@ namespace GARTATRO.CF
                 string query = "SELECT Error, ErrorText, CASE WHEN LastTried IS NULL THEN GETDATE() ELSE LastTried END AS LastTried "
                     + "FROM TsysMailConfig" + (alertServer == "" ? "" : " WHERE ServerName = @p1");
                 IDbDataParameter[] param = { Database.NewDBParameter("@p1", alertServer) };
-                DataTable dt = Database.ExecuteDataset(query, param);
+                DataTable mailStatus = Database.ExecuteDataset(query, param);
                 string errorText = "";
                 if (blnserviceDown)
                 {
@@ -1395,9 +1395,9 @@ namespace GARTATRO.CF
                 }
                 else
                 {
-                    errorText = dt.Rows[0]["ErrorText"].ToString();
+                    errorText = mailStatus.Rows[0]["ErrorText"].ToString();
                 }
-                jsReturn.AddedRows.Add(new[] { blnserviceDown ? "-2" : dt.Rows[0]["Error"].ToString(), ((DateTime)dt.Rows[0]["LastTried"]).ToString(User.Current().DateFormatTime),
+                jsReturn.AddedRows.Add(new[] { blnserviceDown ? "-2" : mailStatus.Rows[0]["Error"].ToString(), ((DateTime)mailStatus.Rows[0]["LastTried"]).ToString(User.Current().DateFormatTime),
                     (errorText == "" ? "Undefined error." : errorText) });
             }
             catch (Exception exception)
