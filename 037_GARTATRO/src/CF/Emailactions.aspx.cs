@@ -716,12 +716,11 @@ namespace GARTATRO.CF
 
                 Database.ExecuteNonQuery("UPDATE tsysupdate SET EventAlert=getdate() WHERE Config=1");
                 {
-                    string[] array = {
+                    values = new[] {
                     ID.ToString(),
                     sb.ToString(),                   
                     "<select class='loademail' title='Mailgroup'><option selected='selected' value=''></option></select>",
                     "<a class='editeventalert' title='" + ID + "' href='#'><img src='" + General.PathPrefix() + "images/edit.png'></a>"};
-                    values = array;
                     jsReturn.AddedRows.Add(values);
                 }
                 AuditLog.AVAdd(2, "Added event filter: '" + sourcename + " - " + eventID.ToString()+"'. (E-mail eventlog alerts)", User.Current());
