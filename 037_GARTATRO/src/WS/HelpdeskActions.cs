@@ -163,23 +163,12 @@ namespace GARTATRO.WS
                         d = d.DefaultView.ToTable(true);
 
                         int rowCount = d.Rows.Count;
-                        Int32 maxHistId = 0;
 
                         if (rowCount > 0)
                         {
                             // Incremental write. false means the existing index is kept rather
                             // than recreated.
                             TicketSearchIndex.WriteTickets(BuildTicketDocuments(d), false);
-                            try
-                            {
-                                // Highest histid actually returned in this window. Nothing reads
-                                // it afterwards: marking below always uses the full window bound.
-                                maxHistId = Convert.ToInt32(d.Compute("max(histid)", string.Empty));
-                            }
-                            catch
-                            {
-
-                            }
                         }
 
                         // One cache refresh per distinct client whose ticket changed in this
