@@ -549,13 +549,7 @@ namespace GARTATRO.WS.Exclude
                                             // dismissReminderDate is MinValue on this branch, so
                                             // no dismissal is stored and the reminder is shown
                                             // from the start.
-                                            if (dismissReminderDate == DateTime.MinValue)
-                                            {
-                                                reminderTime = ev.Start;
-                                            }
-                                            else {
-                                                EventReminderController.DismissReminder(ev.EventID, user.AgentID, user);
-                                            }
+                                            reminderTime = ev.Start;
                                         }
                                     }
                                     if (reminderTime != DateTime.MinValue)
