@@ -1010,7 +1010,10 @@ namespace GARTATRO.WS
 
                     // Only take from the correct amount, no amount = all!
                     if (filterCount > 0)
-                        dt = dt.AsEnumerable().Skip(offset).Take(top).Any() ? dt.AsEnumerable().Skip(offset).Take(top).CopyToDataTable() : dt.Clone();
+                    {
+                        List<DataRow> pageRows = dt.AsEnumerable().Skip(offset).Take(top).ToList();
+                        dt = pageRows.Count > 0 ? pageRows.CopyToDataTable() : dt.Clone();
+                    }
 
                     // Add columns for the search results
                     if (usesearch)
