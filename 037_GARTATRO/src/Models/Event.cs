@@ -39,13 +39,13 @@ namespace GARTATRO.Models
 		public bool IsRepeating { get; set; }
 
 		/// <summary>
-		/// True while End lies after DateTime.Now, using local time.
+		/// True once End lies at or before DateTime.Now, using local time.
 		/// </summary>
 		public bool IsPassed
 		{
 			get
 			{
-				if (End > DateTime.Now)
+				if (End <= DateTime.Now)
 				{
 					return true;
 				}
