@@ -201,5 +201,31 @@ namespace Console.Tests
             Save(site, "scheduleinfo", monday, new Dictionary<string, string> { ["title"] = "Visit " + Guid.NewGuid().ToString("N"), ["ticketid"] = tid, ["repeat"] = "on", ["repeattype"] = "1", ["amount"] = "1", ["ends"] = "3", ["repeatenddate"] = monday.AddDays(4).ToString("dd/MM/yyyy") });
             Assert.Contains(", until " + monday.AddDays(4).ToString("dd/MM/yyyy"), HelpdeskTests.Page(site, "helpdesk/Ticket.aspx?tid=" + tid));
         }
+
+        [Fact]
+        public void ASearchWithCapitalsFindsTheEvent()
+        {
+            var site = Site.Admin();
+            DateTime monday = NewMonday();
+            string title = NewEvent(site, monday, out int id);
+            Assert.Single(Week(site, monday, title, "&search=Meeting"));
+        }
+
+        [Theory]
+        [InlineData("2041-01-15", "2041-02-15", "1", "15", "1", "1")]
+        [InlineData("2041-01-31", "2041-04-30", "1", "31", "1", "1")]
+        [InlineData("2041-01-25", "2041-02-22", "0", "1", "5", "5")]
+        [InlineData("2042-06-01", "2042-07-06", "0", "1", "1", "7")]
+        public void TheDayViewShowsAMonthlyEventOnItsDay(string first, string shown, string repeatBy, string monthDay, string weekNumber, string weekday)
+        {
+            var site = Site.Admin();
+            string title = "Monthly " + Guid.NewGuid().ToString("N");
+            Save(site, "scheduleinfo", DateTime.Parse(first), new Dictionary<string, string> { ["title"] = title, ["repeat"] = "on", ["repeattype"] = "3", ["amount"] = "1", ["ends"] = "2", ["occurrences"] = "4",
+                ["repeatby"] = repeatBy, ["monthday"] = monthDay, ["monthweekday"] = weekNumber, ["monthweekdayday"] = weekday });
+            DateTime day = DateTime.Parse(shown);
+            var response = site.Get(Actions + "schedule&mode=agendaDay&start=" + new DateTimeOffset(day).ToUnixTimeMilliseconds()
+                + "&end=" + new DateTimeOffset(day.AddDays(1)).ToUnixTimeMilliseconds());
+            Assert.Single(JsonDocument.Parse(Site.Text(response)).RootElement.EnumerateArray(), e => e.GetProperty("title").GetString() == title);
+        }
     }
 }

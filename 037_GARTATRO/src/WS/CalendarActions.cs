@@ -241,10 +241,10 @@ namespace GARTATRO.WS
                         {
                             if (e.ByDayOfMonth)
                             {
-                                if (start.Day != e.DayOfMonth)
+                                if (start.Day == Math.Min(e.DayOfMonth, DateTime.DaysInMonth(start.Year, start.Month)))
                                     frequentEvents = EventController.MonthlyDrCalc(start, end, e);
                             }
-                            else if (e.Weekday == start.DayOfWeek && start.Day >= ((e.WeekNumber - 1) * 7) && start.Day <= (e.WeekNumber * 7))
+                            else if (e.Weekday == start.DayOfWeek && start.Day >= (e.WeekNumber < 5 ? (e.WeekNumber - 1) * 7 : DateTime.DaysInMonth(start.Year, start.Month) - 6) && start.Day <= (e.WeekNumber * 7))
                             {
                                 frequentEvents = EventController.MonthlyNdrCalc(start, end, e);
                             }
@@ -334,7 +334,7 @@ namespace GARTATRO.WS
             }
             if (!String.IsNullOrWhiteSpace(search))
             {
-                if (!ev.Title.ToLowerInvariant().Contains(search))
+                if (!ev.Title.ToLowerInvariant().Contains(search.ToLowerInvariant()))
                 {
                     returnval = false;
                 }
@@ -1236,7 +1236,7 @@ namespace GARTATRO.WS
                             "subject",
                             eventType, isPublic, repeating, agentsToAdd, teamsToAdd, creator,
                             (Period) repeatType, occurrences, repeatEnds, until, amount, repeatDaysList, repeatByDay,
-                            monthDay, monthWeekDay, (DayOfWeek) monthWeekDayDay, reminder, false);
+                            monthDay, monthWeekDay, (DayOfWeek) (monthWeekDayDay % 7), reminder, false);
                     }
                     events[scheduleId] = ev;
                     #endregion
