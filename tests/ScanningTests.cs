@@ -155,6 +155,20 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void PreferredDomainControllerIsEditedThroughItsForm()
+        {
+            var site = Site.Admin();
+            string netbios = AssetForm.Unique("NB").ToUpperInvariant();
+            string added = Act(site, "AddPreferredDomainController", new Dictionary<string, string> { ["id"] = "0", ["dns"] = "dc1." + netbios + ".example.com", ["netbios"] = netbios, ["servername"] = "localhost" });
+            string id = Regex.Match(added, "\\[\\[\"(\\d+)\"").Groups[1].Value;
+            string form = Site.Text(site.Get(Actions + "EditPreferredDomainController&Servername=localhost&id=" + id));
+            Assert.Contains("\"Error\":false", Act(site, "EditPreferredDomainController", new Dictionary<string, string>
+            {
+                ["id"] = Site.Field(form, "id"), ["dns"] = "dc2." + netbios + ".example.com", ["netbios"] = netbios, ["servername"] = "localhost"
+            }));
+        }
+
+        [Fact]
         public void TargetsAreImportedFromCsvAndText()
         {
             var site = Site.Admin();
@@ -288,6 +302,16 @@ namespace Console.Tests
             string form = Site.Text(Site.Admin().Get(Actions + "actaddscanningtarget"));
             Assert.Contains("<select id=\"assetType\" name=\"assetType\"", form);
             Assert.Contains("name=\"txtSun\"", form);
+        }
+
+        [Fact]
+        public void EditTargetFormEndsItsScriptBeforeTheForm()
+        {
+            var site = Site.Admin();
+            string[] range = NewRange();
+            AddRange(site, range);
+            string form = Site.Text(site.Get(Actions + "actEditScanTarget&type=3&Servername=localhost&UniqueInfo=" + range[0] + "-" + range[1]));
+            Assert.Contains("</script>", form.Substring(0, form.IndexOf("<form")));
         }
     }
 }

@@ -716,7 +716,7 @@ public partial class Scanning_ScanningMethods_ScanningServerActions : GARTATRO.J
         {
             // This writes through Response, not the supplied writer, so the text can land outside
             // the position the surrounding writer.Write calls produce if the writer is buffered.
-            Response.Write(HttpUtility.HtmlEncode(CurrentDomainController["DomainControllerDns"]));
+            Response.Write(HttpUtility.HtmlEncode(CurrentDomainController["DomainControllerID"]));
         }
         else
         {
@@ -788,12 +788,15 @@ public partial class Scanning_ScanningMethods_ScanningServerActions : GARTATRO.J
         {
             writer.Write("\r\n        <script type=\"text/javascript\">\r\n            \r\n            $(document).ready(function () {\r\n                \r\n                $('.time').timepicker({\r\n                    timeFormat: '");
             writer.Write(HttpUtility.HtmlEncode(CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern));
-            // The type value is written straight after the time format inside the script text, and
-            // the page path follows it. The generated script depends on this exact concatenation.
+            // Only an IP range (type 3) has the start, end and time-out that the scan time is
+            // estimated from; the estimate ("time,color") is shown in the form's scanTimeEdit.
+            writer.Write("'\r\n                });\r\n\r\n                if ('");
             writer.Write(HttpUtility.HtmlEncode(Request["type"].ToString()));
+            writer.Write("' == '3') {\r\n                    $.post(\"");
             writer.Write(GARTATRO.General.PathPrefix());
             writer.Write("Scanning/ScanningMethods/ScanningServerActions.aspx\", { action: \"getscantime\", ipstart: $('#IpstartEdit').val(), ipend: $('#IpendEdit').val(), timeout: $('#PingTimeoutEdit').val(), servername: \"");
             writer.Write(HttpUtility.HtmlEncode(Request["Servername"]));
+            writer.Write("\" }, function (data) {\r\n                        var scantime = data.split(',');\r\n                        $('#scanTimeEdit').html(scantime[0]).css('color', scantime[1]);\r\n                    });\r\n                }\r\n            });\r\n        </script>\r\n");
             // The edit form's control index 5 must stay in step with the Controls.Add order in
             // BuildControlTree.
             container.Controls[5].RenderControl(writer);
