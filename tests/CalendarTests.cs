@@ -227,5 +227,16 @@ namespace Console.Tests
                 + "&end=" + new DateTimeOffset(day.AddDays(1)).ToUnixTimeMilliseconds());
             Assert.Single(JsonDocument.Parse(Site.Text(response)).RootElement.EnumerateArray(), e => e.GetProperty("title").GetString() == title);
         }
+
+        [Fact]
+        public void ACloneThatIsRefusedLeavesTheEventAsItWas()
+        {
+            var site = Site.Admin();
+            DateTime monday = NewMonday();
+            string title = NewEvent(site, monday, out int id);
+            var answer = Save(site, "cloneevent&id=" + id, monday, new Dictionary<string, string> { ["title"] = title + " copy", ["agents"] = "{}" });
+            Assert.Equal("No members selected.", answer.GetProperty("Emsg").GetString());
+            Assert.Equal(id, Week(site, monday, title).Single().GetProperty("id").GetInt32());
+        }
     }
 }

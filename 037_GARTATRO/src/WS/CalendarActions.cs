@@ -411,6 +411,7 @@ namespace GARTATRO.WS
             JsReturnObject jso = new JsReturnObject();
             Int32 scheduleId;
             var isValidEventId = int.TryParse(request.Request["id"], out scheduleId);
+            if (clone) scheduleId = 0; // a clone gets its own id at its insert: an error before it has no event to remove
             
             var events = EventController.GetCachedEvents();
             
@@ -1615,7 +1616,7 @@ namespace GARTATRO.WS
                     var insertAgentSql = "INSERT INTO htblscheduleagents (scheduleid, agentid, nextreminder, editAllowed) VALUES (@scheduleid, @agentid, @nextreminder, @editAllowed)";
 
                     int insertedAgentRowId;
-                    Database.ExecuteInsert(insertAgentSql, out insertedAgentRowId, Database.NewDBParameter("@scheduleid", newScheduleId),Database.NewDBParameter("@agentid", agentRow["AgentID"]), Database.NewDBParameter("@nextreminder", table["date"]), Database.NewDBParameter("@editAllowed", agentRow["editAllowed"]));
+                    Database.ExecuteInsert(insertAgentSql, out insertedAgentRowId, Database.NewDBParameter("@scheduleid", newScheduleId),Database.NewDBParameter("@agentid", agentRow["AgentID"]), Database.NewDBParameter("@nextreminder", start), Database.NewDBParameter("@editAllowed", agentRow["editAllowed"]));
 
                     var agentId = (Int32) agentRow["AgentID"];
                     var agent = agents[agentId];
@@ -1626,7 +1627,7 @@ namespace GARTATRO.WS
 
                 var infoSQL =
                     "INSERT htblscheduleinfo (infotype, scheduleid, userid) VALUES (@p2,@p3,@p4)";
-                Database.ExecuteNonQuery(infoSQL, Database.NewDBParameter("@p2", 1), Database.NewDBParameter("@p3", scheduleId), Database.NewDBParameter("@p4", User.Current().UserID));
+                Database.ExecuteNonQuery(infoSQL, Database.NewDBParameter("@p2", 1), Database.NewDBParameter("@p3", newScheduleId), Database.NewDBParameter("@p4", User.Current().UserID));
 
                 var teamIdsSql = "SELECT * FROM htblscheduleteams WHERE htblscheduleteams.scheduleid = @p1";
                 var teamIdsTable = Database.ExecuteDataset(teamIdsSql, Database.NewDBParameter("@p1", scheduleId));
@@ -1667,7 +1668,7 @@ namespace GARTATRO.WS
                                           Database.NewDBParameter("@p7", ticketActionsTable.Rows[0]["teamid"]),
                                           Database.NewDBParameter("@p8", User.Current().AgentID),
                                           Database.NewDBParameter("@p9", ticketActionsTable.Rows[0]["fromuserid"]),
-                                          Database.NewDBParameter("@p10", scheduleId)
+                                          Database.NewDBParameter("@p10", newScheduleId)
                                           );
 
                         var sql = "UPDATE htblticket SET updated = GETDATE(), histid = @p1 WHERE ticketid = @tid";
