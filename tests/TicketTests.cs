@@ -152,6 +152,40 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void AssignDialogOffersTheTeamTabToWhoMayNotSeeAllTeams()
+        {
+            const string Users = "configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=";
+            var admin = Site.Admin();
+            var user = new Site();
+            new Site().SignIn("helpdesk", "Helpdesk-1");
+            user.SignIn("workshop", "Workshop-1");
+            Func<string, string> id = name =>
+            {
+                foreach (JsonElement u in Save(admin, HA + "getclients&s=" + name).GetProperty("AddedRows").EnumerateArray())
+                    if (u[3].GetString() == name) return u[0].GetString();
+                return null;
+            };
+            // the helpdesk account is made the one active agent (its licence is given back below); workshop is in none of its teams
+            foreach (JsonElement client in Save(admin, HA + "getclients&hdusersonly=1&s=helpdesk").GetProperty("AddedRows").EnumerateArray())
+                if (client[3].GetString() == "helpdesk")
+                    Save(admin, Users + "toggleagent", "id", client[0].GetString(), "toagent", "1", "teams", "1", "leaders", "");
+            string agent = id("helpdesk"), role = First(Save(admin, Users + "addpermission", "permissionname", "Tickets " + Run, "permission29", "on"));
+            admin.Post(Users + "setactive", new Dictionary<string, string> { ["id"] = agent, ["active"] = "1" }); // refused when already active
+            try
+            {
+                // Perform Ticket Actions only, not full access to all tickets
+                Assert.Equal("ok", Site.Text(admin.Post(Users + "changerole", new Dictionary<string, string> { ["userid"] = id("workshop"), ["permissionselect"] = role })));
+                user.SignIn("workshop", "Workshop-1");
+                Assert.Contains("My teams", Page(user, HA + "assignnewticket"));
+            }
+            finally
+            {
+                Save(admin, Users + "setactive", "id", agent, "active", "0");
+                Save(admin, Users + "delpermission", "id", role);
+            }
+        }
+
+        [Fact]
         public void NoteAndDescriptionEditsKeepHistoryAndTimeWorkedAndFollowUpAreSaved()
         {
             var site = Site.Admin();

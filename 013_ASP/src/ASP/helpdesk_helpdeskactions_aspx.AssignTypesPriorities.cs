@@ -67,10 +67,10 @@ namespace ASP {
             if (((Request["me"] == null) 
                         || (Request["me"] != "1"))) {
                 string usersql;
-                // Holders of ViewOwnTeamTickets get the plain filter, which lists every agent with
+                // Holders of ViewAllTeams get the plain filter, which lists every agent with
                 // a positive user id. Everyone else only sees agents who share at least one team
                 // with the current agent (@aid).
-                if (GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.ViewOwnTeamTickets)) {
+                if (GARTATRO.User.Current().IsInRole(GARTATRO.Enums.Permission.ViewAllTeams)) {
                     usersql = "WHERE htblusers.userid > 0 ";
                 }
                 else {
