@@ -110,6 +110,17 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void CategoryPermissionsDialogComesWithItsScript()
+        {
+            var site = Site.Admin();
+            string category = Post(site, Actions + "?action=addkbcategory", "__VIEWSTATE", "", "name", "Keyboards " + Run).GetProperty("AddedRows")[0][1].GetString();
+            string popup = Site.Text(site.Get(Popups + "getkbcategory&id=" + category));
+            // One script element, between the menu and the dialog it drives, posts the dialog's boxes.
+            string script = Regex.Match(popup, "</menu>\\s*<script type=\"text/javascript\">(.*?)</script>\\s*<div id=\"kbteampermissions\"", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Contains("$.post('/Knowledgebase/KnowledgebaseOptions/KnowledgebaseActions.aspx?action=kbteampermissions', { id: '" + category + "',", script);
+        }
+
+        [Fact]
         public void EndUsersAreRefused()
         {
             var user = new Site();

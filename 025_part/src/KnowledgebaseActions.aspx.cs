@@ -101,21 +101,29 @@ public class Knowledgebase_Knowledgebase_KnowledgebaseActions : System.Web.UI.Pa
             writer.Write("images/icon-export.png\" align=\"absbottom\"/>&nbsp;Export to CSV</a></li>\r\n            <li><a href=\"#\" data-type=\"articles\" data-action=\"kbarticlebulkdelete\"><img src=\"");
             writer.Write(General.PathPrefix());
             writer.Write("images/delete16.png\" align=\"absbottom\"/>&nbsp;Delete</a></li>\r\n            </menu>\r\n");
-            writer.Write(General.PathPrefix());
-            writer.Write(General.PathPrefix());
+            // The permissions dialog's script: the menu opens the dialog, which saves its boxes as it closes;
+            // its select-all buttons set every box, and edit is only offered with view.
+            writer.Write("<script type=\"text/javascript\">\r\n    $(document).ready(function () {\r\n        $('.kbteampermissions').click(function (e) {\r\n            e.preventDefault();\r\n            $('#kbteampermissions').show();\r\n        });\r\n        $('.teamaccess').change(function () {\r\n            $(this).closest('tr').find('.teameditaccess').prop('disabled', !this.checked).prop('checked', false);\r\n        });\r\n        $('#kbteampermissions .cboxClose').click(function (e) {\r\n            e.preventDefault();\r\n            $('#kbteampermissions').hide();\r\n            var permissions = [];\r\n            $('#kbteampermissions tbody tr').each(function () {\r\n                permissions.push({ id: parseInt($(this).attr('data-id'), 10), view: $(this).find('.teamaccess').is(':checked'), edit: $(this).find('.teameditaccess').is(':checked') });\r\n            });\r\n            $.post('");
             writer.Write(General.PathPrefix());
             writer.Write("Knowledgebase/KnowledgebaseOptions/KnowledgebaseActions.aspx?action=kbteampermissions', { id: '");
             writer.Write(HttpUtility.JavaScriptStringEncode(Request["id"]));
             writer.Write("', teams: JSON.stringify(permissions) }, function (data) {\r\n                data = JSON.parse(data);\r\n                if (data.Error) CustomAlert(data.Emsg, 'Error', 'error');\r\n                else {\r\n                    $('#kbmenuli').load('");
             writer.Write(General.PathPrefix());
+            writer.Write("Knowledgebase/KnowledgebaseOptions/KnowledgebaseActions.aspx?action=getkbcategory&id=");
+            writer.Write(int.Parse(Request["id"]));
+            writer.Write(" #kbmenuli > *');\r\n                }\r\n            });\r\n        });\r\n        $('#selectallteamaccess').click(function (e) {\r\n            e.preventDefault();\r\n            if ($(this).attr('data-selected') == '0') {\r\n                $('.teamaccess').prop('checked', true);\r\n                $('.teameditaccess').prop('disabled', false);\r\n                $(this).html('<img src=\"");
             writer.Write(General.PathPrefix());
+            writer.Write("images/red_cross.png\" align=\"absbottom\" width=\"16\" height=\"16\">&nbspUnselect all');\r\n                $(this).attr('data-selected', '1');\r\n            } else {\r\n                $('.teamaccess, .teameditaccess').prop('checked', false);\r\n                $('.teameditaccess').prop('disabled', true);\r\n                $(this).html('<img src=\"");
             writer.Write(General.PathPrefix());
             writer.Write("images/tick.png\" align=\"absbottom\" width=\"16\" height=\"16\">&nbspSelect all');\r\n                $(this).attr('data-selected', '0');\r\n                $('#selectalleditpermissions').html('<img src=\"");
             writer.Write(General.PathPrefix());
+            writer.Write("images/tick.png\" align=\"absbottom\" width=\"16\" height=\"16\">&nbspSelect all');\r\n                $('#selectalleditpermissions').attr('data-selected', '0');\r\n            }\r\n        });\r\n        $('#selectalleditpermissions').click(function (e) {\r\n            e.preventDefault();\r\n            if ($(this).attr('data-selected') == '0') {\r\n                $('.teamaccess, .teameditaccess').prop('checked', true);\r\n                $('.teameditaccess').prop('disabled', false);\r\n                $(this).html('<img src=\"");
             writer.Write(General.PathPrefix());
             writer.Write("images/red_cross.png\" align=\"absbottom\" width=\"16\" height=\"16\">&nbspUnselect all');\r\n                $(this).attr('data-selected', '1');\r\n                $('#selectallteamaccess').html('<img src=\"");
             writer.Write(General.PathPrefix());
+            writer.Write("images/red_cross.png\" align=\"absbottom\" width=\"16\" height=\"16\">&nbspUnselect all');\r\n                $('#selectallteamaccess').attr('data-selected', '1');\r\n            } else {\r\n                $('.teameditaccess').prop('checked', false);\r\n                $(this).html('<img src=\"");
             writer.Write(General.PathPrefix());
+            writer.Write("images/tick.png\" align=\"absbottom\" width=\"16\" height=\"16\">&nbspSelect all');\r\n                $(this).attr('data-selected', '0');\r\n            }\r\n        });\r\n    });\r\n</script>");
             writer.Write("\r\n            <div id=\"kbteampermissions\" style=\"position: absolute;display: none; z-index: 10; background: #fff; border: 1px solid #ccc; border-radius: 5px; width: 700px; height: 280px; padding: 10px;\">\r\n    <a href=\"#\" class=\"cboxClose\" style=\"float: right;\"></a>\r\n");
 
             // Two lookups here can throw: int.Parse fails on an id that is not a number, and the
