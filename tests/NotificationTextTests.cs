@@ -28,7 +28,7 @@ namespace Console.Tests
         /// unlicensed edition's one agent licence, which the test gives back with Inactive): signed in; its user
         /// id, agent id and name.
         /// </summary>
-        private static Site Agent(Site admin, out string user, out string id, out string name)
+        internal static Site Agent(Site admin, out string user, out string id, out string name)
         {
             new Site().SignIn("helpdesk", "Helpdesk-1");
             foreach (JsonElement client in Save(admin, HA + "getclients&hdusersonly=1&s=helpdesk").GetProperty("AddedRows").EnumerateArray().Where(u => u[3].GetString() == "helpdesk"))
@@ -43,7 +43,7 @@ namespace Console.Tests
             return site;
         }
 
-        private static void Inactive(Site admin, string user)
+        internal static void Inactive(Site admin, string user)
         {
             Save(admin, Users + "setactive", "id", user, "active", "0");
         }

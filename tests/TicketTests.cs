@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Text.Json;
 using Xunit;
@@ -157,30 +158,21 @@ namespace Console.Tests
             const string Users = "configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=";
             var admin = Site.Admin();
             var user = new Site();
-            new Site().SignIn("helpdesk", "Helpdesk-1");
             user.SignIn("workshop", "Workshop-1");
-            Func<string, string> id = name =>
-            {
-                foreach (JsonElement u in Save(admin, HA + "getclients&s=" + name).GetProperty("AddedRows").EnumerateArray())
-                    if (u[3].GetString() == name) return u[0].GetString();
-                return null;
-            };
             // the helpdesk account is made the one active agent (its licence is given back below); workshop is in none of its teams
-            foreach (JsonElement client in Save(admin, HA + "getclients&hdusersonly=1&s=helpdesk").GetProperty("AddedRows").EnumerateArray())
-                if (client[3].GetString() == "helpdesk")
-                    Save(admin, Users + "toggleagent", "id", client[0].GetString(), "toagent", "1", "teams", "1", "leaders", "");
-            string agent = id("helpdesk"), role = First(Save(admin, Users + "addpermission", "permissionname", "Tickets " + Run, "permission29", "on"));
-            admin.Post(Users + "setactive", new Dictionary<string, string> { ["id"] = agent, ["active"] = "1" }); // refused when already active
+            NotificationTextTests.Agent(admin, out string agent, out _, out _);
+            string role = First(Save(admin, Users + "addpermission", "permissionname", "Tickets " + Run, "permission29", "on"));
             try
             {
                 // Perform Ticket Actions only, not full access to all tickets
-                Assert.Equal("ok", Site.Text(admin.Post(Users + "changerole", new Dictionary<string, string> { ["userid"] = id("workshop"), ["permissionselect"] = role })));
+                string workshop = Save(admin, HA + "getclients&s=workshop").GetProperty("AddedRows").EnumerateArray().First(u => u[3].GetString() == "workshop")[0].GetString();
+                Assert.Equal("ok", Site.Text(admin.Post(Users + "changerole", new Dictionary<string, string> { ["userid"] = workshop, ["permissionselect"] = role })));
                 user.SignIn("workshop", "Workshop-1");
                 Assert.Contains("My teams", Page(user, HA + "assignnewticket"));
             }
             finally
             {
-                Save(admin, Users + "setactive", "id", agent, "active", "0");
+                NotificationTextTests.Inactive(admin, agent);
                 Save(admin, Users + "delpermission", "id", role);
             }
         }
